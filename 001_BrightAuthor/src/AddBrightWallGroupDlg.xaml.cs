@@ -1,0 +1,75 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Windows;
+using BrightAuthor.CalveTor;
+
+namespace BrightAuthor
+{
+    /// <summary>
+    /// Interaction logic for AddBrightWallGroupDlg.xaml
+    /// </summary>
+
+    public partial class AddBrightWallGroupDlg : Window
+    {
+        ObservableCollection<BrightWallConfiguration> _brightWallConfigurations = new ObservableCollection<BrightWallConfiguration>();
+        private NetworkMgr _networkMgr;
+
+        public AddBrightWallGroupDlg()
+		{
+            _networkMgr = NetworkMgr.GetInstance();
+
+            this.InitializeComponent();
+        }
+
+        private void okButton_Click(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
+
+        /// <summary>
+        /// The configurations are fetched synchronously on the UI thread, so the dialog blocks
+        /// until the service answers. Items are added before ItemsSource is set, so the combo box
+        /// binds once to the full list.
+        /// </summary>
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            // populate bw configurations
+            PleaseWaitDlg pleaseWaitDlg = new PleaseWaitDlg();
+            pleaseWaitDlg.Owner = this;
+            // Show rather than ShowDialog, so loading continues while the wait window is up. Owner
+            // keeps it above this dialog.
+            pleaseWaitDlg.Show();
+            
+            brightWallConfigurationsChoice_t configurations = BSNAPIInterface.GetBrightWallConfigurations();
+            foreach (BrightWallConfiguration configuration in configurations.Items)
+            {
+                _brightWallConfigurations.Add(configuration);
+            }
+
+            cbConfigurations.ItemsSource = _brightWallConfigurations;
+            
+            pleaseWaitDlg.Close();
+        }
+
+        public String BrightWallGroupName
+        {
+            get
+            {
+                return txtBoxBrightWallGroupName.Text;
+            }
+        }
+        public BrightWallConfiguration BrightWallConfiguration
+        {
+            get
+            {
+                // Returns null when nothing is selected. OK does not require a selection, so
+                // callers must handle null.
+                if (cbConfigurations.SelectedIndex < 0)
+                    return null;
+
+                BrightWallConfiguration brightWallConfiguration = (BrightWallConfiguration)(cbConfigurations.Items[cbConfigurations.SelectedIndex]);
+                return brightWallConfiguration;
+            }
+        }
+    }
+}

@@ -1,0 +1,341 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Security.Cryptography;
+using System.Windows.Threading;
+using System.ServiceModel.Syndication;
+using System.Windows.Documents.Serialization;
+using System.Timers;
+using System.Xml.Serialization;
+using System.Net.NetworkInformation;
+using System.Web;
+using System.Windows.Input.StylusPlugIns;
+using System.Web.Services;
+using System.ServiceProcess;
+
+namespace BrightAuthor
+{
+    /// <summary>
+    /// Shares its simple name with System.Windows.Input.ApplicationCommands, which this file also
+    /// imports. Inside namespace BrightAuthor the unqualified name resolves to this class, so code
+    /// here that wants the built-in WPF commands must fully qualify them.
+    /// </summary>
+    public class ApplicationCommands
+    {
+        /// <summary>
+        /// Runs once, before any static member is first used, so every property below returns an
+        /// already-built command. For each command the first string is the display text (menus can
+        /// show it as their header), the second is its Name and the third is the owner type.
+        /// </summary>
+        static ApplicationCommands()
+        {
+            editUndo = new RoutedUICommand("Edit Undo", "EditUndo", typeof(ApplicationCommands));
+            exportStates = new RoutedUICommand("Export States", "ExportStates", typeof(ApplicationCommands));
+            importStates = new RoutedUICommand("Import States", "ImportStates", typeof(ApplicationCommands));
+            editPreferences = new RoutedUICommand("Edit Preferences", "EditPreferences", typeof(ApplicationCommands));
+            editPlaylistItem = new RoutedUICommand("Edit PlaylistItem", "EditPlaylistItem", typeof(ApplicationCommands));
+            newDynamicPlaylist = new RoutedUICommand("New Dynamic Playlist", "NewDynamicPlaylist", typeof(ApplicationCommands));
+            // Shift is added because the built-in New command already maps Ctrl+N. The gesture
+            // only fires while a CommandBinding for this command sits on the route from the
+            // focused element.
+            newDynamicPlaylist.InputGestures.Add(new KeyGesture(Key.N, ModifierKeys.Control | ModifierKeys.Shift));
+            openDynamicPlaylist = new RoutedUICommand("Open Dynamic Playlist", "OpenDynamicPlaylist", typeof(ApplicationCommands));
+            // Shift is added for the same reason as above, because the built-in Open command
+            // already maps Ctrl+O.
+            openDynamicPlaylist.InputGestures.Add(new KeyGesture(Key.O, ModifierKeys.Control | ModifierKeys.Shift));
+            // Only the dynamic playlist commands get shortcuts. This and the rest are reached only
+            // through menus, buttons or bindings.
+            newLiveDataFeed = new RoutedUICommand("New Live Data Feed", "NewLiveDataFeed", typeof(ApplicationCommands));
+            openLiveDataFeed = new RoutedUICommand("Open Live Data Feed", "OpenLiveDataFeed", typeof(ApplicationCommands));
+            // The display text says BrightWall while the Name keeps VideoWall. Text and Name are
+            // set separately, so editing one leaves the other unchanged.
+            newVideoWall = new RoutedUICommand("New BrightWall", "NewVideoWall", typeof(ApplicationCommands));
+            openVideoWall = new RoutedUICommand("Open BrightWall", "OpenVideoWall", typeof(ApplicationCommands));
+            exportPresentation = new RoutedUICommand("Export Presentation", "ExportPresentation", typeof(ApplicationCommands));
+            exportVideoWall = new RoutedUICommand("Export BrightWall", "ExportVideoWall", typeof(ApplicationCommands));
+            replaceMediaFiles = new RoutedUICommand("Replace Media Files", "ReplaceMediaFiles", typeof(ApplicationCommands));
+            importUserVariables = new RoutedUICommand("Import User Variables", "ImportUserVariables", typeof(ApplicationCommands));
+            exportUserVariables = new RoutedUICommand("Export User Variables", "ExportUserVariables", typeof(ApplicationCommands));
+            presentationProperties = new RoutedUICommand("Presentation Properties", "PresentationProperties", typeof(ApplicationCommands));
+            videoWallProperties = new RoutedUICommand("BrightWall Properties", "VideoWallProperties", typeof(ApplicationCommands));
+            previewPresentation = new RoutedUICommand("Preview Presentation", "PreviewPresentation", typeof(ApplicationCommands));
+            viewPresentationTree = new RoutedUICommand("View Presentation Tree", "ViewPresentationTree", typeof(ApplicationCommands));
+            expandPresentationTree = new RoutedUICommand("Expand Presentation Tree", "ExpandPresentationTree", typeof(ApplicationCommands));
+            collapsePresentationTree = new RoutedUICommand("Collapse Presentation Tree", "CollapsePresentationTree", typeof(ApplicationCommands));
+            // This command and the next form a pair that differ only in search direction. Their
+            // handlers must agree on what "next" and "previous" mean in the tree.
+            searchPresentationTreeFwd = new RoutedUICommand("Search Presentation Tree (Next)", "SearchPresentationTreeFwd", typeof(ApplicationCommands));
+            searchPresentationTreeRev = new RoutedUICommand("Search Presentation Tree (Prev)", "SearchPresentationTreeRev", typeof(ApplicationCommands));
+            newTaggedPlaylist = new RoutedUICommand("New Tagged Playlist", "NewTaggedPlaylist", typeof(ApplicationCommands));
+            openTaggedPlaylist = new RoutedUICommand("Open Tagged Playlist", "OpenTaggedPlaylist", typeof(ApplicationCommands));
+        }
+
+        /// <summary>
+        /// These fields are assigned only in the static constructor and are exposed read-only
+        /// below.
+        /// </summary>
+        private static RoutedUICommand editUndo;
+        private static RoutedUICommand exportStates;
+        private static RoutedUICommand importStates;
+        private static RoutedUICommand editPreferences;
+        private static RoutedUICommand editPlaylistItem;
+        private static RoutedUICommand newDynamicPlaylist;
+        private static RoutedUICommand openDynamicPlaylist;
+        private static RoutedUICommand newLiveDataFeed;
+        private static RoutedUICommand openLiveDataFeed;
+        private static RoutedUICommand newVideoWall;
+        private static RoutedUICommand openVideoWall;
+        private static RoutedUICommand exportPresentation;
+        private static RoutedUICommand exportVideoWall;
+        private static RoutedUICommand replaceMediaFiles;
+        private static RoutedUICommand importUserVariables;
+        private static RoutedUICommand exportUserVariables;
+        private static RoutedUICommand presentationProperties;
+        private static RoutedUICommand videoWallProperties;
+        private static RoutedUICommand previewPresentation;
+        private static RoutedUICommand viewPresentationTree;
+        private static RoutedUICommand expandPresentationTree;
+        private static RoutedUICommand collapsePresentationTree;
+        private static RoutedUICommand searchPresentationTreeFwd;
+        private static RoutedUICommand searchPresentationTreeRev;
+        private static RoutedUICommand newTaggedPlaylist;
+        private static RoutedUICommand openTaggedPlaylist;
+
+        /// <summary>
+        /// Every getter returns the same instance each time. WPF matches commands by reference, so
+        /// CommandBindings and menu items must use these properties. A new RoutedUICommand with an
+        /// equal name would not match.
+        /// </summary>
+        public static RoutedUICommand EditUndo
+        {
+            get
+            {
+                return editUndo;
+            }
+        }
+
+        public static RoutedUICommand ExportStates
+        {
+            get
+            {
+                return exportStates;
+            }
+        }
+
+        public static RoutedUICommand ImportStates
+        {
+            get
+            {
+                return importStates;
+            }
+        }
+
+        public static RoutedUICommand EditPreferences
+        {
+            get
+            {
+                return editPreferences;
+            }
+        }
+
+        public static RoutedUICommand EditPlaylistItem
+        {
+            get
+            {
+                return editPlaylistItem;
+            }
+        }
+
+        public static RoutedUICommand NewDynamicPlaylist
+        {
+            get
+            {
+                return newDynamicPlaylist;
+            }
+        }
+
+        public static RoutedUICommand OpenDynamicPlaylist
+        {
+            get
+            {
+                return openDynamicPlaylist;
+            }
+        }
+
+        public static RoutedUICommand NewTaggedPlaylist
+        {
+            get
+            {
+                return newTaggedPlaylist;
+            }
+        }
+
+        public static RoutedUICommand OpenTaggedPlaylist
+        {
+            get
+            {
+                return openTaggedPlaylist;
+            }
+        }
+
+        public static RoutedUICommand NewLiveDataFeed
+        {
+            get
+            {
+                return newLiveDataFeed;
+            }
+        }
+
+        public static RoutedUICommand OpenLiveDataFeed
+        {
+            get
+            {
+                return openLiveDataFeed;
+            }
+        }
+
+        public static RoutedUICommand NewVideoWall
+        {
+            get
+            {
+                return newVideoWall;
+            }
+        }
+
+        public static RoutedUICommand OpenVideoWall
+        {
+            get
+            {
+                return openVideoWall;
+            }
+        }
+
+        public static RoutedUICommand ExportPresentation
+        {
+            get
+            {
+                return exportPresentation;
+            }
+        }
+
+        public static RoutedUICommand ExportVideoWall
+        {
+            get
+            {
+                return exportVideoWall;
+            }
+        }
+
+        public static RoutedUICommand ReplaceMediaFiles
+        {
+            get
+            {
+                return replaceMediaFiles;
+            }
+        }
+
+        public static RoutedUICommand ImportUserVariables
+        {
+            get
+            {
+                return importUserVariables;
+            }
+        }
+
+        public static RoutedUICommand ExportUserVariables
+        {
+            get
+            {
+                return exportUserVariables;
+            }
+        }
+
+        public static RoutedUICommand PresentationProperties
+        {
+            get
+            {
+                return presentationProperties;
+            }
+        }
+
+        public static RoutedUICommand VideoWallProperties
+        {
+            get
+            {
+                return videoWallProperties;
+            }
+        }
+
+        public static RoutedUICommand PreviewPresentation
+        {
+            get
+            {
+                return previewPresentation;
+            }
+        }
+
+        public static RoutedUICommand ViewPresentationTree
+        {
+            get
+            {
+                return viewPresentationTree;
+            }
+        }
+
+        public static RoutedUICommand ExpandPresentationTree
+        {
+            get
+            {
+                return expandPresentationTree;
+            }
+        }
+
+        public static RoutedUICommand CollapsePresentationTree
+        {
+            get
+            {
+                return collapsePresentationTree;
+            }
+        }
+
+        public static RoutedUICommand SearchPresentationTreeFwd
+        {
+            get
+            {
+                return searchPresentationTreeFwd;
+            }
+        }
+
+        public static RoutedUICommand SearchPresentationTreeRev
+        {
+            get
+            {
+                return searchPresentationTreeRev;
+            }
+        }
+    }
+
+    public partial class Window1 : System.Windows.Window
+    {
+        /// <summary>
+        /// Holds a display label and an untyped object. Whoever reads Item must cast it to the type
+        /// that was stored.
+        /// </summary>
+        private class BreadcrumbItem
+        {
+            public string Label { get; set; }
+            public Object Item { get; set; }
+        }
+        /// <summary>
+        /// Groups the content element of a secondary tab with the arrow image and label of its
+        /// header, so they can be handled as one unit.
+        /// </summary>
+        private class SecondaryTabData
+        {
+            public UIElement UIElement { get; set; }
+            public Image TabArrow { get; set; }
+            public Label TabLabel { get; set; }
+        }
+    }
+}
