@@ -318,6 +318,22 @@ namespace BrightAuthor
 
     public partial class Window1 : System.Windows.Window
     {
+        private static Window1 _instance;
+
+        public Window1()
+        {
+            _instance = this;
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The running main window, for the dialogs, editors and publishers that reach it.
+        /// </summary>
+        public static Window1 GetInstance()
+        {
+            return _instance;
+        }
+
         /// <summary>
         /// Holds a display label and an untyped object. Whoever reads Item must cast it to the type
         /// that was stored.
