@@ -1,0 +1,40 @@
+namespace BrightAuthor
+{
+    /// <summary>
+    /// A zone of images only, scaled by its image mode.
+    /// </summary>
+    public partial class ImageZone : Zone
+    {
+        public ImageZone(string name, int x, int y, int width, int height, string zoneType, string zoneID, int imageMode)
+            : base(name, x, y, width, height, zoneType, zoneID)
+        {
+            ImageMode = imageMode;
+        }
+
+        /// <summary>
+        /// Index of the image mode (see BrightAuthorUtils.GetImageModeSpec).
+        /// </summary>
+        public int ImageMode { get; set; }
+
+        public override object Clone()
+        {
+            return Copy(new ImageZone(Name, X, Y, Width, Height, ZoneType, ZoneID, ImageMode));
+        }
+
+        public override bool IsEqual(object obj)
+        {
+            if (obj == null || GetType() != obj.GetType())
+                return false;
+
+            if (((ImageZone)obj).ImageMode != ImageMode)
+                return false;
+
+            return base.IsEqual(obj);
+        }
+
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
+    }
+}

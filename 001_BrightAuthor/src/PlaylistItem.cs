@@ -1,0 +1,244 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Xml;
+
+namespace BrightAuthor
+{
+    /// <summary>
+    /// Base of everything a playlist holds. The defaults describe an item with no file, no
+    /// parameters and nothing to publish; the item kinds override what applies to them.
+    /// </summary>
+    public partial class PlaylistItem : INotifyPropertyChanged, ICloneable
+    {
+        protected string _fileName = "";
+        protected string _fileNameSuffix = "";
+        protected int _uniqueID;
+        private string _itemLabel = "";
+
+        // Kept as object so that the class loads where WPF is absent; _iconImage gives it its type.
+        private object _icon;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// The small icon the kind shows in lists.
+        /// </summary>
+        protected Image _iconImage
+        {
+            get { return (Image)_icon; }
+            set { _icon = value; }
+        }
+
+        public void OnPropertyChanged(string propertyName)
+        {
+            PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+            {
+                handler(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        #region Properties
+
+        public virtual string FileName
+        {
+            get { return _fileName; }
+            set
+            {
+                if (_fileName != value)
+                {
+                    _fileName = value;
+                    OnPropertyChanged("FileName");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Appended to the file name when published, so that different files of the same name
+        /// stay apart.
+        /// </summary>
+        public string FileNameSuffix
+        {
+            get { return _fileNameSuffix; }
+            set { _fileNameSuffix = value; }
+        }
+
+        /// <summary>
+        /// Random number that tells apart items of equal content.
+        /// </summary>
+        public int UniqueID
+        {
+            get { return _uniqueID; }
+            set { _uniqueID = value; }
+        }
+
+        public virtual string ItemLabel
+        {
+            get { return _itemLabel; }
+            set
+            {
+                _itemLabel = value;
+                OnPropertyChanged("ItemLabel");
+            }
+        }
+
+        public virtual string Type
+        {
+            get { return GetType().Name; }
+        }
+
+        public virtual string Volume
+        {
+            get { return ""; }
+            set { }
+        }
+
+        public virtual bool AutomaticallyLoop
+        {
+            get { return false; }
+            set { }
+        }
+
+        public virtual string SlideDelayInterval
+        {
+            get { return ""; }
+            set { }
+        }
+
+        public virtual string SlideTransition
+        {
+            get { return ""; }
+            set { }
+        }
+
+        public virtual string ThumbnailStretchMode
+        {
+            get { return "Uniform"; }
+            set { }
+        }
+
+        public virtual ImageSource Thumbnail
+        {
+            get { return null; }
+            set { }
+        }
+
+        public virtual ImageSource Icon
+        {
+            get { return _icon == null ? null : _iconImage.Source; }
+            set { }
+        }
+
+        #endregion
+
+        #region Copy/Clone/Equal
+
+        public virtual object Clone()
+        {
+            return Copy((PlaylistItem)MemberwiseClone());
+        }
+
+        /// <summary>
+        /// A copy that counts as a different item: it gets its own unique ID.
+        /// </summary>
+        public virtual object CloneWithNewUniqueID()
+        {
+            PlaylistItem playlistItem = (PlaylistItem)Clone();
+            playlistItem._uniqueID = new Random().Next();
+            return playlistItem;
+        }
+
+        /// <summary>
+        /// Gives the new item of a subclass's Clone this item's base state and returns it.
+        /// </summary>
+        protected object Copy(PlaylistItem playlistItem)
+        {
+            playlistItem._fileName = _fileName;
+            playlistItem._fileNameSuffix = _fileNameSuffix;
+            playlistItem._uniqueID = _uniqueID;
+            playlistItem._itemLabel = _itemLabel;
+            return playlistItem;
+        }
+
+        /// <summary>
+        /// The base only asks for the same kind; the kinds compare their own settings first.
+        /// </summary>
+        public virtual bool IsEqual(object obj)
+        {
+            return obj != null && GetType() == obj.GetType();
+        }
+
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
+
+        public virtual bool NamesEqual(string name)
+        {
+            return FileName == name;
+        }
+
+        #endregion
+
+        public virtual string Description()
+        {
+            return FileName;
+        }
+
+        public virtual void CreateThumbnail()
+        {
+        }
+
+        public virtual void EditItem(Zone zone)
+        {
+        }
+
+        public virtual void EditItems(Zone zone, List<PlaylistItem> playlistItems)
+        {
+        }
+
+        public virtual void WriteToXml(XmlTextWriter writer, bool publish)
+        {
+        }
+
+        #region Media files
+
+        public virtual void FindBrokenMediaLinks(List<object> brokenLinks)
+        {
+        }
+
+        public virtual void FindDuplicateMediaFiles(Dictionary<string, string> fileSpecs, DuplicateFileList duplicateFileList)
+        {
+        }
+
+        public virtual void ReplaceMediaFiles(Dictionary<string, string> replacementFiles, bool preserveStateNames, string fileNameSuffix)
+        {
+        }
+
+        public virtual void ReplaceMediaFiles(Dictionary<string, string> replacementFiles)
+        {
+            ReplaceMediaFiles(replacementFiles, false, _fileNameSuffix);
+        }
+
+        /// <summary>
+        /// An item without a file has nothing missing.
+        /// </summary>
+        public virtual bool FileExists(out string filePath)
+        {
+            filePath = String.Empty;
+            return true;
+        }
+
+        /// <summary>
+        /// Adds the image files the item shows, by path.
+        /// </summary>
+        public virtual void GetImageFiles(Dictionary<string, object> imageFiles)
+        {
+        }
+
+        #endregion
+    }
+}
