@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Xml;
 using System;
 
 namespace BrightAuthor
@@ -230,6 +233,66 @@ namespace BrightAuthor
             }
 
             return base.IsEqual(obj);
+        }
+
+        protected override void WriteZoneSpecificParameters(XmlTextWriter writer)
+        {
+            writer.WriteElementString("audioOutput", AudioOutput.ToString());
+            writer.WriteElementString("audioMode", AudioMode.ToString());
+            writer.WriteElementString("audioMapping", AudioMapping.ToString());
+            writer.WriteElementString("analogOutput", AnalogOutput.ToString());
+            writer.WriteElementString("analog2Output", Analog2Output.ToString());
+            writer.WriteElementString("analog3Output", Analog3Output.ToString());
+            writer.WriteElementString("hDMIOutput", HDMIOutput.ToString());
+            writer.WriteElementString("sPDIFOutput", SPDIFOutput.ToString());
+            writer.WriteElementString("uSBOutput", USBOutput.ToString());
+            writer.WriteElementString("uSBOutputA", USBOutputA.ToString());
+            writer.WriteElementString("uSBOutputB", USBOutputB.ToString());
+            writer.WriteElementString("uSBOutputC", USBOutputC.ToString());
+            writer.WriteElementString("uSBOutputD", USBOutputD.ToString());
+            writer.WriteElementString("uSBOutputTypeA", USBOutputTypeA.ToString());
+            writer.WriteElementString("uSBOutputTypeC", USBOutputTypeC.ToString());
+            writer.WriteElementString("uSBOutput700_1", USBOutput700_1.ToString());
+            writer.WriteElementString("uSBOutput700_2", USBOutput700_2.ToString());
+            writer.WriteElementString("uSBOutput700_3", USBOutput700_3.ToString());
+            writer.WriteElementString("uSBOutput700_4", USBOutput700_4.ToString());
+            writer.WriteElementString("uSBOutput700_5", USBOutput700_5.ToString());
+            writer.WriteElementString("uSBOutput700_6", USBOutput700_6.ToString());
+            writer.WriteElementString("uSBOutput700_7", USBOutput700_7.ToString());
+            writer.WriteElementString("audioMixMode", MixMode.ToString());
+            writer.WriteElementString("initialAudioVolume", InitialAudioVolume);
+            writer.WriteElementString("minimumVolume", MinimumVolume);
+            writer.WriteElementString("maximumVolume", MaximumVolume);
+        }
+
+        protected override void ReadZoneSpecificParameters(Dictionary<string, string> parameters)
+        {
+            AudioOutput = (AudioOutputSelection)ReadEnum(parameters, "audioOutput", typeof(AudioOutputSelection), AudioOutput);
+            AudioMode = (AudioModeSelection)ReadEnum(parameters, "audioMode", typeof(AudioModeSelection), AudioMode);
+            AudioMapping = (AudioMappingSelection)ReadEnum(parameters, "audioMapping", typeof(AudioMappingSelection), AudioMapping);
+            AnalogOutput = (AudioOutputType)ReadEnum(parameters, "analogOutput", typeof(AudioOutputType), AnalogOutput);
+            Analog2Output = (AudioOutputType)ReadEnum(parameters, "analog2Output", typeof(AudioOutputType), Analog2Output);
+            Analog3Output = (AudioOutputType)ReadEnum(parameters, "analog3Output", typeof(AudioOutputType), Analog3Output);
+            HDMIOutput = (AudioOutputType)ReadEnum(parameters, "hDMIOutput", typeof(AudioOutputType), HDMIOutput);
+            SPDIFOutput = (AudioOutputType)ReadEnum(parameters, "sPDIFOutput", typeof(AudioOutputType), SPDIFOutput);
+            USBOutput = (AudioOutputType)ReadEnum(parameters, "uSBOutput", typeof(AudioOutputType), USBOutput);
+            USBOutputA = (AudioOutputType)ReadEnum(parameters, "uSBOutputA", typeof(AudioOutputType), USBOutputA);
+            USBOutputB = (AudioOutputType)ReadEnum(parameters, "uSBOutputB", typeof(AudioOutputType), USBOutputB);
+            USBOutputC = (AudioOutputType)ReadEnum(parameters, "uSBOutputC", typeof(AudioOutputType), USBOutputC);
+            USBOutputD = (AudioOutputType)ReadEnum(parameters, "uSBOutputD", typeof(AudioOutputType), USBOutputD);
+            USBOutputTypeA = (AudioOutputType)ReadEnum(parameters, "uSBOutputTypeA", typeof(AudioOutputType), USBOutputTypeA);
+            USBOutputTypeC = (AudioOutputType)ReadEnum(parameters, "uSBOutputTypeC", typeof(AudioOutputType), USBOutputTypeC);
+            USBOutput700_1 = (AudioOutputType)ReadEnum(parameters, "uSBOutput700_1", typeof(AudioOutputType), USBOutput700_1);
+            USBOutput700_2 = (AudioOutputType)ReadEnum(parameters, "uSBOutput700_2", typeof(AudioOutputType), USBOutput700_2);
+            USBOutput700_3 = (AudioOutputType)ReadEnum(parameters, "uSBOutput700_3", typeof(AudioOutputType), USBOutput700_3);
+            USBOutput700_4 = (AudioOutputType)ReadEnum(parameters, "uSBOutput700_4", typeof(AudioOutputType), USBOutput700_4);
+            USBOutput700_5 = (AudioOutputType)ReadEnum(parameters, "uSBOutput700_5", typeof(AudioOutputType), USBOutput700_5);
+            USBOutput700_6 = (AudioOutputType)ReadEnum(parameters, "uSBOutput700_6", typeof(AudioOutputType), USBOutput700_6);
+            USBOutput700_7 = (AudioOutputType)ReadEnum(parameters, "uSBOutput700_7", typeof(AudioOutputType), USBOutput700_7);
+            MixMode = (AudioMixMode)ReadEnum(parameters, "audioMixMode", typeof(AudioMixMode), MixMode);
+            InitialAudioVolume = ReadString(parameters, "initialAudioVolume", InitialAudioVolume);
+            MinimumVolume = ReadString(parameters, "minimumVolume", MinimumVolume);
+            MaximumVolume = ReadString(parameters, "maximumVolume", MaximumVolume);
         }
 
         public override int GetHashCode()

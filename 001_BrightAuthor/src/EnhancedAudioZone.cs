@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Xml;
 namespace BrightAuthor
 {
     /// <summary>
@@ -88,6 +91,18 @@ namespace BrightAuthor
                 return false;
 
             return base.IsEqual(obj);
+        }
+
+        protected override void WriteZoneSpecificParameters(XmlTextWriter writer)
+        {
+            base.WriteZoneSpecificParameters(writer);
+            writer.WriteElementString("fadeLength", FadeLength.ToString(CultureInfo.InvariantCulture));
+        }
+
+        protected override void ReadZoneSpecificParameters(Dictionary<string, string> parameters)
+        {
+            base.ReadZoneSpecificParameters(parameters);
+            FadeLength = ReadInt(parameters, "fadeLength", FadeLength);
         }
 
         public override int GetHashCode()

@@ -6,9 +6,9 @@ namespace BrightAuthor
 {
     /// <summary>
     /// Knows every player model by name and which one the open presentation targets. A model's
-    /// abilities follow from its name: the letters give the line, the digits before the last one
-    /// the I/O level (2 base, 10 expanded, 11 expanded with HDMI input, 12/14 with tuner or live
-    /// video) and the last digit the series.
+    /// abilities follow from its name: the letters give the line, the last digit the series and
+    /// the digits before the last two the I/O level (one digit: base; 10 and up: expanded, 11 with
+    /// HDMI input, 12 with a tuner, 14 with live video).
     /// </summary>
     public static class FenmeTecModelMgr
     {
@@ -60,7 +60,7 @@ namespace BrightAuthor
             string line = match.Groups[1].Value;
             string digits = match.Groups[2].Value;
             int series = digits[digits.Length - 1] - '0';
-            string ioLevel = digits.Substring(0, digits.Length - 1);
+            string ioLevel = digits.Length > 2 ? digits.Substring(0, digits.Length - 2) : "";
             string family = line + series;
 
             List<FenmeTecModel.ModelFeature> features = new List<FenmeTecModel.ModelFeature>();
@@ -85,7 +85,8 @@ namespace BrightAuthor
                 features.AddRange(new[] { FenmeTecModel.ModelFeature.HTML5, FenmeTecModel.ModelFeature.VideoStreaming,
                     FenmeTecModel.ModelFeature.AudioStreaming, FenmeTecModel.ModelFeature.GraphicsZOrdering });
             }
-            if (ioLevel != "2" && ioLevel != "3" && ioLevel != "4")
+            bool expandedIO = ioLevel.Length >= 2;
+            if (expandedIO)
             {
                 // expanded I/O
                 features.AddRange(new[] { FenmeTecModel.ModelFeature.Serial, FenmeTecModel.ModelFeature.USB,
@@ -107,7 +108,7 @@ namespace BrightAuthor
             {
                 videoPlayers = 2;
                 features.AddRange(new[] { FenmeTecModel.ModelFeature.VideoZOrdering, FenmeTecModel.ModelFeature.FourKImages });
-                if (ioLevel != "2")
+                if (expandedIO)
                     features.AddRange(new[] { FenmeTecModel.ModelFeature.ThreeOnBoardAnalogChannels, FenmeTecModel.ModelFeature.AudioMixer,
                         FenmeTecModel.ModelFeature.ExternalAudioDetect });
             }

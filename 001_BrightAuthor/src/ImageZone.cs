@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Xml;
 namespace BrightAuthor
 {
     /// <summary>
@@ -5,6 +8,10 @@ namespace BrightAuthor
     /// </summary>
     public partial class ImageZone : Zone
     {
+        public ImageZone()
+        {
+        }
+
         public ImageZone(string name, int x, int y, int width, int height, string zoneType, string zoneID, int imageMode)
             : base(name, x, y, width, height, zoneType, zoneID)
         {
@@ -30,6 +37,16 @@ namespace BrightAuthor
                 return false;
 
             return base.IsEqual(obj);
+        }
+
+        protected override void WriteZoneSpecificParameters(XmlTextWriter writer)
+        {
+            writer.WriteElementString("imageMode", ImageMode.ToString(CultureInfo.InvariantCulture));
+        }
+
+        protected override void ReadZoneSpecificParameters(Dictionary<string, string> parameters)
+        {
+            ImageMode = ReadInt(parameters, "imageMode", ImageMode);
         }
 
         public override int GetHashCode()

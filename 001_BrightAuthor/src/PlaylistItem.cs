@@ -204,6 +204,19 @@ namespace BrightAuthor
         {
         }
 
+        /// <summary>
+        /// Reads the item whose start element the reader is on, by the element's name; null for
+        /// a kind this program does not know.
+        /// </summary>
+        public static PlaylistItem ReadXml(XmlReader reader, Zone zone)
+        {
+            switch (reader.LocalName)
+            {
+                default:
+                    return null;
+            }
+        }
+
         #region Media files
 
         public virtual void FindBrokenMediaLinks(List<object> brokenLinks)

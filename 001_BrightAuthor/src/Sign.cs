@@ -2,6 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Xml;
 
 namespace BrightAuthor
 {
@@ -443,6 +447,204 @@ namespace BrightAuthor
             if (textAppearance == "3" && !FenmeTecModelMgr.CurrentModelSupportsFeature(FenmeTecModel.ModelFeature.ScrollingTicker))
                 return "0";
             return textAppearance;
+        }
+
+        #endregion
+
+        #region Presentation file
+
+        /// <summary>
+        /// Version of the presentation file this program writes.
+        /// </summary>
+        public const string PresentationFileVersion = "1";
+
+        /// <summary>
+        /// Writes the presentation (.bpf) to a file.
+        /// </summary>
+        public void WriteToFile(string filePath)
+        {
+            using (XmlTextWriter writer = new XmlTextWriter(filePath, Encoding.UTF8))
+            {
+                writer.Formatting = Formatting.Indented;
+                writer.WriteStartDocument();
+                WriteToXml(writer, false);
+                writer.WriteEndDocument();
+            }
+        }
+
+        /// <summary>
+        /// Writes the whole presentation as one BrightAuthor element: the sign's settings under
+        /// meta, then each zone with its playlist. Published output leaves out what only the
+        /// authoring tool uses, such as local paths.
+        /// </summary>
+        public void WriteToXml(XmlTextWriter writer, bool publish)
+        {
+            writer.WriteStartElement("BrightAuthor");
+            writer.WriteAttributeString("version", PresentationFileVersion);
+
+            writer.WriteStartElement("meta");
+            writer.WriteElementString("name", _name);
+            writer.WriteElementString("model", _model);
+            writer.WriteElementString("videoMode", _videoMode);
+            writer.WriteElementString("connectorType", ConnectorType);
+            writer.WriteElementString("monitorOrientation", _monitorOrientation.ToString());
+            writer.WriteElementString("monitorOverscan", _monitorOverscan);
+            writer.WriteElementString("isMosaic", IsMosaic.ToString());
+            writer.WriteElementString("dolbyVision", DolbyVision.ToString());
+            writer.WriteElementString("fullResGraphicsEnabled", FullResGraphicsEnabled.ToString());
+            writer.WriteElementString("tenBitColorEnabled", TenBitColorEnabled.ToString());
+            writer.WriteElementString("graphicsZOrder", GraphicsZOrder.ToString());
+            writer.WriteElementString("audioConfiguration", AudioConfiguration.ToString());
+            writer.WriteElementString("deviceWebPageDisplay", DeviceWebPageDisplaySelection.ToString());
+            writer.WriteElementString("backgroundScreenColor", BackgroundScreenColor);
+            writer.WriteElementString("customAutorun", publish ? Path.GetFileName(CustomAutorun) : CustomAutorun);
+            writer.WriteElementString("customDeviceWebPage", publish ? Path.GetFileName(CustomDeviceWebPage) : CustomDeviceWebPage);
+            writer.WriteElementString("rfChannelDataFilePath", publish ? Path.GetFileName(RFChannelDataFilePath) : RFChannelDataFilePath);
+            writer.WriteElementString("rssDownloadSpec", RSSDownloadSpec);
+            writer.WriteElementString("autoCreateMediaCounterVariables", AutoCreateMediaCounterVariables.ToString());
+            writer.WriteElementString("enableEnhancedSynchronization", EnableEnhancedSynchronization.ToString());
+            writer.WriteElementString("deviceIsSyncMaster", DeviceIsSyncMaster.ToString());
+            writer.WriteElementString("mediaListInactivityTimeoutIsGlobal", MediaListInactivityTimeoutIsGlobal.ToString());
+            writer.WriteElementString("gpioConfiguration", String.Join(",", GPIOConfiguration));
+            foreach (string additionalFile in AdditionalFilesToPublish)
+            {
+                writer.WriteElementString("additionalFileToPublish", publish ? Path.GetFileName(additionalFile) : additionalFile);
+            }
+            foreach (KeyValuePair<string, USBDeviceInPresentationProperties> usbDevice in USBDevicesInPresentation)
+            {
+                writer.WriteStartElement("usbDevice");
+                writer.WriteAttributeString("name", usbDevice.Key);
+                writer.WriteAttributeString("audioOutputType", usbDevice.Value.AudioOutputType.ToString());
+                writer.WriteAttributeString("minVolume", usbDevice.Value.MinVolume ?? "");
+                writer.WriteAttributeString("maxVolume", usbDevice.Value.MaxVolume ?? "");
+                writer.WriteEndElement();
+            }
+            WritePartialMetaXml(writer, publish);
+            writer.WriteEndElement(); // meta
+
+            writer.WriteStartElement("zones");
+            foreach (Zone zone in _zoneList)
+            {
+                zone.WriteToXml(writer, publish, this);
+            }
+            writer.WriteEndElement(); // zones
+
+            writer.WriteEndElement(); // BrightAuthor
+        }
+
+        /// <summary>
+        /// Lets other files of the class write the sign state they add, inside meta.
+        /// </summary>
+        partial void WritePartialMetaXml(XmlTextWriter writer, bool publish);
+
+        /// <summary>
+        /// Lets other files of the class read an element of meta that they wrote.
+        /// </summary>
+        partial void ReadPartialMetaXml(XmlElement element);
+
+        /// <summary>
+        /// Builds a sign from the BrightAuthor element of a presentation file. Throws
+        /// XmlException when the element is not one.
+        /// </summary>
+        public static Sign ReadXml(XmlElement root)
+        {
+            if (root == null || root.Name != "BrightAuthor")
+                throw new XmlException("not a presentation file");
+
+            Sign sign = new Sign();
+            sign.GPIOConfiguration = new string[0];
+
+            XmlElement meta = root["meta"];
+            if (meta == null)
+                throw new XmlException("presentation file without meta");
+
+            foreach (XmlNode node in meta.ChildNodes)
+            {
+                XmlElement element = node as XmlElement;
+                if (element == null)
+                    continue;
+
+                string value = element.InnerText;
+                switch (element.Name)
+                {
+                    case "name": sign._name = value; break;
+                    case "model": sign._model = value; break;
+                    case "videoMode": sign._videoMode = value; break;
+                    case "connectorType": sign.ConnectorType = value; break;
+                    case "monitorOrientation": sign._monitorOrientation = (MonitorOrientation)Enum.Parse(typeof(MonitorOrientation), value); break;
+                    case "monitorOverscan": sign._monitorOverscan = value; break;
+                    case "isMosaic": sign.IsMosaic = Boolean.Parse(value); break;
+                    case "dolbyVision": sign.DolbyVision = Boolean.Parse(value); break;
+                    case "fullResGraphicsEnabled": sign.FullResGraphicsEnabled = Boolean.Parse(value); break;
+                    case "tenBitColorEnabled": sign.TenBitColorEnabled = Boolean.Parse(value); break;
+                    case "graphicsZOrder": sign.GraphicsZOrder = (GraphicsZOrderPosition)Enum.Parse(typeof(GraphicsZOrderPosition), value); break;
+                    case "audioConfiguration": sign.AudioConfiguration = (AudioConfigurationSelection)Enum.Parse(typeof(AudioConfigurationSelection), value); break;
+                    case "deviceWebPageDisplay": sign.DeviceWebPageDisplaySelection = (DeviceWebPageDisplay)Enum.Parse(typeof(DeviceWebPageDisplay), value); break;
+                    case "backgroundScreenColor": sign.BackgroundScreenColor = value; break;
+                    case "customAutorun": sign.CustomAutorun = value; break;
+                    case "customDeviceWebPage": sign.CustomDeviceWebPage = value; break;
+                    case "rfChannelDataFilePath": sign.RFChannelDataFilePath = value; break;
+                    case "rssDownloadSpec": sign.RSSDownloadSpec = value; break;
+                    case "autoCreateMediaCounterVariables": sign.AutoCreateMediaCounterVariables = Boolean.Parse(value); break;
+                    case "enableEnhancedSynchronization": sign.EnableEnhancedSynchronization = Boolean.Parse(value); break;
+                    case "deviceIsSyncMaster": sign.DeviceIsSyncMaster = Boolean.Parse(value); break;
+                    case "mediaListInactivityTimeoutIsGlobal": sign.MediaListInactivityTimeoutIsGlobal = Boolean.Parse(value); break;
+                    case "gpioConfiguration": sign.GPIOConfiguration = value == "" ? new string[0] : value.Split(','); break;
+                    case "additionalFileToPublish": sign.AdditionalFilesToPublish.Add(value); break;
+                    case "usbDevice":
+                        sign.USBDevicesInPresentation[element.GetAttribute("name")] = new USBDeviceInPresentationProperties
+                        {
+                            AudioOutputType = (AudioZone.AudioOutputType)Enum.Parse(typeof(AudioZone.AudioOutputType), element.GetAttribute("audioOutputType")),
+                            MinVolume = element.GetAttribute("minVolume"),
+                            MaxVolume = element.GetAttribute("maxVolume")
+                        };
+                        break;
+                    default:
+                        sign.ReadPartialMetaXml(element);
+                        break;
+                }
+            }
+
+            XmlElement zones = root["zones"];
+            if (zones != null)
+            {
+                foreach (XmlNode node in zones.ChildNodes)
+                {
+                    XmlElement element = node as XmlElement;
+                    if (element != null && element.Name == "zone")
+                        sign._zoneList.Add(Zone.ReadXml(element, sign));
+                }
+            }
+
+            return sign;
+        }
+
+        /// <summary>
+        /// Reads a presentation file. A file that is not there or not a presentation gives null
+        /// and the reason in openStatus.
+        /// </summary>
+        public static Sign ReadFromFile(string filePath, out BrightAuthorUtils.PresentationOpenStatus openStatus)
+        {
+            if (!File.Exists(filePath))
+            {
+                openStatus = BrightAuthorUtils.PresentationOpenStatus.FileNotFound;
+                return null;
+            }
+
+            try
+            {
+                XmlDocument document = new XmlDocument();
+                document.Load(filePath);
+                Sign sign = ReadXml(document.DocumentElement);
+                openStatus = BrightAuthorUtils.PresentationOpenStatus.NoError;
+                return sign;
+            }
+            catch (Exception exception) when (exception is XmlException || exception is FormatException ||
+                exception is ArgumentException || exception is OverflowException)
+            {
+                openStatus = BrightAuthorUtils.PresentationOpenStatus.InvalidFile;
+                return null;
+            }
         }
 
         #endregion

@@ -9,7 +9,13 @@ namespace BrightAuthor
     public class USBDeviceInPresentationProperties
     {
         public AudioZone.AudioOutputType AudioOutputType { get; set; }
-        public Visibility Visibility { get; set; }
+        // Kept as a number so that the class loads where WPF is absent.
+        private int _visibility;
+        public Visibility Visibility
+        {
+            get { return (Visibility)_visibility; }
+            set { _visibility = (int)value; }
+        }
         public string MinVolume { get; set; }
         public string MaxVolume { get; set; }
     }

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Xml;
 namespace BrightAuthor
 {
     /// <summary>
@@ -95,6 +98,18 @@ namespace BrightAuthor
                 return false;
 
             return base.IsEqual(obj);
+        }
+
+        protected override void WriteZoneSpecificParameters(XmlTextWriter writer)
+        {
+            base.WriteZoneSpecificParameters(writer);
+            writer.WriteElementString("imageMode", ImageMode.ToString(CultureInfo.InvariantCulture));
+        }
+
+        protected override void ReadZoneSpecificParameters(Dictionary<string, string> parameters)
+        {
+            base.ReadZoneSpecificParameters(parameters);
+            ImageMode = ReadInt(parameters, "imageMode", ImageMode);
         }
 
         public override int GetHashCode()

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Xml;
 namespace BrightAuthor
 {
     /// <summary>
@@ -135,6 +138,38 @@ namespace BrightAuthor
             }
 
             return base.IsEqual(obj);
+        }
+
+        protected override void WriteZoneSpecificParameters(XmlTextWriter writer)
+        {
+            base.WriteZoneSpecificParameters(writer);
+            writer.WriteElementString("viewMode", ViewMode.ToString(CultureInfo.InvariantCulture));
+            writer.WriteElementString("initialVideoVolume", InitialVideoVolume);
+            writer.WriteElementString("liveVideoInput", LiveVideoInput);
+            writer.WriteElementString("liveVideoStandard", LiveVideoStandard);
+            writer.WriteElementString("brightness", Brightness);
+            writer.WriteElementString("contrast", Contrast);
+            writer.WriteElementString("saturation", Saturation);
+            writer.WriteElementString("hue", Hue);
+            writer.WriteElementString("zOrderFront", ZOrderFront.ToString());
+            writer.WriteElementString("isMosaic", IsMosaic.ToString());
+            writer.WriteElementString("maxContentResolution", MaxResolution.ToString());
+        }
+
+        protected override void ReadZoneSpecificParameters(Dictionary<string, string> parameters)
+        {
+            base.ReadZoneSpecificParameters(parameters);
+            ViewMode = ReadInt(parameters, "viewMode", ViewMode);
+            InitialVideoVolume = ReadString(parameters, "initialVideoVolume", InitialVideoVolume);
+            LiveVideoInput = ReadString(parameters, "liveVideoInput", LiveVideoInput);
+            LiveVideoStandard = ReadString(parameters, "liveVideoStandard", LiveVideoStandard);
+            Brightness = ReadString(parameters, "brightness", Brightness);
+            Contrast = ReadString(parameters, "contrast", Contrast);
+            Saturation = ReadString(parameters, "saturation", Saturation);
+            Hue = ReadString(parameters, "hue", Hue);
+            ZOrderFront = ReadBool(parameters, "zOrderFront", ZOrderFront);
+            IsMosaic = ReadBool(parameters, "isMosaic", IsMosaic);
+            MaxResolution = (MosaicDecoder.MaxContentResolution)ReadEnum(parameters, "maxContentResolution", typeof(MosaicDecoder.MaxContentResolution), MaxResolution);
         }
 
         public override int GetHashCode()

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
+using System.Xml;
 
 namespace BrightAuthor
 {
@@ -165,6 +167,145 @@ namespace BrightAuthor
         {
             return 0;
         }
+
+        #region Presentation file
+
+        /// <summary>
+        /// Writes the zone as a zone element: its place, kind and id, the kind's own settings
+        /// under zoneSpecificParameters, and its playlist.
+        /// </summary>
+        public void WriteToXml(XmlTextWriter writer, bool publish, Sign sign)
+        {
+            writer.WriteStartElement("zone");
+            writer.WriteElementString("name", _name);
+            writer.WriteElementString("x", _x.ToString(CultureInfo.InvariantCulture));
+            writer.WriteElementString("y", _y.ToString(CultureInfo.InvariantCulture));
+            writer.WriteElementString("width", _width.ToString(CultureInfo.InvariantCulture));
+            writer.WriteElementString("height", _height.ToString(CultureInfo.InvariantCulture));
+            writer.WriteElementString("type", _zoneType);
+            writer.WriteElementString("id", _zoneID);
+            if (!publish)
+            {
+                writer.WriteElementString("zoomValue", ZoomValue.ToString(CultureInfo.InvariantCulture));
+                writer.WriteElementString("horizontalOffset", HorizontalOffset.ToString(CultureInfo.InvariantCulture));
+                writer.WriteElementString("verticalOffset", VerticalOffset.ToString(CultureInfo.InvariantCulture));
+            }
+
+            writer.WriteStartElement("zoneSpecificParameters");
+            WriteZoneSpecificParameters(writer);
+            writer.WriteEndElement();
+
+            if (_playlist != null)
+            {
+                _playlist.WriteToXml(writer, publish, sign);
+            }
+
+            writer.WriteEndElement(); // zone
+        }
+
+        /// <summary>
+        /// Writes the kind's own settings, one element each, named as ReadZoneSpecificParameters
+        /// reads them.
+        /// </summary>
+        protected virtual void WriteZoneSpecificParameters(XmlTextWriter writer)
+        {
+        }
+
+        /// <summary>
+        /// Takes the kind's own settings from the elements of zoneSpecificParameters, by name.
+        /// </summary>
+        protected virtual void ReadZoneSpecificParameters(Dictionary<string, string> parameters)
+        {
+        }
+
+        /// <summary>
+        /// Makes the zone of the kind a zone element names and reads it.
+        /// </summary>
+        public static Zone ReadXml(XmlElement zoneElement, Sign sign)
+        {
+            string zoneType = zoneElement["type"] == null ? "" : zoneElement["type"].InnerText;
+
+            Zone zone = CreateZone(zoneType);
+            zone._zoneType = zoneType;
+
+            foreach (XmlNode node in zoneElement.ChildNodes)
+            {
+                XmlElement element = node as XmlElement;
+                if (element == null)
+                    continue;
+
+                string value = element.InnerText;
+                switch (element.Name)
+                {
+                    case "name": zone._name = value; break;
+                    case "x": zone._x = Int32.Parse(value, CultureInfo.InvariantCulture); break;
+                    case "y": zone._y = Int32.Parse(value, CultureInfo.InvariantCulture); break;
+                    case "width": zone._width = Int32.Parse(value, CultureInfo.InvariantCulture); break;
+                    case "height": zone._height = Int32.Parse(value, CultureInfo.InvariantCulture); break;
+                    case "id": zone._zoneID = value; break;
+                    case "zoomValue": zone.ZoomValue = Double.Parse(value, CultureInfo.InvariantCulture); break;
+                    case "horizontalOffset": zone.HorizontalOffset = Double.Parse(value, CultureInfo.InvariantCulture); break;
+                    case "verticalOffset": zone.VerticalOffset = Double.Parse(value, CultureInfo.InvariantCulture); break;
+                    case "zoneSpecificParameters":
+                        Dictionary<string, string> parameters = new Dictionary<string, string>();
+                        foreach (XmlNode parameterNode in element.ChildNodes)
+                        {
+                            if (parameterNode is XmlElement)
+                                parameters[parameterNode.Name] = parameterNode.InnerText;
+                        }
+                        zone.ReadZoneSpecificParameters(parameters);
+                        break;
+                    case "playlist":
+                        zone._playlist = ZonePlaylist.ReadXml(element, zone, sign);
+                        break;
+                }
+            }
+
+            return zone;
+        }
+
+        /// <summary>
+        /// The value of a zone setting as read, or the default when the file leaves it out.
+        /// </summary>
+        protected static string ReadString(Dictionary<string, string> parameters, string name, string defaultValue)
+        {
+            string value;
+            return parameters.TryGetValue(name, out value) ? value : defaultValue;
+        }
+
+        protected static int ReadInt(Dictionary<string, string> parameters, string name, int defaultValue)
+        {
+            string value;
+            return parameters.TryGetValue(name, out value) ? Int32.Parse(value, CultureInfo.InvariantCulture) : defaultValue;
+        }
+
+        protected static bool ReadBool(Dictionary<string, string> parameters, string name, bool defaultValue)
+        {
+            string value;
+            return parameters.TryGetValue(name, out value) ? Boolean.Parse(value) : defaultValue;
+        }
+
+        protected static object ReadEnum(Dictionary<string, string> parameters, string name, Type enumType, object defaultValue)
+        {
+            string value;
+            return parameters.TryGetValue(name, out value) ? Enum.Parse(enumType, value) : defaultValue;
+        }
+
+        private static Zone CreateZone(string zoneType)
+        {
+            switch (zoneType)
+            {
+                case "VideoOrImages": return new VideoOrImagesZone();
+                case "VideoOnly": return new VideoZone();
+                case "Images": return new ImageZone();
+                case "AudioOnly": return new AudioZone();
+                case "EnhancedAudio": return new EnhancedAudioZone();
+                case "BackgroundImage": return new BackgroundImageZone(null, 0, 0, 0, 0, zoneType, null);
+                default: return new Zone();
+            }
+        }
+
+        #endregion
 
         #region Copy/Clone
 

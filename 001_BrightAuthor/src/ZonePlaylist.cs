@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Xml;
 
 namespace BrightAuthor
 {
@@ -52,6 +54,90 @@ namespace BrightAuthor
             IsEqualInteractive(zonePlaylist, ref isEqual);
             return isEqual;
         }
+
+        #region Presentation file
+
+        /// <summary>
+        /// Writes the playlist element: name, kind and the items in order; the interactive files
+        /// write the states and events of an interactive playlist.
+        /// </summary>
+        public void WriteToXml(XmlTextWriter writer, bool publish, Sign sign)
+        {
+            writer.WriteStartElement("playlist");
+            writer.WriteElementString("name", Name);
+            writer.WriteElementString("type", IsInteractive ? "interactive" : "non-interactive");
+
+            writer.WriteStartElement("items");
+            foreach (PlaylistItem playlistItem in Items)
+            {
+                WriteItemXml(writer, publish, sign, playlistItem);
+            }
+            writer.WriteEndElement(); // items
+
+            WriteInteractiveXml(writer, publish, sign);
+
+            writer.WriteEndElement(); // playlist
+        }
+
+        private static void WriteItemXml(XmlTextWriter writer, bool publish, Sign sign, PlaylistItem playlistItem)
+        {
+            playlistItem.WriteToXml(writer, publish);
+        }
+
+        /// <summary>
+        /// Lets the interactive files write the states and events of the playlist.
+        /// </summary>
+        partial void WriteInteractiveXml(XmlTextWriter writer, bool publish, Sign sign);
+
+        /// <summary>
+        /// Lets the interactive files read an element of the playlist that they wrote.
+        /// </summary>
+        partial void ReadInteractiveXml(XmlElement element, Zone zone, Sign sign);
+
+        /// <summary>
+        /// Reads a playlist element. Items of a kind that cannot be read are left out.
+        /// </summary>
+        public static ZonePlaylist ReadXml(XmlElement playlistElement, Zone zone, Sign sign)
+        {
+            XmlElement nameElement = playlistElement["name"];
+            ZonePlaylist zonePlaylist = new ZonePlaylist(nameElement == null ? "" : nameElement.InnerText);
+
+            foreach (XmlNode node in playlistElement.ChildNodes)
+            {
+                XmlElement element = node as XmlElement;
+                if (element == null)
+                    continue;
+
+                switch (element.Name)
+                {
+                    case "name":
+                        break;
+                    case "type":
+                        zonePlaylist.IsInteractive = element.InnerText == "interactive";
+                        break;
+                    case "items":
+                        foreach (XmlNode itemNode in element.ChildNodes)
+                        {
+                            if (!(itemNode is XmlElement))
+                                continue;
+
+                            XmlNodeReader reader = new XmlNodeReader(itemNode);
+                            reader.Read();
+                            PlaylistItem playlistItem = PlaylistItem.ReadXml(reader, zone);
+                            if (playlistItem != null)
+                                zonePlaylist.Items.Add(playlistItem);
+                        }
+                        break;
+                    default:
+                        zonePlaylist.ReadInteractiveXml(element, zone, sign);
+                        break;
+                }
+            }
+
+            return zonePlaylist;
+        }
+
+        #endregion
 
         public override int GetHashCode()
         {
