@@ -15,7 +15,7 @@ namespace NetworkTest
     class NetworkTestManager
     {
         private readonly BackgroundWorker worker;
-        private static string BrightAuthorCompatibilityURL = @"http://bsnm.s3.amazonaws.com/public/BrightAuthorCompatibility.xml";
+        private static string BrightAuthorCompatibilityURL = Settings.Default.CompatibilityURL;
         private bool Busy;
         
         protected MainWindow TestWindow
@@ -111,14 +111,14 @@ namespace NetworkTest
 
             Test test = new Test("PingTestTimeServer");
             StartTest(test);
-            PingTest("time.fenmetecnetwork.com", ref test);
+            PingTest(Settings.Default.TimeServerAddress, ref test);
             CompleteTest(test);
 
             if (test.Passed)  // Ping time server succeeded so we can run the NTP test
             {
                 test = new Test("NTPTestTimeServer");
                 StartTest(test);
-                NtpTest("time.fenmetecnetwork.com", ref test);
+                NtpTest(Settings.Default.TimeServerAddress, ref test);
                 CompleteTest(test);
             }
             else
@@ -126,7 +126,7 @@ namespace NetworkTest
 
             test = new Test("PingTestALROVIKServices");
             StartTest(test);
-            PingTest("services.fenmetecnetwork.com", ref test);
+            PingTest(Settings.Default.ServicesServerAddress, ref test);
             CompleteTest(test);
 
             if (test.Passed)  // Ping services server succeeded so we can run the Network Diagnostics test
@@ -138,13 +138,13 @@ namespace NetworkTest
                 
                 test = new Test("ALROVIKServiceTest");
                 StartTest(test);
-                TestWebResponse("http", "services.fenmetecnetwork.com", 80,
+                TestWebResponse("http", Settings.Default.ServicesServerAddress, 80,
                     "/bs/networkdiagnostic.ashx", ref test);
                 CompleteTest(test);
 
                 test = new Test("ALROVIKStorageTest");
                 StartTest(test);
-                TestWebResponse("http", "bsnm.s3.amazonaws.com", 80,
+                TestWebResponse("http", Settings.Default.StorageServerAddress, 80,
                     "/public/BrightAuthorCompatibility.xml", ref test);
                 CompleteTest(test);
                 // Check local block of V5 upload service ports
@@ -152,7 +152,7 @@ namespace NetworkTest
                 {
                     test = new Test("UploadServiceTest", " " + port.ToString());
                     StartTest(test);
-                    TestWebResponse("http", "fileservices.fenmetecnetwork.com",
+                    TestWebResponse("http", Settings.Default.FileServicesServerAddress,
                         port, "UploadFileService.svc", ref test);
                     CompleteTest(test);
                 }
@@ -257,7 +257,7 @@ namespace NetworkTest
             else
                 this.OutputLine(Test.LocalizedString("SkippingLocalTests"));
 
-            this.OutputLine(Test.LocalizedString("CompletedExternalTestHeader"));
+            this.OutputLine(Test.LocalizedString("CompletedLocalTestHeader"));
         }
 
         private void LocalNetworkTestsCompleted(object sender, RunWorkerCompletedEventArgs e)
