@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Windows.Media;
 using System.Windows.Controls;
+using BrightAuthor.Preview;
 
 namespace BrightAuthor
 {

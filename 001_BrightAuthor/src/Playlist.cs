@@ -49,6 +49,26 @@ namespace BrightAuthor
             Items.Add(playlistItem);
         }
 
+        /// <summary>
+        /// Inserts the items in order before the item at index; an index outside the list
+        /// appends them.
+        /// </summary>
+        public void InsertPlaylistItems(IEnumerable<PlaylistItem> playlistItems, int index)
+        {
+            if (index < 0 || index > Items.Count)
+                index = Items.Count;
+
+            foreach (PlaylistItem playlistItem in new List<PlaylistItem>(playlistItems))
+            {
+                Items.Insert(index++, playlistItem);
+            }
+        }
+
+        public virtual bool IsEmpty()
+        {
+            return Items.Count == 0;
+        }
+
         public void RemovePlaylistItems(IEnumerable<PlaylistItem> playlistItems)
         {
             foreach (PlaylistItem playlistItem in new List<PlaylistItem>(playlistItems))

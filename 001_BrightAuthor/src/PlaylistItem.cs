@@ -217,6 +217,22 @@ namespace BrightAuthor
             }
         }
 
+        /// <summary>
+        /// Names of the live data feeds the item reads.
+        /// </summary>
+        public virtual List<string> GetLiveDataFeedsInUse()
+        {
+            return new List<string>();
+        }
+
+        /// <summary>
+        /// Name of the HTML site the item shows, or null.
+        /// </summary>
+        public virtual string GetHTMLSiteInUse()
+        {
+            return null;
+        }
+
         #region Media files
 
         public virtual void FindBrokenMediaLinks(List<object> brokenLinks)

@@ -82,7 +82,7 @@ namespace BrightAuthor
             Saturation = saturation;
             Hue = hue;
             ZOrderFront = zOrderFront;
-            IsMosaic = isMosaic;
+            Mosaic = isMosaic;
             MaxResolution = maxResolution;
         }
 
@@ -98,7 +98,7 @@ namespace BrightAuthor
         public string Saturation { get; set; }
         public string Hue { get; set; }
         public bool ZOrderFront { get; set; }
-        public bool IsMosaic { get; set; }
+        public bool Mosaic { get; set; }
         public MosaicDecoder.MaxContentResolution MaxResolution { get; set; }
 
         public override object Clone()
@@ -117,7 +117,7 @@ namespace BrightAuthor
             zone.Saturation = Saturation;
             zone.Hue = Hue;
             zone.ZOrderFront = ZOrderFront;
-            zone.IsMosaic = IsMosaic;
+            zone.Mosaic = Mosaic;
             zone.MaxResolution = MaxResolution;
             return CopyAudioZone(zone);
         }
@@ -131,7 +131,7 @@ namespace BrightAuthor
             if (zone.ViewMode != ViewMode || zone.InitialVideoVolume != InitialVideoVolume ||
                 zone.LiveVideoInput != LiveVideoInput || zone.LiveVideoStandard != LiveVideoStandard ||
                 zone.Brightness != Brightness || zone.Contrast != Contrast || zone.Saturation != Saturation ||
-                zone.Hue != Hue || zone.ZOrderFront != ZOrderFront || zone.IsMosaic != IsMosaic ||
+                zone.Hue != Hue || zone.ZOrderFront != ZOrderFront || zone.Mosaic != Mosaic ||
                 zone.MaxResolution != MaxResolution)
             {
                 return false;
@@ -152,7 +152,7 @@ namespace BrightAuthor
             writer.WriteElementString("saturation", Saturation);
             writer.WriteElementString("hue", Hue);
             writer.WriteElementString("zOrderFront", ZOrderFront.ToString());
-            writer.WriteElementString("isMosaic", IsMosaic.ToString());
+            writer.WriteElementString("isMosaic", Mosaic.ToString());
             writer.WriteElementString("maxContentResolution", MaxResolution.ToString());
         }
 
@@ -168,7 +168,7 @@ namespace BrightAuthor
             Saturation = ReadString(parameters, "saturation", Saturation);
             Hue = ReadString(parameters, "hue", Hue);
             ZOrderFront = ReadBool(parameters, "zOrderFront", ZOrderFront);
-            IsMosaic = ReadBool(parameters, "isMosaic", IsMosaic);
+            Mosaic = ReadBool(parameters, "isMosaic", Mosaic);
             MaxResolution = (MosaicDecoder.MaxContentResolution)ReadEnum(parameters, "maxContentResolution", typeof(MosaicDecoder.MaxContentResolution), MaxResolution);
         }
 

@@ -16,6 +16,37 @@ namespace BrightAuthor
 
         public bool IsInteractive { get; set; }
 
+        public override bool IsEmpty()
+        {
+            bool isEmpty = base.IsEmpty();
+            IsEmptyInteractive(ref isEmpty);
+            return isEmpty;
+        }
+
+        /// <summary>
+        /// Makes the playlist interactive; the interactive files turn the items into states.
+        /// </summary>
+        public void ConvertToInteractive()
+        {
+            IsInteractive = true;
+            ConvertItemsToStates();
+        }
+
+        /// <summary>
+        /// Makes the playlist a plain list again. Its states and events are not kept, so it
+        /// starts empty.
+        /// </summary>
+        public void ConvertToNonInteractive()
+        {
+            ClearStates();
+            Items.Clear();
+            IsInteractive = false;
+        }
+
+        partial void IsEmptyInteractive(ref bool isEmpty);
+        partial void ConvertItemsToStates();
+        partial void ClearStates();
+
         /// <summary>
         /// A copy with clones of the items, so editing it leaves this playlist as it is.
         /// </summary>
