@@ -334,6 +334,18 @@ namespace BrightAuthor
             return _instance;
         }
 
+        private void MenuItemExit_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+
+        private void MenuItemAbout_Click(object sender, RoutedEventArgs e)
+        {
+            AboutBrightAuthorDlg dlg = new AboutBrightAuthorDlg();
+            dlg.Owner = this;
+            dlg.ShowDialog();
+        }
+
         /// <summary>
         /// Holds a display label and an untyped object. Whoever reads Item must cast it to the type
         /// that was stored.
