@@ -1,0 +1,613 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+using System.Xml;
+
+namespace BrightAuthor
+{
+    /// <summary>
+    /// Shared helpers: localized strings, file-type checks, directories remembered per category,
+    /// dialog placement and visual tree searches. Other parts add members in
+    /// BrightAuthorUtils.&lt;part&gt;.cs.
+    /// </summary>
+    public static partial class BrightAuthorUtils
+    {
+        public enum DirectoryCategories
+        {
+            AllFiles,
+            Audio,
+            CSV,
+            Downloads,
+            Firmware,
+            Fonts,
+            HTML,
+            Image,
+            ImportCommandFiles,
+            LiveDataFeed,
+            Media,
+            PluginScriptsAutoruns,
+            Presentations,
+            PresentationsExport,
+            PresentationsLocalStorage,
+            PresentationsSFN,
+            RFChannelScan,
+            ReplacementMedia,
+            Video,
+            VideoWalls,
+            VideoWallsLocalStorage,
+            VideoWallsSFN,
+            XModemFiles
+        }
+
+        public enum PresentationOpenStatus
+        {
+            NoError,
+            FileNotFound,
+            InvalidFile,
+            NewerVersion
+        }
+
+        #region Localized strings
+
+        private const string StringTableResourceName = "BrightAuthor.Strings.xml";
+        private static Dictionary<string, string> _localizedStrings;
+
+        private static Dictionary<string, string> LocalizedStrings
+        {
+            get
+            {
+                if (_localizedStrings == null)
+                {
+                    Dictionary<string, string> strings = new Dictionary<string, string>();
+                    using (Stream stream = typeof(BrightAuthorUtils).Assembly.GetManifestResourceStream(StringTableResourceName))
+                    {
+                        if (stream != null)
+                        {
+                            XmlDocument doc = new XmlDocument();
+                            doc.Load(stream);
+                            foreach (XmlElement element in doc.DocumentElement.ChildNodes.OfType<XmlElement>())
+                            {
+                                strings[element.GetAttribute("key")] = element.InnerText;
+                            }
+                        }
+                    }
+                    _localizedStrings = strings;
+                }
+                return _localizedStrings;
+            }
+        }
+
+        /// <summary>
+        /// The English text of key from the string table shipped in the program; the key itself when
+        /// the table has no entry for it.
+        /// </summary>
+        public static string GetLocalizedString(string key)
+        {
+            string value;
+            return TryGetLocalizedString(key, out value) ? value : key;
+        }
+
+        /// <summary>
+        /// The text of key, or null when the table has none.
+        /// </summary>
+        public static string TryGetLocalizedString(string key)
+        {
+            string value;
+            return TryGetLocalizedString(key, out value) ? value : null;
+        }
+
+        private static bool TryGetLocalizedString(string key, out string value)
+        {
+            value = null;
+            return key != null && LocalizedStrings.TryGetValue(key, out value);
+        }
+
+        /// <summary>
+        /// For labels that arrive already worded (from a server): the table's text when the label is
+        /// a key, else the label as it is.
+        /// </summary>
+        public static string GetExistingLocalizedString(string label)
+        {
+            return TryGetLocalizedString(label) ?? label ?? string.Empty;
+        }
+
+        #endregion
+
+        #region File types
+
+        private static readonly string[] _imageExtensions = { ".bmp", ".jpg", ".jpeg", ".png", ".gif" };
+        private static readonly string[] _videoExtensions = { ".mpg", ".mpeg", ".vob", ".ts", ".m2ts", ".mp4", ".mov", ".m4v", ".mkv", ".wmv" };
+        private static readonly string[] _audioExtensions = { ".mp3", ".wav", ".m4a", ".aac", ".ac3", ".mp2", ".flac", ".ogg" };
+        private static readonly string[] _textExtensions = { ".txt" };
+
+        private static bool HasExtension(string path, string[] extensions)
+        {
+            if (string.IsNullOrEmpty(path)) return false;
+            string candidate = path;
+            // URLs may carry a query string after the file name
+            int query = candidate.IndexOf('?');
+            if (query >= 0 && candidate.Contains("://")) candidate = candidate.Substring(0, query);
+            string extension;
+            try
+            {
+                extension = Path.GetExtension(candidate);
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
+            return Array.IndexOf(extensions, extension.ToLowerInvariant()) >= 0;
+        }
+
+        public static bool IsImageFile(string path)
+        {
+            return HasExtension(path, _imageExtensions);
+        }
+
+        public static bool IsVideoFile(string path)
+        {
+            return HasExtension(path, _videoExtensions);
+        }
+
+        public static bool IsAudioFile(string path)
+        {
+            return HasExtension(path, _audioExtensions);
+        }
+
+        public static bool IsTextFile(string path)
+        {
+            return HasExtension(path, _textExtensions);
+        }
+
+        /// <summary>
+        /// A data feed read from the player's own storage rather than from a server.
+        /// </summary>
+        public static bool IsLocalDataFeed(string url)
+        {
+            if (string.IsNullOrEmpty(url)) return false;
+            return url.StartsWith("file:", StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// True when text holds a user variable reference, written $$name$$.
+        /// </summary>
+        public static bool StringIncludesUserVariable(string text)
+        {
+            return !string.IsNullOrEmpty(text) && Regex.IsMatch(text, @"\$\$[^$]+\$\$");
+        }
+
+        /// <summary>
+        /// name.ext with suffix "_1" gives name_1.ext; an empty suffix leaves the name as it is.
+        /// </summary>
+        public static string AppendSuffixToFileName(string fileName, string suffix)
+        {
+            if (string.IsNullOrEmpty(suffix) || string.IsNullOrEmpty(fileName)) return fileName;
+            string extension = Path.GetExtension(fileName);
+            return fileName.Substring(0, fileName.Length - extension.Length) + suffix + extension;
+        }
+
+        /// <summary>
+        /// Keeps the root and the end of a path within maxLength characters, dropping the middle
+        /// folders: C:\...\folder\file.ext.
+        /// </summary>
+        public static string GetShortenedFileName(string path, int maxLength)
+        {
+            if (string.IsNullOrEmpty(path) || path.Length <= maxLength) return path;
+
+            const string ellipsis = "...";
+            string root = Path.GetPathRoot(path) ?? string.Empty;
+            string rest = path.Substring(root.Length);
+            string[] parts = rest.Split(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+
+            string tail = parts[parts.Length - 1];
+            for (int i = parts.Length - 2; i >= 0; i--)
+            {
+                string candidate = parts[i] + Path.DirectorySeparatorChar + tail;
+                if (root.Length + ellipsis.Length + 1 + candidate.Length > maxLength) break;
+                tail = candidate;
+            }
+
+            string shortened = root + ellipsis + Path.DirectorySeparatorChar + tail;
+            if (shortened.Length <= maxLength) return shortened;
+            // the file name alone is too long: keep its end
+            return ellipsis + path.Substring(path.Length - Math.Max(0, maxLength - ellipsis.Length));
+        }
+
+        public static string GetSHA1Hash(string pathName)
+        {
+            using (FileStream stream = new FileStream(pathName, FileMode.Open, FileAccess.Read, FileShare.Read))
+            using (SHA1 sha1 = SHA1.Create())
+            {
+                byte[] hash = sha1.ComputeHash(stream);
+                StringBuilder sb = new StringBuilder(hash.Length * 2);
+                foreach (byte b in hash)
+                {
+                    sb.Append(b.ToString("x2"));
+                }
+                return sb.ToString();
+            }
+        }
+
+        /// <summary>
+        /// "major.minor.build" as one number, major in the high bits: 6.8.33 gives 395297.
+        /// </summary>
+        public static int CalculateAutorunVersion(string version)
+        {
+            if (string.IsNullOrEmpty(version)) return 0;
+            string[] parts = version.Split('.');
+            int result = 0;
+            for (int i = 0; i < 3; i++)
+            {
+                int value = 0;
+                if (i < parts.Length)
+                {
+                    Match m = Regex.Match(parts[i], @"^\d+");
+                    if (m.Success) value = int.Parse(m.Value, CultureInfo.InvariantCulture);
+                }
+                result = (result << 8) + (i == 0 ? value : Math.Min(value, 255));
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The firmware version in an update file named for family (family-version-*.bsfw); empty
+        /// when the file is not an update for that family.
+        /// </summary>
+        public static string ValidateUpgradeFile(string family, string filePath)
+        {
+            if (string.IsNullOrEmpty(filePath) || !File.Exists(filePath)) return string.Empty;
+            string fileName = Path.GetFileNameWithoutExtension(filePath);
+            Match m = Regex.Match(fileName, "^" + Regex.Escape(family) + @"[-_ ]?(\d+\.\d+\.\d+(\.\d+)?)", RegexOptions.IgnoreCase);
+            return m.Success ? m.Groups[1].Value : string.Empty;
+        }
+
+        #endregion
+
+        #region Directories per category
+
+        private static readonly Dictionary<DirectoryCategories, string> _directories = new Dictionary<DirectoryCategories, string>();
+
+        public static void SetDirectory(DirectoryCategories category, string directory)
+        {
+            if (string.IsNullOrEmpty(directory)) return;
+            _directories[category] = directory;
+        }
+
+        /// <summary>
+        /// The directory last used for category; else the one last used for any media; else the
+        /// user's documents folder.
+        /// </summary>
+        public static string RetrieveDirectory(DirectoryCategories category)
+        {
+            string directory;
+            if (_directories.TryGetValue(category, out directory) && Directory.Exists(directory)) return directory;
+            if (_directories.TryGetValue(DirectoryCategories.AllFiles, out directory) && Directory.Exists(directory)) return directory;
+            return Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+        }
+
+        /// <summary>
+        /// The folder of filePath when it exists, else defaultDirectory.
+        /// </summary>
+        public static string FindInitialDirectory(string filePath, string defaultDirectory)
+        {
+            if (!string.IsNullOrEmpty(filePath))
+            {
+                try
+                {
+                    string directory = Directory.Exists(filePath) ? filePath : Path.GetDirectoryName(filePath);
+                    if (!string.IsNullOrEmpty(directory) && Directory.Exists(directory)) return directory;
+                }
+                catch (ArgumentException)
+                {
+                }
+            }
+            return defaultDirectory;
+        }
+
+        /// <summary>
+        /// A new empty folder under the system temporary folder.
+        /// </summary>
+        public static string CreateTmpFolder()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "BrightAuthor", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        /// <summary>
+        /// The path of fileName as an earlier installed version of the program kept it (a sibling
+        /// version folder of the current local application data folder, newest first); empty when
+        /// there is none.
+        /// </summary>
+        public static string GetPriorFileVersion(string fileName)
+        {
+            try
+            {
+                DirectoryInfo current = new DirectoryInfo(System.Windows.Forms.Application.LocalUserAppDataPath);
+                if (current.Parent == null || !current.Parent.Exists) return string.Empty;
+
+                DirectoryInfo[] versions = current.Parent.GetDirectories();
+                Array.Sort(versions, (a, b) => CompareVersionNames(b.Name, a.Name));
+                foreach (DirectoryInfo version in versions)
+                {
+                    if (version.FullName == current.FullName) continue;
+                    string candidate = Path.Combine(version.FullName, fileName);
+                    if (File.Exists(candidate)) return candidate;
+                }
+            }
+            catch (Exception)
+            {
+            }
+            return string.Empty;
+        }
+
+        private static int CompareVersionNames(string a, string b)
+        {
+            Version va, vb;
+            if (Version.TryParse(a, out va) && Version.TryParse(b, out vb)) return va.CompareTo(vb);
+            return string.CompareOrdinal(a, b);
+        }
+
+        #endregion
+
+        #region Media checks
+
+        /// <summary>
+        /// Largest image the players decode, and largest the graphics plane shows without the video
+        /// player.
+        /// </summary>
+        private const int MaxImagePixels = 3840 * 2160;
+        private const int MaxGraphicsWidth = 1920;
+        private const int MaxGraphicsHeight = 1080;
+
+        /// <summary>
+        /// Size in bytes of the decoded image (width x height x 4), the unit the image buffer is
+        /// counted in; 0 when the file can't be read.
+        /// </summary>
+        public static int GetImageFileSize(string filePath)
+        {
+            int width, height;
+            if (!GetImageDimensions(filePath, out width, out height)) return 0;
+            return width * height * 4;
+        }
+
+        private static bool GetImageDimensions(string filePath, out int width, out int height)
+        {
+            width = height = 0;
+            if (string.IsNullOrEmpty(filePath) || !File.Exists(filePath)) return false;
+            try
+            {
+                using (FileStream stream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    BitmapDecoder decoder = BitmapDecoder.Create(stream, BitmapCreateOptions.DelayCreation, BitmapCacheOption.None);
+                    width = decoder.Frames[0].PixelWidth;
+                    height = decoder.Frames[0].PixelHeight;
+                    return true;
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Checks an image for a playlist. A file that can't be read fails (errorFound set); an image
+        /// larger than the graphics plane is taken only where the video player may show it
+        /// (videoPlayerAllowed), which sets videoPlayerRequired.
+        /// </summary>
+        public static bool ImageLegal(string filePath, out bool errorFound, out string errorMessage, out bool replacedWithReconciledItem,
+            out string fileBestAlternative, bool videoPlayerAllowed, out bool videoPlayerRequired)
+        {
+            errorFound = false;
+            errorMessage = string.Empty;
+            replacedWithReconciledItem = false;
+            fileBestAlternative = filePath;
+            videoPlayerRequired = false;
+
+            if (!File.Exists(filePath))
+            {
+                errorFound = true;
+                errorMessage = GetLocalizedString("FileNotFound") + " " + filePath;
+                return false;
+            }
+
+            int width, height;
+            if (!GetImageDimensions(filePath, out width, out height))
+            {
+                errorFound = true;
+                errorMessage = string.Format(GetLocalizedString("ErrorReadingFile"), filePath);
+                return false;
+            }
+
+            if ((long)width * height > MaxImagePixels)
+            {
+                errorFound = true;
+                errorMessage = GetLocalizedString("FileTooLarge") + " " + filePath;
+                return false;
+            }
+
+            if (width > MaxGraphicsWidth || height > MaxGraphicsHeight)
+            {
+                if (!videoPlayerAllowed)
+                {
+                    errorFound = true;
+                    errorMessage = GetLocalizedString("FileTooLarge") + " " + filePath;
+                    return false;
+                }
+                videoPlayerRequired = true;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Null when the image may be used as a background, else the reason.
+        /// </summary>
+        public static string ImageSizePermitted(string filePath)
+        {
+            int width, height;
+            if (!GetImageDimensions(filePath, out width, out height)) return string.Format(GetLocalizedString("ErrorReadingFile"), filePath);
+            if (width > MaxGraphicsWidth || height > MaxGraphicsHeight) return GetLocalizedString("FileTooLarge");
+            return null;
+        }
+
+        public static bool AudioLegal(string filePath, out bool showError, out string errorMessage)
+        {
+            showError = false;
+            errorMessage = string.Empty;
+            if (!File.Exists(filePath))
+            {
+                showError = true;
+                errorMessage = GetLocalizedString("FileNotFound") + " " + filePath;
+                return false;
+            }
+            if (!IsAudioFile(filePath))
+            {
+                showError = true;
+                errorMessage = string.Format(GetLocalizedString("PlayFileInvalidFileType"), Path.GetFileName(filePath));
+                return false;
+            }
+            return true;
+        }
+
+        #endregion
+
+        #region Modes
+
+        private static readonly string[] _viewModes = { "Scale to Fill", "Letterboxed and Centered", "Fill Screen and Centered" };
+        private static readonly string[] _imageModes = { "Center Image", "Scale to Fit", "Scale to Fill and Crop", "Scale to Fill" };
+
+        public static int GetViewModeValue(string viewMode)
+        {
+            return Math.Max(0, Array.IndexOf(_viewModes, viewMode));
+        }
+
+        public static string GetViewModeSpec(int viewMode)
+        {
+            return viewMode >= 0 && viewMode < _viewModes.Length ? _viewModes[viewMode] : _viewModes[0];
+        }
+
+        public static int GetImageModeValue(string imageMode)
+        {
+            return Math.Max(0, Array.IndexOf(_imageModes, imageMode));
+        }
+
+        public static string GetImageModeSpec(int imageMode)
+        {
+            return imageMode >= 0 && imageMode < _imageModes.Length ? _imageModes[imageMode] : _imageModes[0];
+        }
+
+        #endregion
+
+        #region UI helpers
+
+        public static bool IsDeleteKey(Key key)
+        {
+            return key == Key.Delete || key == Key.Back;
+        }
+
+        /// <summary>
+        /// The window's place and size, as the settings keep it.
+        /// </summary>
+        public static System.Drawing.Rectangle GetDialogPositionAndSize(Window window)
+        {
+            if (window == null) return System.Drawing.Rectangle.Empty;
+            return new System.Drawing.Rectangle((int)window.Left, (int)window.Top, (int)window.ActualWidth, (int)window.ActualHeight);
+        }
+
+        /// <summary>
+        /// The nearest ancestor of child whose type is named typeName.
+        /// </summary>
+        public static UIElement GetParentElementFromChildElement(DependencyObject child, string typeName)
+        {
+            DependencyObject current = child;
+            while (current != null)
+            {
+                current = GetParent(current);
+                if (current is UIElement && current.GetType().Name == typeName) return (UIElement)current;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The nearest ancestor of child whose type is named typeName and whose Name is name.
+        /// </summary>
+        public static FrameworkElement GetNamedParentElementFromChildElement(DependencyObject child, string typeName, string name)
+        {
+            DependencyObject current = child;
+            while (current != null)
+            {
+                current = GetParent(current);
+                FrameworkElement fe = current as FrameworkElement;
+                if (fe != null && fe.GetType().Name == typeName && fe.Name == name) return fe;
+            }
+            return null;
+        }
+
+        private static DependencyObject GetParent(DependencyObject element)
+        {
+            if (element is Visual || element is System.Windows.Media.Media3D.Visual3D)
+            {
+                DependencyObject parent = VisualTreeHelper.GetParent(element);
+                if (parent != null) return parent;
+            }
+            FrameworkContentElement fce = element as FrameworkContentElement;
+            if (fce != null) return fce.Parent;
+            FrameworkElement fe = element as FrameworkElement;
+            return fe != null ? fe.Parent : null;
+        }
+
+        /// <summary>
+        /// The first element under parent (depth first) whose type is named typeName and whose Name
+        /// is name.
+        /// </summary>
+        public static FrameworkElement FindFrameworkElement(DependencyObject parent, string typeName, string name)
+        {
+            if (parent == null) return null;
+            int count = VisualTreeHelper.GetChildrenCount(parent);
+            for (int i = 0; i < count; i++)
+            {
+                DependencyObject child = VisualTreeHelper.GetChild(parent, i);
+                FrameworkElement fe = child as FrameworkElement;
+                if (fe != null && fe.GetType().Name == typeName && fe.Name == name) return fe;
+                FrameworkElement found = FindFrameworkElement(child, typeName, name);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct Win32Point
+        {
+            public int X;
+            public int Y;
+        }
+
+        [DllImport("user32.dll")]
+        private static extern bool GetCursorPos(ref Win32Point pt);
+
+        /// <summary>
+        /// The mouse position relative to relativeTo, read from the system cursor: Mouse.GetPosition
+        /// is not updated while a drag and drop runs.
+        /// </summary>
+        public static Point CorrectGetPosition(Visual relativeTo)
+        {
+            Win32Point w32Mouse = new Win32Point();
+            GetCursorPos(ref w32Mouse);
+            return relativeTo.PointFromScreen(new Point(w32Mouse.X, w32Mouse.Y));
+        }
+
+        #endregion
+    }
+}
