@@ -7,5 +7,6 @@ namespace BrightAuthor
     /// </summary>
     public partial class App : Application
     {
+        public static BATraceListener myTraceListener = new BATraceListener();
     }
 }
