@@ -324,6 +324,80 @@ namespace BrightAuthor
         {
             _instance = this;
             InitializeComponent();
+            BindCommands();
+        }
+
+        /// <summary>
+        /// One binding for each command of the menus. The built-in WPF commands are named in full:
+        /// inside this namespace ApplicationCommands is the program's own class.
+        /// </summary>
+        private void BindCommands()
+        {
+            Bind(System.Windows.Input.ApplicationCommands.New, NewCommand_Executed);
+            Bind(System.Windows.Input.ApplicationCommands.Open, OpenCommand_Executed);
+            Bind(System.Windows.Input.ApplicationCommands.Save, SaveCommand_Executed);
+            Bind(System.Windows.Input.ApplicationCommands.SaveAs, SaveAsCommand_Executed);
+            Bind(System.Windows.Input.ApplicationCommands.Close, CloseCommand_Executed);
+            Bind(System.Windows.Input.ApplicationCommands.Undo, UndoCommand_Executed);
+            Bind(ApplicationCommands.EditUndo, UndoCommand_Executed);
+            Bind(ApplicationCommands.ExportStates, ExportStatesCommand_Executed);
+            Bind(ApplicationCommands.ImportStates, ImportStatesCommand_Executed);
+            Bind(ApplicationCommands.EditPreferences, EditPreferencesCommand_Executed);
+            Bind(ApplicationCommands.EditPlaylistItem, EditPlaylistItemCommand_Executed);
+            Bind(ApplicationCommands.NewDynamicPlaylist, NewDynamicPlaylistCommand_Executed);
+            Bind(ApplicationCommands.OpenDynamicPlaylist, OpenDynamicPlaylistCommand_Executed);
+            Bind(ApplicationCommands.NewTaggedPlaylist, NewTaggedPlaylistCommand_Executed);
+            Bind(ApplicationCommands.OpenTaggedPlaylist, OpenTaggedPlaylistCommand_Executed);
+            Bind(ApplicationCommands.NewLiveDataFeed, NewLiveDataFeedCommand_Executed);
+            Bind(ApplicationCommands.OpenLiveDataFeed, OpenLiveDataFeedCommand_Executed);
+            Bind(ApplicationCommands.NewVideoWall, NewVideoWallCommand_Executed);
+            Bind(ApplicationCommands.OpenVideoWall, OpenVideoWallCommand_Executed);
+            Bind(ApplicationCommands.ExportPresentation, ExportPresentationCommand_Executed);
+            Bind(ApplicationCommands.ExportVideoWall, ExportVideoWallCommand_Executed);
+            Bind(ApplicationCommands.ReplaceMediaFiles, ReplaceMediaFilesCommand_Executed);
+            Bind(ApplicationCommands.ImportUserVariables, ImportUserVariablesCommand_Executed);
+            Bind(ApplicationCommands.ExportUserVariables, ExportUserVariablesCommand_Executed);
+            Bind(ApplicationCommands.PresentationProperties, PresentationPropertiesCommand_Executed);
+            Bind(ApplicationCommands.VideoWallProperties, VideoWallPropertiesCommand_Executed);
+            Bind(ApplicationCommands.PreviewPresentation, PreviewPresentationCommand_Executed);
+            Bind(ApplicationCommands.ViewPresentationTree, ViewPresentationTreeCommand_Executed);
+            Bind(ApplicationCommands.ExpandPresentationTree, ExpandPresentationTreeCommand_Executed);
+            Bind(ApplicationCommands.CollapsePresentationTree, CollapsePresentationTreeCommand_Executed);
+            Bind(ApplicationCommands.SearchPresentationTreeFwd, SearchPresentationTreeFwdCommand_Executed);
+            Bind(ApplicationCommands.SearchPresentationTreeRev, SearchPresentationTreeRevCommand_Executed);
+        }
+
+        private void Bind(ICommand command, ExecutedRoutedEventHandler executed)
+        {
+            CommandBindings.Add(new CommandBinding(command, executed));
+        }
+
+        private void UndoCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+        }
+
+        private void EditPreferencesCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+        }
+
+        private void ViewPresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+        }
+
+        private void ExpandPresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+        }
+
+        private void CollapsePresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+        }
+
+        private void SearchPresentationTreeFwdCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+        }
+
+        private void SearchPresentationTreeRevCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
         }
 
         /// <summary>

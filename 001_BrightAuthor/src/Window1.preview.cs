@@ -1,0 +1,15 @@
+using System.Windows.Input;
+
+namespace BrightAuthor
+{
+    /// <summary>
+    /// Window1's commands whose work is the preview part's (presentation preview). A body that calls nothing waits
+    /// for that part's classes to build.
+    /// </summary>
+    public partial class Window1
+    {
+        private void PreviewPresentationCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System.Windows.Input;
+
+namespace BrightAuthor
+{
+    /// <summary>
+    /// Window1's commands whose work is the publish part's (export of presentations and BrightWalls). A body that calls nothing waits
+    /// for that part's classes to build.
+    /// </summary>
+    public partial class Window1
+    {
+        private void ExportPresentationCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+        }
+
+        private void ExportVideoWallCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+        }
+    }
+}
