@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BrightAuthor;
+using Xunit;
+
+namespace BrightAuthor.Tests
+{
+    public class MainTests
+    {
+        [Fact]
+        public void LocalizedStringComesFromTheShippedTableAndFallsBackToTheKey()
+        {
+            Assert.Equal("Delete these {0} items?", BrightAuthorUtils.GetLocalizedString("TheseItems"));
+            Assert.Equal("NoSuchKeyAnywhere", BrightAuthorUtils.GetLocalizedString("NoSuchKeyAnywhere"));
+            Assert.Null(BrightAuthorUtils.TryGetLocalizedString("NoSuchKeyAnywhere"));
+        }
+
+        [Fact]
+        public void EveryFormattedStringTakesItsArguments()
+        {
+            Assert.Equal("Screen 3", string.Format(BrightAuthorUtils.GetLocalizedString("VideoWallScreen"), 3));
+            Assert.Equal("The key k is used by a and b. Continue?",
+                string.Format(BrightAuthorUtils.GetLocalizedString("PlayFileDuplicateKeyFound"), "k", "a", "b"));
+        }
+
+        [Fact]
+        public void FileTypesAreToldByExtensionAlsoInUrls()
+        {
+            Assert.True(BrightAuthorUtils.IsImageFile(@"C:\media\Photo.JPG"));
+            Assert.True(BrightAuthorUtils.IsVideoFile("http://host/clip.mp4?token=1"));
+            Assert.True(BrightAuthorUtils.IsAudioFile("song.mp3"));
+            Assert.False(BrightAuthorUtils.IsVideoFile("song.mp3"));
+            Assert.False(BrightAuthorUtils.IsImageFile(""));
+        }
+
+        [Fact]
+        public void SuffixGoesBeforeTheExtensionAndLongPathsKeepRootAndEnd()
+        {
+            Assert.Equal("name_1.jpg", BrightAuthorUtils.AppendSuffixToFileName("name.jpg", "_1"));
+            Assert.Equal("name.jpg", BrightAuthorUtils.AppendSuffixToFileName("name.jpg", ""));
+
+            string path = "/media/a/very/long/folder/name/file.mp4";
+            string shortened = BrightAuthorUtils.GetShortenedFileName(path, 24);
+            Assert.True(shortened.Length <= 24);
+            Assert.EndsWith("file.mp4", shortened);
+            Assert.Equal(path, BrightAuthorUtils.GetShortenedFileName(path, 100));
+        }
+
+        [Fact]
+        public void AutorunVersionPacksMajorMinorBuild()
+        {
+            Assert.Equal(395297, BrightAuthorUtils.CalculateAutorunVersion("6.8.33"));
+            Assert.True(BrightAuthorUtils.CalculateAutorunVersion("6.10.1") > BrightAuthorUtils.CalculateAutorunVersion("6.9.200"));
+            Assert.Equal(0, BrightAuthorUtils.CalculateAutorunVersion(""));
+        }
+
+        [Fact]
+        public void DirectoryIsRememberedPerCategory()
+        {
+            string dir = System.IO.Path.GetTempPath();
+            BrightAuthorUtils.SetDirectory(BrightAuthorUtils.DirectoryCategories.Fonts, dir);
+            Assert.Equal(dir, BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.Fonts));
+            string file = System.IO.Path.Combine(dir, "missing.ttf");
+            Assert.Equal(System.IO.Path.GetDirectoryName(file), BrightAuthorUtils.FindInitialDirectory(file, "other"));
+            Assert.Equal("other", BrightAuthorUtils.FindInitialDirectory("", "other"));
+        }
+
+        [Fact]
+        public void FilterIsSplitIntoTagOperatorAndQuotedValue()
+        {
+            Assert.Equal(new[] { "<Region>", "IS", "'North America'" }, FilterUtils.SplitFilter("<Region> IS 'North America'"));
+            Assert.Equal(new[] { "(", "<Size>", ">=", "10", ")" }, FilterUtils.SplitFilter("(<Size> >= 10)"));
+        }
+
+        [Fact]
+        public void LongerOperatorsWinOverTheirPrefixes()
+        {
+            Func<string, FilterExpressionType> type = f => FilterUtils.GetExpressionType(FilterUtils.SplitFilter(f).ToList());
+            Assert.Equal(FilterExpressionType.IsNotInTheRange, type("<Size> IS NOT IN THE RANGE 1 AND 5"));
+            Assert.Equal(FilterExpressionType.IsNotIn, type("<Size> IS NOT IN (1, 2)"));
+            Assert.Equal(FilterExpressionType.IsNot, type("<Size> IS NOT 1"));
+            Assert.Equal(FilterExpressionType.ContainsAll, type("<Tags> CONTAINS ALL ('a')"));
+            Assert.Equal(FilterExpressionType.None, type("<Size> LIKE 1"));
+            Assert.Equal(-1, FilterUtils.GetOffset(FilterExpressionType.None));
+        }
+
+        private static LocalizationResources English()
+        {
+            return new LocalizationResources
+            {
+                LanguageKey = "eng", DateFormat = "%A %e %B %Y", TimeFormat = "%l:%M", AMFormat = "AM", PMFormat = "PM",
+                JanLong = "January", FebLong = "February", MarLong = "March", AprLong = "April", MayLong = "May", JunLong = "June",
+                JulLong = "July", AugLong = "August", SepLong = "September", OctLong = "October", NovLong = "November", DecLong = "December"
+            };
+        }
+
+        [Fact]
+        public void LocalizationResourcesCopyIsEqualUntilOneFieldDiffers()
+        {
+            LocalizationResourcesDictionary d = new LocalizationResourcesDictionary();
+            d.Add("eng", English());
+            LocalizationResourcesDictionary copy = d.Copy();
+            Assert.True(d.IsEqual(copy));
+
+            copy["eng"].MarLong = "Mars";
+            Assert.False(d.IsEqual(copy));
+            Assert.Equal("March", d["eng"].MarLong);
+        }
+    }
+}
