@@ -408,6 +408,114 @@ namespace BrightAuthor
             return _instance;
         }
 
+        /// <summary>
+        /// Whether a presentation or a BrightWall is being edited.
+        /// </summary>
+        public BsDevice ActiveBAItem { get; set; }
+
+        /// <summary>
+        /// The main window as a Window, for code that looks resources up through it.
+        /// </summary>
+        public Window Window
+        {
+            get { return this; }
+        }
+
+        /// <summary>
+        /// "Untitled", or "Untitled N" with the first N whose presentation file is not in directory.
+        /// </summary>
+        public static string GetDefaultProjectName(string directory)
+        {
+            return GetUnusedName(directory, ".bpf");
+        }
+
+        public static string GetDefaultVideoWallPresentationName(string directory)
+        {
+            return GetUnusedName(directory, ".bvw");
+        }
+
+        private static string GetUnusedName(string directory, string extension)
+        {
+            string name = "Untitled";
+            for (int n = 1; !string.IsNullOrEmpty(directory) && System.IO.File.Exists(System.IO.Path.Combine(directory, name + extension)); n++)
+            {
+                name = "Untitled " + n;
+            }
+            return name;
+        }
+
+        #region Drag start
+
+        private Rect _dragBoxFromMouseDown = Rect.Empty;
+
+        /// <summary>
+        /// Records, on mouse down in a list, the box around the pointer that it must leave before a
+        /// move counts as a drag.
+        /// </summary>
+        public void lb_PreviewMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            IInputElement element = sender as IInputElement;
+            if (element == null)
+            {
+                _dragBoxFromMouseDown = Rect.Empty;
+                return;
+            }
+            Point position = e.GetPosition(element);
+            Size dragSize = new Size(SystemParameters.MinimumHorizontalDragDistance, SystemParameters.MinimumVerticalDragDistance);
+            _dragBoxFromMouseDown = new Rect(new Point(position.X - dragSize.Width / 2, position.Y - dragSize.Height / 2), dragSize);
+        }
+
+        public Rect GetDragBoxFromMousePosition()
+        {
+            return _dragBoxFromMouseDown;
+        }
+
+        public void ClearDragBoxFromMousePosition()
+        {
+            _dragBoxFromMouseDown = Rect.Empty;
+        }
+
+        #endregion
+
+        #region Network panels
+
+        /// <summary>
+        /// Shares the height of the network area among the expanded presentation lists.
+        /// </summary>
+        public void ResizePresentationsPanelVertically(bool presentationsExpanded, bool brightWallPresentationsExpanded, bool brightWallConfigurationsExpanded)
+        {
+            ShareHeight(new[] { lvPresentations, lvBrightWallPresentations, lvBrightWallConfigurations },
+                new[] { presentationsExpanded, brightWallPresentationsExpanded, brightWallConfigurationsExpanded });
+        }
+
+        /// <summary>
+        /// Shares the height of the network area among the expanded unit group lists.
+        /// </summary>
+        public void ResizeUnitsPanelVertically(bool groupsExpanded, bool brightWallGroupsExpanded)
+        {
+            ShareHeight(new[] { lvGroups, lvBrightWallGroups }, new[] { groupsExpanded, brightWallGroupsExpanded });
+        }
+
+        private void ShareHeight(ListView[] lists, bool[] expanded)
+        {
+            int count = 0;
+            foreach (bool isExpanded in expanded)
+            {
+                if (isExpanded) count++;
+            }
+            if (count == 0) return;
+
+            // the menu, the lines and about a header for every list stay outside the lists
+            double available = LayoutRoot.ActualHeight - mainMenu.ActualHeight - functionLine.ActualHeight - tabLine.ActualHeight - 30 * (lists.Length + 2);
+            double height = Math.Max(60, available / count);
+            for (int i = 0; i < lists.Length; i++)
+            {
+                if (expanded[i]) lists[i].MaxHeight = height;
+            }
+        }
+
+        #endregion
+
         private void MenuItemExit_Click(object sender, RoutedEventArgs e)
         {
             Close();
