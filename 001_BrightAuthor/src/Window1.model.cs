@@ -8,6 +8,10 @@ namespace BrightAuthor
     /// </summary>
     public partial class Window1
     {
+        private void OpenPresentationFile(string filePath)
+        {
+        }
+
         private void NewCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
         }

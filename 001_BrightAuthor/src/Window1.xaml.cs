@@ -516,6 +516,49 @@ namespace BrightAuthor
 
         #endregion
 
+        #region Recent files
+
+        private const int MaxRecentFiles = 5;
+
+        /// <summary>
+        /// The presentations opened last, most recent first; the start dialog reads the same list.
+        /// </summary>
+        private readonly RecentFileList _recentPresentations = new RecentFileList("Software\\\\FenmeTec\\\\BrightAuthor", "p");
+
+        private void AddRecentPresentation(string filePath)
+        {
+            _recentPresentations.InsertFile(filePath, MaxRecentFiles);
+        }
+
+        private void menuItemRecentFiles_SubmenuOpened(object sender, RoutedEventArgs e)
+        {
+            menuItemRecentFiles.Items.Clear();
+            foreach (string filePath in _recentPresentations.RecentFiles(MaxRecentFiles))
+            {
+                MenuItem item = new MenuItem { Header = BrightAuthorUtils.GetShortenedFileName(filePath, 60), Tag = filePath };
+                item.Click += RecentFile_Click;
+                menuItemRecentFiles.Items.Add(item);
+            }
+            if (menuItemRecentFiles.Items.Count == 0)
+            {
+                menuItemRecentFiles.Items.Add(new MenuItem { Header = BrightAuthorUtils.GetLocalizedString("None"), IsEnabled = false });
+            }
+        }
+
+        private void RecentFile_Click(object sender, RoutedEventArgs e)
+        {
+            string filePath = (string)((MenuItem)sender).Tag;
+            if (!System.IO.File.Exists(filePath))
+            {
+                MessageBox.Show(string.Format(BrightAuthorUtils.GetLocalizedString("WasNotFound"), filePath), "BrightAuthor", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                _recentPresentations.RemoveFile(filePath, MaxRecentFiles);
+                return;
+            }
+            OpenPresentationFile(filePath);
+        }
+
+        #endregion
+
         private void MenuItemExit_Click(object sender, RoutedEventArgs e)
         {
             Close();

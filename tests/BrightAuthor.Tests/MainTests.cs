@@ -67,6 +67,23 @@ namespace BrightAuthor.Tests
         }
 
         [Fact]
+        public void RecentFilesKeepTheLastOpenedFirstWithoutRepeats()
+        {
+            string key = @"Software\BrightAuthorTests\" + Guid.NewGuid().ToString("N");
+            RecentFileList list = new RecentFileList(key, "p");
+            list.InsertFile(@"C:\a.bpf", 3);
+            list.InsertFile(@"C:\b.bpf", 3);
+            list.InsertFile(@"C:\c.bpf", 3);
+            list.InsertFile(@"c:\A.BPF", 3);
+            list.InsertFile(@"C:\d.bpf", 3);
+            Assert.Equal(new[] { @"C:\d.bpf", @"c:\A.BPF", @"C:\c.bpf" }, list.RecentFiles(3));
+
+            list.RemoveFile(@"C:\D.bpf", 3);
+            Assert.Equal(new[] { @"c:\A.BPF", @"C:\c.bpf" }, list.RecentFiles(3));
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(key, false);
+        }
+
+        [Fact]
         public void FilterIsSplitIntoTagOperatorAndQuotedValue()
         {
             Assert.Equal(new[] { "<Region>", "IS", "'North America'" }, FilterUtils.SplitFilter("<Region> IS 'North America'"));
