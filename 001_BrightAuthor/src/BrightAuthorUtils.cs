@@ -50,14 +50,6 @@ namespace BrightAuthor
             XModemFiles
         }
 
-        public enum PresentationOpenStatus
-        {
-            NoError,
-            FileNotFound,
-            InvalidFile,
-            NewerVersion
-        }
-
         #region Localized strings
 
         private const string StringTableResourceName = "BrightAuthor.Strings.xml";
