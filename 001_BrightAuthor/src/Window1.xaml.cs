@@ -516,6 +516,21 @@ namespace BrightAuthor
 
         #endregion
 
+        /// <summary>
+        /// Shows the interactive canvas at a zone's zoom and scroll position.
+        /// </summary>
+        public void SetZoomPanSettings(double zoomValue, double horizontalOffset, double verticalOffset)
+        {
+            double zoom = zoomValue > 0 ? zoomValue : 1.0;
+            interactiveCanvas.LayoutTransform = new System.Windows.Media.ScaleTransform(zoom, zoom);
+            ScrollViewer scrollViewer = interactiveCanvas.Parent as ScrollViewer;
+            if (scrollViewer != null)
+            {
+                scrollViewer.ScrollToHorizontalOffset(horizontalOffset);
+                scrollViewer.ScrollToVerticalOffset(verticalOffset);
+            }
+        }
+
         #region Recent files
 
         private const int MaxRecentFiles = 5;
