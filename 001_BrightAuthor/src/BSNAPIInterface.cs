@@ -1032,7 +1032,7 @@ namespace BrightAuthor
             }
         }
 
-        public static bool OverwriteSchedule(int groupId, List<ScheduledPresentation> entities)
+        public static bool OverwriteSchedule(int groupId, List<CalveTor.ScheduledPresentation> entities)
         {
             MainServiceClient client = null;
 
