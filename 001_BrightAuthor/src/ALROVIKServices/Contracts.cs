@@ -157,6 +157,7 @@ namespace BrightAuthor.ALROVIKServices {
         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
         public System.Nullable<System.DateTime> LastModifiedDate { get; set; }
         public DynamicPlaylistContent[] Contents { get; set; }
+        public string[] SyncListsUsingContent { get; set; }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.9032.0")]
@@ -174,6 +175,46 @@ namespace BrightAuthor.ALROVIKServices {
         public System.Nullable<System.DateTime> LastModifiedDate { get; set; }
         public SyncListInfo[] Presentations { get; set; }
         public WebPageAsset[] Assets { get; set; }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.9032.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://tempuri.org/")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class Content {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public string FileName { get; set; }
+        public string FilePath { get; set; }
+        public long FileLength { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public System.Nullable<System.DateTime> LastModifiedDate { get; set; }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.9032.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://tempuri.org/")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class StringPair {
+        public string Key { get; set; }
+        public string Value { get; set; }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.9032.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://tempuri.org/")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class DeviceDownloadProgress {
+        public int AccountId { get; set; }
+        public int DeviceId { get; set; }
+        public string FileName { get; set; }
+        public string Hash { get; set; }
+        public int Progress { get; set; }
+        public string Status { get; set; }
+        public System.DateTime Timestamp { get; set; }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.9032.0")]
