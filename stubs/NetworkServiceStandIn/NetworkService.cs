@@ -1,0 +1,538 @@
+// Stand-in for the network service, a server that commands players and is not rebuilt here.
+// A plain HTTP listener on 127.0.0.1 that answers the SOAP 1.1 envelopes the program's clients
+// send: the WCF clients of MainService and ApplicationService (user "account/user" and password
+// by HTTP Basic authentication) and the SOAP client BNMServices (credentials in each request).
+// It answers sign-in, groups, presentations, walls, tagged playlists, content, schedules and
+// devices from what earlier calls stored; lists come back in pages (see Page).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Xml;
+using System.Xml.Linq;
+
+namespace NetworkServiceStandIn
+{
+    public class NetworkService : IDisposable
+    {
+        static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
+        static readonly XNamespace Dto = "ALROVIK.WebServices.DTO.2022.06";
+        static readonly XNamespace Xsi = "http://www.w3.org/2001/XMLSchema-instance";
+        static readonly XNamespace Arrays = "http://schemas.microsoft.com/2003/10/Serialization/Arrays";
+
+        readonly HttpListener _listener = new HttpListener();
+        readonly Dictionary<string, string> _passwords = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        readonly Dictionary<string, List<XElement>> _store = new Dictionary<string, List<XElement>>();
+        readonly Dictionary<int, List<XElement>> _schedules = new Dictionary<int, List<XElement>>();
+        readonly object _lock = new object();
+        int _nextId = 1;
+
+        /// <summary>Largest page a list call gets; a page size of zero or less asks for this.</summary>
+        public int MaxPageSize { get; set; } = 100;
+
+        public string BaseAddress { get; }
+
+        public NetworkService(int port)
+        {
+            BaseAddress = "http://127.0.0.1:" + port + "/";
+            _listener.Prefixes.Add(BaseAddress);
+        }
+
+        /// <summary>Opens an account user; the clients sign in as account/user with this password.</summary>
+        public void AddAccount(string accountName, string userName, string password)
+        {
+            lock (_lock)
+            {
+                _passwords[accountName + "/" + userName] = password;
+            }
+        }
+
+        public void Start()
+        {
+            _listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        public void Dispose()
+        {
+            _listener.Close();
+        }
+
+        void Serve()
+        {
+            while (_listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = _listener.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                ThreadPool.QueueUserWorkItem(_ => Handle(context));
+            }
+        }
+
+        void Handle(HttpListenerContext context)
+        {
+            try
+            {
+                XDocument request;
+                using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                {
+                    request = XDocument.Parse(reader.ReadToEnd());
+                }
+                XElement operation = request.Root.Element(Soap + "Body").Elements().First();
+                XElement reply;
+                if (context.Request.Url.AbsolutePath.IndexOf("BNMServices", StringComparison.OrdinalIgnoreCase) >= 0)
+                {
+                    XElement credentials = operation.Elements().FirstOrDefault(e => e.Name.LocalName == "bnmCredentials");
+                    if (credentials != null && !SignedIn(Value(credentials, "AccountName") + "/" + Value(credentials, "UserName"), Value(credentials, "Password")))
+                    {
+                        Send(context, 500, Fault("The account name, user name or password is not right."));
+                        return;
+                    }
+                    lock (_lock)
+                    {
+                        reply = AnswerSoapService(operation);
+                    }
+                }
+                else
+                {
+                    if (!BasicSignedIn(context.Request))
+                    {
+                        context.Response.StatusCode = 401;
+                        context.Response.AddHeader("WWW-Authenticate", "Basic realm=\"network\"");
+                        context.Response.Close();
+                        return;
+                    }
+                    lock (_lock)
+                    {
+                        reply = AnswerWcfService(operation);
+                    }
+                }
+                Send(context, 200, reply);
+            }
+            catch (Exception ex)
+            {
+                try
+                {
+                    Send(context, 500, Fault(ex.Message));
+                }
+                catch (Exception)
+                {
+                }
+            }
+        }
+
+        bool SignedIn(string user, string password)
+        {
+            lock (_lock)
+            {
+                string expected;
+                return _passwords.TryGetValue(user, out expected) && expected == password;
+            }
+        }
+
+        bool BasicSignedIn(HttpListenerRequest request)
+        {
+            string header = request.Headers["Authorization"];
+            if (header == null || !header.StartsWith("Basic ", StringComparison.OrdinalIgnoreCase))
+            {
+                return false;
+            }
+            string pair = Encoding.UTF8.GetString(Convert.FromBase64String(header.Substring(6).Trim()));
+            int colon = pair.IndexOf(':');
+            return colon > 0 && SignedIn(pair.Substring(0, colon), pair.Substring(colon + 1));
+        }
+
+        static void Send(HttpListenerContext context, int status, XElement bodyContent)
+        {
+            var envelope = new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "s", Soap), new XElement(Soap + "Body", bodyContent));
+            byte[] bytes = new UTF8Encoding(false).GetBytes(envelope.ToString(SaveOptions.DisableFormatting));
+            context.Response.StatusCode = status;
+            context.Response.ContentType = "text/xml; charset=utf-8";
+            context.Response.ContentLength64 = bytes.Length;
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
+        }
+
+        static XElement Fault(string message)
+        {
+            return new XElement(Soap + "Fault", new XElement("faultcode", "s:Client"), new XElement("faultstring", message));
+        }
+
+        // ---- the WCF services (data contracts) ----
+
+        XElement AnswerWcfService(XElement operation)
+        {
+            string name = operation.Name.LocalName;
+            XNamespace ns = operation.Name.Namespace;
+            var result = new XElement(ns + (name + "Result"), new XAttribute(XNamespace.Xmlns + "a", Dto), new XAttribute(XNamespace.Xmlns + "i", Xsi));
+            object value = Answer(name, operation);
+            var list = value as List<XElement>;
+            if (value == null)
+            {
+                result.Add(new XAttribute(Xsi + "nil", "true"));
+            }
+            else if (value is XElement)
+            {
+                var entity = (XElement)value;
+                result.Add(entity.Attributes().Where(a => a.IsNamespaceDeclaration && result.Attribute(a.Name) == null), entity.Elements());
+            }
+            else if (list != null)
+            {
+                result.Add(list.Select(e => new XElement(e)));
+            }
+            else if (value is IEnumerable<string>)
+            {
+                result.Add(new XAttribute(XNamespace.Xmlns + "b", Arrays), ((IEnumerable<string>)value).Select(s => new XElement(Arrays + "string", s)));
+            }
+            else
+            {
+                result.Add(Text(value));
+            }
+            return new XElement(ns + (name + "Response"), result);
+        }
+
+        object Answer(string name, XElement operation)
+        {
+            Match m;
+            if ((m = Regex.Match(name, "^Create(\\w+)$")).Success)
+            {
+                XElement entity = Entity(m.Groups[1].Value, operation.Elements().First());
+                SetChild(entity, "Id", _nextId++);
+                Kind(m.Groups[1].Value).Add(entity);
+                return entity;
+            }
+            if ((m = Regex.Match(name, "^Get(\\w+)ById$")).Success)
+            {
+                return Find(m.Groups[1].Value, "Id", Arg(operation, 0));
+            }
+            if ((m = Regex.Match(name, "^Get(\\w+)ByName$")).Success)
+            {
+                return Find(m.Groups[1].Value, "Name", Arg(operation, 0));
+            }
+            if ((m = Regex.Match(name, "^Check(\\w+)Name$")).Success)
+            {
+                return Find(m.Groups[1].Value, "Name", Arg(operation, 0)) != null;
+            }
+            if ((m = Regex.Match(name, "^Update(\\w+)$")).Success && Kinds.Contains(m.Groups[1].Value))
+            {
+                XElement entity = Entity(m.Groups[1].Value, operation.Elements().First());
+                XElement stored = Find(m.Groups[1].Value, "Id", Value(entity, "Id"));
+                if (stored == null)
+                {
+                    return false;
+                }
+                stored.ReplaceNodes(entity.Elements());
+                return true;
+            }
+            if ((m = Regex.Match(name, "^Delete(\\w+?)s?$")).Success && Kinds.Contains(m.Groups[1].Value))
+            {
+                var ids = new HashSet<string>(Ints(operation.Elements().First()));
+                return Kind(m.Groups[1].Value).RemoveAll(e => ids.Contains(Value(e, "Id"))) > 0;
+            }
+            if ((m = Regex.Match(name, "^GetSpecified(\\w+?)s?$")).Success)
+            {
+                var ids = Ints(operation.Elements().First()).ToList();
+                return Kind(m.Groups[1].Value).Where(e => ids.Contains(Value(e, "Id"))).Select(e => Item(m.Groups[1].Value, e)).ToList();
+            }
+            switch (name)
+            {
+                case "OverwriteSchedule":
+                    _schedules[int.Parse(Arg(operation, 0))] = operation.Elements().ElementAt(1).Elements().Select(e => new XElement(e)).ToList();
+                    return true;
+                case "GetGroupSchedule":
+                    List<XElement> schedule;
+                    _schedules.TryGetValue(int.Parse(Arg(operation, 0)), out schedule);
+                    return Page(schedule ?? new List<XElement>(), operation);
+                case "ReassignBrightWalls":
+                    foreach (string id in Ints(operation.Elements().First()))
+                    {
+                        XElement wall = Find("BrightWall", "Id", id);
+                        if (wall != null)
+                        {
+                            SetChild(wall, "BrightWallGroupId", Arg(operation, 1));
+                        }
+                    }
+                    return true;
+                case "ApproveTaggedPlaylists":
+                    foreach (string id in Ints(operation.Elements().First()))
+                    {
+                        XElement playlist = Find("TaggedPlaylist", "Id", id);
+                        if (playlist != null)
+                        {
+                            SetChild(playlist, "WaitingForApprove", false);
+                        }
+                    }
+                    return true;
+                case "OverwriteContentTags":
+                case "OverwriteDeviceTags":
+                    string kind = name == "OverwriteContentTags" ? "Content" : "Device";
+                    foreach (string id in Ints(operation.Elements().First()))
+                    {
+                        XElement tagged = Find(kind, "Id", id);
+                        if (tagged != null)
+                        {
+                            tagged.Element(Dto + "Tags").ReplaceNodes(operation.Elements().ElementAt(1).Elements());
+                        }
+                    }
+                    return true;
+                case "FindTagNames":
+                    return Kind("Content").Concat(Kind("Device")).SelectMany(e => e.Elements(Dto + "Tags").Elements().Elements(Arrays + "Key")).Select(k => k.Value).Distinct().ToList();
+                case "GetContent":
+                    var types = Regex.Match(Arg(operation, 0) ?? "", "\\[Type\\] IS IN \\(([^)]*)\\)");
+                    IEnumerable<XElement> content = Kind("Content");
+                    if (types.Success)
+                    {
+                        var allowed = types.Groups[1].Value.Split(',').Select(t => t.Trim(' ', '\'')).ToList();
+                        content = content.Where(e => allowed.Contains(Value(e, "Type")));
+                    }
+                    return Page(content.Select(e => Item("Content", e)).ToList(), operation);
+            }
+            if ((m = Regex.Match(name, "^Get(?:All)?(\\w+?)s$")).Success)
+            {
+                string kind = m.Groups[1].Value == "DeviceScreenShot" ? "DeviceScreenShot" : m.Groups[1].Value;
+                IEnumerable<XElement> items = Kind(kind);
+                XElement configuration = operation.Elements().FirstOrDefault(e => e.Name.LocalName == "configurationId");
+                if (configuration != null)
+                {
+                    items = items.Where(e => ConfigurationOf(e) == configuration.Value);
+                }
+                return Page(items.Select(e => Item(kind, e)).ToList(), operation);
+            }
+            throw new NotSupportedException("The stand-in does not answer " + name + ".");
+        }
+
+        /// <summary>
+        /// One page of a list. The marker is where the page starts (none: the first item); a page
+        /// size of zero or less, or above MaxPageSize, gives MaxPageSize items. IsTruncated tells
+        /// that more items follow, and NextMarker then asks for them.
+        /// </summary>
+        XElement Page(List<XElement> items, XElement operation)
+        {
+            string marker = operation.Elements().Where(e => e.Name.LocalName == "marker").Select(e => e.Value).FirstOrDefault();
+            int pageSize = operation.Elements().Where(e => e.Name.LocalName == "pageSize").Select(e => int.Parse(e.Value)).FirstOrDefault();
+            int start = string.IsNullOrEmpty(marker) ? 0 : int.Parse(marker);
+            int size = pageSize <= 0 || pageSize > MaxPageSize ? MaxPageSize : pageSize;
+            bool truncated = start + size < items.Count;
+            return new XElement("Page",
+                new XElement(Dto + "FilterExpression", Arg(operation, "filter")),
+                new XElement(Dto + "IsTruncated", Text(truncated)),
+                new XElement(Dto + "Items", items.Skip(start).Take(size).Select(e => new XElement(e))),
+                new XElement(Dto + "MatchingItemCount", items.Count),
+                new XElement(Dto + "NextMarker", truncated ? (start + size).ToString() : null),
+                new XElement(Dto + "PageSize", size),
+                new XElement(Dto + "SortExpression", Arg(operation, "sort")),
+                new XElement(Dto + "TotalItemCount", items.Count));
+        }
+
+        static readonly HashSet<string> Kinds = new HashSet<string> { "BrightWall", "BrightWallConfiguration", "BrightWallGroup", "BrightWallPresentation", "Content", "Device", "Group", "LiveMediaFeed", "TaggedPlaylist" };
+
+        List<XElement> Kind(string kind)
+        {
+            List<XElement> list;
+            if (!_store.TryGetValue(kind, out list))
+            {
+                _store[kind] = list = new List<XElement>();
+            }
+            return list;
+        }
+
+        XElement Find(string kind, string child, string value)
+        {
+            return Kind(kind).FirstOrDefault(e => string.Equals(Value(e, child), value, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>A copy of a sent entity under its kind's name, its members in the contract's namespace.</summary>
+        static XElement Entity(string kind, XElement sent)
+        {
+            return new XElement(Dto + kind, sent.Attributes().Where(a => a.IsNamespaceDeclaration), sent.Elements());
+        }
+
+        /// <summary>A stored entity as a list item; content is listed as a library item of type Content.</summary>
+        static XElement Item(string kind, XElement entity)
+        {
+            if (kind != "Content")
+            {
+                return new XElement(entity);
+            }
+            return new XElement(Dto + "LibraryItem", new XAttribute(Xsi + "type", "a:Content"), entity.Elements());
+        }
+
+        string ConfigurationOf(XElement entity)
+        {
+            XElement configuration = entity.Element(Dto + "Configuration");
+            if (configuration != null)
+            {
+                return Value(configuration, "Id");
+            }
+            XElement group = Find("BrightWallGroup", "Id", Value(entity, "BrightWallGroupId"));
+            return group == null ? null : ConfigurationOf(group);
+        }
+
+        // ---- the SOAP service BNMServices (XML serialization) ----
+
+        XElement AnswerSoapService(XElement operation)
+        {
+            string name = operation.Name.LocalName;
+            XNamespace ns = operation.Name.Namespace;
+            object value;
+            switch (name)
+            {
+                case "GetServerDateTime":
+                    value = DateTime.Now;
+                    break;
+                case "AddGroup":
+                    var group = new XElement(Dto + "Group", new XElement(Dto + "Id", _nextId++), new XElement(Dto + "Name", Arg(operation, "groupName")));
+                    Kind("Group").Add(group);
+                    value = int.Parse(Value(group, "Id"));
+                    break;
+                case "GetAllGroups":
+                    value = Kind("Group").Select(e => Soapy(ns, "Group", e, "Id", "Name")).ToList();
+                    break;
+                case "DeleteGroupV2":
+                    value = Kind("Group").RemoveAll(e => Value(e, "Id") == Arg(operation, "groupID")) > 0;
+                    break;
+                case "GetActiveGroupUnitStatus":
+                    value = Kind("Group").Select(e => new XElement(ns + "GroupInfo", new XElement(ns + "GroupID", Value(e, "Id")), new XElement(ns + "GroupName", Value(e, "Name")), new XElement(ns + "DeviceCount", 0), new XElement(ns + "UnitList"))).ToList();
+                    break;
+                case "AddRemoteFile":
+                    value = AddContent(Arg(operation, "fileName"), Arg(operation, "url"), Arg(operation, "sha1"), Arg(operation, "fileLength"));
+                    break;
+                case "DeleteFiles":
+                    var ids = new HashSet<string>(Ints(operation.Elements().First(e => e.Name.LocalName == "contentIDs")));
+                    Kind("Content").RemoveAll(e => ids.Contains(Value(e, "Id")));
+                    value = null;
+                    break;
+                case "CreateLiveTextFeed":
+                    var feed = new XElement(Dto + "LiveTextFeed", new XElement(Dto + "Id", _nextId++), new XElement(Dto + "Name", Arg(operation, "name")));
+                    Kind("LiveTextFeed").Add(feed);
+                    value = Soapy(ns, "LiveTextFeed", feed, "Id", "Name");
+                    break;
+                case "GetLiveTextFeeds":
+                    value = Kind("LiveTextFeed").Select(e => Soapy(ns, "LiveTextFeed", e, "Id", "Name")).ToList();
+                    break;
+                case "UpdateLiveTextFeed":
+                    XElement stored = Find("LiveTextFeed", "Id", Arg(operation, "liveTextFeedID"));
+                    if (stored != null)
+                    {
+                        SetChild(stored, "Name", Arg(operation, "name"));
+                    }
+                    value = stored != null;
+                    break;
+                case "DeleteLiveTextFeed":
+                    value = Kind("LiveTextFeed").RemoveAll(e => Value(e, "Id") == Arg(operation, "liveTextFeedID")) > 0;
+                    break;
+                default:
+                    throw new NotSupportedException("The stand-in does not answer " + name + ".");
+            }
+            var response = new XElement(ns + (name + "Response"));
+            var list = value as List<XElement>;
+            if (list != null)
+            {
+                response.Add(new XElement(ns + (name + "Result"), list));
+            }
+            else if (value is XElement)
+            {
+                response.Add(new XElement(ns + (name + "Result"), ((XElement)value).Elements()));
+            }
+            else if (value != null)
+            {
+                response.Add(new XElement(ns + (name + "Result"), Text(value)));
+            }
+            return response;
+        }
+
+        /// <summary>Stores a content file as the library lists it and returns its id.</summary>
+        int AddContent(string fileName, string path, string hash, string length)
+        {
+            int id = _nextId++;
+            string extension = Path.GetExtension(fileName ?? "").ToLowerInvariant();
+            string type = new[] { ".jpg", ".jpeg", ".png", ".bmp" }.Contains(extension) ? "Image"
+                : new[] { ".mp4", ".mov", ".ts", ".mpg", ".vob", ".mkv" }.Contains(extension) ? "Video"
+                : new[] { ".mp3", ".wav", ".aac" }.Contains(extension) ? "Audio" : "Other";
+            string now = XmlConvert.ToString(DateTime.UtcNow, XmlDateTimeSerializationMode.Utc);
+            // Base (library item) members first, then the content's, each in name order as the
+            // data contract reads them.
+            Kind("Content").Add(new XElement(Dto + "Content",
+                new XElement(Dto + "Id", id),
+                new XElement(Dto + "LastModifiedDate", now),
+                new XElement(Dto + "Name", fileName),
+                new XElement(Dto + "Type", type),
+                new XElement(Dto + "VirtualPath", "\\Shared\\Incoming\\"),
+                new XElement(Dto + "DynamicPlaylists"),
+                new XElement(Dto + "FileHash", hash),
+                new XElement(Dto + "FileLastModifiedDate", now),
+                new XElement(Dto + "FileName", fileName),
+                new XElement(Dto + "FileSize", length ?? "0"),
+                new XElement(Dto + "LiveMediaFeeds"),
+                new XElement(Dto + "MediaType", type == "Other" ? "Other" : type),
+                new XElement(Dto + "Permissions"),
+                new XElement(Dto + "PhysicalPath", path),
+                new XElement(Dto + "Presentations"),
+                new XElement(Dto + "TaggedPlaylists"),
+                new XElement(Dto + "Tags", new XAttribute(XNamespace.Xmlns + "b", Arrays)),
+                new XElement(Dto + "UploadDate", now)));
+            return id;
+        }
+
+        static XElement Soapy(XNamespace ns, string name, XElement entity, params string[] members)
+        {
+            return new XElement(ns + name, members.Select(m => new XElement(ns + m, Value(entity, m))));
+        }
+
+        // ---- helpers ----
+
+        static string Value(XElement parent, string child)
+        {
+            XElement element = parent.Elements().FirstOrDefault(e => e.Name.LocalName == child);
+            return element == null ? null : element.Value;
+        }
+
+        static void SetChild(XElement parent, string child, object value)
+        {
+            XElement element = parent.Elements().FirstOrDefault(e => e.Name.LocalName == child);
+            if (element != null)
+            {
+                element.Value = Text(value);
+            }
+        }
+
+        static string Arg(XElement operation, int index)
+        {
+            XElement element = operation.Elements().ElementAtOrDefault(index);
+            return element == null || element.Attribute(Xsi + "nil") != null ? null : element.Value;
+        }
+
+        static string Arg(XElement operation, string name)
+        {
+            return Value(operation, name);
+        }
+
+        static IEnumerable<string> Ints(XElement list)
+        {
+            return list.HasElements ? list.Elements().Select(e => e.Value) : new[] { list.Value };
+        }
+
+        static string Text(object value)
+        {
+            if (value is bool)
+            {
+                return (bool)value ? "true" : "false";
+            }
+            if (value is DateTime)
+            {
+                return XmlConvert.ToString((DateTime)value, XmlDateTimeSerializationMode.RoundtripKind);
+            }
+            return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+    }
+}
