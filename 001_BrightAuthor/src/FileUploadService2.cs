@@ -488,7 +488,7 @@ namespace BrightAuthor
 					String message = String.Format("An error occured during the upload of '{0}' file.", status.FileName);
 					
 					OnFileUploadError(new FileUploadErrorEventArgs(status,
-					                                               (args is UpdateFileArguments) ? ActionType.Update : ActionType.Upload,
+					                                               (args is UpdateFileArguments) ? ActionType.UpdateFile : ActionType.UploadFile,
 					                                               chunksLeft,
 					                                               new InvalidOperationException(message),
 					                                               message,
