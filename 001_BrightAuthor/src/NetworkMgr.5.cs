@@ -15,7 +15,7 @@ using BrightAuthor.ALROVIKServices;
 
 namespace BrightAuthor
 {
-public class NetworkMgr
+public partial class NetworkMgr
 {
     public void EditUnit(BAUnitInfo unitInfo, BABrightWallDeviceScreen baBrightWallDevice)
     {
