@@ -16,10 +16,8 @@ using System.ServiceModel.Description;
 using System.ServiceModel.Security;
 using System.Xml.Linq;
 using System.Xml.XPath;
-using BAConfigurationManager;
 using static BrightAuthor.NetworkMgr;
 using System.Windows.Input;
-using Salient.ArchiveLib;
 using System.Windows.Controls.Primitives;
 using Microsoft.Win32;
 
@@ -29,7 +27,6 @@ using Newtonsoft.Json;
 using System.Globalization;
 using System.Web;
 using System.Web.Caching;
-using BrightAuthor.BSNAPIAuthenticate;
 
 namespace BrightAuthor
 {
