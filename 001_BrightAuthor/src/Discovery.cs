@@ -25,6 +25,21 @@ namespace BrightAuthor
         private DiscoveredUnit _du;
         private Dictionary<BrowseData, DiscoveredUnit> _discoveredUnits;
 
+        /// <summary>
+        /// BonjourInstalled must have succeeded first: the browse and resolve answers come through
+        /// its event manager.
+        /// </summary>
+        public Discovery()
+        {
+            _discoveredUnits = new Dictionary<BrowseData, DiscoveredUnit>();
+            service = new DNSSDService();
+            eventManager.ServiceFound += ServiceFound;
+            eventManager.ServiceLost += ServiceLost;
+            eventManager.ServiceResolved += ServiceResolved;
+            eventManager.AddressFound += AddressFound;
+            eventManager.OperationFailed += OperationFailed;
+        }
+
         public static bool BonjourIsInstalled()
         {
             return Discovery._bonjourInstalled;
@@ -38,11 +53,9 @@ namespace BrightAuthor
             {
                 try
                 {
-                    // This class ID is the DNS-SD event manager COM class. If it cannot be
-                    // created, Bonjour is treated as not installed.
-                    Guid guid = new Guid("BEEB932A-8D4A-4619-AEFE-A836F988B221");
-                    Type type = Marshal.GetTypeFromCLSID(guid);
-                    eventManager = (DNSSDEventManager)Activator.CreateInstance(type);
+                    // If the DNS-SD event manager cannot be created, Bonjour is treated as not
+                    // installed.
+                    eventManager = new DNSSDEventManager();
                     Discovery._bonjourInstalled = true;
                 }
                 catch (Exception ex)

@@ -1,0 +1,28 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+
+namespace BrightAuthor
+{
+    public partial class NetworkMgr
+    {
+        /// <summary>
+        /// Lets requests to a player on the local network go around the configured proxy.
+        /// </summary>
+        public static void AddLocalAddresstoProxyBypassList(string ipAddress)
+        {
+            WebProxy proxy = WebRequest.DefaultWebProxy as WebProxy;
+            if (proxy == null || string.IsNullOrEmpty(ipAddress))
+            {
+                return;
+            }
+
+            string entry = Regex.Escape(ipAddress);
+            if (!proxy.BypassList.Contains(entry))
+            {
+                proxy.BypassList = proxy.BypassList.Concat(new[] { entry }).ToArray();
+            }
+        }
+    }
+}
