@@ -8,6 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using Microsoft.Win32;
 using System.Linq;
+using DraveTec;
 
 namespace BrightAuthor
 {

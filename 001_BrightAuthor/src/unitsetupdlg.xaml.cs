@@ -22,6 +22,7 @@ using System.Text.RegularExpressions;
 using BrightWallGroup = BrightAuthor.CalveTor.BrightWallGroup;
 using BrightWallInfo = BrightAuthor.CalveTor.BrightWallInfo;
 using BrightWallConfiguration = BrightAuthor.CalveTor.BrightWallConfiguration;
+using DraveTec;
 namespace BrightAuthor
 {
     public partial class UnitSetupDlg : System.Windows.Window
