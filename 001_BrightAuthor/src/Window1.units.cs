@@ -1,0 +1,139 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+
+namespace BrightAuthor
+{
+    /// <summary>
+    /// Window1's players area: the players on the local network (found or added by hand) in a
+    /// Players tab, and a Players menu to find, add, remove, query, view and set them up.
+    /// </summary>
+    public partial class Window1
+    {
+        private static readonly bool _unitsAreaRegistered = RegisterUnitsArea();
+
+        private ListView lvLocalUnits;
+
+        /// <summary>
+        /// The area is added once the window has loaded its own elements.
+        /// </summary>
+        private static bool RegisterUnitsArea()
+        {
+            EventManager.RegisterClassHandler(typeof(Window1), LoadedEvent, new RoutedEventHandler((sender, e) => ((Window1)sender).AddUnitsArea()));
+            return true;
+        }
+
+        private void AddUnitsArea()
+        {
+            if (lvLocalUnits != null)
+            {
+                return;
+            }
+
+            GridView columns = new GridView();
+            AddUnitsColumn(columns, "Name", "UnitName");
+            AddUnitsColumn(columns, "Serial number", "Label");
+            AddUnitsColumn(columns, "IP address", "IPAddress");
+            AddUnitsColumn(columns, "Model", "Model");
+            AddUnitsColumn(columns, "Firmware", "FirmwareVersion");
+            AddUnitsColumn(columns, "Presentation", "ActivePresentation");
+            FrameworkElementFactory thumbnail = new FrameworkElementFactory(typeof(Image));
+            thumbnail.SetBinding(Image.SourceProperty, new Binding("Thumbnail"));
+            thumbnail.SetValue(Image.MaxHeightProperty, 60.0);
+            columns.Columns.Add(new GridViewColumn { Header = "Snapshot", CellTemplate = new DataTemplate { VisualTree = thumbnail } });
+
+            lvLocalUnits = new ListView { View = columns, ItemsSource = LocalFenmeTecMgr.ContentLocalFenmeTecs };
+            lvLocalUnits.MouseDoubleClick += (sender, e) => ShowLocalUnitInfo();
+
+            MenuItem unitsMenu = new MenuItem { Header = "_Players" };
+            AddUnitsMenuItem(unitsMenu, "_Find Players", () => LocalFenmeTecMgr.RebuildLocalFenmeTecList(this, true));
+            AddUnitsMenuItem(unitsMenu, "_Add Player...", () => AddLocalFenmeTec(true));
+            AddUnitsMenuItem(unitsMenu, "_Remove Player", () => { if (SelectedLocalFenmeTec != null) LocalFenmeTecMgr.RemoveLocalFenmeTec(SelectedLocalFenmeTec); });
+            AddUnitsMenuItem(unitsMenu, "Re_fresh Status", () => { if (SelectedLocalFenmeTec != null) new LocalFenmeTecBackgroundWorker(true).ConnectAndGetDetailedStatus(SelectedLocalFenmeTec); });
+            AddUnitsMenuItem(unitsMenu, "Player _Information...", ShowLocalUnitInfo);
+            AddUnitsMenuItem(unitsMenu, "_Snapshots...", ShowRemoteSnapshots);
+            unitsMenu.Items.Add(new Separator());
+            AddUnitsMenuItem(unitsMenu, "Player _Setup...", ShowUnitSetup);
+            mainMenu.Items.Add(unitsMenu);
+
+            TabControl tabControl = FindName("tabControlMain") as TabControl;
+            if (tabControl != null)
+            {
+                tabControl.Items.Add(new TabItem { Header = "Players", Content = lvLocalUnits });
+            }
+
+            LocalFenmeTecMgr.RebuildLocalFenmeTecList(this, true);
+        }
+
+        private static void AddUnitsColumn(GridView columns, string header, string path)
+        {
+            columns.Columns.Add(new GridViewColumn { Header = header, DisplayMemberBinding = new Binding(path) });
+        }
+
+        private static void AddUnitsMenuItem(MenuItem menu, string header, System.Action action)
+        {
+            MenuItem item = new MenuItem { Header = header };
+            item.Click += (sender, e) => action();
+            menu.Items.Add(item);
+        }
+
+        private LocalFenmeTec SelectedLocalFenmeTec
+        {
+            get { return (lvLocalUnits == null) ? null : lvLocalUnits.SelectedItem as LocalFenmeTec; }
+        }
+
+        /// <summary>
+        /// Asks for a player's address and adds it to the local list; selectInList selects it in
+        /// Window1's players list.
+        /// </summary>
+        public void AddLocalFenmeTec(bool selectInList)
+        {
+            AddFenmeTecUnitDlg dlg = new AddFenmeTecUnitDlg();
+            dlg.Owner = this;
+            if (dlg.ShowDialog() == true && !string.IsNullOrEmpty(dlg.IPAddress))
+            {
+                LocalFenmeTec lbs = LocalFenmeTecMgr.AddLocalFenmeTec(dlg.IPAddress.Trim());
+                if (selectInList && lvLocalUnits != null)
+                {
+                    lvLocalUnits.SelectedItem = lbs;
+                }
+            }
+        }
+
+        private void ShowLocalUnitInfo()
+        {
+            if (SelectedLocalFenmeTec != null)
+            {
+                LocalUnitInfoDlg dlg = new LocalUnitInfoDlg(SelectedLocalFenmeTec);
+                dlg.Owner = this;
+                dlg.ShowDialog();
+            }
+        }
+
+        private void ShowRemoteSnapshots()
+        {
+            if (SelectedLocalFenmeTec != null)
+            {
+                RemoteSnapshotDlg dlg = new RemoteSnapshotDlg(lvLocalUnits.Items, SelectedLocalFenmeTec);
+                dlg.Owner = this;
+                dlg.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// Player setup files, for the local network or, when signed in, for the network service.
+        /// </summary>
+        private void ShowUnitSetup()
+        {
+            Account account = null;
+            BABNMCredentials credentials = NetworkMgr.BABNMCredentials;
+            if (credentials != null && !string.IsNullOrEmpty(credentials.AccountName))
+            {
+                account = new Account { Name = credentials.AccountName, BSUserName = credentials.UserName, BSPassword = credentials.BNMPassword };
+            }
+            UnitSetupDlg dlg = new UnitSetupDlg(account, null, false, false, false, false, null);
+            dlg.Owner = this;
+            dlg.ShowDialog();
+        }
+    }
+}
