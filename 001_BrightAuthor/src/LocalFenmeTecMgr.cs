@@ -4,6 +4,8 @@ using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using Newtonsoft.Json;
 
 namespace BrightAuthor
@@ -29,7 +31,7 @@ namespace BrightAuthor
         private static string _lwsPassword = string.Empty;
 
         /// <summary>
-        /// Written as they are kept: the passwords in the program's obfuscated form.
+        /// Written as they are kept: the passwords protected for the current Windows user.
         /// </summary>
         private class LocalFenmeTecSettings
         {
@@ -263,6 +265,21 @@ namespace BrightAuthor
             get { return Path.Combine(System.Windows.Forms.Application.LocalUserAppDataPath, SettingsFileName); }
         }
 
+        private static string Protect(string password)
+        {
+            byte[] data = Encoding.UTF8.GetBytes(password ?? string.Empty);
+            return Convert.ToBase64String(ProtectedData.Protect(data, null, DataProtectionScope.CurrentUser));
+        }
+
+        private static string Unprotect(string protectedPassword)
+        {
+            if (string.IsNullOrEmpty(protectedPassword))
+            {
+                return string.Empty;
+            }
+            return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(protectedPassword), null, DataProtectionScope.CurrentUser));
+        }
+
         private static void ReadSettings()
         {
             if (_settingsRead)
@@ -279,11 +296,11 @@ namespace BrightAuthor
                 }
                 LocalFenmeTecSettings settings = JsonConvert.DeserializeObject<LocalFenmeTecSettings>(File.ReadAllText(SettingsPath));
                 _lwsUserName = settings.LWSUserName ?? string.Empty;
-                _lwsPassword = UnitSetupDlg.DecryptStringFromObfuscatedPassphrase(settings.LWSPassword ?? string.Empty);
+                _lwsPassword = Unprotect(settings.LWSPassword);
                 _credentials = settings.Credentials ?? new Dictionary<string, FenmeTecCredentials>();
                 foreach (FenmeTecCredentials credentials in _credentials.Values)
                 {
-                    credentials.Password = UnitSetupDlg.DecryptStringFromObfuscatedPassphrase(credentials.Password ?? string.Empty);
+                    credentials.Password = Unprotect(credentials.Password);
                 }
                 _addedFenmeTecs = settings.AddedFenmeTecs ?? new List<AddedFenmeTec>();
                 _hiddenFenmeTecs = settings.HiddenFenmeTecs ?? new List<HiddenFenmeTec>();
@@ -302,9 +319,9 @@ namespace BrightAuthor
                 LocalFenmeTecSettings settings = new LocalFenmeTecSettings
                 {
                     LWSUserName = _lwsUserName,
-                    LWSPassword = UnitSetupDlg.EncryptPassphrase(_lwsPassword),
+                    LWSPassword = Protect(_lwsPassword),
                     Credentials = _credentials.ToDictionary(entry => entry.Key,
-                        entry => new FenmeTecCredentials { UserName = entry.Value.UserName, Password = UnitSetupDlg.EncryptPassphrase(entry.Value.Password ?? string.Empty) }),
+                        entry => new FenmeTecCredentials { UserName = entry.Value.UserName, Password = Protect(entry.Value.Password) }),
                     AddedFenmeTecs = _addedFenmeTecs,
                     HiddenFenmeTecs = _hiddenFenmeTecs
                 };
