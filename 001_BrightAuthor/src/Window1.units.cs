@@ -54,6 +54,7 @@ namespace BrightAuthor
             AddUnitsMenuItem(unitsMenu, "_Snapshots...", ShowRemoteSnapshots);
             unitsMenu.Items.Add(new Separator());
             AddUnitsMenuItem(unitsMenu, "Player _Setup...", ShowUnitSetup);
+            AddUnitsMenuItem(unitsMenu, "Player _Logging...", () => new SpecifyLoggingDlg { Owner = this }.ShowDialog());
             mainMenu.Items.Add(unitsMenu);
 
             TabControl tabControl = FindName("tabControlMain") as TabControl;
