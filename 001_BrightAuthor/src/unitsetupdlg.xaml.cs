@@ -271,7 +271,7 @@ namespace BrightAuthor
             FirmwareUpdateSaveTargetFileName = "raptor-update_save.bsfw"
         };
 
-        private PublishFirmware.FirmwareUpdateType _firmwareUpdateType = PublishFirmware.FirmwareUpdateType.FirmwareUpdateAlways;
+        private PublishFirmware.FirmwareUpdateType _firmwareUpdateType = PublishFirmware.FirmwareUpdateType.Standard;
 
         private ObservableCollection<NetworkHost> _networkHosts = new ObservableCollection<NetworkHost>();
 
