@@ -6,7 +6,6 @@ using System.Diagnostics;
 using Microsoft.Win32;
 using BrightAuthor.ALROVIKServices;
 using System.Threading;
-using BrightAuthor.FenmeTecBN;
 
 namespace BrightAuthor
 {    

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Diagnostics;
 using Microsoft.Win32;
 using System.ServiceModel;
-using BrightAuthor.FenmeTecBN;
 using BrightAuthor.ALROVIKServices;
 using System.Threading;
 

@@ -9,6 +9,7 @@ using System.Windows.Input;
 using BrightAuthor.ALROVIKServices;
 using Microsoft.Win32;
 using BrightAuthor.CalveTor;
+using static BrightAuthor.FirmwarePublisher;
 using Group = BrightAuthor.ALROVIKServices.Group;
 using DayOfWeek = BrightAuthor.CalveTor.DayOfWeek;
 

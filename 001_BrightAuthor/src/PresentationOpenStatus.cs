@@ -1,5 +1,5 @@
 using System;
-using BrightAuthorUtils;
+using static BrightAuthor.BrightAuthorUtils;
 
 namespace BrightAuthor
 {

@@ -21,8 +21,9 @@ namespace BrightAuthor
     {
         private const double HourHeight = 40;
         private const int NumDaysDisplayed = 7;
+        private const double TimeOfDayWidth = 50;
 
-        private Window1 _mainWindow;
+        private DependencyObject _owner;
         private PresentationsSchedulerUIElements _uiElements;
         private List<string> _hoursLabels;
         private bool _networkedSchedule;
@@ -33,9 +34,12 @@ namespace BrightAuthor
         private double _zoomFactor = 1.0;
         private double _verticalOffset;
 
-        public PresentationScheduler(Window1 mainWindow, PresentationsSchedulerUIElements uiElements, List<string> hoursLabels, bool networkedSchedule)
+        /// <summary>
+        /// owner is the main window (or an element in it): the window of the entry dialogs.
+        /// </summary>
+        public PresentationScheduler(DependencyObject owner, PresentationsSchedulerUIElements uiElements, List<string> hoursLabels, bool networkedSchedule)
         {
-            _mainWindow = mainWindow;
+            _owner = owner;
             _uiElements = uiElements;
             _hoursLabels = hoursLabels;
             _networkedSchedule = networkedSchedule;
@@ -121,10 +125,6 @@ namespace BrightAuthor
             {
                 _uiElements.spScheduleDateLabels.Children.Clear();
             }
-            if (_uiElements.dayScheduleHeaderStackPanel != null)
-            {
-                _uiElements.dayScheduleHeaderStackPanel.Children.Clear();
-            }
 
             foreach (DayInSchedule day in GetDisplayedDays())
             {
@@ -148,14 +148,20 @@ namespace BrightAuthor
                     });
                 }
 
-                StackPanel allDayPanel = new StackPanel { Width = dayWidth };
+                // The day's label heads its column, with the all-day entries under it.
+                StackPanel dayHeader = new StackPanel { Width = dayWidth };
+                dayHeader.Children.Add(new TextBlock
+                {
+                    TextAlignment = TextAlignment.Center,
+                    Text = day.Date.ToString("ddd") + " " + day.Date.ToShortDateString()
+                });
 
                 foreach (ScheduledPresentation scheduledPresentation in day.DaysScheduledPresentations)
                 {
                     Border entry = CreateEntry(scheduledPresentation, day.Date, dayWidth);
                     if (scheduledPresentation.AllDayEveryDay)
                     {
-                        allDayPanel.Children.Add(entry);
+                        dayHeader.Children.Add(entry);
                     }
                     else
                     {
@@ -166,19 +172,9 @@ namespace BrightAuthor
                 }
 
                 _uiElements.spDaysInSchedule.Children.Add(new Border { BorderBrush = Brushes.Gray, BorderThickness = new Thickness(0, 0, 1, 0), Child = dayCanvas });
-
                 if (_uiElements.spScheduleDateLabels != null)
                 {
-                    _uiElements.spScheduleDateLabels.Children.Add(new TextBlock
-                    {
-                        Width = dayWidth,
-                        TextAlignment = TextAlignment.Center,
-                        Text = day.Date.ToString("ddd") + " " + day.Date.ToShortDateString()
-                    });
-                }
-                if (_uiElements.dayScheduleHeaderStackPanel != null)
-                {
-                    _uiElements.dayScheduleHeaderStackPanel.Children.Add(allDayPanel);
+                    _uiElements.spScheduleDateLabels.Children.Add(dayHeader);
                 }
             }
 
@@ -220,10 +216,7 @@ namespace BrightAuthor
             {
                 width = _uiElements.pnlSchedulePresentations.ActualWidth;
             }
-            if (_uiElements.timeOfDayCanvas != null)
-            {
-                width -= _uiElements.timeOfDayCanvas.ActualWidth;
-            }
+            width -= TimeOfDayWidth;
             return Math.Max(width / NumDaysDisplayed - 1, 60);
         }
 
@@ -237,6 +230,13 @@ namespace BrightAuthor
 
             timeOfDayCanvas.Children.Clear();
             timeOfDayCanvas.Height = dayHeight;
+            timeOfDayCanvas.Width = TimeOfDayWidth;
+            timeOfDayCanvas.HorizontalAlignment = HorizontalAlignment.Left;
+            _uiElements.spDaysInSchedule.Margin = new Thickness(TimeOfDayWidth, 0, 0, 0);
+            if (_uiElements.spScheduleDateLabels != null)
+            {
+                _uiElements.spScheduleDateLabels.Margin = new Thickness(TimeOfDayWidth, 0, 0, 0);
+            }
             double labelHeight = dayHeight / Math.Max(_hoursLabels.Count, 1);
             for (int i = 0; i < _hoursLabels.Count; i++)
             {
@@ -314,7 +314,7 @@ namespace BrightAuthor
             scheduledPresentation.RecurrencePatternDaysOfWeek = (int)Math.Pow(2, (int)date.DayOfWeek);
 
             SchedulePresentationDlg dlg = new SchedulePresentationDlg(scheduledPresentation, PresentationsToSchedule, date);
-            dlg.Owner = _mainWindow;
+            dlg.Owner = Window.GetWindow(_owner);
             if (dlg.ShowDialog() == true)
             {
                 AssignFromDialog(scheduledPresentation, dlg, date);
@@ -326,7 +326,7 @@ namespace BrightAuthor
         private void EditScheduledPresentation(ScheduledPresentation scheduledPresentation, DateTime date)
         {
             SchedulePresentationDlg dlg = new SchedulePresentationDlg(scheduledPresentation, PresentationsToSchedule, date);
-            dlg.Owner = _mainWindow;
+            dlg.Owner = Window.GetWindow(_owner);
             if (dlg.ShowDialog() == true)
             {
                 // A one-off entry keeps its own date; a recurring one is drawn from its recurrence.

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using BrightAuthor.ALROVIKServices;
+using static BrightAuthor.FirmwarePublisher;
 
 namespace BrightAuthor
 {
