@@ -182,16 +182,23 @@ namespace BrightAuthor
                 autorunPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates", "autoxml.brs");
             }
 
-            // name in the sync spec -> the file and its group
+            // name in the sync spec -> the file and its group; a firmware-only update copies none.
             List<KeyValuePair<string, FileToPublish>> files = new List<KeyValuePair<string, FileToPublish>>(PublishAllFilesToCopy);
-            files.Add(new KeyValuePair<string, FileToPublish>("autorun.brs", new SimpleFileToPublish { FilePath = autorunPath, GroupName = "script" }));
-            foreach (KeyValuePair<string, string> kvp in PublishAutoplayFilesToCopy)
+            if (PublishUSBFWUpdate)
             {
-                files.Add(new KeyValuePair<string, FileToPublish>(kvp.Key, new SimpleFileToPublish { FilePath = kvp.Value }));
+                files.Clear();
             }
-            files.Add(new KeyValuePair<string, FileToPublish>("resources.txt", new SimpleFileToPublish { FilePath = resourcesPath }));
-            files.Add(new KeyValuePair<string, FileToPublish>("autoplugins.brs", new SimpleFileToPublish { FilePath = autoPluginsPath, GroupName = "script" }));
-            files.Add(new KeyValuePair<string, FileToPublish>("autoschedule.xml", new SimpleFileToPublish { FilePath = scheduleFilePath }));
+            else
+            {
+                files.Add(new KeyValuePair<string, FileToPublish>("autorun.brs", new SimpleFileToPublish { FilePath = autorunPath, GroupName = "script" }));
+                foreach (KeyValuePair<string, string> kvp in PublishAutoplayFilesToCopy)
+                {
+                    files.Add(new KeyValuePair<string, FileToPublish>(kvp.Key, new SimpleFileToPublish { FilePath = kvp.Value }));
+                }
+                files.Add(new KeyValuePair<string, FileToPublish>("resources.txt", new SimpleFileToPublish { FilePath = resourcesPath }));
+                files.Add(new KeyValuePair<string, FileToPublish>("autoplugins.brs", new SimpleFileToPublish { FilePath = autoPluginsPath, GroupName = "script" }));
+                files.Add(new KeyValuePair<string, FileToPublish>("autoschedule.xml", new SimpleFileToPublish { FilePath = scheduleFilePath }));
+            }
 
             ProgressNumFiles = files.Count;
             InitializeProgress();
@@ -235,7 +242,7 @@ namespace BrightAuthor
             try
             {
                 // The player starts from the autorun at the root of the card.
-                if (!SimpleNetworkingEnabled)
+                if (!SimpleNetworkingEnabled && !PublishUSBFWUpdate)
                 {
                     File.Copy(autorunPath, Path.Combine(PublishFolder, "autorun.brs"), true);
                 }
@@ -258,15 +265,15 @@ namespace BrightAuthor
                 return;
             }
 
-            bool syncSpecWritten;
+            bool syncSpecWritten = true;
             if (SimpleNetworkingEnabled)
             {
                 WriteSFNSyncSpecFile(PublishFolder, "current-sync.xml", UserPreferences.SFNUserName, UserPreferences.SFNPassword, UserPreferences.SFNEnableBasicAuthentication);
                 syncSpecWritten = File.Exists(Path.Combine(PublishFolder, "current-sync.xml"));
             }
-            else
+            else if (!PublishUSBFWUpdate)
             {
-                syncSpecWritten = WriteLocalSyncSpec(PublishFolder, "local-sync.xml", false, true);
+                syncSpecWritten = WriteLocalSyncSpec(PublishFolder, "local-sync.xml", true, true);
             }
 
             if (!syncSpecWritten)
