@@ -324,6 +324,80 @@ namespace BrightAuthor
         {
             _instance = this;
             InitializeComponent();
+            BindCommands();
+        }
+
+        /// <summary>
+        /// One binding for each command of the menus. The built-in WPF commands are named in full:
+        /// inside this namespace ApplicationCommands is the program's own class.
+        /// </summary>
+        private void BindCommands()
+        {
+            Bind(System.Windows.Input.ApplicationCommands.New, NewCommand_Executed);
+            Bind(System.Windows.Input.ApplicationCommands.Open, OpenCommand_Executed);
+            Bind(System.Windows.Input.ApplicationCommands.Save, SaveCommand_Executed);
+            Bind(System.Windows.Input.ApplicationCommands.SaveAs, SaveAsCommand_Executed);
+            Bind(System.Windows.Input.ApplicationCommands.Close, CloseCommand_Executed);
+            Bind(System.Windows.Input.ApplicationCommands.Undo, UndoCommand_Executed);
+            Bind(ApplicationCommands.EditUndo, UndoCommand_Executed);
+            Bind(ApplicationCommands.ExportStates, ExportStatesCommand_Executed);
+            Bind(ApplicationCommands.ImportStates, ImportStatesCommand_Executed);
+            Bind(ApplicationCommands.EditPreferences, EditPreferencesCommand_Executed);
+            Bind(ApplicationCommands.EditPlaylistItem, EditPlaylistItemCommand_Executed);
+            Bind(ApplicationCommands.NewDynamicPlaylist, NewDynamicPlaylistCommand_Executed);
+            Bind(ApplicationCommands.OpenDynamicPlaylist, OpenDynamicPlaylistCommand_Executed);
+            Bind(ApplicationCommands.NewTaggedPlaylist, NewTaggedPlaylistCommand_Executed);
+            Bind(ApplicationCommands.OpenTaggedPlaylist, OpenTaggedPlaylistCommand_Executed);
+            Bind(ApplicationCommands.NewLiveDataFeed, NewLiveDataFeedCommand_Executed);
+            Bind(ApplicationCommands.OpenLiveDataFeed, OpenLiveDataFeedCommand_Executed);
+            Bind(ApplicationCommands.NewVideoWall, NewVideoWallCommand_Executed);
+            Bind(ApplicationCommands.OpenVideoWall, OpenVideoWallCommand_Executed);
+            Bind(ApplicationCommands.ExportPresentation, ExportPresentationCommand_Executed);
+            Bind(ApplicationCommands.ExportVideoWall, ExportVideoWallCommand_Executed);
+            Bind(ApplicationCommands.ReplaceMediaFiles, ReplaceMediaFilesCommand_Executed);
+            Bind(ApplicationCommands.ImportUserVariables, ImportUserVariablesCommand_Executed);
+            Bind(ApplicationCommands.ExportUserVariables, ExportUserVariablesCommand_Executed);
+            Bind(ApplicationCommands.PresentationProperties, PresentationPropertiesCommand_Executed);
+            Bind(ApplicationCommands.VideoWallProperties, VideoWallPropertiesCommand_Executed);
+            Bind(ApplicationCommands.PreviewPresentation, PreviewPresentationCommand_Executed);
+            Bind(ApplicationCommands.ViewPresentationTree, ViewPresentationTreeCommand_Executed);
+            Bind(ApplicationCommands.ExpandPresentationTree, ExpandPresentationTreeCommand_Executed);
+            Bind(ApplicationCommands.CollapsePresentationTree, CollapsePresentationTreeCommand_Executed);
+            Bind(ApplicationCommands.SearchPresentationTreeFwd, SearchPresentationTreeFwdCommand_Executed);
+            Bind(ApplicationCommands.SearchPresentationTreeRev, SearchPresentationTreeRevCommand_Executed);
+        }
+
+        private void Bind(ICommand command, ExecutedRoutedEventHandler executed)
+        {
+            CommandBindings.Add(new CommandBinding(command, executed));
+        }
+
+        private void UndoCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+        }
+
+        private void EditPreferencesCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+        }
+
+        private void ViewPresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+        }
+
+        private void ExpandPresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+        }
+
+        private void CollapsePresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+        }
+
+        private void SearchPresentationTreeFwdCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+        }
+
+        private void SearchPresentationTreeRevCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
         }
 
         /// <summary>
@@ -332,6 +406,184 @@ namespace BrightAuthor
         public static Window1 GetInstance()
         {
             return _instance;
+        }
+
+        /// <summary>
+        /// Whether a presentation or a BrightWall is being edited.
+        /// </summary>
+        public BsDevice ActiveBAItem { get; set; }
+
+        /// <summary>
+        /// The main window as a Window, for code that looks resources up through it.
+        /// </summary>
+        public Window Window
+        {
+            get { return this; }
+        }
+
+        /// <summary>
+        /// "Untitled", or "Untitled N" with the first N whose presentation file is not in directory.
+        /// </summary>
+        public static string GetDefaultProjectName(string directory)
+        {
+            return GetUnusedName(directory, ".bpf");
+        }
+
+        public static string GetDefaultVideoWallPresentationName(string directory)
+        {
+            return GetUnusedName(directory, ".bvw");
+        }
+
+        private static string GetUnusedName(string directory, string extension)
+        {
+            string name = "Untitled";
+            for (int n = 1; !string.IsNullOrEmpty(directory) && System.IO.File.Exists(System.IO.Path.Combine(directory, name + extension)); n++)
+            {
+                name = "Untitled " + n;
+            }
+            return name;
+        }
+
+        #region Drag start
+
+        private Rect _dragBoxFromMouseDown = Rect.Empty;
+
+        /// <summary>
+        /// Records, on mouse down in a list, the box around the pointer that it must leave before a
+        /// move counts as a drag.
+        /// </summary>
+        public void lb_PreviewMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            IInputElement element = sender as IInputElement;
+            if (element == null)
+            {
+                _dragBoxFromMouseDown = Rect.Empty;
+                return;
+            }
+            Point position = e.GetPosition(element);
+            Size dragSize = new Size(SystemParameters.MinimumHorizontalDragDistance, SystemParameters.MinimumVerticalDragDistance);
+            _dragBoxFromMouseDown = new Rect(new Point(position.X - dragSize.Width / 2, position.Y - dragSize.Height / 2), dragSize);
+        }
+
+        public Rect GetDragBoxFromMousePosition()
+        {
+            return _dragBoxFromMouseDown;
+        }
+
+        public void ClearDragBoxFromMousePosition()
+        {
+            _dragBoxFromMouseDown = Rect.Empty;
+        }
+
+        #endregion
+
+        #region Network panels
+
+        /// <summary>
+        /// Shares the height of the network area among the expanded presentation lists.
+        /// </summary>
+        public void ResizePresentationsPanelVertically(bool presentationsExpanded, bool brightWallPresentationsExpanded, bool brightWallConfigurationsExpanded)
+        {
+            ShareHeight(new[] { lvPresentations, lvBrightWallPresentations, lvBrightWallConfigurations },
+                new[] { presentationsExpanded, brightWallPresentationsExpanded, brightWallConfigurationsExpanded });
+        }
+
+        /// <summary>
+        /// Shares the height of the network area among the expanded unit group lists.
+        /// </summary>
+        public void ResizeUnitsPanelVertically(bool groupsExpanded, bool brightWallGroupsExpanded)
+        {
+            ShareHeight(new[] { lvGroups, lvBrightWallGroups }, new[] { groupsExpanded, brightWallGroupsExpanded });
+        }
+
+        private void ShareHeight(ListView[] lists, bool[] expanded)
+        {
+            int count = 0;
+            foreach (bool isExpanded in expanded)
+            {
+                if (isExpanded) count++;
+            }
+            if (count == 0) return;
+
+            // the menu, the lines and about a header for every list stay outside the lists
+            double available = LayoutRoot.ActualHeight - mainMenu.ActualHeight - functionLine.ActualHeight - tabLine.ActualHeight - 30 * (lists.Length + 2);
+            double height = Math.Max(60, available / count);
+            for (int i = 0; i < lists.Length; i++)
+            {
+                if (expanded[i]) lists[i].MaxHeight = height;
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Shows the interactive canvas at a zone's zoom and scroll position.
+        /// </summary>
+        public void SetZoomPanSettings(double zoomValue, double horizontalOffset, double verticalOffset)
+        {
+            double zoom = zoomValue > 0 ? zoomValue : 1.0;
+            interactiveCanvas.LayoutTransform = new System.Windows.Media.ScaleTransform(zoom, zoom);
+            ScrollViewer scrollViewer = interactiveCanvas.Parent as ScrollViewer;
+            if (scrollViewer != null)
+            {
+                scrollViewer.ScrollToHorizontalOffset(horizontalOffset);
+                scrollViewer.ScrollToVerticalOffset(verticalOffset);
+            }
+        }
+
+        #region Recent files
+
+        private const int MaxRecentFiles = 5;
+
+        /// <summary>
+        /// The presentations opened last, most recent first; the start dialog reads the same list.
+        /// </summary>
+        private readonly RecentFileList _recentPresentations = new RecentFileList("Software\\\\FenmeTec\\\\BrightAuthor", "p");
+
+        private void AddRecentPresentation(string filePath)
+        {
+            _recentPresentations.InsertFile(filePath, MaxRecentFiles);
+        }
+
+        private void menuItemRecentFiles_SubmenuOpened(object sender, RoutedEventArgs e)
+        {
+            menuItemRecentFiles.Items.Clear();
+            foreach (string filePath in _recentPresentations.RecentFiles(MaxRecentFiles))
+            {
+                MenuItem item = new MenuItem { Header = BrightAuthorUtils.GetShortenedFileName(filePath, 60), Tag = filePath };
+                item.Click += RecentFile_Click;
+                menuItemRecentFiles.Items.Add(item);
+            }
+            if (menuItemRecentFiles.Items.Count == 0)
+            {
+                menuItemRecentFiles.Items.Add(new MenuItem { Header = BrightAuthorUtils.GetLocalizedString("None"), IsEnabled = false });
+            }
+        }
+
+        private void RecentFile_Click(object sender, RoutedEventArgs e)
+        {
+            string filePath = (string)((MenuItem)sender).Tag;
+            if (!System.IO.File.Exists(filePath))
+            {
+                MessageBox.Show(string.Format(BrightAuthorUtils.GetLocalizedString("WasNotFound"), filePath), "BrightAuthor", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                _recentPresentations.RemoveFile(filePath, MaxRecentFiles);
+                return;
+            }
+            OpenPresentationFile(filePath);
+        }
+
+        #endregion
+
+        private void MenuItemExit_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+
+        private void MenuItemAbout_Click(object sender, RoutedEventArgs e)
+        {
+            AboutBrightAuthorDlg dlg = new AboutBrightAuthorDlg();
+            dlg.Owner = this;
+            dlg.ShowDialog();
         }
 
         /// <summary>
