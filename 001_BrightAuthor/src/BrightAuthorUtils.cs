@@ -475,6 +475,155 @@ namespace BrightAuthor
 
         #endregion
 
+        #region Presentation files
+
+        /// <summary>
+        /// Tells the user why a presentation file could not be opened.
+        /// </summary>
+        public static void DisplayReadError(PresentationOpenResult presentationOpenResult, string presentationFilePath)
+        {
+            string message;
+            switch (presentationOpenResult.PresentationOpenStatus)
+            {
+                case PresentationOpenStatus.FileNotFound:
+                    message = string.Format(GetLocalizedString("WasNotFound"), presentationFilePath);
+                    break;
+                default:
+                    message = string.Format(GetLocalizedString("UnableToOpen"), presentationFilePath);
+                    break;
+            }
+            MessageBox.Show(message, "BrightAuthor", MessageBoxButton.OK, MessageBoxImage.Stop);
+        }
+
+        /// <summary>
+        /// One more than the highest numeric zone ID of the sign.
+        /// </summary>
+        public static string GetDefaultZoneID(Sign sign)
+        {
+            int highest = 0;
+            foreach (Zone zone in sign.ZoneList)
+            {
+                int id;
+                if (int.TryParse(zone.ZoneID, out id) && id > highest) highest = id;
+            }
+            return (highest + 1).ToString();
+        }
+
+        public static bool IsPlaylistNameInUse(Sign sign, string playlistName)
+        {
+            foreach (Zone zone in sign.ZoneList)
+            {
+                if (zone.Playlist != null && zone.Playlist.Name == playlistName) return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// "Playlist_N" with the first N no zone's playlist has.
+        /// </summary>
+        public static string GetDefaultPlaylistName(Sign sign)
+        {
+            int n = 1;
+            while (IsPlaylistNameInUse(sign, "Playlist_" + n)) n++;
+            return "Playlist_" + n;
+        }
+
+        /// <summary>
+        /// Reads past an old "networking" element of the preferences, giving its values.
+        /// </summary>
+        public static void ReadNetworking(XmlReader reader, out string netConnect, out string contentDownloadRestricted,
+            out string contentDownloadRangeStart, out string contentDownloadRangeLength)
+        {
+            netConnect = contentDownloadRestricted = contentDownloadRangeStart = contentDownloadRangeLength = string.Empty;
+            if (reader.IsEmptyElement) return;
+
+            int depth = reader.Depth;
+            while (reader.Read() && !(reader.NodeType == XmlNodeType.EndElement && reader.Depth == depth))
+            {
+                if (reader.NodeType != XmlNodeType.Element) continue;
+                switch (reader.LocalName)
+                {
+                    case "netConnect":
+                        netConnect = reader.ReadString();
+                        break;
+                    case "contentDownloadRestricted":
+                        contentDownloadRestricted = reader.ReadString();
+                        break;
+                    case "contentDownloadRangeStart":
+                        contentDownloadRangeStart = reader.ReadString();
+                        break;
+                    case "contentDownloadRangeLength":
+                        contentDownloadRangeLength = reader.ReadString();
+                        break;
+                }
+            }
+        }
+
+        public static AudioZone.AudioOutputSelection GetAudioOutputEnum(string audioOutput)
+        {
+            AudioZone.AudioOutputSelection output;
+            AudioZone.AudioModeSelection mode;
+            AudioZone.AudioMappingSelection mapping;
+            Sign.GetAudioSettings(null, audioOutput, null, null, out output, out mode, out mapping);
+            return output;
+        }
+
+        public static AudioZone.AudioModeSelection GetAudioModeEnum(string audioMode)
+        {
+            AudioZone.AudioOutputSelection output;
+            AudioZone.AudioModeSelection mode;
+            AudioZone.AudioMappingSelection mapping;
+            Sign.GetAudioSettings(null, null, audioMode, null, out output, out mode, out mapping);
+            return mode;
+        }
+
+        #endregion
+
+        #region File system
+
+        private static readonly string[] _readWriteFileSystems = { "FAT", "FAT32", "exFAT" };
+        private static readonly string[] _readOnlyFileSystems = { "FAT", "FAT32", "exFAT", "NTFS" };
+
+        /// <summary>
+        /// Warns when the card at path has a file system the player can't write (readWriteRequired)
+        /// or can't read. False when the user chose not to go on.
+        /// </summary>
+        public static bool CheckFileSystem(string path, bool readWriteRequired, Window owner)
+        {
+            string fileSystem;
+            try
+            {
+                fileSystem = new DriveInfo(Path.GetPathRoot(path)).DriveFormat;
+            }
+            catch (Exception)
+            {
+                return true;
+            }
+
+            bool supported = Array.FindIndex(readWriteRequired ? _readWriteFileSystems : _readOnlyFileSystems,
+                fs => string.Equals(fs, fileSystem, StringComparison.OrdinalIgnoreCase)) >= 0;
+            if (supported) return true;
+
+            if (readWriteRequired)
+            {
+                if (!UserPreferences.DisplayReadWriteFileSystemRequiredWarning) return true;
+                ReadWriteFileSystemRequiredDlg dlg = new ReadWriteFileSystemRequiredDlg(fileSystem) { Owner = owner };
+                if (dlg.ShowDialog() != true) return false;
+                UserPreferences.DisplayReadWriteFileSystemRequiredWarning = dlg.AlwaysShowMessage;
+                return dlg.YesPressed;
+            }
+            else
+            {
+                if (!UserPreferences.DisplayReadOnlyFileSystemRequiredWarning) return true;
+                ReadOnlyFileSystemRequiredDlg dlg = new ReadOnlyFileSystemRequiredDlg(fileSystem) { Owner = owner };
+                if (dlg.ShowDialog() != true) return false;
+                UserPreferences.DisplayReadOnlyFileSystemRequiredWarning = dlg.AlwaysShowMessage;
+                return dlg.YesPressed;
+            }
+        }
+
+        #endregion
+
         #region Modes
 
         private static readonly string[] _viewModes = { "Scale to Fill", "Letterboxed and Centered", "Fill Screen and Centered" };

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Text;
 using System.IO;
 
-using BrightAuthor.LocalizationUtils;
 using DrawingColor = System.Drawing.Color;
 
 namespace BrightAuthor

@@ -1,36 +1,328 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
+using Rectangle = System.Windows.Shapes.Rectangle;
+using System.Windows.Threading;
 
 namespace BrightAuthor
 {
     /// <summary>
-    /// Window1's commands whose work is the model part's (presentation files, playlist items, presentation properties). A body that calls nothing waits
-    /// for that part's classes to build.
+    /// Window1's presentation: the sign being edited, its file (new, open, save, save as, close),
+    /// undo, the layout thumbnails, and timed backups with recovery.
     /// </summary>
     public partial class Window1
     {
-        private void OpenPresentationFile(string filePath)
+        private Sign _sign;
+        private string _presentationFilePath;
+        private Sign _savedSign;
+
+        /// <summary>
+        /// The presentation being edited; also Sign.CurrentSign.
+        /// </summary>
+        public Sign Sign
         {
+            get { return _sign; }
+            set
+            {
+                _sign = value;
+                Sign.CurrentSign = value;
+                UpdateTitle();
+            }
+        }
+
+        private void UpdateTitle()
+        {
+            Title = _sign == null ? "BrightAuthor" : _sign.Name + " - BrightAuthor";
+        }
+
+        private bool IsModified
+        {
+            get { return _sign != null && (_savedSign == null || !_sign.IsEqual(_savedSign)); }
+        }
+
+        private void SetPresentation(Sign sign, string filePath)
+        {
+            UndoMgr.ClearUndoList();
+            _presentationFilePath = filePath;
+            _savedSign = filePath == null || sign == null ? null : sign.Copy();
+            Sign = sign;
+            ActiveBAItem = BsDevice.Sign;
+        }
+
+        /// <summary>
+        /// Puts the presentation as it was before the last change back in place.
+        /// </summary>
+        public void RebuildForUndo(Sign mementoSign)
+        {
+            Sign = mementoSign;
+        }
+
+        private void UndoCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            UndoMgr.UndoLastCommand();
+        }
+
+        /// <summary>
+        /// Asks whether to save a changed presentation; false when the user cancels.
+        /// </summary>
+        private bool SaveChangesIfWanted()
+        {
+            if (!IsModified) return true;
+            MessageBoxResult result = MessageBox.Show(BrightAuthorUtils.GetLocalizedString("Save") + " " + _sign.Name + "?", "BrightAuthor",
+                MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
+            if (result == MessageBoxResult.Cancel) return false;
+            if (result == MessageBoxResult.Yes) return SavePresentation(false);
+            return true;
         }
 
         private void NewCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            if (!SaveChangesIfWanted()) return;
+
+            Sign sign = new Sign();
+            sign.Name = GetDefaultProjectName(BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.Presentations));
+            sign.Model = UserPreferences.FenmeTecModel;
+            sign.VideoMode = UserPreferences.VideoMode;
+            sign.ConnectorType = UserPreferences.VideoConnector;
+            SetPresentation(sign, null);
         }
 
         private void OpenCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            Microsoft.Win32.OpenFileDialog dlg = new Microsoft.Win32.OpenFileDialog();
+            dlg.Filter = "Presentations (*.bpf)|*.bpf";
+            dlg.InitialDirectory = BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.Presentations);
+            if (dlg.ShowDialog(this) != true) return;
+            OpenPresentationFile(dlg.FileName);
+        }
+
+        private void OpenPresentationFile(string filePath)
+        {
+            if (!SaveChangesIfWanted()) return;
+
+            string pathToRead = filePath;
+            string backupPath = GetNewestBackup(filePath);
+            if (backupPath != null)
+            {
+                RecoveryDlg recoveryDlg = new RecoveryDlg(Path.GetFileNameWithoutExtension(filePath), backupPath, File.GetLastWriteTime(backupPath));
+                recoveryDlg.Owner = this;
+                if (recoveryDlg.ShowDialog() == true && recoveryDlg.Recover) pathToRead = backupPath;
+            }
+
+            PresentationOpenResult result = new PresentationOpenResult { PresentationOpenStatus = BrightAuthorUtils.PresentationOpenStatus.NoError, PresentationOpenUserData = string.Empty };
+            Sign sign = BrightAuthorUtils.ReadBSPFile(pathToRead, ref result);
+            if (result.PresentationOpenStatus != BrightAuthorUtils.PresentationOpenStatus.NoError)
+            {
+                BrightAuthorUtils.DisplayReadError(result, pathToRead);
+                _recentPresentations.RemoveFile(filePath, MaxRecentFiles);
+                return;
+            }
+
+            SetPresentation(sign, filePath);
+            if (pathToRead != filePath) _savedSign = null;
+            BrightAuthorUtils.SetDirectory(BrightAuthorUtils.DirectoryCategories.Presentations, Path.GetDirectoryName(filePath));
+            AddRecentPresentation(filePath);
         }
 
         private void SaveCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            SavePresentation(false);
         }
 
         private void SaveAsCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            SavePresentation(true);
+        }
+
+        /// <summary>
+        /// Writes the presentation to its file, asking for one first when it has none or saveAs.
+        /// </summary>
+        private bool SavePresentation(bool saveAs)
+        {
+            if (_sign == null) return false;
+
+            string filePath = _presentationFilePath;
+            if (saveAs || filePath == null)
+            {
+                Microsoft.Win32.SaveFileDialog dlg = new Microsoft.Win32.SaveFileDialog();
+                dlg.Filter = "Presentations (*.bpf)|*.bpf";
+                dlg.FileName = _sign.Name;
+                dlg.InitialDirectory = BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.Presentations);
+                if (dlg.ShowDialog(this) != true) return false;
+                filePath = dlg.FileName;
+            }
+
+            try
+            {
+                _sign.Name = Path.GetFileNameWithoutExtension(filePath);
+                _sign.WriteToFile(filePath);
+            }
+            catch (Exception ex)
+            {
+                App.myTraceListener.Assert(false, ex.ToString());
+                MessageBox.Show(string.Format(BrightAuthorUtils.GetLocalizedString("UnableToSave"), filePath), "BrightAuthor", MessageBoxButton.OK, MessageBoxImage.Stop);
+                return false;
+            }
+
+            _presentationFilePath = filePath;
+            _savedSign = _sign.Copy();
+            UpdateTitle();
+            DeleteBackups(filePath);
+            BrightAuthorUtils.SetDirectory(BrightAuthorUtils.DirectoryCategories.Presentations, Path.GetDirectoryName(filePath));
+            AddRecentPresentation(filePath);
+            return true;
         }
 
         private void CloseCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            if (!SaveChangesIfWanted()) return;
+            SetPresentation(null, null);
         }
+
+        #region Backups
+
+        private DispatcherTimer _backupTimer;
+
+        /// <summary>
+        /// Every BackupFrequency minutes, while backups are on, a changed presentation is copied
+        /// into the backup folder; the oldest copies beyond BackupMaximumNumberOfFiles go.
+        /// </summary>
+        private void ScheduleBackups()
+        {
+            if (_backupTimer == null)
+            {
+                _backupTimer = new DispatcherTimer();
+                _backupTimer.Tick += (s, e) => WriteBackup();
+            }
+            _backupTimer.Stop();
+
+            int minutes;
+            if (!UserPreferences.EnableBackups || !int.TryParse(UserPreferences.BackupFrequency, out minutes) || minutes <= 0) return;
+            _backupTimer.Interval = TimeSpan.FromMinutes(minutes);
+            _backupTimer.Start();
+        }
+
+        private static string BackupFolder
+        {
+            get { return Path.Combine(System.Windows.Forms.Application.LocalUserAppDataPath, "Backups"); }
+        }
+
+        private static string BackupPattern(string presentationPath)
+        {
+            return Path.GetFileNameWithoutExtension(presentationPath) + ".*.bpf";
+        }
+
+        private void WriteBackup()
+        {
+            if (_sign == null || _presentationFilePath == null || !IsModified) return;
+            try
+            {
+                Directory.CreateDirectory(BackupFolder);
+                string name = Path.GetFileNameWithoutExtension(_presentationFilePath) + "." + DateTime.Now.ToString("yyyyMMddHHmmss") + ".bpf";
+                _sign.Copy().WriteToFile(Path.Combine(BackupFolder, name));
+
+                int maximum;
+                if (!int.TryParse(UserPreferences.BackupMaximumNumberOfFiles, out maximum) || maximum < 1) maximum = 1;
+                List<string> backups = new List<string>(Directory.GetFiles(BackupFolder, BackupPattern(_presentationFilePath)));
+                backups.Sort(StringComparer.Ordinal);
+                for (int i = 0; i < backups.Count - maximum; i++) File.Delete(backups[i]);
+            }
+            catch (Exception ex)
+            {
+                App.myTraceListener.Assert(false, ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The newest backup of the presentation that is newer than the file itself, or null.
+        /// </summary>
+        private static string GetNewestBackup(string presentationPath)
+        {
+            if (!Directory.Exists(BackupFolder)) return null;
+            string newest = null;
+            foreach (string backup in Directory.GetFiles(BackupFolder, BackupPattern(presentationPath)))
+            {
+                if (File.GetLastWriteTime(backup) > File.GetLastWriteTime(presentationPath) &&
+                    (newest == null || File.GetLastWriteTime(backup) > File.GetLastWriteTime(newest)))
+                {
+                    newest = backup;
+                }
+            }
+            return newest;
+        }
+
+        private static void DeleteBackups(string presentationPath)
+        {
+            if (!Directory.Exists(BackupFolder)) return;
+            foreach (string backup in Directory.GetFiles(BackupFolder, BackupPattern(presentationPath)))
+            {
+                try
+                {
+                    File.Delete(backup);
+                }
+                catch (IOException)
+                {
+                }
+            }
+        }
+
+        #endregion
+
+        #region Layout thumbnails
+
+        /// <summary>
+        /// Draws the sign's zones into canvas, scaled to the screen rectangle; the zones of
+        /// selectedZones stand out.
+        /// </summary>
+        public void UpdateSignLayoutThumb(Canvas canvas, Rectangle screenRectangle, List<Zone> selectedZones)
+        {
+            canvas.Children.Clear();
+            canvas.Children.Add(screenRectangle);
+            if (_sign == null || _sign.VideoWidth <= 0 || _sign.VideoHeight <= 0) return;
+
+            double scale = Math.Min(screenRectangle.Width / _sign.VideoWidth, screenRectangle.Height / _sign.VideoHeight);
+            foreach (Zone zone in _sign.ZoneList)
+            {
+                bool selected = selectedZones != null && selectedZones.Contains(zone);
+                Rectangle r = new Rectangle
+                {
+                    Width = Math.Max(1, zone.Width * scale),
+                    Height = Math.Max(1, zone.Height * scale),
+                    Stroke = selected ? Brushes.Yellow : Brushes.Gray,
+                    Fill = GetZoneBrush(zone)
+                };
+                Canvas.SetLeft(r, zone.X * scale);
+                Canvas.SetTop(r, zone.Y * scale);
+                canvas.Children.Add(r);
+            }
+        }
+
+        private Brush GetZoneBrush(Zone zone)
+        {
+            Brush brush = TryFindResource(zone.ZoneType + "Brush") as Brush;
+            return brush ?? Brushes.DarkGray;
+        }
+
+        /// <summary>
+        /// The zone of the layout thumbnail at (x, y), the topmost where zones overlap.
+        /// </summary>
+        public Zone GetSelectedZoneInSignLayoutThumb(double x, double y)
+        {
+            if (_sign == null || _sign.VideoWidth <= 0 || _sign.VideoHeight <= 0) return null;
+            double scale = Math.Min(SignLayoutThumbRectangle.Width / _sign.VideoWidth, SignLayoutThumbRectangle.Height / _sign.VideoHeight);
+            for (int i = _sign.ZoneList.Count - 1; i >= 0; i--)
+            {
+                Zone zone = _sign.ZoneList[i];
+                if (new Rect(zone.X * scale, zone.Y * scale, zone.Width * scale, zone.Height * scale).Contains(x, y)) return zone;
+            }
+            return null;
+        }
+
+        #endregion
 
         private void EditPlaylistItemCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {

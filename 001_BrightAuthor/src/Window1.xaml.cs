@@ -323,8 +323,24 @@ namespace BrightAuthor
         public Window1()
         {
             _instance = this;
+            UserPreferences.InitializeUserPreferences();
             InitializeComponent();
             BindCommands();
+            ScheduleBackups();
+            Closing += Window1_Closing;
+        }
+
+        /// <summary>
+        /// A changed presentation may be saved first; the preferences are kept for the next start.
+        /// </summary>
+        private void Window1_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            if (!SaveChangesIfWanted())
+            {
+                e.Cancel = true;
+                return;
+            }
+            UserPreferences.WriteUserPreferences();
         }
 
         /// <summary>
@@ -372,9 +388,6 @@ namespace BrightAuthor
             CommandBindings.Add(new CommandBinding(command, executed));
         }
 
-        private void UndoCommand_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-        }
 
         private void EditPreferencesCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
