@@ -41,9 +41,67 @@ namespace BrightAuthor.CalveTor {
     [DataContract(Name="RadioInputContent", Namespace="ALROVIK.WebServices.DTO.2022.06")]
     [Serializable]
     public partial class RadioInputContent : PresentationContent {
+        private RadioChannel ChannelField;
+        private bool OverscanField;
+        private TimeSpan PlaybackDurationField;
+        private int ReentryActionField;
+        private byte VolumeField;
+        [DataMember]
+        public RadioChannel Channel { get { return this.ChannelField; } set { this.ChannelField = value; this.RaisePropertyChanged("Channel"); } }
+        [DataMember]
+        public bool Overscan { get { return this.OverscanField; } set { this.OverscanField = value; this.RaisePropertyChanged("Overscan"); } }
+        [DataMember]
+        public TimeSpan PlaybackDuration { get { return this.PlaybackDurationField; } set { this.PlaybackDurationField = value; this.RaisePropertyChanged("PlaybackDuration"); } }
+        [DataMember]
+        public int ReentryAction { get { return this.ReentryActionField; } set { this.ReentryActionField = value; this.RaisePropertyChanged("ReentryAction"); } }
+        [DataMember]
+        public byte Volume { get { return this.VolumeField; } set { this.VolumeField = value; this.RaisePropertyChanged("Volume"); } }
+    }
+
+    [DataContract(Name="RadioChannel", Namespace="ALROVIK.WebServices.DTO.2022.06")]
+    [KnownType(typeof(FirstRadioChannel))]
+    [KnownType(typeof(VirtualRadioChannel))]
+    [KnownType(typeof(CustomRadioChannel))]
+    [Serializable]
+    public partial class RadioChannel : object, IExtensibleDataObject, INotifyPropertyChanged {
+        [NonSerialized]
+        private ExtensionDataObject extensionDataField;
+
+        [Browsable(false)]
+        public ExtensionDataObject ExtensionData { get { return this.extensionDataField; } set { this.extensionDataField = value; } }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected void RaisePropertyChanged(string propertyName) {
+            PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if (propertyChanged != null) {
+                propertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+
+    [DataContract(Name="FirstRadioChannel", Namespace="ALROVIK.WebServices.DTO.2022.06")]
+    [Serializable]
+    public partial class FirstRadioChannel : RadioChannel {
+    }
+
+    [DataContract(Name="VirtualRadioChannel", Namespace="ALROVIK.WebServices.DTO.2022.06")]
+    [Serializable]
+    public partial class VirtualRadioChannel : RadioChannel {
         private string ChannelField;
         [DataMember]
         public string Channel { get { return this.ChannelField; } set { this.ChannelField = value; this.RaisePropertyChanged("Channel"); } }
+    }
+
+    [DataContract(Name="CustomRadioChannel", Namespace="ALROVIK.WebServices.DTO.2022.06")]
+    [Serializable]
+    public partial class CustomRadioChannel : RadioChannel {
+        private string NameField;
+        private string VirtualChannelField;
+        [DataMember]
+        public string Name { get { return this.NameField; } set { this.NameField = value; this.RaisePropertyChanged("Name"); } }
+        [DataMember]
+        public string VirtualChannel { get { return this.VirtualChannelField; } set { this.VirtualChannelField = value; this.RaisePropertyChanged("VirtualChannel"); } }
     }
 
     [DataContract(Name="TaggedMediaRssFeedContent", Namespace="ALROVIK.WebServices.DTO.2022.06")]
