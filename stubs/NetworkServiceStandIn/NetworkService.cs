@@ -432,7 +432,13 @@ namespace NetworkServiceStandIn
                     value = Kind("LiveTextFeed").RemoveAll(e => Value(e, "Id") == Arg(operation, "liveTextFeedID")) > 0;
                     break;
                 default:
-                    throw new NotSupportedException("The stand-in does not answer " + name + ".");
+                    // Lists of what no call here stores (sync lists, devices, web pages...) are empty.
+                    if (!name.StartsWith("Get") || !name.EndsWith("s"))
+                    {
+                        throw new NotSupportedException("The stand-in does not answer " + name + ".");
+                    }
+                    value = new List<XElement>();
+                    break;
             }
             var response = new XElement(ns + (name + "Response"));
             var list = value as List<XElement>;
