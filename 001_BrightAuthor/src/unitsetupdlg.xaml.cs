@@ -22,6 +22,7 @@ using System.Text.RegularExpressions;
 using BrightWallGroup = BrightAuthor.CalveTor.BrightWallGroup;
 using BrightWallInfo = BrightAuthor.CalveTor.BrightWallInfo;
 using BrightWallConfiguration = BrightAuthor.CalveTor.BrightWallConfiguration;
+using DraveTec;
 namespace BrightAuthor
 {
     public partial class UnitSetupDlg : System.Windows.Window
@@ -271,7 +272,7 @@ namespace BrightAuthor
             FirmwareUpdateSaveTargetFileName = "raptor-update_save.bsfw"
         };
 
-        private PublishFirmware.FirmwareUpdateType _firmwareUpdateType = PublishFirmware.FirmwareUpdateType.FirmwareUpdateAlways;
+        private PublishFirmware.FirmwareUpdateType _firmwareUpdateType = PublishFirmware.FirmwareUpdateType.Standard;
 
         private ObservableCollection<NetworkHost> _networkHosts = new ObservableCollection<NetworkHost>();
 
