@@ -79,17 +79,24 @@ namespace BrightAuthor.Tests
         }
 
         [Fact]
-        public void SignedInClientCreatesAndReadsBackAWallGroup()
+        public void SignedInClientCreatesAndReadsBackAGroupAndAPresentation()
         {
             MainServiceClient client = MainClient("secret");
-            BrightWallGroup created = client.CreateBrightWallGroup(new BrightWallGroup { Name = "Wall A", EnableSerialDebugging = true });
+            BrightWallConfiguration configuration = client.CreateBrightWallConfiguration(new BrightWallConfiguration { Name = "2x2", RowsCount = 2, ColumnsCount = 2, BezelUnits = MeasureUnit.Percent });
+            BrightWallGroup group = client.CreateBrightWallGroup(new BrightWallGroup { Name = "Wall A", EnableSerialDebugging = true, Configuration = configuration });
+            BrightWallPresentation presentation = client.CreateBrightWallPresentation(new BrightWallPresentation { Name = "Menu", Configuration = configuration, SPDIFOutput = SPDIFOutputMode.PassThrough });
 
-            BrightWallGroup read = client.GetBrightWallGroupById(created.Id, false);
+            BrightWallGroup readGroup = client.GetBrightWallGroupById(group.Id, false);
+            PagedBrightWallPresentationList listed = client.GetBrightWallPresentations(configuration.Id, null, -1);
             client.Close();
 
-            Assert.NotEqual(0, created.Id);
-            Assert.Equal("Wall A", read.Name);
-            Assert.True(read.EnableSerialDebugging);
+            Assert.Equal("Wall A", readGroup.Name);
+            Assert.True(readGroup.EnableSerialDebugging);
+            Assert.Equal(MeasureUnit.Percentage, readGroup.Configuration.BezelUnits);
+            BrightWallPresentation readPresentation = Assert.Single(listed.Items);
+            Assert.Equal(presentation.Id, readPresentation.Id);
+            Assert.Equal(SPDIFOutputMode.PassThrough, readPresentation.SPDIFOutput);
+            Assert.Equal(2, readPresentation.Configuration.RowsCount);
         }
     }
 }
