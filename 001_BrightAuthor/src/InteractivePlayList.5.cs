@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using BrightAuthor.Graphics;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -8,7 +7,6 @@ using System.Windows;
 using System.Windows.Documents;
 using Color = System.Windows.Media.Color;
 using Orientation = System.Windows.Controls.Orientation;
-using BrightAuthor.Utilities;
 
 namespace BrightAuthor
 {

@@ -1,6 +1,3 @@
-using Fenmetec.TransitionPluginIntf;
-using BrightAuthor.Models;
-using BrightAuthor.Operations;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

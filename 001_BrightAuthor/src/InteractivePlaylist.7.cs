@@ -1,4 +1,3 @@
-using BaseClasses;
 using System.Collections.Generic;
 using System.Drawing.Design;
 using System.Web;

@@ -36,15 +36,5 @@ namespace BrightAuthor
         }
 
         private Transition _selectedTransition = null;
-
-        /// <summary>
-        /// Normal for selection and dragging; TransitionLine while a transition line is being
-        /// drawn.
-        /// </summary>
-        public enum MouseUseType
-        {
-            Normal,
-            TransitionLine
-        }
     }
 }

@@ -10,7 +10,7 @@ namespace BrightAuthor
     {
         private System.Windows.Point ptLast = new Point();
         private System.Windows.Point anchorPt = new Point();
-        private MouseUseType _mouseUse = MouseUseType.Normal;
+        private MouseUseType _mouseUse = MouseUseType.Inactive;
         private MediaState _sourceMediaState;
 
         private System.Windows.Threading.DispatcherTimer _interactiveMenuTimer;

@@ -1,0 +1,142 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Xml;
+
+namespace BrightAuthor
+{
+	/// <summary>
+	/// The user-defined events of the sign, which its interactive playlists use by name.
+	/// </summary>
+	public partial class Sign
+	{
+		private ObservableCollection<UserDefinedEvent> _userDefinedEvents = new ObservableCollection<UserDefinedEvent>();
+
+		public ObservableCollection<UserDefinedEvent> UserDefinedEvents
+		{
+			get { return _userDefinedEvents; }
+			set { _userDefinedEvents = value; }
+		}
+
+		/// <summary>
+		/// Adds the events; when the sign already has a different event of the same name, the
+		/// user chooses whether the new one replaces it.
+		/// </summary>
+		public void AddUserDefinedEvents(List<UserDefinedEvent> userDefinedEvents)
+		{
+			List<UserDefinedEvent> conflicts = MergeUserDefinedEvents(userDefinedEvents);
+			if (conflicts.Count > 0)
+			{
+				ResolveUserDefinedEventConflicts(conflicts);
+			}
+		}
+
+		/// <summary>
+		/// Adds the events whose name is new, leaves alone those equal to the sign's own, and
+		/// returns the others: a different event under a name the sign already uses.
+		/// </summary>
+		public List<UserDefinedEvent> MergeUserDefinedEvents(List<UserDefinedEvent> userDefinedEvents)
+		{
+			List<UserDefinedEvent> conflicts = new List<UserDefinedEvent>();
+			foreach (UserDefinedEvent userDefinedEvent in userDefinedEvents)
+			{
+				UserDefinedEvent existing = GetUserDefinedEvent(userDefinedEvent.Name);
+				if (existing == null)
+				{
+					UserDefinedEvents.Add(userDefinedEvent);
+				}
+				else if (existing != userDefinedEvent && !existing.IsEqual(userDefinedEvent))
+				{
+					conflicts.Add(userDefinedEvent);
+				}
+			}
+			return conflicts;
+		}
+
+		public UserDefinedEvent GetUserDefinedEvent(string name)
+		{
+			foreach (UserDefinedEvent userDefinedEvent in UserDefinedEvents)
+			{
+				if (userDefinedEvent.Name == name)
+				{
+					return userDefinedEvent;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Asks, for each conflict (or once for all the remaining ones), whether the new event
+		/// replaces the sign's; Cancel keeps the sign's for the rest.
+		/// </summary>
+		private void ResolveUserDefinedEventConflicts(List<UserDefinedEvent> conflicts)
+		{
+			bool? sameForRemaining = null;
+			for (int i = 0; i < conflicts.Count; i++)
+			{
+				bool replace;
+				if (sameForRemaining.HasValue)
+				{
+					replace = sameForRemaining.Value;
+				}
+				else
+				{
+					UserDefinedEventConflictDlg dlg = new UserDefinedEventConflictDlg(conflicts[i].Name, conflicts.Count - i - 1);
+					dlg.Owner = Window1.GetInstance();
+					bool? result = dlg.ShowDialog();
+					if (result != true && !dlg.NoPressed)
+					{
+						return;
+					}
+					replace = result == true;
+					if (dlg.UseSameOperationForRemainingFiles)
+					{
+						sameForRemaining = replace;
+					}
+				}
+
+				if (replace)
+				{
+					int index = UserDefinedEvents.IndexOf(GetUserDefinedEvent(conflicts[i].Name));
+					UserDefinedEvents[index] = conflicts[i];
+				}
+			}
+		}
+
+		partial void CopyPartialState(Sign sign)
+		{
+			sign._userDefinedEvents = new ObservableCollection<UserDefinedEvent>();
+			foreach (UserDefinedEvent userDefinedEvent in _userDefinedEvents)
+			{
+				sign._userDefinedEvents.Add((UserDefinedEvent)userDefinedEvent.Clone());
+			}
+		}
+
+		partial void WritePartialMetaXml(XmlTextWriter writer, bool publish)
+		{
+			writer.WriteStartElement("userDefinedEvents");
+			foreach (UserDefinedEvent userDefinedEvent in UserDefinedEvents)
+			{
+				userDefinedEvent.WriteDefinitionToXml(writer, publish);
+			}
+			writer.WriteEndElement();
+		}
+
+		partial void ReadPartialMetaXml(XmlElement element)
+		{
+			if (element.Name != "userDefinedEvents")
+			{
+				return;
+			}
+			foreach (XmlNode node in element.ChildNodes)
+			{
+				if (node is XmlElement)
+				{
+					XmlReader reader = new XmlNodeReader(node);
+					reader.MoveToContent();
+					UserDefinedEvents.Add(UserDefinedEvent.ReadDefinitionXml(reader));
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,329 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Xml;
+
+namespace BrightAuthor
+{
+	/// <summary>
+	/// The states and transitions of an interactive playlist, and how they are written to and read
+	/// from the presentation file and from exported states.
+	/// </summary>
+	public partial class ZonePlaylist
+	{
+		private ObservableCollection<MediaState> _allTopLevelMediaStates = new ObservableCollection<MediaState>();
+
+		/// <summary>
+		/// The states at the top level; those inside super states are in their super state.
+		/// </summary>
+		public ObservableCollection<MediaState> AllTopLevelMediaStates
+		{
+			get { return _allTopLevelMediaStates; }
+			set { _allTopLevelMediaStates = value; }
+		}
+
+		public MediaState InitialMediaState { get; set; }
+
+		/// <summary>
+		/// Every state, those inside super states following their super state; a new collection
+		/// on each get.
+		/// </summary>
+		public ObservableCollection<MediaState> AllMediaStates
+		{
+			get
+			{
+				ObservableCollection<MediaState> allMediaStates = new ObservableCollection<MediaState>();
+				foreach (MediaState mediaState in AllTopLevelMediaStates)
+				{
+					GetMediaStates(mediaState, allMediaStates);
+				}
+				return allMediaStates;
+			}
+		}
+
+		/// <summary>
+		/// Adds the state and, for a super state, all the states inside it.
+		/// </summary>
+		public void GetMediaStates(MediaState mediaState, ObservableCollection<MediaState> mediaStates)
+		{
+			mediaStates.Add(mediaState);
+			SuperStatePlaylistItem superStatePlaylistItem = mediaState.MediaPlaylistItem as SuperStatePlaylistItem;
+			if (superStatePlaylistItem != null)
+			{
+				foreach (MediaState childMediaState in superStatePlaylistItem.MediaStates)
+				{
+					GetMediaStates(childMediaState, mediaStates);
+				}
+			}
+		}
+
+		public bool MediaStateNameExists(string name)
+		{
+			foreach (MediaState mediaState in AllMediaStates)
+			{
+				if (mediaState.Name == name)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// The name itself when no state has it, else the name with the first free " n" (n from 2).
+		/// </summary>
+		public string GetUniqueMediaStateName(string name)
+		{
+			Dictionary<string, MediaState> existing = new Dictionary<string, MediaState>();
+			foreach (MediaState mediaState in AllMediaStates)
+			{
+				existing[mediaState.Name] = mediaState;
+			}
+			return GetUniqueMediaStateName(name, new Dictionary<string, MediaState>(), existing);
+		}
+
+		/// <summary>
+		/// A name that is in neither dictionary except as the name of the state itself in the
+		/// first (the states being added); the name itself when it clashes with none.
+		/// </summary>
+		public string GetUniqueMediaStateName(string name, Dictionary<string, MediaState> addedMediaStates, Dictionary<string, MediaState> existingMediaStates)
+		{
+			if (!existingMediaStates.ContainsKey(name))
+			{
+				return name;
+			}
+			for (int i = 2; ; i++)
+			{
+				string candidate = name + " " + i.ToString(CultureInfo.InvariantCulture);
+				if (!existingMediaStates.ContainsKey(candidate) && !addedMediaStates.ContainsKey(candidate))
+				{
+					addedMediaStates[candidate] = null;
+					return candidate;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Joins transitions read from a file to the states of their names (the playlist's states,
+		/// pasted ones included); a transition whose source is not found is dropped.
+		/// </summary>
+		public void MatchTransitions(List<Transition> transitions)
+		{
+			Dictionary<string, MediaState> mediaStates = new Dictionary<string, MediaState>();
+			foreach (MediaState mediaState in AllMediaStates)
+			{
+				mediaStates[mediaState.Name] = mediaState;
+			}
+			foreach (Transition transition in transitions)
+			{
+				transition.MatchMediaStates(mediaStates);
+			}
+		}
+
+		/// <summary>
+		/// Points the menu items of interactive menu states at the states they name.
+		/// </summary>
+		public void MatchInteractiveMenuStates(List<MediaState> mediaStates)
+		{
+			Dictionary<string, MediaState> allMediaStates = new Dictionary<string, MediaState>();
+			foreach (MediaState mediaState in AllMediaStates)
+			{
+				allMediaStates[mediaState.Name] = mediaState;
+			}
+			ObservableCollection<MediaState> states = new ObservableCollection<MediaState>();
+			foreach (MediaState mediaState in mediaStates)
+			{
+				GetMediaStates(mediaState, states);
+			}
+			foreach (MediaState mediaState in states)
+			{
+				InteractiveMenuPlaylistItem interactiveMenuPlaylistItem = mediaState.MediaPlaylistItem as InteractiveMenuPlaylistItem;
+				if (interactiveMenuPlaylistItem == null || interactiveMenuPlaylistItem.InteractiveMenuItems == null)
+				{
+					continue;
+				}
+				foreach (InteractiveMenuItem interactiveMenuItem in interactiveMenuPlaylistItem.InteractiveMenuItems)
+				{
+					MediaState target;
+					if (interactiveMenuItem.TargetMediaStateName != null && allMediaStates.TryGetValue(interactiveMenuItem.TargetMediaStateName, out target))
+					{
+						interactiveMenuItem.TargetMediaState = target;
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Reads the "states" element of exported or copied states: its "state" elements, then its
+		/// transitions, whose ends stay names (for MatchTransitions after any renaming). False
+		/// when a state has no name.
+		/// </summary>
+		public bool ImportStatesFromFile(XmlReader reader, out List<MediaState> mediaStates, out List<Transition> transitions, ObservableCollection<MediaState> existingMediaStates)
+		{
+			mediaStates = new List<MediaState>();
+			transitions = new List<Transition>();
+			bool success = true;
+
+			if (reader.IsEmptyElement)
+			{
+				return true;
+			}
+
+			int id = InteractivePlaylist.GetNextMediaStateID(existingMediaStates);
+			while (reader.Read() && (reader.NodeType == XmlNodeType.Element || reader.NodeType == XmlNodeType.Whitespace))
+			{
+				switch (reader.LocalName)
+				{
+					case "state":
+						MediaState mediaState = MediaState.ReadXml(reader, id++);
+						if (string.IsNullOrEmpty(mediaState.Name))
+						{
+							success = false;
+						}
+						mediaStates.Add(mediaState);
+						break;
+					case "transition":
+						transitions.Add(Transition.ReadXml(reader));
+						break;
+				}
+			}
+			return success;
+		}
+
+		/// <summary>
+		/// Writes the states, the transitions and the initial state of an interactive playlist.
+		/// The states inside super states are written by their super state, and their
+		/// transitions here with the others.
+		/// </summary>
+		partial void WriteInteractiveXml(XmlTextWriter writer, bool publish, Sign sign)
+		{
+			if (!IsInteractive)
+			{
+				return;
+			}
+			writer.WriteStartElement("interactivePlaylist");
+			writer.WriteElementString("initialState", InitialMediaState != null ? InitialMediaState.Name : string.Empty);
+			foreach (MediaState mediaState in AllTopLevelMediaStates)
+			{
+				writer.WriteStartElement("state");
+				mediaState.WriteToXml(writer, publish, sign);
+				writer.WriteEndElement();
+			}
+			foreach (MediaState mediaState in AllMediaStates)
+			{
+				foreach (Transition transition in mediaState.TransitionsOut)
+				{
+					transition.WriteToXml(writer, publish);
+				}
+			}
+			writer.WriteEndElement();
+		}
+
+		/// <summary>
+		/// Reads the "interactivePlaylist" element of the presentation file. It is read from an
+		/// indented copy, as the items' readers step over the white space between elements.
+		/// User-defined events are found in the sign being read.
+		/// </summary>
+		partial void ReadInteractiveXml(XmlElement element, Zone zone, Sign sign)
+		{
+			if (element.Name != "interactivePlaylist")
+			{
+				return;
+			}
+			System.IO.StringWriter sw = new System.IO.StringWriter();
+			XmlTextWriter writer = new XmlTextWriter(sw);
+			writer.Formatting = Formatting.Indented;
+			element.WriteTo(writer);
+			writer.Close();
+
+			XmlTextReader reader = new XmlTextReader(new System.IO.StringReader(sw.ToString()));
+			reader.MoveToContent();
+			ReadInteractiveXml(reader, sign);
+		}
+
+		/// <summary>
+		/// Reads the "interactivePlaylist" element the reader stands on into this playlist.
+		/// </summary>
+		private void ReadInteractiveXml(XmlReader reader, Sign sign)
+		{
+			IsInteractive = true;
+			AllTopLevelMediaStates.Clear();
+			InitialMediaState = null;
+			string initialStateName = string.Empty;
+			List<Transition> transitions = new List<Transition>();
+
+			if (!reader.IsEmptyElement)
+			{
+				while (reader.Read() && (reader.NodeType == XmlNodeType.Element || reader.NodeType == XmlNodeType.Whitespace))
+				{
+					switch (reader.LocalName)
+					{
+						case "initialState":
+							initialStateName = reader.ReadString();
+							break;
+						case "state":
+							AllTopLevelMediaStates.Add(MediaState.ReadXml(reader, -1));
+							break;
+						case "transition":
+							transitions.Add(Transition.ReadXml(reader));
+							break;
+					}
+				}
+			}
+
+			MatchTransitions(transitions);
+			MatchInteractiveMenuStates(new List<MediaState>(AllTopLevelMediaStates));
+			foreach (Transition transition in transitions)
+			{
+				UserDefinedEvent userDefinedEvent = transition.BSEvent as UserDefinedEvent;
+				if (userDefinedEvent != null && sign != null && sign.GetUserDefinedEvent(userDefinedEvent.Name) != null)
+				{
+					transition.BSEvent = sign.GetUserDefinedEvent(userDefinedEvent.Name);
+				}
+			}
+			foreach (MediaState mediaState in AllTopLevelMediaStates)
+			{
+				if (mediaState.Name == initialStateName)
+				{
+					InitialMediaState = mediaState;
+					mediaState.InitialState = true;
+				}
+			}
+		}
+
+		partial void CopyInteractive(ZonePlaylist zonePlaylist)
+		{
+			System.IO.StringWriter sw = new System.IO.StringWriter();
+			XmlTextWriter writer = new XmlTextWriter(sw);
+			writer.Formatting = Formatting.Indented;
+			WriteInteractiveXml(writer, false, Sign.CurrentSign);
+			writer.Close();
+			if (sw.ToString().Length == 0)
+			{
+				return;
+			}
+
+			XmlTextReader reader = new XmlTextReader(new System.IO.StringReader(sw.ToString()));
+			reader.MoveToContent();
+			zonePlaylist.ReadInteractiveXml(reader, Sign.CurrentSign);
+		}
+
+		partial void IsEqualInteractive(ZonePlaylist zonePlaylist, ref bool isEqual)
+		{
+			if (AllTopLevelMediaStates.Count != zonePlaylist.AllTopLevelMediaStates.Count
+				|| (InitialMediaState == null ? string.Empty : InitialMediaState.Name) != (zonePlaylist.InitialMediaState == null ? string.Empty : zonePlaylist.InitialMediaState.Name))
+			{
+				isEqual = false;
+				return;
+			}
+			for (int i = 0; i < AllTopLevelMediaStates.Count; i++)
+			{
+				if (!AllTopLevelMediaStates[i].IsEqual(zonePlaylist.AllTopLevelMediaStates[i]))
+				{
+					isEqual = false;
+					return;
+				}
+			}
+		}
+	}
+}
