@@ -125,26 +125,28 @@ namespace BrightAuthor
 		}
 
 		/// <summary>
-		/// The feed a media list is filled from, by name.
+		/// The feeds the item uses, by name.
 		/// </summary>
 		public void GetLiveDataFeedsInUse(Dictionary<string, string> liveDataFeedsInUse)
 		{
-			MediaListPlaylistItem mediaListPlaylistItem = MediaPlaylistItem as MediaListPlaylistItem;
-			if (mediaListPlaylistItem != null && !string.IsNullOrEmpty(mediaListPlaylistItem.LiveDataFeedName))
+			if (MediaPlaylistItem != null)
 			{
-				liveDataFeedsInUse[mediaListPlaylistItem.LiveDataFeedName] = mediaListPlaylistItem.LiveDataFeedName;
+				foreach (string liveDataFeedName in MediaPlaylistItem.GetLiveDataFeedsInUse())
+				{
+					liveDataFeedsInUse[liveDataFeedName] = liveDataFeedName;
+				}
 			}
 		}
 
 		/// <summary>
-		/// The site an HTML5 state shows, by name.
+		/// The site the item shows, by name.
 		/// </summary>
 		public void GetHTMLSitesInUse(Dictionary<string, string> htmlSitesInUse)
 		{
-			HTML5PlaylistItem html5PlaylistItem = MediaPlaylistItem as HTML5PlaylistItem;
-			if (html5PlaylistItem != null && !string.IsNullOrEmpty(html5PlaylistItem.HTMLSiteName))
+			string htmlSiteName = MediaPlaylistItem != null ? MediaPlaylistItem.GetHTMLSiteInUse() : null;
+			if (!string.IsNullOrEmpty(htmlSiteName))
 			{
-				htmlSitesInUse[html5PlaylistItem.HTMLSiteName] = html5PlaylistItem.HTMLSiteName;
+				htmlSitesInUse[htmlSiteName] = htmlSiteName;
 			}
 		}
 

@@ -247,29 +247,27 @@ namespace BrightAuthor
 		}
 
 		/// <summary>
-		/// Reads the item element the reader stands on: the kinds that only states hold here, the
-		/// others by PlaylistItem. An element of no known kind is stepped over.
+		/// Reads the item element the reader stands on: the kinds that only states hold
+		/// (StateItems.interactive.cs), the others by PlaylistItem. An element of no known kind is
+		/// stepped over.
 		/// </summary>
 		private static MediaPlaylistItem ReadMediaPlaylistItem(XmlReader reader)
 		{
-			switch (reader.LocalName)
+			MediaPlaylistItem mediaPlaylistItem = null;
+			ReadStateItem(reader, ref mediaPlaylistItem);
+			if (mediaPlaylistItem != null)
 			{
-				case "superStateItem":
-					return SuperStatePlaylistItem.ReadXml(reader);
-				case "mediaListItem":
-					return MediaListPlaylistItem.ReadXml(reader);
-				case "interactiveMenuItem":
-					return InteractiveMenuPlaylistItem.ReadXml(reader);
-				case "eventHandler2Item":
-					return EventHandlerPlaylistItem.ReadParameterizedXml(reader);
+				return mediaPlaylistItem;
 			}
 
-			MediaPlaylistItem mediaPlaylistItem = PlaylistItem.ReadXml(reader, null) as MediaPlaylistItem;
+			mediaPlaylistItem = PlaylistItem.ReadXml(reader, null) as MediaPlaylistItem;
 			if (mediaPlaylistItem == null && reader.NodeType == XmlNodeType.Element && !reader.IsEmptyElement)
 			{
 				reader.Skip();
 			}
 			return mediaPlaylistItem;
 		}
+
+		static partial void ReadStateItem(XmlReader reader, ref MediaPlaylistItem mediaPlaylistItem);
 	}
 }

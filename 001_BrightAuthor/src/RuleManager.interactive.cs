@@ -93,17 +93,16 @@ namespace BrightAuthor
 		public static bool PerformAdditionalChecks(List<MediaState> mediaStates, List<Transition> transitions)
 		{
 			HashSet<string> names = new HashSet<string>();
-			List<MediaState> allMediaStates = new List<MediaState>(mediaStates);
-			for (int i = 0; i < allMediaStates.Count; i++)
+			ObservableCollection<MediaState> allMediaStates = new ObservableCollection<MediaState>();
+			foreach (MediaState mediaState in mediaStates)
 			{
-				if (!names.Add(allMediaStates[i].Name))
+				ZonePlaylist.CollectMediaStates(mediaState, allMediaStates);
+			}
+			foreach (MediaState mediaState in allMediaStates)
+			{
+				if (!names.Add(mediaState.Name))
 				{
 					return false;
-				}
-				SuperStatePlaylistItem superStatePlaylistItem = allMediaStates[i].MediaPlaylistItem as SuperStatePlaylistItem;
-				if (superStatePlaylistItem != null)
-				{
-					allMediaStates.AddRange(superStatePlaylistItem.MediaStates);
 				}
 			}
 			foreach (Transition transition in transitions)

@@ -46,15 +46,40 @@ namespace BrightAuthor
 		/// </summary>
 		public void GetMediaStates(MediaState mediaState, ObservableCollection<MediaState> mediaStates)
 		{
+			CollectMediaStates(mediaState, mediaStates);
+		}
+
+		internal static void CollectMediaStates(MediaState mediaState, ObservableCollection<MediaState> mediaStates)
+		{
 			mediaStates.Add(mediaState);
-			SuperStatePlaylistItem superStatePlaylistItem = mediaState.MediaPlaylistItem as SuperStatePlaylistItem;
-			if (superStatePlaylistItem != null)
+			AddInnerMediaStates(mediaState, mediaStates);
+		}
+
+		/// <summary>
+		/// Adds, with CollectMediaStates, the states inside a super state (StateItems.interactive.cs).
+		/// </summary>
+		static partial void AddInnerMediaStates(MediaState mediaState, ObservableCollection<MediaState> mediaStates);
+
+		/// <summary>
+		/// Points the menu items of an interactive menu state at the states they name
+		/// (StateItems.interactive.cs).
+		/// </summary>
+		static partial void MatchMenuItemStates(MediaState mediaState, Dictionary<string, MediaState> allMediaStates);
+
+		/// <summary>
+		/// One more than the highest ID of the states; 0 when there are none.
+		/// </summary>
+		private static int NextMediaStateID(IEnumerable<MediaState> mediaStates)
+		{
+			int maxID = -1;
+			foreach (MediaState mediaState in mediaStates)
 			{
-				foreach (MediaState childMediaState in superStatePlaylistItem.MediaStates)
+				if (mediaState.ID > maxID)
 				{
-					GetMediaStates(childMediaState, mediaStates);
+					maxID = mediaState.ID;
 				}
 			}
+			return maxID + 1;
 		}
 
 		public bool MediaStateNameExists(string name)
@@ -137,19 +162,7 @@ namespace BrightAuthor
 			}
 			foreach (MediaState mediaState in states)
 			{
-				InteractiveMenuPlaylistItem interactiveMenuPlaylistItem = mediaState.MediaPlaylistItem as InteractiveMenuPlaylistItem;
-				if (interactiveMenuPlaylistItem == null || interactiveMenuPlaylistItem.InteractiveMenuItems == null)
-				{
-					continue;
-				}
-				foreach (InteractiveMenuItem interactiveMenuItem in interactiveMenuPlaylistItem.InteractiveMenuItems)
-				{
-					MediaState target;
-					if (interactiveMenuItem.TargetMediaStateName != null && allMediaStates.TryGetValue(interactiveMenuItem.TargetMediaStateName, out target))
-					{
-						interactiveMenuItem.TargetMediaState = target;
-					}
-				}
+				MatchMenuItemStates(mediaState, allMediaStates);
 			}
 		}
 
@@ -169,7 +182,7 @@ namespace BrightAuthor
 				return true;
 			}
 
-			int id = InteractivePlaylist.GetNextMediaStateID(existingMediaStates);
+			int id = NextMediaStateID(existingMediaStates);
 			while (reader.Read() && (reader.NodeType == XmlNodeType.Element || reader.NodeType == XmlNodeType.Whitespace))
 			{
 				switch (reader.LocalName)
@@ -289,6 +302,57 @@ namespace BrightAuthor
 					mediaState.InitialState = true;
 				}
 			}
+		}
+
+		partial void IsEmptyInteractive(ref bool isEmpty)
+		{
+			if (IsInteractive && AllTopLevelMediaStates.Count > 0)
+			{
+				isEmpty = false;
+			}
+		}
+
+		/// <summary>
+		/// Makes a state of each media item, in a row, each going on to the next on the event the
+		/// item ends with and the last back to the first; the first is the initial state.
+		/// </summary>
+		partial void ConvertItemsToStates()
+		{
+			List<MediaState> mediaStates = new List<MediaState>();
+			foreach (PlaylistItem playlistItem in Items)
+			{
+				MediaPlaylistItem mediaPlaylistItem = playlistItem as MediaPlaylistItem;
+				if (mediaPlaylistItem == null)
+				{
+					continue;
+				}
+				System.Windows.Point position = new System.Windows.Point(20 + mediaStates.Count * (MediaState.StateWidth + 60), 20);
+				MediaState mediaState = new MediaState(GetUniqueMediaStateName(mediaPlaylistItem.FileName), mediaPlaylistItem, position,
+					NextMediaStateID(AllMediaStates));
+				AllTopLevelMediaStates.Add(mediaState);
+				mediaStates.Add(mediaState);
+			}
+			Items.Clear();
+
+			for (int i = 0; i < mediaStates.Count && mediaStates.Count > 1; i++)
+			{
+				MediaState target = mediaStates[(i + 1) % mediaStates.Count];
+				Transition transition = new Transition(mediaStates[i], mediaStates[i].MediaPlaylistItem.CreateDefaultTransitionEvent(), target, null,
+					"displayLabel", "right");
+				mediaStates[i].AddTransitionOut(transition);
+				target.AddTransitionIn(transition);
+			}
+			if (mediaStates.Count > 0)
+			{
+				InitialMediaState = mediaStates[0];
+				mediaStates[0].InitialState = true;
+			}
+		}
+
+		partial void ClearStates()
+		{
+			AllTopLevelMediaStates.Clear();
+			InitialMediaState = null;
 		}
 
 		partial void CopyInteractive(ZonePlaylist zonePlaylist)

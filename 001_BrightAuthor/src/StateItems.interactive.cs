@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Xml;
+
+namespace BrightAuthor
+{
+	/// <summary>
+	/// The item kinds that only states hold (super states, media lists, interactive menus, event
+	/// handlers): how states read them and reach what is inside them.
+	/// </summary>
+	public partial class MediaState
+	{
+		static partial void ReadStateItem(XmlReader reader, ref MediaPlaylistItem mediaPlaylistItem)
+		{
+			switch (reader.LocalName)
+			{
+				case "superStateItem":
+					mediaPlaylistItem = SuperStatePlaylistItem.ReadXml(reader);
+					break;
+				case "mediaListItem":
+					mediaPlaylistItem = MediaListPlaylistItem.ReadXml(reader);
+					break;
+				case "interactiveMenuItem":
+					mediaPlaylistItem = InteractiveMenuPlaylistItem.ReadXml(reader);
+					break;
+				case "eventHandler2Item":
+					mediaPlaylistItem = EventHandlerPlaylistItem.ReadParameterizedXml(reader);
+					break;
+			}
+		}
+	}
+
+	public partial class ZonePlaylist
+	{
+		static partial void AddInnerMediaStates(MediaState mediaState, ObservableCollection<MediaState> mediaStates)
+		{
+			SuperStatePlaylistItem superStatePlaylistItem = mediaState.MediaPlaylistItem as SuperStatePlaylistItem;
+			if (superStatePlaylistItem != null)
+			{
+				foreach (MediaState innerMediaState in superStatePlaylistItem.MediaStates)
+				{
+					CollectMediaStates(innerMediaState, mediaStates);
+				}
+			}
+		}
+
+		static partial void MatchMenuItemStates(MediaState mediaState, Dictionary<string, MediaState> allMediaStates)
+		{
+			InteractiveMenuPlaylistItem interactiveMenuPlaylistItem = mediaState.MediaPlaylistItem as InteractiveMenuPlaylistItem;
+			if (interactiveMenuPlaylistItem == null || interactiveMenuPlaylistItem.InteractiveMenuItems == null)
+			{
+				return;
+			}
+			foreach (InteractiveMenuItem interactiveMenuItem in interactiveMenuPlaylistItem.InteractiveMenuItems)
+			{
+				MediaState target;
+				if (interactiveMenuItem.TargetMediaStateName != null && allMediaStates.TryGetValue(interactiveMenuItem.TargetMediaStateName, out target))
+				{
+					interactiveMenuItem.TargetMediaState = target;
+				}
+			}
+		}
+	}
+}
