@@ -175,7 +175,7 @@ namespace BrightAuthor
                 if (o == null)
                 {
                     // latest snapshot available now
-                    remoteSnapshot.RotationAngle = (lbs.SnapshotDisplayPortrait) ? 90.0 : 0.0;
+                    remoteSnapshot.RotationAngle = (lbs.SnapshotDisplayPortrait) ? 90 : 0;
 
                     remoteSnapshot.imgRemoteSnapshot.Source = snapshotImageSource;
                     remoteSnapshot.canvasFullSizeRemoteSnapshot.Width = remoteSnapshot.imgRemoteSnapshot.Source.Width;
@@ -189,7 +189,7 @@ namespace BrightAuthor
                     // The full snapshot list is fetched only after the latest snapshot has
                     // arrived, so thumbnails never start before the main image is known.
                     SnapshotConfig snapshotConfig = null;
-                    SnapshotItems remoteSnapshots =
+                    SnapshotData remoteSnapshots =
                         LocalFenmeTecMgr.GetAllRemoteSnapshots(_localFenmeTec, out snapshotConfig);
 
                     foreach (SnapshotItem snapshotItem in remoteSnapshots.SnapshotItems)

@@ -19,6 +19,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Globalization;
 using System.Text.RegularExpressions;
+using Group = BrightAuthor.ALROVIKServices.Group;
 using BrightWallGroup = BrightAuthor.CalveTor.BrightWallGroup;
 using BrightWallInfo = BrightAuthor.CalveTor.BrightWallInfo;
 using BrightWallConfiguration = BrightAuthor.CalveTor.BrightWallConfiguration;
