@@ -8,6 +8,14 @@ namespace BrightAuthor
     public partial class NetworkMgr
     {
         /// <summary>
+        /// Joins a proxy address ("http://proxy.example") and its port into one URI string.
+        /// </summary>
+        public static string GetUriString(string address, string port)
+        {
+            return string.IsNullOrEmpty(port) ? address : address + ":" + port;
+        }
+
+        /// <summary>
         /// Lets requests to a player on the local network go around the configured proxy.
         /// </summary>
         public static void AddLocalAddresstoProxyBypassList(string ipAddress)
