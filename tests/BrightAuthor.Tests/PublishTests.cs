@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using BrightAuthor;
+using Xunit;
+
+namespace BrightAuthor.Tests
+{
+    public class PublishTests
+    {
+        private static PresentationToSchedule Presentation(string name)
+        {
+            return new PresentationToSchedule { Name = name, FileName = name + ".bpf", FilePath = Path.Combine("presentations", name + ".bpf") };
+        }
+
+        private static List<string> NamesOn(PresentationScheduler scheduler, DateTime date)
+        {
+            return new DayInSchedule(scheduler, date).DaysScheduledPresentations.Select(sp => sp.PresentationToSchedule.Name).ToList();
+        }
+
+        [Fact]
+        public void DaysListTheEntriesTheirRecurrenceRulesSelectInStartTimeOrder()
+        {
+            var scheduler = new PresentationScheduler(null, null, null, false);
+            var monday = new DateTime(2026, 1, 5);
+
+            var oneOff = new ScheduledPresentation(Presentation("OneOff"), monday, 12 * 60, 60);
+            var weekdays = new ScheduledPresentation(Presentation("Weekdays"), monday, 9 * 60, 60)
+            {
+                Recurrence = true, RecurrencePattern = "Daily", RecurrencePatternDaily = "EveryWeekday",
+                RecurrenceStartDate = monday, RecurrenceGoesForever = false, RecurrenceEndDate = monday.AddDays(9)
+            };
+            var weekends = new ScheduledPresentation(Presentation("Weekends"), monday, 10 * 60, 60)
+            {
+                Recurrence = true, RecurrencePattern = "Daily", RecurrencePatternDaily = "EveryWeekend",
+                RecurrenceStartDate = monday, RecurrenceGoesForever = true
+            };
+            // Weekly on Monday (bit 1) and Wednesday (bit 3).
+            var mondayWednesday = new ScheduledPresentation(Presentation("MonWed"), monday, 8 * 60, 30)
+            {
+                Recurrence = true, RecurrencePattern = "Weekly", RecurrencePatternDaysOfWeek = 2 + 8,
+                RecurrenceStartDate = monday.AddDays(1), RecurrenceGoesForever = true
+            };
+            var allDay = new ScheduledPresentation(Presentation("AllDay"), monday, 23 * 60, 30) { AllDayEveryDay = true };
+            foreach (var sp in new[] { oneOff, weekdays, weekends, mondayWednesday, allDay })
+            {
+                scheduler.AllScheduledPresentations.Add(sp);
+            }
+
+            // Monday: the weekly entry starts the next day; entries come sorted by start time.
+            Assert.Equal(new[] { "Weekdays", "OneOff", "AllDay" }, NamesOn(scheduler, monday));
+            Assert.Equal(new[] { "MonWed", "Weekdays", "AllDay" }, NamesOn(scheduler, monday.AddDays(2)));
+            Assert.Equal(new[] { "Weekends", "AllDay" }, NamesOn(scheduler, monday.AddDays(5)));
+            Assert.Equal(new[] { "Weekends", "AllDay" }, NamesOn(scheduler, monday.AddDays(6)));
+            // The next Monday and Wednesday: the weekly entry now plays; the weekday one ends after Wednesday.
+            Assert.Equal(new[] { "MonWed", "Weekdays", "AllDay" }, NamesOn(scheduler, monday.AddDays(7)));
+            Assert.Equal(new[] { "AllDay" }, NamesOn(scheduler, monday.AddDays(10)));
+        }
+
+        [Fact]
+        public void AddAndDeleteChangeTheSharedScheduleThatOtherDaysRebuildFrom()
+        {
+            var scheduler = new PresentationScheduler(null, null, null, false);
+            var monday = new DateTime(2026, 1, 5);
+            var day = new DayInSchedule(scheduler, monday);
+            var sameDay = new DayInSchedule(scheduler, monday);
+
+            var sp = new ScheduledPresentation(Presentation("A"), monday, 60, 30);
+            day.AddScheduledPresentation(sp);
+            Assert.Single(day.DaysScheduledPresentations);
+            Assert.Empty(sameDay.DaysScheduledPresentations);
+            sameDay.RebuildSchedule();
+            Assert.Single(sameDay.DaysScheduledPresentations);
+
+            Assert.True(scheduler.ScheduleModified);
+            scheduler.SaveScheduledPresentations();
+            Assert.False(scheduler.ScheduleModified);
+
+            sameDay.DeleteScheduledPresentation(sp);
+            Assert.Empty(sameDay.DaysScheduledPresentations);
+            Assert.True(scheduler.ScheduleModified);
+        }
+
+        [Fact]
+        public void ScheduleFileOfTwoPresentationsNamesTheirPublishedFilesAndTimes()
+        {
+            var scheduler = new PresentationScheduler(null, null, null, false);
+            var monday = new DateTime(2026, 1, 5);
+            scheduler.AllScheduledPresentations.Add(new ScheduledPresentation(Presentation("Morning"), monday, 8 * 60, 240));
+            scheduler.AllScheduledPresentations.Add(new ScheduledPresentation(Presentation("Evening"), monday, 18 * 60, 120) { Recurrence = true, RecurrenceGoesForever = true });
+
+            string folder = Path.Combine(Path.GetTempPath(), "publishtests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                string path = Path.Combine(folder, "autoschedule.xml");
+                Assert.True(scheduler.WriteAutoscheduleFile("LocalStorageGroup", scheduler.AllScheduledPresentations, path));
+
+                var doc = new XmlDocument();
+                doc.Load(path);
+                Assert.Equal("autoschedule", doc.DocumentElement.Name);
+                Assert.Equal("LocalStorageGroup", doc.DocumentElement["group"].InnerText);
+
+                var read = new List<ScheduledPresentation>();
+                using (XmlReader reader = XmlReader.Create(path))
+                {
+                    while (reader.ReadToFollowing("scheduledPresentation"))
+                    {
+                        read.Add(ScheduledPresentation.ReadXml(reader));
+                    }
+                }
+                Assert.Equal(2, read.Count);
+                Assert.Equal("Morning.bpf", read[0].PresentationToSchedule.FileName);
+                Assert.Equal(monday.AddHours(8), read[0].EventDateTime);
+                Assert.Equal(240, read[0].Duration);
+                Assert.Equal("Evening.bpf", read[1].PresentationToSchedule.FileName);
+                Assert.True(read[1].Recurrence && read[1].RecurrenceGoesForever);
+
+                // An unwritable path is reported, not thrown.
+                Assert.False(scheduler.WriteAutoscheduleFile("LocalStorageGroup", scheduler.AllScheduledPresentations, Path.Combine(folder, "missing", "autoschedule.xml")));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
