@@ -307,6 +307,7 @@ namespace BrightAuthor
                 sign._zoneList.Add((Zone)zone.Clone());
             }
             CopyPartialState(sign);
+            CopyInteractiveState(sign);
             return sign;
         }
 
@@ -314,6 +315,12 @@ namespace BrightAuthor
         /// Lets other files of the class deep-copy the state they add.
         /// </summary>
         partial void CopyPartialState(Sign sign);
+
+        /// <summary>
+        /// The same for the interactive files (user-defined events), which hook in apart from
+        /// the others.
+        /// </summary>
+        partial void CopyInteractiveState(Sign sign);
 
         public bool IsEqual(Sign sign)
         {
@@ -353,8 +360,15 @@ namespace BrightAuthor
                     return false;
             }
 
-            return true;
+            bool isEqual = true;
+            IsEqualPartial(sign, ref isEqual);
+            return isEqual;
         }
+
+        /// <summary>
+        /// Lets other files of the class compare the state they add.
+        /// </summary>
+        partial void IsEqualPartial(Sign sign, ref bool isEqual);
 
         #endregion
 
@@ -520,6 +534,7 @@ namespace BrightAuthor
                 writer.WriteEndElement();
             }
             WritePartialMetaXml(writer, publish);
+            WriteInteractiveMetaXml(writer, publish);
             writer.WriteEndElement(); // meta
 
             writer.WriteStartElement("zones");
@@ -536,11 +551,13 @@ namespace BrightAuthor
         /// Lets other files of the class write the sign state they add, inside meta.
         /// </summary>
         partial void WritePartialMetaXml(XmlTextWriter writer, bool publish);
+        partial void WriteInteractiveMetaXml(XmlTextWriter writer, bool publish);
 
         /// <summary>
         /// Lets other files of the class read an element of meta that they wrote.
         /// </summary>
         partial void ReadPartialMetaXml(XmlElement element);
+        partial void ReadInteractiveMetaXml(XmlElement element);
 
         /// <summary>
         /// Builds a sign from the BrightAuthor element of a presentation file. Throws
@@ -601,6 +618,7 @@ namespace BrightAuthor
                         break;
                     default:
                         sign.ReadPartialMetaXml(element);
+                        sign.ReadInteractiveMetaXml(element);
                         break;
                 }
             }

@@ -103,7 +103,7 @@ namespace BrightAuthor
 			}
 		}
 
-		partial void CopyPartialState(Sign sign)
+		partial void CopyInteractiveState(Sign sign)
 		{
 			sign._userDefinedEvents = new ObservableCollection<UserDefinedEvent>();
 			foreach (UserDefinedEvent userDefinedEvent in _userDefinedEvents)
@@ -112,7 +112,7 @@ namespace BrightAuthor
 			}
 		}
 
-		partial void WritePartialMetaXml(XmlTextWriter writer, bool publish)
+		partial void WriteInteractiveMetaXml(XmlTextWriter writer, bool publish)
 		{
 			writer.WriteStartElement("userDefinedEvents");
 			foreach (UserDefinedEvent userDefinedEvent in UserDefinedEvents)
@@ -122,7 +122,7 @@ namespace BrightAuthor
 			writer.WriteEndElement();
 		}
 
-		partial void ReadPartialMetaXml(XmlElement element)
+		partial void ReadInteractiveMetaXml(XmlElement element)
 		{
 			if (element.Name != "userDefinedEvents")
 			{
