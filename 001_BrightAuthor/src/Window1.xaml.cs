@@ -393,26 +393,6 @@ namespace BrightAuthor
         {
         }
 
-        private void ViewPresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-        }
-
-        private void ExpandPresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-        }
-
-        private void CollapsePresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-        }
-
-        private void SearchPresentationTreeFwdCommand_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-        }
-
-        private void SearchPresentationTreeRevCommand_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-        }
-
         /// <summary>
         /// The running main window, for the dialogs, editors and publishers that reach it.
         /// </summary>
@@ -543,6 +523,56 @@ namespace BrightAuthor
                 scrollViewer.ScrollToVerticalOffset(verticalOffset);
             }
         }
+
+        #region Presentation tree
+
+        private BATreeView _presentationTree;
+
+        /// <summary>
+        /// Opens the tree of the presentation as it is now in a window of its own.
+        /// </summary>
+        private void ViewPresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            if (Sign == null) return;
+            if (_presentationTree != null) _presentationTree.Close();
+
+            _presentationTree = new BATreeView(Sign) { Owner = this };
+            _presentationTree.Closed += (s, args) => _presentationTree = null;
+            _presentationTree.Show();
+        }
+
+        /// <summary>
+        /// Expand, collapse and search from the main menu go to the open tree window.
+        /// </summary>
+        private void ExpandPresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ExecuteInPresentationTree(e.Command);
+        }
+
+        private void CollapsePresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ExecuteInPresentationTree(e.Command);
+        }
+
+        private void SearchPresentationTreeFwdCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ExecuteInPresentationTree(e.Command);
+        }
+
+        private void SearchPresentationTreeRevCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ExecuteInPresentationTree(e.Command);
+        }
+
+        private void ExecuteInPresentationTree(ICommand command)
+        {
+            RoutedCommand routedCommand = command as RoutedCommand;
+            if (_presentationTree == null || routedCommand == null) return;
+            _presentationTree.Activate();
+            if (routedCommand.CanExecute(null, _presentationTree)) routedCommand.Execute(null, _presentationTree);
+        }
+
+        #endregion
 
         #region Recent files
 

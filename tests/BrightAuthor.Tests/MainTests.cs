@@ -124,5 +124,47 @@ namespace BrightAuthor.Tests
             Assert.False(d.IsEqual(copy));
             Assert.Equal("March", d["eng"].MarLong);
         }
+
+        private static Sign SignWithZones(params string[] zoneNames)
+        {
+            Sign sign = new Sign("Lobby", "XT1144", "1920x1080x60p", "HDMI", MonitorOrientation.Landscape, "noOverscan");
+            for (int i = 0; i < zoneNames.Length; i++)
+            {
+                Zone zone = new Zone(zoneNames[i], 0, 0, 100, 100, "Images", (i * 2 + 1).ToString());
+                zone.AddNewPlaylist("Playlist_" + (i + 1));
+                sign.ZoneList.Add(zone);
+            }
+            return sign;
+        }
+
+        [Fact]
+        public void NewZoneAndPlaylistTakeTheFirstFreeIdAndName()
+        {
+            Sign sign = SignWithZones("A", "B");
+            Assert.Equal("4", BrightAuthorUtils.GetDefaultZoneID(sign));
+            Assert.Equal("Playlist_3", BrightAuthorUtils.GetDefaultPlaylistName(sign));
+            Assert.True(BrightAuthorUtils.IsPlaylistNameInUse(sign, "Playlist_2"));
+        }
+
+        [Fact]
+        public void PresentationTreeSearchGoesBothWaysWrapsAndOpensTheFoundNode()
+        {
+            BrightAuthor.TreeView.SignViewModel tree = new BrightAuthor.TreeView.SignViewModel(SignWithZones("Video Main", "Ticker", "video side"));
+            tree.SearchText = "VIDEO";
+
+            Assert.True(tree.DoSearchText(false));
+            Assert.Equal("Video Main", tree.selectedItem.BreadcrumbLabel);
+            Assert.True(tree.DoSearchText(false));
+            Assert.Equal("video side", tree.selectedItem.BreadcrumbLabel);
+            Assert.True(tree.DoSearchText(false));
+            Assert.Equal("Video Main", tree.selectedItem.BreadcrumbLabel);
+            Assert.True(tree.DoSearchText(true));
+            Assert.Equal("video side", tree.selectedItem.BreadcrumbLabel);
+            Assert.True(tree.selectedItem.IsSelected && tree.IsExpanded);
+            Assert.Equal(new[] { "Lobby", "video side" }, tree.GetBreadcrumbList(tree.selectedItem).Select(n => n.BreadcrumbLabel));
+
+            tree.SearchText = "nowhere";
+            Assert.False(tree.DoSearchText(false));
+        }
     }
 }
