@@ -659,6 +659,20 @@ namespace BrightAuthor
         }
 
         /// <summary>
+        /// Once the dialog has its size, puts it at the target place, moved only as far as it takes
+        /// to keep the whole dialog on the screen's work area.
+        /// </summary>
+        public static void DialogLayoutUpdated(Window window, DialogTargetLocation target)
+        {
+            window.UpdateLayout();
+            Rect workArea = SystemParameters.WorkArea;
+            double left = Math.Min(target.X, workArea.Right - window.ActualWidth);
+            double top = Math.Min(target.Y, workArea.Bottom - window.ActualHeight);
+            window.Left = Math.Max(workArea.Left, left);
+            window.Top = Math.Max(workArea.Top, top);
+        }
+
+        /// <summary>
         /// The window's place and size, as the settings keep it.
         /// </summary>
         public static System.Drawing.Rectangle GetDialogPositionAndSize(Window window)

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Drawing;
+using BrightAuthor;
 
 namespace DraveTec
 {
