@@ -624,6 +624,180 @@ namespace BrightAuthor
 
         #endregion
 
+        #region Screen resolutions
+
+        private static readonly string[] _vgaResolutions = { "640x480x60p", "800x600x60p", "800x600x75p", "1024x768x60p", "1024x768x75p",
+            "1280x768x60p", "1280x800x60p", "1280x1024x60p", "1360x768x60p", "1440x900x60p", "1600x1200x60p", "1680x1050x60p",
+            "1920x1080x60p", "1920x1200x60p" };
+        private static readonly string[] _componentResolutions = { "720x480x60i", "720x480x60p", "720x576x50i", "720x576x50p",
+            "1280x720x50p", "1280x720x60p", "1920x1080x50i", "1920x1080x60i" };
+        private static readonly string[] _hdResolutions = { "640x480x60p", "720x480x60i", "720x480x60p", "720x576x50i", "720x576x50p",
+            "800x600x60p", "1024x768x60p", "1280x720x50p", "1280x720x60p", "1280x768x60p", "1280x800x60p", "1360x768x60p",
+            "1920x1080x24p", "1920x1080x25p", "1920x1080x30p", "1920x1080x50i", "1920x1080x60i", "1920x1080x50p", "1920x1080x60p" };
+        private static readonly string[] _4kResolutions = { "3840x2160x24p", "3840x2160x25p", "3840x2160x30p", "3840x2160x50p", "3840x2160x60p",
+            "4096x2160x24p", "4096x2160x25p", "4096x2160x30p", "4096x2160x50p", "4096x2160x60p" };
+        private static readonly string[] _8kResolutions = { "7680x4320x24p", "7680x4320x25p", "7680x4320x30p", "7680x4320x60p" };
+        private static readonly string[] _wideResolutions = { "3840x1080x60p", "3440x1440x60p" };
+
+        private static void Populate(ICollection<string> list, params string[][] modeSets)
+        {
+            list.Clear();
+            foreach (string[] modes in modeSets)
+            {
+                foreach (string mode in modes) list.Add(mode);
+            }
+        }
+
+        private static void PopulateConnectors(ICollection<string> vga, ICollection<string> hdmi, ICollection<string> component)
+        {
+            Populate(vga, _vgaResolutions);
+            Populate(hdmi, _hdResolutions);
+            Populate(component, _componentResolutions);
+        }
+
+        public static void PopulateCompactScreenResolutions(ICollection<string> vga, ICollection<string> hdmi, ICollection<string> component)
+        {
+            PopulateConnectors(vga, hdmi, component);
+        }
+
+        public static void PopulatePantherScreenResolutions(ICollection<string> vga, ICollection<string> hdmi, ICollection<string> component)
+        {
+            PopulateConnectors(vga, hdmi, component);
+        }
+
+        public static void PopulateCheetahScreenResolutions(ICollection<string> vga, ICollection<string> hdmi, ICollection<string> component)
+        {
+            PopulateConnectors(vga, hdmi, component);
+        }
+
+        public static void PopulateBobcatScreenResolutions(ICollection<string> vga, ICollection<string> hdmi, ICollection<string> component)
+        {
+            PopulateConnectors(vga, hdmi, component);
+        }
+
+        public static void PopulateLynxScreenResolutions(ICollection<string> vga, ICollection<string> hdmi, ICollection<string> component)
+        {
+            PopulateConnectors(vga, hdmi, component);
+        }
+
+        public static void PopulateTigerScreenResolutions(ICollection<string> hdmi)
+        {
+            Populate(hdmi, _hdResolutions, _4kResolutions);
+        }
+
+        public static void PopulateBengalScreenResolutions(ICollection<string> hdmi)
+        {
+            Populate(hdmi, _hdResolutions);
+        }
+
+        public static void PopulateLS425AndHS125ScreenResolutions(ICollection<string> hdmi)
+        {
+            Populate(hdmi, _hdResolutions);
+        }
+
+        public static void PopulatePaganiNo4KScreenResolutions(ICollection<string> hdmi)
+        {
+            Populate(hdmi, _hdResolutions);
+        }
+
+        public static void PopulatePaganiScreenResolutions(ICollection<string> hdmi)
+        {
+            Populate(hdmi, _hdResolutions, _4kResolutions);
+        }
+
+        public static void PopulatePanteraScreenResolutions(ICollection<string> hdmi)
+        {
+            Populate(hdmi, _hdResolutions, _4kResolutions);
+        }
+
+        public static void PopulateImpalaScreenResolutions(ICollection<string> hdmi)
+        {
+            Populate(hdmi, _hdResolutions, _4kResolutions);
+        }
+
+        public static void PopulateMalibuScreenResolutions(ICollection<string> hdmi)
+        {
+            Populate(hdmi, _hdResolutions, _4kResolutions);
+        }
+
+        public static void PopulateAll2kAnd4kScreenResolutions(ICollection<string> hdmi)
+        {
+            Populate(hdmi, _hdResolutions, _4kResolutions);
+        }
+
+        public static void PopulateXC4055ScreenResolutions(ICollection<string> hdmi)
+        {
+            Populate(hdmi, _hdResolutions, _wideResolutions, _4kResolutions);
+        }
+
+        public static void PopulateAll8kScreenResolutions(ICollection<string> hdmi)
+        {
+            Populate(hdmi, _hdResolutions, _4kResolutions, _8kResolutions);
+        }
+
+        /// <summary>
+        /// Reads "1920x1080x60p" (or "...x59.94i") into width, height and refresh rate.
+        /// </summary>
+        public static bool ParseXT3VideoMode(string videoMode, out int width, out int height, out double refreshRate)
+        {
+            width = height = 0;
+            refreshRate = 0;
+            Match m = Regex.Match(videoMode ?? string.Empty, @"^(\d+)x(\d+)x(\d+(\.\d+)?)[pi]");
+            if (!m.Success) return false;
+            width = int.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture);
+            height = int.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture);
+            refreshRate = double.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture);
+            return true;
+        }
+
+        /// <summary>
+        /// An XT3 draws graphics at the full video size up to 4K at 30 frames a second, or the same
+        /// pixel rate at smaller sizes.
+        /// </summary>
+        public static bool XT3FullResGraphicsSupported(int width, int height, double refreshRate)
+        {
+            return width > 1920 && (double)width * height * refreshRate <= 4096.0 * 2160 * 30;
+        }
+
+        #endregion
+
+        #region Audio outputs
+
+        /// <summary>
+        /// The preferred analog, second and third analog, SPDIF and USB outputs, each None where the
+        /// model or the presentation's USB devices can't take it.
+        /// </summary>
+        public static void GetValidAudioOutputs(string model, out AudioZone.AudioOutputType analogOutput, out AudioZone.AudioOutputType analog2Output,
+            out AudioZone.AudioOutputType analog3Output, out AudioZone.AudioOutputType spdifOutput, out AudioZone.AudioOutputType usbOutput,
+            Dictionary<string, USBDeviceInPresentationProperties> usbDevicesInPresentation)
+        {
+            FenmeTecModel fenmeTecModel = FenmeTecModelMgr.GetFenmeTecModel(model);
+            Func<FenmeTecModel.ModelFeature, bool> supports = feature => fenmeTecModel == null || fenmeTecModel.FeatureIsSupported(feature);
+
+            analogOutput = UserPreferences.AnalogOutput;
+            bool threeAnalog = supports(FenmeTecModel.ModelFeature.ThreeOnBoardAnalogChannels);
+            analog2Output = threeAnalog ? UserPreferences.Analog2Output : AudioZone.AudioOutputType.None;
+            analog3Output = threeAnalog ? UserPreferences.Analog3Output : AudioZone.AudioOutputType.None;
+            spdifOutput = supports(FenmeTecModel.ModelFeature.SPDIF) ? UserPreferences.SPDIFOutput : AudioZone.AudioOutputType.None;
+            usbOutput = supports(FenmeTecModel.ModelFeature.USBAudio) && (usbDevicesInPresentation == null || GetUSBVisibility(usbDevicesInPresentation))
+                ? UserPreferences.USBOutput : AudioZone.AudioOutputType.None;
+        }
+
+        /// <summary>
+        /// True when any USB device of the presentation is shown.
+        /// </summary>
+        public static bool GetUSBVisibility(Dictionary<string, USBDeviceInPresentationProperties> usbDevicesInPresentation)
+        {
+            if (usbDevicesInPresentation == null) return false;
+            foreach (USBDeviceInPresentationProperties device in usbDevicesInPresentation.Values)
+            {
+                if (device.Visibility == Visibility.Visible) return true;
+            }
+            return false;
+        }
+
+        #endregion
+
         #region Modes
 
         private static readonly string[] _viewModes = { "Scale to Fill", "Letterboxed and Centered", "Fill Screen and Centered" };
