@@ -473,6 +473,62 @@ namespace BrightAuthor
             return true;
         }
 
+        /// <summary>
+        /// Checks a video for a zone (a zone of null is a video zone): the file must exist and be a
+        /// video, and the zone must play video.
+        /// </summary>
+        public static bool VideoLegal(Zone zone, string filePath, out bool mediaUnsupported, out string errorMessage)
+        {
+            mediaUnsupported = false;
+            errorMessage = string.Empty;
+            if (!File.Exists(filePath))
+            {
+                errorMessage = GetLocalizedString("FileNotFound") + " " + filePath;
+                return false;
+            }
+            if (!IsVideoFile(filePath) || (zone != null && zone.ZoneType != "VideoOrImages" && zone.ZoneType != "VideoOnly"))
+            {
+                mediaUnsupported = true;
+                errorMessage = string.Format(GetLocalizedString("PlayFileInvalidFileType"), Path.GetFileName(filePath));
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Checks a media file of any kind for a zone, by the rules of its kind.
+        /// </summary>
+        public static bool MediaLegal(Zone zone, string filePath, out bool errorFound, out string errorMessage, out bool replacedWithReconciledItem,
+            out string fileBestAlternative, bool videoPlayerAllowed, out bool videoPlayerRequired)
+        {
+            replacedWithReconciledItem = false;
+            fileBestAlternative = filePath;
+            videoPlayerRequired = false;
+
+            if (IsImageFile(filePath))
+            {
+                return ImageLegal(filePath, out errorFound, out errorMessage, out replacedWithReconciledItem, out fileBestAlternative, videoPlayerAllowed, out videoPlayerRequired);
+            }
+            if (IsAudioFile(filePath))
+            {
+                return AudioLegal(filePath, out errorFound, out errorMessage);
+            }
+            bool mediaUnsupported;
+            bool legal = VideoLegal(zone, filePath, out mediaUnsupported, out errorMessage);
+            errorFound = !legal;
+            return legal;
+        }
+
+        /// <summary>
+        /// Moves a file's place in the image buffer to the file that replaces it.
+        /// </summary>
+        public static void ReplaceMediaFileInImageBuffer(string filePath, string replacementFilePath)
+        {
+            if (!Sign.IsInImageBufferPool(filePath)) return;
+            Sign.RemoveImageBufferPoolItem(filePath);
+            Sign.AddImageBufferPoolItem(replacementFilePath, Path.GetFileName(replacementFilePath), GetImageFileSize(replacementFilePath));
+        }
+
         #endregion
 
         #region Presentation files
