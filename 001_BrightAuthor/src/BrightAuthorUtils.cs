@@ -520,6 +520,28 @@ namespace BrightAuthor
         }
 
         /// <summary>
+        /// Records fileName at filePath in fileSpecs; when another path already has that name (the
+        /// two would take one place when published), both paths go into duplicateFileList.
+        /// </summary>
+        public static void FindDuplicateMediaFiles(string fileName, string filePath, Dictionary<string, string> fileSpecs, DuplicateFileList duplicateFileList)
+        {
+            string key = fileName.ToLowerInvariant();
+            string existingPath;
+            if (!fileSpecs.TryGetValue(key, out existingPath))
+            {
+                fileSpecs.Add(key, filePath);
+                return;
+            }
+            if (string.Equals(existingPath, filePath, StringComparison.OrdinalIgnoreCase)) return;
+
+            if (string.IsNullOrEmpty(duplicateFileList.FileName)) duplicateFileList.FileName = fileName;
+            foreach (string path in new[] { existingPath, filePath })
+            {
+                if (!duplicateFileList.FilePaths.Contains(path)) duplicateFileList.FilePaths.Add(path);
+            }
+        }
+
+        /// <summary>
         /// Moves a file's place in the image buffer to the file that replaces it.
         /// </summary>
         public static void ReplaceMediaFileInImageBuffer(string filePath, string replacementFilePath)
