@@ -524,6 +524,41 @@ namespace BrightAuthor
             }
         }
 
+        #region Publish firmware
+
+        /// <summary>
+        /// The firmware update chosen for each player family for the next publish, and when the
+        /// players apply it.
+        /// </summary>
+        public PublishFirmware.FirmwareUpdateType PublishFirmwareType { get; set; } = PublishFirmware.FirmwareUpdateType.Standard;
+
+        public PublishFirmware RaptorPublishFirmware { get; set; } = NewPublishFirmware("raptor");
+        public PublishFirmware CobraPublishFirmware { get; set; } = NewPublishFirmware("cobra");
+        public PublishFirmware PumaPublishFirmware { get; set; } = NewPublishFirmware("puma");
+        public PublishFirmware PaganiPublishFirmware { get; set; } = NewPublishFirmware("pagani");
+        public PublishFirmware PanteraPublishFirmware { get; set; } = NewPublishFirmware("pantera");
+        public PublishFirmware ImpalaPublishFirmware { get; set; } = NewPublishFirmware("impala");
+        public PublishFirmware MalibuPublishFirmware { get; set; } = NewPublishFirmware("malibu");
+        public PublishFirmware PantherPublishFirmware { get; set; } = NewPublishFirmware("panther");
+        public PublishFirmware CheetahPublishFirmware { get; set; } = NewPublishFirmware("cheetah");
+        public PublishFirmware TigerPublishFirmware { get; set; } = NewPublishFirmware("tiger");
+        public PublishFirmware BobcatPublishFirmware { get; set; } = NewPublishFirmware("bobcat");
+        public PublishFirmware LynxPublishFirmware { get; set; } = NewPublishFirmware("lynx");
+
+        private static PublishFirmware NewPublishFirmware(string family)
+        {
+            return new PublishFirmware
+            {
+                FirmwareUpdateSource = "none",
+                FirmwareUpdateStandardTargetFileName = family + "-update.bsfw",
+                FirmwareUpdateDifferentTargetFileName = family + "-update_different.bsfw",
+                FirmwareUpdateNewerTargetFileName = family + "-update_newer.bsfw",
+                FirmwareUpdateSaveTargetFileName = family + "-update_save.bsfw"
+            };
+        }
+
+        #endregion
+
         #region Presentation tree
 
         private BATreeView _presentationTree;
