@@ -393,26 +393,6 @@ namespace BrightAuthor
         {
         }
 
-        private void ViewPresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-        }
-
-        private void ExpandPresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-        }
-
-        private void CollapsePresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-        }
-
-        private void SearchPresentationTreeFwdCommand_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-        }
-
-        private void SearchPresentationTreeRevCommand_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-        }
-
         /// <summary>
         /// The running main window, for the dialogs, editors and publishers that reach it.
         /// </summary>
@@ -543,6 +523,124 @@ namespace BrightAuthor
                 scrollViewer.ScrollToVerticalOffset(verticalOffset);
             }
         }
+
+        #region Interactive events
+
+        /// <summary>
+        /// The event kind whose button is down in the events toolbar ("timeoutEvent",
+        /// "udpInputEvent"...), empty when none is.
+        /// </summary>
+        public string CurrentSelectedEvent
+        {
+            get
+            {
+                foreach (object item in tbEventsToolbar.Items)
+                {
+                    RadioButton rb = item as RadioButton;
+                    if (rb != null && rb.IsChecked == true) return (string)rb.Tag;
+                }
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// The user-defined event chosen in the events library.
+        /// </summary>
+        public UserDefinedEvent CurrentSelectedUserDefinedEvent
+        {
+            get
+            {
+                ListBox list = lbUserEventThumbs.Visibility == Visibility.Visible ? lbUserEventThumbs : lbUserEventItems;
+                return list.SelectedItem as UserDefinedEvent;
+            }
+        }
+
+        #endregion
+
+        #region Publish firmware
+
+        /// <summary>
+        /// The firmware update chosen for each player family for the next publish, and when the
+        /// players apply it.
+        /// </summary>
+        public PublishFirmware.FirmwareUpdateType PublishFirmwareType { get; set; } = PublishFirmware.FirmwareUpdateType.Standard;
+
+        public PublishFirmware RaptorPublishFirmware { get; set; } = NewPublishFirmware("raptor");
+        public PublishFirmware CobraPublishFirmware { get; set; } = NewPublishFirmware("cobra");
+        public PublishFirmware PumaPublishFirmware { get; set; } = NewPublishFirmware("puma");
+        public PublishFirmware PaganiPublishFirmware { get; set; } = NewPublishFirmware("pagani");
+        public PublishFirmware PanteraPublishFirmware { get; set; } = NewPublishFirmware("pantera");
+        public PublishFirmware ImpalaPublishFirmware { get; set; } = NewPublishFirmware("impala");
+        public PublishFirmware MalibuPublishFirmware { get; set; } = NewPublishFirmware("malibu");
+        public PublishFirmware PantherPublishFirmware { get; set; } = NewPublishFirmware("panther");
+        public PublishFirmware CheetahPublishFirmware { get; set; } = NewPublishFirmware("cheetah");
+        public PublishFirmware TigerPublishFirmware { get; set; } = NewPublishFirmware("tiger");
+        public PublishFirmware BobcatPublishFirmware { get; set; } = NewPublishFirmware("bobcat");
+        public PublishFirmware LynxPublishFirmware { get; set; } = NewPublishFirmware("lynx");
+
+        private static PublishFirmware NewPublishFirmware(string family)
+        {
+            return new PublishFirmware
+            {
+                FirmwareUpdateSource = "none",
+                FirmwareUpdateStandardTargetFileName = family + "-update.bsfw",
+                FirmwareUpdateDifferentTargetFileName = family + "-update_different.bsfw",
+                FirmwareUpdateNewerTargetFileName = family + "-update_newer.bsfw",
+                FirmwareUpdateSaveTargetFileName = family + "-update_save.bsfw"
+            };
+        }
+
+        #endregion
+
+        #region Presentation tree
+
+        private BATreeView _presentationTree;
+
+        /// <summary>
+        /// Opens the tree of the presentation as it is now in a window of its own.
+        /// </summary>
+        private void ViewPresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            if (Sign == null) return;
+            if (_presentationTree != null) _presentationTree.Close();
+
+            _presentationTree = new BATreeView(Sign) { Owner = this };
+            _presentationTree.Closed += (s, args) => _presentationTree = null;
+            _presentationTree.Show();
+        }
+
+        /// <summary>
+        /// Expand, collapse and search from the main menu go to the open tree window.
+        /// </summary>
+        private void ExpandPresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ExecuteInPresentationTree(e.Command);
+        }
+
+        private void CollapsePresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ExecuteInPresentationTree(e.Command);
+        }
+
+        private void SearchPresentationTreeFwdCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ExecuteInPresentationTree(e.Command);
+        }
+
+        private void SearchPresentationTreeRevCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ExecuteInPresentationTree(e.Command);
+        }
+
+        private void ExecuteInPresentationTree(ICommand command)
+        {
+            RoutedCommand routedCommand = command as RoutedCommand;
+            if (_presentationTree == null || routedCommand == null) return;
+            _presentationTree.Activate();
+            if (routedCommand.CanExecute(null, _presentationTree)) routedCommand.Execute(null, _presentationTree);
+        }
+
+        #endregion
 
         #region Recent files
 
