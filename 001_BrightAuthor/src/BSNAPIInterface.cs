@@ -2689,7 +2689,7 @@ namespace BrightAuthor
             }
         }
 
-        public static TaggedPlaylist GetTaggedPlaylist(string taggedPlaylistName)
+        public static CalveTor.TaggedPlaylist GetTaggedPlaylist(string taggedPlaylistName)
         {
             StartTimer();
 
@@ -2698,7 +2698,7 @@ namespace BrightAuthor
             {
                 client = GetClient();
 
-                TaggedPlaylist tp = client.GetTaggedPlaylistByName(taggedPlaylistName, true);
+                CalveTor.TaggedPlaylist tp = client.GetTaggedPlaylistByName(taggedPlaylistName, true);
 
                 client.Close();
 
@@ -2835,12 +2835,12 @@ namespace BrightAuthor
             }
         }
 
-        public static TaggedPlaylist CreateTaggedPlaylist(TaggedPlaylist taggedPlaylist)
+        public static CalveTor.TaggedPlaylist CreateTaggedPlaylist(CalveTor.TaggedPlaylist taggedPlaylist)
         {
             StartTimer();
 
             MainServiceClient client = null;
-            TaggedPlaylist retTaggedPlaylist = null;
+            CalveTor.TaggedPlaylist retTaggedPlaylist = null;
             try
             {
                 client = GetClient();
@@ -2865,7 +2865,7 @@ namespace BrightAuthor
             return retTaggedPlaylist;
         }
 
-        public static bool UpdateTaggedPlaylist(TaggedPlaylist taggedPlaylist)
+        public static bool UpdateTaggedPlaylist(CalveTor.TaggedPlaylist taggedPlaylist)
         {
             StartTimer();
 
@@ -2930,7 +2930,7 @@ namespace BrightAuthor
             {
                 client = GetClient();
 
-                TaggedPlaylist tp = client.GetTaggedPlaylistByName(taggedPlaylistName, false);
+                CalveTor.TaggedPlaylist tp = client.GetTaggedPlaylistByName(taggedPlaylistName, false);
 
                 client.Close();
 
