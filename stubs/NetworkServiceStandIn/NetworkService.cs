@@ -431,6 +431,10 @@ namespace NetworkServiceStandIn
                 case "DeleteLiveTextFeed":
                     value = Kind("LiveTextFeed").RemoveAll(e => Value(e, "Id") == Arg(operation, "liveTextFeedID")) > 0;
                     break;
+                case "GetUnitInfo":
+                    // Players report themselves to the service; none has here.
+                    value = null;
+                    break;
                 default:
                     // Lists of what no call here stores (sync lists, devices, web pages...) are empty.
                     if (!name.StartsWith("Get") || !name.EndsWith("s"))

@@ -9,7 +9,6 @@ namespace BrightAuthor.CalveTor {
     public enum AnalogOutputMode : int {
         [EnumMember] None = 0,
         [EnumMember] PCM = 1,
-        [EnumMember] Multichannel = 2,
     }
 
     [DataContract(Name="AudioMixingType", Namespace="ALROVIK.WebServices.DTO.2022.06")]
