@@ -286,7 +286,10 @@ namespace NetworkServiceStandIn
                     }
                     return true;
                 case "FindTagNames":
-                    return Kind("Content").Concat(Kind("Device")).SelectMany(e => e.Elements(Dto + "Tags").Elements().Elements(Arrays + "Key")).Select(k => k.Value).Distinct().ToList();
+                    // "[Content].*" asks for the content's tag names, "[Device].*" for the devices'.
+                    string pattern = Arg(operation, 0) ?? "";
+                    IEnumerable<XElement> owners = pattern.StartsWith("[Content]") ? Kind("Content") : pattern.StartsWith("[Device]") ? Kind("Device") : Kind("Content").Concat(Kind("Device"));
+                    return owners.SelectMany(e => e.Elements(Dto + "Tags").Elements().Elements(Arrays + "Key")).Select(k => k.Value).Distinct().ToList();
                 case "GetContent":
                     var types = Regex.Match(Arg(operation, 0) ?? "", "\\[Type\\] IS IN \\(([^)]*)\\)");
                     IEnumerable<XElement> content = Kind("Content");
