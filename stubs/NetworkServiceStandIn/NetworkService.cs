@@ -83,39 +83,30 @@ namespace NetworkServiceStandIn
         {
             try
             {
+                bool soapService = context.Request.Url.AbsolutePath.IndexOf("BNMServices", StringComparison.OrdinalIgnoreCase) >= 0;
+                if (!soapService && !BasicSignedIn(context.Request))
+                {
+                    context.Response.StatusCode = 401;
+                    context.Response.AddHeader("WWW-Authenticate", "Basic realm=\"network\"");
+                    context.Response.Close();
+                    return;
+                }
                 XDocument request;
                 using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
                 {
                     request = XDocument.Parse(reader.ReadToEnd());
                 }
                 XElement operation = request.Root.Element(Soap + "Body").Elements().First();
-                XElement reply;
-                if (context.Request.Url.AbsolutePath.IndexOf("BNMServices", StringComparison.OrdinalIgnoreCase) >= 0)
+                XElement credentials = operation.Elements().FirstOrDefault(e => e.Name.LocalName == "bnmCredentials");
+                if (soapService && credentials != null && !SignedIn(Value(credentials, "AccountName") + "/" + Value(credentials, "UserName"), Value(credentials, "Password")))
                 {
-                    XElement credentials = operation.Elements().FirstOrDefault(e => e.Name.LocalName == "bnmCredentials");
-                    if (credentials != null && !SignedIn(Value(credentials, "AccountName") + "/" + Value(credentials, "UserName"), Value(credentials, "Password")))
-                    {
-                        Send(context, 500, Fault("The account name, user name or password is not right."));
-                        return;
-                    }
-                    lock (_lock)
-                    {
-                        reply = AnswerSoapService(operation);
-                    }
+                    Send(context, 500, Fault("The account name, user name or password is not right."));
+                    return;
                 }
-                else
+                XElement reply;
+                lock (_lock)
                 {
-                    if (!BasicSignedIn(context.Request))
-                    {
-                        context.Response.StatusCode = 401;
-                        context.Response.AddHeader("WWW-Authenticate", "Basic realm=\"network\"");
-                        context.Response.Close();
-                        return;
-                    }
-                    lock (_lock)
-                    {
-                        reply = AnswerWcfService(operation);
-                    }
+                    reply = soapService ? AnswerSoapService(operation) : AnswerWcfService(operation);
                 }
                 Send(context, 200, reply);
             }
