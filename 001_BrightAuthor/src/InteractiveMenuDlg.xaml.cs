@@ -15,6 +15,7 @@ using ListBox = System.Windows.Controls.ListBox;
 using DataGrid = System.Windows.Controls.DataGrid;
 using MessageBox = System.Windows.MessageBox;
 using Point = System.Windows.Point;
+using DraveTec;
 
 namespace BrightAuthor
 {
