@@ -92,8 +92,8 @@ namespace BrightAuthor
 			_notOnStateEntry.Add("ResumeVideo");
 			Group("Audio", "Audio",
 				Cmd("SetAllAudioOutputs", "Set Audio Outputs", true, "setAllAudioOutputs", "zoneId", "analog", "hdmi", "spdif", "usb"),
-				Cmd("MuteAudioOutputs", "Mute Audio Outputs", true, "muteAudioOutputs", "zoneId", "analog", "hdmi", "spdif", "usb"),
-				Cmd("UnmuteAudioOutputs", "Unmute Audio Outputs", true, "unmuteAudioOutputs", "zoneId", "analog", "hdmi", "spdif", "usb"),
+				Cmd("MuteAudioOutputs", "Mute Audio Outputs", true, "muteAudioOutputs", "analog", "hdmi", "spdif", "usb"),
+				Cmd("UnmuteAudioOutputs", "Unmute Audio Outputs", true, "unmuteAudioOutputs", "analog", "hdmi", "spdif", "usb"),
 				Cmd("SetConnectorVolume", "Set Connector Volume", true, "setConnectorVolume", "connector", "volume"),
 				Cmd("IncrementConnectorVolume", "Increment Connector Volume", true, "incrementConnectorVolume", "connector", "volume"),
 				Cmd("DecrementConnectorVolume", "Decrement Connector Volume", true, "decrementConnectorVolume", "connector", "volume"),
