@@ -13,6 +13,16 @@ namespace BrightAuthor
         /// </summary>
         private int _controllerIndex;
 
+        /// <summary>
+        /// Which of the three BLC400 controllers the panel sets (controller index 0 to 2).
+        /// </summary>
+        public enum SetBLCOutputUsage
+        {
+            BLC400Usage0,
+            BLC400Usage1,
+            BLC400Usage2
+        }
+
         public SetBLCOutput()
         {
             InitializeComponent();
@@ -22,7 +32,7 @@ namespace BrightAuthor
         /// Loads the panel from an existing command. Parameter keys are matched by name, so an
         /// unknown key is ignored and a missing one leaves that control at its XAML default.
         /// </summary>
-        public void UpdateUIFromFenmeTecCmd(int controllerIndex, FenmeTecCmd fenmeTecCmd)
+        public void UpdateUIFromFenmeTecCmd(SetBLCOutputUsage usage, FenmeTecCmd fenmeTecCmd)
         {
             // With no commands the controls keep their defaults and visibilities are not
             // recomputed.
@@ -34,7 +44,7 @@ namespace BrightAuthor
             int comboSelectedIndex = 0;
             string effect = string.Empty;
 
-            _controllerIndex = controllerIndex;
+            _controllerIndex = (int)usage;
 
             foreach (BSCommand command in fenmeTecCmd.Commands)
             {
