@@ -43,6 +43,29 @@ namespace BrightAuthor.Tests
 		}
 
 		[Fact]
+		public void WebPageSessionIsUploadedAndCompletedWithItsAsset()
+		{
+			using (var host = new UploadHost())
+			using (var service = host.Connect())
+			{
+				byte[] page = Encoding.UTF8.GetBytes("<html><img src=\"img/logo.png\"></html>");
+				byte[] logo = new byte[150 * 1024];
+				new Random(3).NextBytes(logo);
+				var session = new WebPageUploadSession { WebPage = new UploadFileArguments { LocalPath = host.WriteFile("index.html", page) }, WebPageName = "Lobby" };
+				session.Files.Add(new UploadFileArguments { LocalPath = host.WriteFile("logo.png", logo) });
+				SessionUploadCompletedEventArgs completed = null;
+				service.SessionUploadCompleted += (s, e) => completed = e;
+
+				FileUploadSessionStatus status = service.Upload(session);
+
+				Assert.True(completed.IsSuccessful);
+				Assert.Equal(UploadState.Completed, status.State);
+				Assert.Equal(page, host.Service.Contents[status.Files[session.WebPageIndex].ContentId]);
+				Assert.Equal(logo, host.Service.Contents[status.Files[1].ContentId]);
+			}
+		}
+
+		[Fact]
 		public void RefusedFileNameIsReportedAndFailedChunkIsSentAgain()
 		{
 			using (var host = new UploadHost())
@@ -126,6 +149,7 @@ namespace BrightAuthor.Tests
 			private readonly Dictionary<string, FileUploadStatus> _uploads = new Dictionary<string, FileUploadStatus>();
 			private readonly Dictionary<string, byte[]> _received = new Dictionary<string, byte[]>();
 			private readonly Dictionary<string, long> _bytes = new Dictionary<string, long>();
+			private readonly Dictionary<string, FileUploadSessionStatus> _sessions = new Dictionary<string, FileUploadSessionStatus>();
 
 			public Dictionary<int, byte[]> Contents { get; } = new Dictionary<int, byte[]>();
 			public int FailChunkOnce { get; set; } = -1;
@@ -137,10 +161,12 @@ namespace BrightAuthor.Tests
 
 				lock (_uploads)
 				{
-					var status = new FileUploadStatus(args) { UploadToken = Guid.NewGuid().ToString("N"), State = UploadState.Uploading };
-					_uploads[status.UploadToken] = status;
-					_received[status.UploadToken] = new byte[args.FileLength];
-					_bytes[status.UploadToken] = 0;
+					// A file of a session already has its token from StartSession.
+					string token = string.IsNullOrEmpty(args.UploadToken) ? Guid.NewGuid().ToString("N") : args.UploadToken;
+					var status = new FileUploadStatus(args) { UploadToken = token, State = UploadState.Uploading };
+					_uploads[token] = status;
+					_received[token] = new byte[args.FileLength];
+					_bytes[token] = 0;
 					return status;
 				}
 			}
@@ -173,17 +199,50 @@ namespace BrightAuthor.Tests
 			{
 				lock (_uploads)
 				{
+					// A session's files become content when the session completes.
 					FileUploadStatus status = _uploads[args.UploadToken];
-					status.ContentId = Contents.Count + 1;
-					status.State = UploadState.Completed;
-					Contents[status.ContentId] = _received[args.UploadToken];
+					if (string.IsNullOrEmpty(status.SessionToken))
+						Store(status);
 					return status;
 				}
 			}
 
+			public FileUploadSessionStatus StartSession(FileUploadSession session, string accountName, string userName, string password)
+			{
+				lock (_uploads)
+				{
+					var sessionStatus = new FileUploadSessionStatus { SessionToken = Guid.NewGuid().ToString("N"), State = UploadState.Uploading };
+					foreach (UploadFileArguments file in session.Files)
+					{
+						var status = new FileUploadStatus(file) { SessionToken = sessionStatus.SessionToken, UploadToken = Guid.NewGuid().ToString("N"), State = UploadState.Uploading };
+						_uploads[status.UploadToken] = status;
+						sessionStatus.Files.Add(status);
+					}
+					_sessions[sessionStatus.SessionToken] = sessionStatus;
+					return sessionStatus;
+				}
+			}
+
+			public FileUploadSessionStatus CompleteSession(FileUploadSession session, string accountName, string userName, string password)
+			{
+				lock (_uploads)
+				{
+					FileUploadSessionStatus sessionStatus = _sessions[session.SessionToken];
+					sessionStatus.Files = sessionStatus.Files.Select(file => _uploads[file.UploadToken]).ToList();
+					sessionStatus.Files.ForEach(Store);
+					sessionStatus.State = UploadState.Completed;
+					return sessionStatus;
+				}
+			}
+
+			private void Store(FileUploadStatus status)
+			{
+				status.ContentId = Contents.Count + 1;
+				status.State = UploadState.Completed;
+				Contents[status.ContentId] = _received[status.UploadToken];
+			}
+
 			public FileUploadStatus CancelFileUpload(string uploadToken, string accountName, string userName, string password) => throw new NotSupportedException();
-			public FileUploadSessionStatus StartSession(FileUploadSession session, string accountName, string userName, string password) => throw new NotSupportedException();
-			public FileUploadSessionStatus CompleteSession(FileUploadSession session, string accountName, string userName, string password) => throw new NotSupportedException();
 			public FileUploadSessionStatus GetFileUploadSessionStatus(string sessionToken) => throw new NotSupportedException();
 		}
 
