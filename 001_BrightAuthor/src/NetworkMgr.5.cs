@@ -12,6 +12,7 @@ using System.Windows.Forms;
 using System.Security.Cryptography.Xml;
 using BrightAuthor.CalveTor;
 using BrightAuthor.ALROVIKServices;
+using DraveTec;
 
 namespace BrightAuthor
 {

@@ -210,18 +210,6 @@ namespace BrightAuthor
 		}
 
 		/// <summary>
-		/// Joins an address and a port into one URI string: "http://proxy" and "8080" give
-		/// "http://proxy:8080"; an empty port leaves the address as it is.
-		/// </summary>
-		public static string GetUriString(string address, string port)
-		{
-			if (string.IsNullOrEmpty(port))
-				return address;
-
-			return address.TrimEnd('/') + ":" + port;
-		}
-
-		/// <summary>
 		/// Loads an XML document from the web through the program's proxy.
 		/// </summary>
 		public static void LoadXml(string url, XmlDocument xmlDocument)
