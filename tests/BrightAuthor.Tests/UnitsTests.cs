@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Xunit;
+
+namespace BrightAuthor.Tests
+{
+    /// <summary>
+    /// Runs only where WPF loads: the player (LocalFenmeTec) and unit setup classes name WPF
+    /// types, which Mono lacks.
+    /// </summary>
+    public sealed class WpfFactAttribute : FactAttribute
+    {
+        public WpfFactAttribute()
+        {
+            try
+            {
+                Assembly.Load("PresentationCore, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35");
+            }
+            catch (Exception)
+            {
+                Skip = "Needs WPF (PresentationCore), which this runtime lacks";
+            }
+        }
+    }
+
+    public class UnitsTests
+    {
+        [WpfFact]
+        public void StatusIsReadFromThePlayersWebServer()
+        {
+            ReadStatusFromStandIn();
+        }
+
+        private static void ReadStatusFromStandIn()
+        {
+            string dataFolder = Path.Combine(Path.GetTempPath(), "UnitsTests-" + Guid.NewGuid().ToString("N"));
+            PlayerStandIn.Player player = new PlayerStandIn.Player { DataFolder = dataFolder, SerialNumber = "D4E8SN0042", UnitName = "Lobby", Model = "XT1144", FirmwareVersion = "8.0.69" };
+            player.Start();
+            try
+            {
+                LocalFenmeTec lbs = new LocalFenmeTec { IPAddress = player.Address };
+                LocalFenmeTecBackgroundWorker.GetDetailedStatusSync(lbs);
+
+                Assert.True(lbs.IsConnected);
+                Assert.Equal("Lobby", lbs.UnitName);
+                Assert.Equal("D4E8SN0042", lbs.Label);
+                Assert.Equal("XT1144", lbs.Model);
+                Assert.Equal("8.0.69", lbs.FirmwareVersion);
+                Assert.NotEqual(string.Empty, lbs.SnapshotId);
+                Assert.NotNull(lbs.ThumbnailImageData);
+            }
+            finally
+            {
+                player.Stop();
+                Directory.Delete(dataFolder, true);
+            }
+        }
+
+        [WpfFact]
+        public void PlayerThatDoesNotAnswerIsReported()
+        {
+            ReadStatusFromSilentPlayer();
+        }
+
+        private static void ReadStatusFromSilentPlayer()
+        {
+            // Nothing listens on this loopback address.
+            LocalFenmeTec lbs = new LocalFenmeTec { IPAddress = "127.0.0.2" };
+            LocalFenmeTecBackgroundWorker.GetDetailedStatusSync(lbs);
+
+            Assert.False(lbs.IsConnected);
+            Assert.Equal("Unable to connect to 127.0.0.2", lbs.UnitName);
+        }
+    }
+}
