@@ -353,8 +353,15 @@ namespace BrightAuthor
                     return false;
             }
 
-            return true;
+            bool isEqual = true;
+            IsEqualPartial(sign, ref isEqual);
+            return isEqual;
         }
+
+        /// <summary>
+        /// Lets other files of the class compare the state they add.
+        /// </summary>
+        partial void IsEqualPartial(Sign sign, ref bool isEqual);
 
         #endregion
 

@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using BrightAuthor;
+using DraveTec;
+using Xunit;
+
+namespace BrightAuthor.Tests
+{
+    public class FeedsTests
+    {
+        private static Sign MakeSign()
+        {
+            Sign sign = new Sign("Feeds", "XT1144", "1920x1080x60p", "HDMI", MonitorOrientation.Landscape, "noOverscan");
+            Sign.CurrentSign = sign;
+
+            sign.UserVariableSet.UserVariables.Add("city", new UserVariable { Name = "city", DefaultValue = "Oslo" });
+            sign.UserVariableSet.UserVariables.Add("lang", new UserVariable { Name = "lang", DefaultValue = "", Access = UserVariable.UserVariableAccess.Shared });
+
+            BSParameterValue url = new BSParameterValue();
+            Assert.Equal("", url.SetValue("http://127.0.0.1/weather/$$city$$.xml"));
+            sign.LiveDataFeedSet.AddLiveDataFeed(new LiveDataFeed
+            {
+                Name = "Weather",
+                Url = url,
+                DataFeedUse = LiveDataFeed.DataFeedUsage.Text,
+                ParserPluginName = "weatherParser",
+                UseHeadRequest = true,
+                AutoGenerateUserVariables = true,
+                UserVariableAccess = UserVariable.UserVariableAccess.Shared
+            });
+            sign.LiveDataFeedSet.AddLiveDataFeed(new LiveDataFeed
+            {
+                Name = "Menu",
+                LiveALROVIKTaggedPlaylist = new LiveTaggedPlaylistFeed { Id = 7, Name = "menu", Url = "http://127.0.0.1/menu",
+                    TagMatching = LiveTaggedPlaylistFeed.TagMatchingType.MatchAnyPlayerAndMediaTags },
+                DataFeedUse = LiveDataFeed.DataFeedUsage.MRSSWith4K
+            });
+
+            sign.HTMLSiteSet.AddHTMLSite(new LocalHTMLSite { Name = "Local", FilePath = @"C:\site\index.html" });
+            RemoteHTMLSite remote = new RemoteHTMLSite { Name = "Remote" };
+            remote.Url.SetValue("http://127.0.0.1/page");
+            remote.QueryString.SetValue("lang=$$lang$$");
+            sign.HTMLSiteSet.AddHTMLSite(remote);
+
+            sign.ScriptPluginSet.ScriptPlugins.Add(new ScriptPlugin { Name = "clock", Path = @"C:\plugins\clock.brs" });
+            sign.ParserPluginSet.SetParserPlugin(new ParserPlugin("weatherParser", @"C:\plugins\weather.brs") { ParseFeedFunctionName = "parseWeather" });
+            return sign;
+        }
+
+        [Fact]
+        public void PresentationWithFeedsVariablesAndSitesIsReadBackEqual()
+        {
+            Sign sign = MakeSign();
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bpf");
+            try
+            {
+                sign.WriteToFile(path);
+                BrightAuthorUtils.PresentationOpenStatus status;
+                Sign read = Sign.ReadFromFile(path, out status);
+
+                Assert.Equal(BrightAuthorUtils.PresentationOpenStatus.NoError, status);
+                Assert.True(read.IsEqual(sign));
+                Assert.True(read.Copy().IsEqual(sign));
+
+                LiveDataFeed weather = read.LiveDataFeedSet.GetLiveDataFeed("Weather");
+                Assert.Equal("http://127.0.0.1/weather/$$city$$.xml", weather.GetUrlValue());
+                Assert.Equal("http://127.0.0.1/weather/Oslo.xml", weather.Url.GetCurrentValue());
+                Assert.True(weather.IncludesPlugin);
+
+                read.LiveDataFeedSet.GetLiveDataFeed("Menu").LiveALROVIKTaggedPlaylist.TagMatching = LiveTaggedPlaylistFeed.TagMatchingType.DoNotMatchTags;
+                Assert.False(read.IsEqual(sign));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void ExportedUserVariablesAreImportedWithoutReplacingExistingOnes()
+        {
+            Sign sign = MakeSign();
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            try
+            {
+                sign.UserVariableSet.WriteToFile(path);
+
+                UserVariableSet imported = UserVariableSet.ReadFromFile(path);
+                Assert.True(imported.IsEqual(sign.UserVariableSet));
+
+                UserVariableSet target = new UserVariableSet();
+                target.UserVariables.Add("city", new UserVariable { Name = "city", DefaultValue = "Bergen" });
+                List<string> added = target.Merge(imported);
+
+                Assert.Equal(new[] { "lang" }, added);
+                Assert.Equal("Bergen", target.UserVariables["city"].DefaultValue);
+                Assert.Equal(UserVariable.UserVariableAccess.Shared, target.UserVariables["lang"].Access);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void ImportOfAFileWithoutUserVariablesFails()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            try
+            {
+                File.WriteAllText(path, "<other/>");
+                Assert.Throws<System.Xml.XmlException>(() => UserVariableSet.ReadFromFile(path));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void ParameterValueNamesOnlyExistingUserVariables()
+        {
+            MakeSign();
+            BSParameterValue value = new BSParameterValue();
+            Assert.Equal("", value.SetValue("$$city$$"));
+            Assert.True(value.IsVariableOnlyParameter());
+
+            string text;
+            Assert.False(value.IsTextOnlyParameter(out text));
+            Assert.NotEqual("", value.SetValue("a $$nowhere$$ b"));
+            Assert.Equal("$$city$$", value.GetValue());
+
+            value.SetTextValue("$$city$$");
+            Assert.True(value.IsTextOnlyParameter(out text));
+            Assert.Equal("$$city$$", text);
+        }
+
+        [Fact]
+        public void UserVariableReadByAFeedOrSiteIsNotRemoved()
+        {
+            Sign sign = MakeSign();
+            sign.UserVariableSet.UserVariables.Add("spare", new UserVariable { Name = "spare" });
+
+            Assert.False(sign.RemoveUserVariable("city"));
+            Assert.False(sign.RemoveUserVariable("lang"));
+            Assert.True(sign.RemoveUserVariable("spare"));
+
+            Assert.True(sign.RemoveLiveDataFeed("Weather"));
+            Assert.Null(sign.LiveDataFeedSet.GetLiveDataFeed("Weather"));
+            Assert.True(sign.RemoveUserVariable("city"));
+            Assert.False(sign.UserVariableSet.UserVariables.ContainsKey("city"));
+        }
+    }
+}
