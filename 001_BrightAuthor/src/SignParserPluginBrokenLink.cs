@@ -1,3 +1,5 @@
+using DraveTec;
+
 namespace BrightAuthor
 {
     /// <summary>
