@@ -265,7 +265,7 @@ namespace BrightAuthor
             writer.WriteElementString("maximumVolume", MaximumVolume);
         }
 
-        protected override void ReadZoneSpecificParameters(Dictionary<string, string> parameters)
+        protected override void ReadZoneSpecificParameters(XmlElement parametersElement, Dictionary<string, string> parameters)
         {
             AudioOutput = (AudioOutputSelection)ReadEnum(parameters, "audioOutput", typeof(AudioOutputSelection), AudioOutput);
             AudioMode = (AudioModeSelection)ReadEnum(parameters, "audioMode", typeof(AudioModeSelection), AudioMode);

@@ -99,9 +99,9 @@ namespace BrightAuthor
             writer.WriteElementString("fadeLength", FadeLength.ToString(CultureInfo.InvariantCulture));
         }
 
-        protected override void ReadZoneSpecificParameters(Dictionary<string, string> parameters)
+        protected override void ReadZoneSpecificParameters(XmlElement parametersElement, Dictionary<string, string> parameters)
         {
-            base.ReadZoneSpecificParameters(parameters);
+            base.ReadZoneSpecificParameters(parametersElement, parameters);
             FadeLength = ReadInt(parameters, "fadeLength", FadeLength);
         }
 

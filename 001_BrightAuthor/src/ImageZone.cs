@@ -44,7 +44,7 @@ namespace BrightAuthor
             writer.WriteElementString("imageMode", ImageMode.ToString(CultureInfo.InvariantCulture));
         }
 
-        protected override void ReadZoneSpecificParameters(Dictionary<string, string> parameters)
+        protected override void ReadZoneSpecificParameters(XmlElement parametersElement, Dictionary<string, string> parameters)
         {
             ImageMode = ReadInt(parameters, "imageMode", ImageMode);
         }

@@ -667,6 +667,51 @@ namespace BrightAuthor
 
         #endregion
 
+        #region Media state names
+
+        /// <summary>
+        /// Whether a state may be named newName: a state keeps its own name, but no other state
+        /// of the current sign may already have it, nor may it be blank. The user is told why
+        /// when it may not.
+        /// </summary>
+        public static bool MediaStateNameValid(string currentName, string newName)
+        {
+            string error = GetMediaStateNameError(currentName, newName);
+            if (error == null)
+                return true;
+
+            ShowEntryError(error);
+            return false;
+        }
+
+        /// <summary>
+        /// Why newName may not name the state now named currentName, or null when it may.
+        /// </summary>
+        public static string GetMediaStateNameError(string currentName, string newName)
+        {
+            if (String.IsNullOrWhiteSpace(newName))
+                return BrightAuthorUtils.GetLocalizedString("MediaStateNameNotBlank");
+
+            if (newName == currentName || CurrentSign == null)
+                return null;
+
+            foreach (Zone zone in CurrentSign.ZoneList)
+            {
+                if (zone.Playlist != null && zone.Playlist.MediaStateNameExists(newName))
+                    return String.Format("A state named {0} already exists.", newName);
+            }
+
+            return null;
+        }
+
+        private static void ShowEntryError(string message)
+        {
+            System.Windows.MessageBox.Show(message, BrightAuthorUtils.GetLocalizedString("EntryError"),
+                System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+        }
+
+        #endregion
+
         #region Image buffer pool
 
         private static Dictionary<string, ImageBufferItem> _imageBufferPool = new Dictionary<string, ImageBufferItem>();

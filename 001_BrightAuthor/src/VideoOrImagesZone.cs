@@ -106,9 +106,9 @@ namespace BrightAuthor
             writer.WriteElementString("imageMode", ImageMode.ToString(CultureInfo.InvariantCulture));
         }
 
-        protected override void ReadZoneSpecificParameters(Dictionary<string, string> parameters)
+        protected override void ReadZoneSpecificParameters(XmlElement parametersElement, Dictionary<string, string> parameters)
         {
-            base.ReadZoneSpecificParameters(parameters);
+            base.ReadZoneSpecificParameters(parametersElement, parameters);
             ImageMode = ReadInt(parameters, "imageMode", ImageMode);
         }
 

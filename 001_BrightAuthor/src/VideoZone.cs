@@ -156,9 +156,9 @@ namespace BrightAuthor
             writer.WriteElementString("maxContentResolution", MaxResolution.ToString());
         }
 
-        protected override void ReadZoneSpecificParameters(Dictionary<string, string> parameters)
+        protected override void ReadZoneSpecificParameters(XmlElement parametersElement, Dictionary<string, string> parameters)
         {
-            base.ReadZoneSpecificParameters(parameters);
+            base.ReadZoneSpecificParameters(parametersElement, parameters);
             ViewMode = ReadInt(parameters, "viewMode", ViewMode);
             InitialVideoVolume = ReadString(parameters, "initialVideoVolume", InitialVideoVolume);
             LiveVideoInput = ReadString(parameters, "liveVideoInput", LiveVideoInput);

@@ -214,7 +214,7 @@ namespace BrightAuthor
         /// <summary>
         /// Takes the kind's own settings from the elements of zoneSpecificParameters, by name.
         /// </summary>
-        protected virtual void ReadZoneSpecificParameters(Dictionary<string, string> parameters)
+        protected virtual void ReadZoneSpecificParameters(XmlElement parametersElement, Dictionary<string, string> parameters)
         {
         }
 
@@ -253,7 +253,7 @@ namespace BrightAuthor
                             if (parameterNode is XmlElement)
                                 parameters[parameterNode.Name] = parameterNode.InnerText;
                         }
-                        zone.ReadZoneSpecificParameters(parameters);
+                        zone.ReadZoneSpecificParameters(element, parameters);
                         break;
                     case "playlist":
                         zone._playlist = ZonePlaylist.ReadXml(element, zone, sign);
@@ -285,6 +285,21 @@ namespace BrightAuthor
             return parameters.TryGetValue(name, out value) ? Boolean.Parse(value) : defaultValue;
         }
 
+        /// <summary>
+        /// Reads the child element of that name with read, which takes a reader on its start
+        /// element; the default when there is none.
+        /// </summary>
+        protected static T ReadElement<T>(XmlElement parametersElement, string name, Func<XmlReader, T> read) where T : class
+        {
+            XmlElement element = parametersElement[name];
+            if (element == null)
+                return null;
+
+            XmlNodeReader reader = new XmlNodeReader(element);
+            reader.MoveToContent();
+            return read(reader);
+        }
+
         protected static object ReadEnum(Dictionary<string, string> parameters, string name, Type enumType, object defaultValue)
         {
             string value;
@@ -301,6 +316,8 @@ namespace BrightAuthor
                 case "AudioOnly": return new AudioZone();
                 case "EnhancedAudio": return new EnhancedAudioZone();
                 case "BackgroundImage": return new BackgroundImageZone(null, 0, 0, 0, 0, zoneType, null);
+                case "Ticker": return new TickerZone();
+                case "Clock": return new ClockZone();
                 default: return new Zone();
             }
         }

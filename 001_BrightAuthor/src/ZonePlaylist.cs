@@ -112,7 +112,11 @@ namespace BrightAuthor
 
         private static void WriteItemXml(XmlTextWriter writer, bool publish, Sign sign, PlaylistItem playlistItem)
         {
-            playlistItem.WriteToXml(writer, publish);
+            MediaPlaylistItem mediaPlaylistItem = playlistItem as MediaPlaylistItem;
+            if (mediaPlaylistItem != null)
+                mediaPlaylistItem.WriteToXml(writer, publish, sign, null);
+            else
+                playlistItem.WriteToXml(writer, publish);
         }
 
         /// <summary>

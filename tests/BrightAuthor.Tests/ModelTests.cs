@@ -35,6 +35,12 @@ namespace BrightAuthor.Tests
                 none, none, none, none, none, pcm, none, none, none, none, none, none, none, none, none, none, none, none, none,
                 AudioZone.AudioMixMode.Stereo, "60", "0", "100", 4));
             sign.ZoneList.Add(new BackgroundImageZone("Back", 0, 0, 1920, 1080, "BackgroundImage", "4"));
+
+            TickerZone ticker = new TickerZone("News", 0, 980, 1920, 100, "Ticker", "5", new Widget("FFFFFF00", "FF000080", "System"));
+            ticker.TextWidget = new TextWidget("2", "4", "0", "center", "3");
+            ticker.ScrollSpeed = 30000;
+            sign.ZoneList.Add(ticker);
+            sign.ZoneList.Add(new ClockZone("Clock", 1600, 0, 320, 100, "Clock", "6", false, new Widget("FFFFFFFF", "00000000", "System"), "90"));
             return sign;
         }
 
@@ -54,6 +60,8 @@ namespace BrightAuthor.Tests
                 Assert.True(sign.IsEqual(read));
                 Assert.IsType<VideoOrImagesZone>(read.ZoneList[0]);
                 Assert.IsType<BackgroundImageZone>(read.ZoneList[3]);
+                Assert.Equal("3", ((TickerZone)read.ZoneList[4]).TextWidget.ScrollingMethod);
+                Assert.False(((ClockZone)read.ZoneList[5]).DisplayTime);
                 Assert.Equal(0.5, read.ZoneList[1].ZoomValue);
                 Assert.Equal(1, read.FirstGPIOInput);
                 Assert.Equal(2, read.NumberOfGPIOInputs);
@@ -104,10 +112,24 @@ namespace BrightAuthor.Tests
             sign.ZoneList.RemoveAt(2);
 
             Assert.False(sign.IsEqual(snapshot));
-            Assert.Equal(4, snapshot.ZoneList.Count);
+            Assert.Equal(6, snapshot.ZoneList.Count);
             Assert.Equal("Side", snapshot.ZoneList[1].Name);
             Assert.Equal("Main playlist", snapshot.ZoneList[0].Playlist.Name);
             Assert.True(MakeSign().IsEqual(snapshot));
+        }
+
+        [Fact]
+        public void StateNamesMustBeFilledAndUnusedInTheSign()
+        {
+            Sign sign = MakeSign();
+            sign.ZoneList[1].Playlist.AllTopLevelMediaStates.Add(new MediaState("Welcome", null, new System.Windows.Point(), 1));
+            Sign.CurrentSign = sign;
+
+            Assert.Null(Sign.GetMediaStateNameError("Welcome", "Welcome"));
+            Assert.Null(Sign.GetMediaStateNameError("", "Goodbye"));
+            Assert.NotNull(Sign.GetMediaStateNameError("Other", "Welcome"));
+            Assert.NotNull(Sign.GetMediaStateNameError("Welcome", " "));
+            Sign.CurrentSign = null;
         }
 
         [Fact]
