@@ -212,6 +212,20 @@ namespace BrightAuthor
         {
             switch (reader.LocalName)
             {
+                case "liveVideoItem":
+                    return LiveVideoPlaylistItem.ReadXml(reader);
+                case "videoStreamItem":
+                    return VideoStreamPlaylistItem.ReadXml(reader);
+                case "mjpegItem":
+                    return MjpegPlaylistItem.ReadXml(reader);
+                case "signChannelItem":
+                    return SignChannelPlaylistItem.ReadXml(reader);
+                case "tripleUSBItem":
+                    return TripleUSBPlaylistItem.ReadXml(reader);
+                case "rfScanItem":
+                    return RFScanPlaylistItem.ReadXml(reader);
+                case "rssItem":
+                    return RSSPlaylistItem.ReadXml(reader);
                 default:
                     return null;
             }
