@@ -524,6 +524,27 @@ namespace BrightAuthor
             }
         }
 
+        #region Interactive events
+
+        /// <summary>
+        /// The event kind whose button is down in the events toolbar ("timeoutEvent",
+        /// "udpInputEvent"...), empty when none is.
+        /// </summary>
+        public string CurrentSelectedEvent
+        {
+            get
+            {
+                foreach (object item in tbEventsToolbar.Items)
+                {
+                    RadioButton rb = item as RadioButton;
+                    if (rb != null && rb.IsChecked == true) return (string)rb.Tag;
+                }
+                return string.Empty;
+            }
+        }
+
+        #endregion
+
         #region Publish firmware
 
         /// <summary>
