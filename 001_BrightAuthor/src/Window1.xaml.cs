@@ -389,8 +389,116 @@ namespace BrightAuthor
         }
 
 
+        /// <summary>
+        /// Opens the preferences with the current values; OK keeps what was set and saves it for the
+        /// next start.
+        /// </summary>
         private void EditPreferencesCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            DraveTec.EditPreferencesDlg dlg = new DraveTec.EditPreferencesDlg();
+            dlg.Owner = this;
+            dlg.Volume = UserPreferences.Volume;
+            dlg.TimeOnScreen = UserPreferences.LiveVideoTimeOnScreen;
+            dlg.Transition = UserPreferences.SlideTransition;
+            dlg.TransitionDuration = UserPreferences.TransitionDuration;
+            dlg.SlideInterval = UserPreferences.SlideDelayInterval;
+            dlg.SignLanguage = UserPreferences.Language;
+            dlg.DefaultTimeoutValue = UserPreferences.TimeoutEventDefaultValue;
+            dlg.EnableALROVIK = UserPreferences.EnableALROVIK;
+            dlg.EnableLWS = UserPreferences.EnableLWS;
+            dlg.EnableBonjour = UserPreferences.EnableBonjour;
+            dlg.EnableSimpleFileNetworking = UserPreferences.EnableSimpleFileNetworking;
+            dlg.UseBAProxyServer = UserPreferences.UseBAProxyServer;
+            dlg.BAProxyServerAddress = UserPreferences.BAProxyServerAddress;
+            dlg.BAProxyServerPort = UserPreferences.BAProxyServerPort;
+            dlg.TransitionDisplayMode = UserPreferences.TransitionDisplayMode;
+            dlg.TransitionLabelLocation = UserPreferences.TransitionDisplayLabelLocation;
+            dlg.ExecuteNewSignInitialFolder = UserPreferences.ExecuteNewSignInitialFolder;
+            dlg.ShowSavePropertiesDialog = !UserPreferences.SavePropertiesDontAskAgain;
+            dlg.ShowContentUpdatePasswordClearedDialog = UserPreferences.DisplayContentUpdatePasswordClearedWarning;
+            dlg.ShowImageFileResizeDialog = UserPreferences.ShowImageFileResizeDialog;
+            dlg.ResizeImageFiles = UserPreferences.ResizeImages;
+            dlg.ShowFileOverwriteDialog = !UserPreferences.PublishOverwriteDontAskAgain;
+            dlg.CopyReplaceDuplicateFiles = !UserPreferences.PublishOverwriteDontCopy;
+            dlg.ShowSaveScheduleDialog = !UserPreferences.SaveScheduleDontAskAgain;
+            dlg.ShowFileSystemReadWriteWarningsDialog = UserPreferences.DisplayReadWriteFileSystemRequiredWarning;
+            dlg.ShowFileSystemReadOnlyWarningsDialog = UserPreferences.DisplayReadOnlyFileSystemRequiredWarning;
+            dlg.Alignment = UserPreferences.LiveTextAlignment;
+            dlg.FontPath = UserPreferences.LiveTextFont;
+            dlg.FontSize = UserPreferences.LiveTextFontSize;
+            dlg.ForegroundTextColor = UserPreferences.LiveTextForegroundTextColor;
+            dlg.BackgroundTextColor = UserPreferences.LiveTextBackgroundTextColor;
+            dlg.BackgroundColorSpecified = UserPreferences.LiveTextBackgroundColorSpecified;
+            dlg.EnableBackups = UserPreferences.EnableBackups;
+            dlg.BackupFrequency = UserPreferences.BackupFrequency;
+            dlg.BackupMaximumNumberOfFiles = UserPreferences.BackupMaximumNumberOfFiles;
+            dlg.LimitStorageSpace = UserPreferences.LimitStorageSpace;
+            dlg.SpaceLimitedByAbsoluteSize = UserPreferences.SpaceLimitedByAbsoluteSize;
+            dlg.PublishedDataSizeLimitMB = UserPreferences.PublishedDataSizeLimitMB;
+            dlg.DynamicDataSizeLimitMB = UserPreferences.DynamicDataSizeLimitMB;
+            dlg.HTMLDataSizeLimitMB = UserPreferences.HTMLDataSizeLimitMB;
+            dlg.HTMLLocalStorageSizeLimitMB = UserPreferences.HTMLLocalStorageSizeLimitMB;
+            dlg.HTMLIndexedDBSizeLimitMB = UserPreferences.HTMLIndexedDBSizeLimitMB;
+            dlg.PublishedDataSizeLimitPercentage = UserPreferences.PublishedDataSizeLimitPercentage;
+            dlg.DynamicDataSizeLimitPercentage = UserPreferences.DynamicDataSizeLimitPercentage;
+            dlg.HTMLDataSizeLimitPercentage = UserPreferences.HTMLDataSizeLimitPercentage;
+            dlg.HTMLLocalStorageSizeLimitPercentage = UserPreferences.HTMLLocalStorageSizeLimitPercentage;
+            dlg.HTMLIndexedDBSizeLimitPercentage = UserPreferences.HTMLIndexedDBSizeLimitPercentage;
+
+            if (dlg.ShowDialog() != true)
+            {
+                return;
+            }
+
+            UserPreferences.Volume = dlg.Volume;
+            UserPreferences.LiveVideoTimeOnScreen = dlg.TimeOnScreen;
+            UserPreferences.SlideTransition = dlg.Transition;
+            UserPreferences.TransitionDuration = dlg.TransitionDuration;
+            UserPreferences.SlideDelayInterval = dlg.SlideInterval;
+            UserPreferences.Language = dlg.SignLanguage;
+            UserPreferences.TimeoutEventDefaultValue = dlg.DefaultTimeoutValue;
+            UserPreferences.EnableALROVIK = dlg.EnableALROVIK;
+            UserPreferences.EnableLWS = dlg.EnableLWS;
+            UserPreferences.EnableBonjour = dlg.EnableBonjour;
+            UserPreferences.EnableSimpleFileNetworking = dlg.EnableSimpleFileNetworking;
+            UserPreferences.UseBAProxyServer = dlg.UseBAProxyServer;
+            UserPreferences.BAProxyServerAddress = dlg.BAProxyServerAddress;
+            UserPreferences.BAProxyServerPort = dlg.BAProxyServerPort;
+            UserPreferences.TransitionDisplayMode = dlg.TransitionDisplayMode;
+            UserPreferences.TransitionDisplayLabelLocation = dlg.TransitionLabelLocation;
+            UserPreferences.ExecuteNewSignInitialFolder = dlg.ExecuteNewSignInitialFolder;
+            UserPreferences.SavePropertiesDontAskAgain = !dlg.ShowSavePropertiesDialog;
+            UserPreferences.DisplayContentUpdatePasswordClearedWarning = dlg.ShowContentUpdatePasswordClearedDialog;
+            UserPreferences.ShowImageFileResizeDialog = dlg.ShowImageFileResizeDialog;
+            UserPreferences.ResizeImages = dlg.ResizeImageFiles;
+            UserPreferences.PublishOverwriteDontAskAgain = !dlg.ShowFileOverwriteDialog;
+            UserPreferences.PublishOverwriteDontCopy = !dlg.CopyReplaceDuplicateFiles;
+            UserPreferences.SaveScheduleDontAskAgain = !dlg.ShowSaveScheduleDialog;
+            UserPreferences.DisplayReadWriteFileSystemRequiredWarning = dlg.ShowFileSystemReadWriteWarningsDialog;
+            UserPreferences.DisplayReadOnlyFileSystemRequiredWarning = dlg.ShowFileSystemReadOnlyWarningsDialog;
+            UserPreferences.LiveTextAlignment = dlg.Alignment;
+            UserPreferences.LiveTextFont = dlg.FontPath;
+            UserPreferences.LiveTextFontSize = dlg.FontSize;
+            UserPreferences.LiveTextForegroundTextColor = dlg.ForegroundTextColor;
+            UserPreferences.LiveTextBackgroundTextColor = dlg.BackgroundTextColor;
+            UserPreferences.LiveTextBackgroundColorSpecified = dlg.BackgroundColorSpecified;
+            UserPreferences.EnableBackups = dlg.EnableBackups;
+            UserPreferences.BackupFrequency = dlg.BackupFrequency;
+            UserPreferences.BackupMaximumNumberOfFiles = dlg.BackupMaximumNumberOfFiles;
+            UserPreferences.LimitStorageSpace = dlg.LimitStorageSpace;
+            UserPreferences.SpaceLimitedByAbsoluteSize = dlg.SpaceLimitedByAbsoluteSize;
+            UserPreferences.PublishedDataSizeLimitMB = dlg.PublishedDataSizeLimitMB;
+            UserPreferences.DynamicDataSizeLimitMB = dlg.DynamicDataSizeLimitMB;
+            UserPreferences.HTMLDataSizeLimitMB = dlg.HTMLDataSizeLimitMB;
+            UserPreferences.HTMLLocalStorageSizeLimitMB = dlg.HTMLLocalStorageSizeLimitMB;
+            UserPreferences.HTMLIndexedDBSizeLimitMB = dlg.HTMLIndexedDBSizeLimitMB;
+            UserPreferences.PublishedDataSizeLimitPercentage = dlg.PublishedDataSizeLimitPercentage;
+            UserPreferences.DynamicDataSizeLimitPercentage = dlg.DynamicDataSizeLimitPercentage;
+            UserPreferences.HTMLDataSizeLimitPercentage = dlg.HTMLDataSizeLimitPercentage;
+            UserPreferences.HTMLLocalStorageSizeLimitPercentage = dlg.HTMLLocalStorageSizeLimitPercentage;
+            UserPreferences.HTMLIndexedDBSizeLimitPercentage = dlg.HTMLIndexedDBSizeLimitPercentage;
+            UserPreferences.WriteUserPreferences();
+            ScheduleBackups();
         }
 
         /// <summary>
