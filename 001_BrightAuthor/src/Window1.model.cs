@@ -19,6 +19,7 @@ namespace BrightAuthor
         private Sign _sign;
         private string _presentationFilePath;
         private Sign _savedSign;
+        private bool _openedFromBackup;
 
         /// <summary>
         /// The presentation being edited; also Sign.CurrentSign.
@@ -123,7 +124,8 @@ namespace BrightAuthor
             }
 
             SetPresentation(sign, filePath);
-            if (pathToRead != filePath) _savedSign = null;
+            _openedFromBackup = pathToRead != filePath;
+            if (_openedFromBackup) _savedSign = null;
             BrightAuthorUtils.SetDirectory(BrightAuthorUtils.DirectoryCategories.Presentations, Path.GetDirectoryName(filePath));
             AddRecentPresentation(filePath);
         }
@@ -146,6 +148,14 @@ namespace BrightAuthor
             if (_sign == null) return false;
 
             string filePath = _presentationFilePath;
+            if (!saveAs && filePath != null && _openedFromBackup)
+            {
+                // a recovered backup goes over the original only when the user says so
+                bool permitOverwrite = !File.Exists(filePath) || !new FileInfo(filePath).IsReadOnly;
+                BackupFileDlg backupFileDlg = new BackupFileDlg(_sign.Name, permitOverwrite) { Owner = this };
+                if (backupFileDlg.ShowDialog() != true) return false;
+                saveAs = !backupFileDlg.OverwritePresentation;
+            }
             if (saveAs || filePath == null)
             {
                 Microsoft.Win32.SaveFileDialog dlg = new Microsoft.Win32.SaveFileDialog();
@@ -169,6 +179,7 @@ namespace BrightAuthor
             }
 
             _presentationFilePath = filePath;
+            _openedFromBackup = false;
             _savedSign = _sign.Copy();
             UpdateTitle();
             DeleteBackups(filePath);
