@@ -232,6 +232,14 @@ namespace BrightAuthor
         }
 
         /// <summary>
+        /// The RSS feed of a Twitter user's timeline.
+        /// </summary>
+        public static string GetRSSFeedURLFromTwitterUserName(string userName)
+        {
+            return "https://api.twitter.com/1/statuses/user_timeline.rss?screen_name=" + Uri.EscapeDataString((userName ?? string.Empty).Trim().TrimStart('@'));
+        }
+
+        /// <summary>
         /// "major.minor.build" as one number, major in the high bits: 6.8.33 gives 395297.
         /// </summary>
         public static int CalculateAutorunVersion(string version)
