@@ -328,6 +328,36 @@ namespace BrightAuthor
             BindCommands();
             ScheduleBackups();
             Closing += Window1_Closing;
+            Loaded += Window1_Loaded;
+        }
+
+        /// <summary>
+        /// The start dialog offers a new presentation, one to open, a recent one, or the publish or
+        /// network areas.
+        /// </summary>
+        private void Window1_Loaded(object sender, RoutedEventArgs e)
+        {
+            LaunchedAppDlg dlg = new LaunchedAppDlg { Owner = this };
+            if (dlg.ShowDialog() != true) return;
+
+            switch (dlg.LaunchAction)
+            {
+                case "createProject":
+                    System.Windows.Input.ApplicationCommands.New.Execute(null, this);
+                    break;
+                case "openProject":
+                    System.Windows.Input.ApplicationCommands.Open.Execute(null, this);
+                    break;
+                case "openRecentProject":
+                    OpenPresentationFile(dlg.FileToOpen);
+                    break;
+                case "publishProject":
+                    tabControlMain.SelectedIndex = 1;
+                    break;
+                case "manageProject":
+                    tabControlMain.SelectedIndex = 2;
+                    break;
+            }
         }
 
         /// <summary>
