@@ -1,0 +1,143 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace BrightAuthor
+{
+	/// <summary>
+	/// The content editor's side for an interactive playlist: it holds the InteractivePlaylist
+	/// that draws and edits the states on Window1's interactive canvas, and passes it the canvas'
+	/// mouse, key and drop events and the drags started from the lists of events and tools.
+	/// </summary>
+	public class Interactive
+	{
+		private readonly ContentEditor _contentEditor;
+		private readonly InteractivePlaylist _interactivePlaylist;
+		private Canvas _canvas;
+
+		public Interactive(ContentEditor contentEditor)
+		{
+			_contentEditor = contentEditor;
+			_interactivePlaylist = new InteractivePlaylist(contentEditor);
+		}
+
+		public InteractivePlaylist InteractivePlaylist
+		{
+			get { return _interactivePlaylist; }
+		}
+
+		private bool IsActive
+		{
+			get { return _interactivePlaylist.Playlist != null && _interactivePlaylist.Playlist.IsInteractive; }
+		}
+
+		public void SetPlaylist(Zone zone, ZonePlaylist playlist)
+		{
+			HookCanvas();
+			_interactivePlaylist.Playlist = playlist;
+			_interactivePlaylist.DisplayPlaylist_ResetToTop();
+		}
+
+		/// <summary>
+		/// Joins the canvas' events once, when the window's canvas first exists.
+		/// </summary>
+		private void HookCanvas()
+		{
+			if (_canvas != null)
+			{
+				return;
+			}
+			_canvas = Window1.GetInstance().interactiveCanvas;
+			_canvas.AllowDrop = true;
+			_canvas.Drop += (sender, e) => { if (IsActive) _interactivePlaylist.ExecuteDrop(sender, e); };
+			_canvas.MouseLeftButtonDown += (sender, e) =>
+			{
+				if (!IsActive)
+				{
+					return;
+				}
+				_canvas.Focus();
+				if (e.ClickCount == 2)
+				{
+					_interactivePlaylist.ExecuteDoubleClick(sender, e);
+				}
+				else
+				{
+					_interactivePlaylist.ExecuteMouseLeftButtonDown(sender, e);
+				}
+			};
+			_canvas.MouseMove += (sender, e) => { if (IsActive) _interactivePlaylist.ExecuteMouseMove(sender, e); };
+			_canvas.MouseLeftButtonUp += (sender, e) => { if (IsActive) _interactivePlaylist.ExecuteMouseUp(e); };
+			_canvas.KeyDown += interactiveCanvas_KeyDown;
+		}
+
+		public void Erase()
+		{
+			if (_interactivePlaylist.Playlist != null)
+			{
+				_interactivePlaylist.Erase();
+			}
+		}
+
+		public void Display()
+		{
+			if (IsActive)
+			{
+				_interactivePlaylist.Display();
+			}
+		}
+
+		/// <summary>
+		/// Editing applies to one selected state or to the selected transition.
+		/// </summary>
+		public bool EditPlaylistItemCommand_CanExecute()
+		{
+			return IsActive && (_interactivePlaylist.SingleMediaStateIsSelected() || _interactivePlaylist.TransitionSelected());
+		}
+
+		public void EditPlaylistItemCommand_Executed()
+		{
+			if (_interactivePlaylist.TransitionSelected())
+			{
+				_interactivePlaylist.EditSelectedTransition(_interactivePlaylist.GetSelectedTransition());
+			}
+			else
+			{
+				_interactivePlaylist.EditSelectedMediaState();
+			}
+		}
+
+		public void interactiveCanvas_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (IsActive)
+			{
+				_interactivePlaylist.ExecuteKeyDown(sender, e);
+			}
+		}
+
+		/// <summary>
+		/// Drags the item under the mouse in a list of events or tools onto the canvas, once the
+		/// mouse has left the box around where it was pressed.
+		/// </summary>
+		public void lbPlaylistItemInteractive_MouseMove(object sender, MouseEventArgs e)
+		{
+			ListBox listBox = sender as ListBox;
+			Window1 mainWindow = Window1.GetInstance();
+			if (listBox == null || e.LeftButton != MouseButtonState.Pressed || !IsActive)
+			{
+				return;
+			}
+			Rect dragBox = mainWindow.GetDragBoxFromMousePosition();
+			if (dragBox == Rect.Empty || dragBox.Contains(e.GetPosition(listBox)))
+			{
+				return;
+			}
+			PlaylistItem playlistItem = listBox.SelectedItem as PlaylistItem;
+			mainWindow.ClearDragBoxFromMousePosition();
+			if (playlistItem != null)
+			{
+				DragDrop.DoDragDrop(listBox, new DataObject(typeof(PlaylistItem), playlistItem), DragDropEffects.Copy);
+			}
+		}
+	}
+}
