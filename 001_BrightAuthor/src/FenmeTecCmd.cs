@@ -232,7 +232,7 @@ namespace BrightAuthor
 				BSParameter parameter = new BSParameter();
 				parameter.ParameterName = kvp.Value.ParameterName;
 				parameter.ValidationRule = kvp.Value.ValidationRule;
-				parameter.ParameterValue.SetValue(kvp.Value.ParameterValue.GetValue());
+				parameter.ParameterValue = kvp.Value.ParameterValue.Clone();
 				command.Parameters.Add(kvp.Key, parameter);
 			}
 			return command;
