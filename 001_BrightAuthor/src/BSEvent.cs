@@ -52,6 +52,17 @@ namespace BrightAuthor
 			}
 		}
 
+		/// <summary>
+		/// A reader on the element, written out indented, for the readers that step over the white
+		/// space between elements; it stands on the element.
+		/// </summary>
+		internal static XmlReader ReaderOn(XElement element)
+		{
+			XmlTextReader reader = new XmlTextReader(new System.IO.StringReader(element.ToString()));
+			reader.MoveToContent();
+			return reader;
+		}
+
 		internal static string GetString(XElement element, string name)
 		{
 			XElement child = element == null ? null : element.Element(name);

@@ -96,9 +96,7 @@ namespace BrightAuthor
 			{
 				return null;
 			}
-			XmlReader reader = valueElement.CreateReader();
-			reader.MoveToContent();
-			return BrightAuthorUtils.ReadBSParameterValue(reader);
+			return BrightAuthorUtils.ReadBSParameterValue(BSEvent.ReaderOn(valueElement));
 		}
 
 		internal static ConditionalTarget FromElement(XElement element)

@@ -265,9 +265,7 @@ namespace BrightAuthor
 				XElement valueElement = parameterElement.Element("value");
 				if (valueElement != null)
 				{
-					XmlReader reader = valueElement.CreateReader();
-					reader.MoveToContent();
-					parameter.ParameterValue = BrightAuthorUtils.ReadBSParameterValue(reader);
+					parameter.ParameterValue = BrightAuthorUtils.ReadBSParameterValue(BSEvent.ReaderOn(valueElement));
 				}
 				command.Parameters.Add(parameter.ParameterName, parameter);
 			}

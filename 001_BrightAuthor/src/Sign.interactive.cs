@@ -1,16 +1,21 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.IO;
 using System.Xml;
 
 namespace BrightAuthor
 {
 	/// <summary>
-	/// The user-defined events of the sign, which its interactive playlists use by name.
+	/// The user-defined events of the sign, which its interactive playlists use by name, and the
+	/// presentations their commands switch to. Both are written with each interactive playlist.
 	/// </summary>
 	public partial class Sign
 	{
 		private ObservableCollection<UserDefinedEvent> _userDefinedEvents = new ObservableCollection<UserDefinedEvent>();
+
+		/// <summary>
+		/// The presentations the sign's commands switch to.
+		/// </summary>
+		public PresentationIdentifierSet PresentationIdentifierSet { get; set; } = new PresentationIdentifierSet();
 
 		public ObservableCollection<UserDefinedEvent> UserDefinedEvents
 		{
@@ -99,42 +104,6 @@ namespace BrightAuthor
 				{
 					int index = UserDefinedEvents.IndexOf(GetUserDefinedEvent(conflicts[i].Name));
 					UserDefinedEvents[index] = conflicts[i];
-				}
-			}
-		}
-
-		partial void CopyPartialState(Sign sign)
-		{
-			sign._userDefinedEvents = new ObservableCollection<UserDefinedEvent>();
-			foreach (UserDefinedEvent userDefinedEvent in _userDefinedEvents)
-			{
-				sign._userDefinedEvents.Add((UserDefinedEvent)userDefinedEvent.Clone());
-			}
-		}
-
-		partial void WritePartialMetaXml(XmlTextWriter writer, bool publish)
-		{
-			writer.WriteStartElement("userDefinedEvents");
-			foreach (UserDefinedEvent userDefinedEvent in UserDefinedEvents)
-			{
-				userDefinedEvent.WriteDefinitionToXml(writer, publish);
-			}
-			writer.WriteEndElement();
-		}
-
-		partial void ReadPartialMetaXml(XmlElement element)
-		{
-			if (element.Name != "userDefinedEvents")
-			{
-				return;
-			}
-			foreach (XmlNode node in element.ChildNodes)
-			{
-				if (node is XmlElement)
-				{
-					XmlReader reader = new XmlNodeReader(node);
-					reader.MoveToContent();
-					UserDefinedEvents.Add(UserDefinedEvent.ReadDefinitionXml(reader));
 				}
 			}
 		}

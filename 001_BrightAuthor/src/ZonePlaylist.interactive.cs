@@ -215,6 +215,16 @@ namespace BrightAuthor
 				return;
 			}
 			writer.WriteStartElement("interactivePlaylist");
+			if (sign != null)
+			{
+				writer.WriteStartElement("userDefinedEvents");
+				foreach (UserDefinedEvent userDefinedEvent in sign.UserDefinedEvents)
+				{
+					userDefinedEvent.WriteDefinitionToXml(writer, publish);
+				}
+				writer.WriteEndElement();
+				sign.PresentationIdentifierSet.WriteToXml(writer, publish);
+			}
 			writer.WriteElementString("initialState", InitialMediaState != null ? InitialMediaState.Name : string.Empty);
 			foreach (MediaState mediaState in AllTopLevelMediaStates)
 			{
@@ -271,6 +281,19 @@ namespace BrightAuthor
 				{
 					switch (reader.LocalName)
 					{
+						case "userDefinedEvents":
+							ReadUserDefinedEvents(reader, sign);
+							break;
+						case "presentationIdentifiers":
+							PresentationIdentifierSet presentationIdentifierSet = PresentationIdentifierSet.ReadXml(reader);
+							foreach (PresentationIdentifier presentationIdentifier in presentationIdentifierSet.PresentationIdentifiers.Values)
+							{
+								if (sign != null && !sign.PresentationIdentifierSet.PresentationIdentifiers.ContainsKey(presentationIdentifier.Name))
+								{
+									sign.PresentationIdentifierSet.PresentationIdentifiers.Add(presentationIdentifier.Name, presentationIdentifier);
+								}
+							}
+							break;
 						case "initialState":
 							initialStateName = reader.ReadString();
 							break;
@@ -300,6 +323,29 @@ namespace BrightAuthor
 				{
 					InitialMediaState = mediaState;
 					mediaState.InitialState = true;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The sign's user-defined events are written with each interactive playlist, before the
+		/// transitions that use them; reading adds those the sign does not have yet.
+		/// </summary>
+		private static void ReadUserDefinedEvents(XmlReader reader, Sign sign)
+		{
+			if (reader.IsEmptyElement)
+			{
+				return;
+			}
+			while (reader.Read() && (reader.NodeType == XmlNodeType.Element || reader.NodeType == XmlNodeType.Whitespace))
+			{
+				if (reader.NodeType == XmlNodeType.Element && reader.LocalName == "userDefinedEventDefinition")
+				{
+					UserDefinedEvent userDefinedEvent = UserDefinedEvent.ReadDefinitionXml(reader);
+					if (sign != null && sign.GetUserDefinedEvent(userDefinedEvent.Name) == null)
+					{
+						sign.UserDefinedEvents.Add(userDefinedEvent);
+					}
 				}
 			}
 		}
