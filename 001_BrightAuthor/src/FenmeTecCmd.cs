@@ -232,7 +232,7 @@ namespace BrightAuthor
 				BSParameter parameter = new BSParameter();
 				parameter.ParameterName = kvp.Value.ParameterName;
 				parameter.ValidationRule = kvp.Value.ValidationRule;
-				parameter.ParameterValue.SetValue(kvp.Value.ParameterValue.GetValue());
+				parameter.ParameterValue = kvp.Value.ParameterValue.Clone();
 				command.Parameters.Add(kvp.Key, parameter);
 			}
 			return command;
@@ -265,9 +265,7 @@ namespace BrightAuthor
 				XElement valueElement = parameterElement.Element("value");
 				if (valueElement != null)
 				{
-					XmlReader reader = valueElement.CreateReader();
-					reader.MoveToContent();
-					parameter.ParameterValue = BrightAuthorUtils.ReadBSParameterValue(reader);
+					parameter.ParameterValue = BrightAuthorUtils.ReadBSParameterValue(BSEvent.ReaderOn(valueElement));
 				}
 				command.Parameters.Add(parameter.ParameterName, parameter);
 			}
