@@ -18,6 +18,7 @@ namespace FileUploadServiceStandIn
 		private readonly Dictionary<string, long> _bytes = new Dictionary<string, long>();
 		private readonly Dictionary<string, FileUploadSessionStatus> _sessions = new Dictionary<string, FileUploadSessionStatus>();
 		private int _lastContentId;
+		private readonly Dictionary<int, FileUploadStatus> _contentStatus = new Dictionary<int, FileUploadStatus>();
 
 		/// <summary>
 		/// The content made so far, by content id.
@@ -65,7 +66,8 @@ namespace FileUploadServiceStandIn
 
 		/// <summary>
 		/// Refuses a file name with characters a path may not hold; a file of a session keeps the
-		/// upload token its session gave it.
+		/// upload token its session gave it. A file whose SHA1 some content already has is answered
+		/// with that content, for the client to use instead of sending the file.
 		/// </summary>
 		public virtual FileUploadStatus StartFileUploadEx(UploadFileArguments args, string accountName, string userName, string password)
 		{
@@ -87,6 +89,19 @@ namespace FileUploadServiceStandIn
 					State = UploadState.Uploading,
 					StartTime = DateTimeOffset.UtcNow
 				};
+				List<ContentInfo> matching = _contentStatus.Values
+					.Where(content => !string.IsNullOrEmpty(args.FileHash) && string.Equals(content.FileHash, args.FileHash, StringComparison.OrdinalIgnoreCase))
+					.Select(content => new ContentInfo { Id = content.ContentId, FileName = content.FileName, FileSize = content.FileLength, Hash = content.FileHash })
+					.ToList();
+				if (matching.Count > 0)
+				{
+					status = new FileNegotiationStatus
+					{
+						SessionToken = status.SessionToken, UploadToken = token, FileName = status.FileName, ContentId = status.ContentId, FileLength = status.FileLength,
+						FileHash = status.FileHash, ChunksTotal = status.ChunksTotal, State = status.State, StartTime = status.StartTime, MatchingFiles = matching
+					};
+				}
+
 				_uploads[token] = status;
 				_received[token] = new byte[args.FileLength];
 				_bytes[token] = 0;
@@ -134,10 +149,7 @@ namespace FileUploadServiceStandIn
 
 				if (!string.IsNullOrEmpty(status.FileHash))
 				{
-					string hash;
-					using (SHA1 sha1 = SHA1.Create())
-						hash = BitConverter.ToString(sha1.ComputeHash(_received[status.UploadToken])).Replace("-", "");
-					if (!string.Equals(hash, status.FileHash, StringComparison.OrdinalIgnoreCase))
+					if (!string.Equals(Sha1(_received[status.UploadToken]), status.FileHash, StringComparison.OrdinalIgnoreCase))
 						throw new FaultException<FileVerificationFault>(new FileVerificationFault { FileName = status.FileName, Message = "File '" + status.FileName + "' does not match its hash." }, "File verification failed");
 					status.State = UploadState.Verified;
 				}
@@ -180,7 +192,15 @@ namespace FileUploadServiceStandIn
 				status.ContentId = ++_lastContentId;
 			status.State = UploadState.Completed;
 			status.EndTime = DateTimeOffset.UtcNow;
+			status.FileHash = Sha1(_received[status.UploadToken]);
 			Contents[status.ContentId] = _received[status.UploadToken];
+			_contentStatus[status.ContentId] = status;
+		}
+
+		private static string Sha1(byte[] data)
+		{
+			using (SHA1 sha1 = SHA1.Create())
+				return BitConverter.ToString(sha1.ComputeHash(data)).Replace("-", "").ToLowerInvariant();
 		}
 
 		private static string NewToken()

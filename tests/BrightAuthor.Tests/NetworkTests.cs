@@ -19,7 +19,7 @@ namespace BrightAuthor.Tests
 	public class NetworkTests
 	{
 		[Fact]
-		public void FileIsUploadedInChunksAndCompletedAsNewContent()
+		public void FileIsUploadedInChunksAndCompletedAsNewContentThenReusedWhenSentAgain()
 		{
 			using (var host = new UploadHost())
 			using (var service = host.Connect())
@@ -38,6 +38,16 @@ namespace BrightAuthor.Tests
 				Assert.True(completed.IsSuccessful);
 				Assert.Equal(status.ContentId, completed.ContentId);
 				Assert.Equal(data, host.Service.Contents[status.ContentId]);
+
+				// Sent again with its SHA1, the file matches that content, which is applied instead.
+				chunks.Clear();
+				service.FileUploadStarted += (s, e) => e.MatchingFile = e.MatchingFiles.FirstOrDefault();
+				FileUploadStatus again = service.Upload(new UploadFileArguments { LocalPath = path, FileHash = BrightAuthorUtils.GetSHA1Hash(path) });
+
+				Assert.Equal(UploadState.Cancelled, again.State);
+				Assert.Equal(status.ContentId, again.ContentId);
+				Assert.Empty(chunks);
+				Assert.True(completed.IsSuccessful);
 			}
 		}
 
