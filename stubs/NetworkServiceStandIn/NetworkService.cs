@@ -83,39 +83,30 @@ namespace NetworkServiceStandIn
         {
             try
             {
+                bool soapService = context.Request.Url.AbsolutePath.IndexOf("BNMServices", StringComparison.OrdinalIgnoreCase) >= 0;
+                if (!soapService && !BasicSignedIn(context.Request))
+                {
+                    context.Response.StatusCode = 401;
+                    context.Response.AddHeader("WWW-Authenticate", "Basic realm=\"network\"");
+                    context.Response.Close();
+                    return;
+                }
                 XDocument request;
                 using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
                 {
                     request = XDocument.Parse(reader.ReadToEnd());
                 }
                 XElement operation = request.Root.Element(Soap + "Body").Elements().First();
-                XElement reply;
-                if (context.Request.Url.AbsolutePath.IndexOf("BNMServices", StringComparison.OrdinalIgnoreCase) >= 0)
+                XElement credentials = operation.Elements().FirstOrDefault(e => e.Name.LocalName == "bnmCredentials");
+                if (soapService && credentials != null && !SignedIn(Value(credentials, "AccountName") + "/" + Value(credentials, "UserName"), Value(credentials, "Password")))
                 {
-                    XElement credentials = operation.Elements().FirstOrDefault(e => e.Name.LocalName == "bnmCredentials");
-                    if (credentials != null && !SignedIn(Value(credentials, "AccountName") + "/" + Value(credentials, "UserName"), Value(credentials, "Password")))
-                    {
-                        Send(context, 500, Fault("The account name, user name or password is not right."));
-                        return;
-                    }
-                    lock (_lock)
-                    {
-                        reply = AnswerSoapService(operation);
-                    }
+                    Send(context, 500, Fault("The account name, user name or password is not right."));
+                    return;
                 }
-                else
+                XElement reply;
+                lock (_lock)
                 {
-                    if (!BasicSignedIn(context.Request))
-                    {
-                        context.Response.StatusCode = 401;
-                        context.Response.AddHeader("WWW-Authenticate", "Basic realm=\"network\"");
-                        context.Response.Close();
-                        return;
-                    }
-                    lock (_lock)
-                    {
-                        reply = AnswerWcfService(operation);
-                    }
+                    reply = soapService ? AnswerSoapService(operation) : AnswerWcfService(operation);
                 }
                 Send(context, 200, reply);
             }
@@ -286,7 +277,10 @@ namespace NetworkServiceStandIn
                     }
                     return true;
                 case "FindTagNames":
-                    return Kind("Content").Concat(Kind("Device")).SelectMany(e => e.Elements(Dto + "Tags").Elements().Elements(Arrays + "Key")).Select(k => k.Value).Distinct().ToList();
+                    // "[Content].*" asks for the content's tag names, "[Device].*" for the devices'.
+                    string pattern = Arg(operation, 0) ?? "";
+                    IEnumerable<XElement> owners = pattern.StartsWith("[Content]") ? Kind("Content") : pattern.StartsWith("[Device]") ? Kind("Device") : Kind("Content").Concat(Kind("Device"));
+                    return owners.SelectMany(e => e.Elements(Dto + "Tags").Elements().Elements(Arrays + "Key")).Select(k => k.Value).Distinct().ToList();
                 case "GetContent":
                     var types = Regex.Match(Arg(operation, 0) ?? "", "\\[Type\\] IS IN \\(([^)]*)\\)");
                     IEnumerable<XElement> content = Kind("Content");
@@ -430,6 +424,10 @@ namespace NetworkServiceStandIn
                     break;
                 case "DeleteLiveTextFeed":
                     value = Kind("LiveTextFeed").RemoveAll(e => Value(e, "Id") == Arg(operation, "liveTextFeedID")) > 0;
+                    break;
+                case "GetUnitInfo":
+                    // Players report themselves to the service; none has here.
+                    value = null;
                     break;
                 default:
                     // Lists of what no call here stores (sync lists, devices, web pages...) are empty.
