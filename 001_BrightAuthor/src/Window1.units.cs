@@ -53,7 +53,7 @@ namespace BrightAuthor
             AddUnitsMenuItem(unitsMenu, "Player _Information...", ShowLocalUnitInfo);
             AddUnitsMenuItem(unitsMenu, "_Snapshots...", ShowRemoteSnapshots);
             unitsMenu.Items.Add(new Separator());
-            AddUnitsMenuItem(unitsMenu, "Player _Setup...", ShowUnitSetup);
+            AddUnitSetupMenuItem(unitsMenu);
             AddUnitsMenuItem(unitsMenu, "Player _Logging...", () => new SpecifyLoggingDlg { Owner = this }.ShowDialog());
             mainMenu.Items.Add(unitsMenu);
 
@@ -65,6 +65,11 @@ namespace BrightAuthor
 
             LocalFenmeTecMgr.RebuildLocalFenmeTecList(this, true);
         }
+
+        /// <summary>
+        /// Player setup joins the menu where the unit setup dialog builds (Window1.units.setup.cs).
+        /// </summary>
+        partial void AddUnitSetupMenuItem(MenuItem unitsMenu);
 
         private static void AddUnitsColumn(GridView columns, string header, string path)
         {
@@ -119,22 +124,6 @@ namespace BrightAuthor
                 dlg.Owner = this;
                 dlg.ShowDialog();
             }
-        }
-
-        /// <summary>
-        /// Player setup files, for the local network or, when signed in, for the network service.
-        /// </summary>
-        private void ShowUnitSetup()
-        {
-            Account account = null;
-            BABNMCredentials credentials = NetworkMgr.BABNMCredentials;
-            if (credentials != null && !string.IsNullOrEmpty(credentials.AccountName))
-            {
-                account = new Account { Name = credentials.AccountName, BSUserName = credentials.UserName, BSPassword = credentials.BNMPassword };
-            }
-            UnitSetupDlg dlg = new UnitSetupDlg(account, null, false, false, false, false, null);
-            dlg.Owner = this;
-            dlg.ShowDialog();
         }
     }
 }
