@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
+using DraveTec;
 
 namespace BrightAuthor
 {

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using DraveTec.ALROVIKServices;
+using BrightAuthor;
+using BrightAuthor.ALROVIKServices;
 
 namespace DraveTec
 {
