@@ -4,6 +4,7 @@ using System.Windows.Media;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
+using BrightAuthor;
 
 namespace DraveTec
 {
