@@ -307,7 +307,6 @@ namespace BrightAuthor
                 sign._zoneList.Add((Zone)zone.Clone());
             }
             CopyPartialState(sign);
-            CopyInteractiveState(sign);
             return sign;
         }
 
@@ -315,12 +314,6 @@ namespace BrightAuthor
         /// Lets other files of the class deep-copy the state they add.
         /// </summary>
         partial void CopyPartialState(Sign sign);
-
-        /// <summary>
-        /// The same for the interactive files (user-defined events), which hook in apart from
-        /// the others.
-        /// </summary>
-        partial void CopyInteractiveState(Sign sign);
 
         public bool IsEqual(Sign sign)
         {
@@ -534,7 +527,6 @@ namespace BrightAuthor
                 writer.WriteEndElement();
             }
             WritePartialMetaXml(writer, publish);
-            WriteInteractiveMetaXml(writer, publish);
             writer.WriteEndElement(); // meta
 
             writer.WriteStartElement("zones");
@@ -551,13 +543,11 @@ namespace BrightAuthor
         /// Lets other files of the class write the sign state they add, inside meta.
         /// </summary>
         partial void WritePartialMetaXml(XmlTextWriter writer, bool publish);
-        partial void WriteInteractiveMetaXml(XmlTextWriter writer, bool publish);
 
         /// <summary>
         /// Lets other files of the class read an element of meta that they wrote.
         /// </summary>
         partial void ReadPartialMetaXml(XmlElement element);
-        partial void ReadInteractiveMetaXml(XmlElement element);
 
         /// <summary>
         /// Builds a sign from the BrightAuthor element of a presentation file. Throws
@@ -618,7 +608,6 @@ namespace BrightAuthor
                         break;
                     default:
                         sign.ReadPartialMetaXml(element);
-                        sign.ReadInteractiveMetaXml(element);
                         break;
                 }
             }
