@@ -45,7 +45,20 @@ namespace BrightAuthor
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public static Sign CurrentSign { get; set; }
+        private static Sign _currentSign;
+
+        /// <summary>
+        /// The presentation being edited; its player is the current model.
+        /// </summary>
+        public static Sign CurrentSign
+        {
+            get { return _currentSign; }
+            set
+            {
+                _currentSign = value;
+                FenmeTecModelMgr.SetCurrentFenmeTecModel(value == null ? null : value.Model);
+            }
+        }
 
         public Sign()
         {
@@ -90,7 +103,12 @@ namespace BrightAuthor
         public string Model
         {
             get { return _model; }
-            set { _model = value; }
+            set
+            {
+                _model = value;
+                if (this == _currentSign)
+                    FenmeTecModelMgr.SetCurrentFenmeTecModel(value);
+            }
         }
 
         /// <summary>
@@ -156,6 +174,7 @@ namespace BrightAuthor
 
         public bool IsMosaic { get; set; }
         public bool DolbyVision { get; set; }
+        public bool ForceResolution { get; set; }
         public bool FullResGraphicsEnabled { get; set; }
         public bool TenBitColorEnabled { get; set; }
         public GraphicsZOrderPosition GraphicsZOrder { get; set; }
@@ -323,7 +342,8 @@ namespace BrightAuthor
             if (sign._name != _name || sign._model != _model || sign._videoMode != _videoMode ||
                 sign.ConnectorType != ConnectorType || sign._monitorOrientation != _monitorOrientation ||
                 sign._monitorOverscan != _monitorOverscan || sign.IsMosaic != IsMosaic ||
-                sign.DolbyVision != DolbyVision || sign.FullResGraphicsEnabled != FullResGraphicsEnabled ||
+                sign.DolbyVision != DolbyVision || sign.ForceResolution != ForceResolution ||
+                sign.FullResGraphicsEnabled != FullResGraphicsEnabled ||
                 sign.TenBitColorEnabled != TenBitColorEnabled || sign.GraphicsZOrder != GraphicsZOrder ||
                 sign.AudioConfiguration != AudioConfiguration ||
                 sign.DeviceWebPageDisplaySelection != DeviceWebPageDisplaySelection ||
@@ -498,6 +518,7 @@ namespace BrightAuthor
             writer.WriteElementString("monitorOverscan", _monitorOverscan);
             writer.WriteElementString("isMosaic", IsMosaic.ToString());
             writer.WriteElementString("dolbyVision", DolbyVision.ToString());
+            writer.WriteElementString("forceResolution", ForceResolution.ToString());
             writer.WriteElementString("fullResGraphicsEnabled", FullResGraphicsEnabled.ToString());
             writer.WriteElementString("tenBitColorEnabled", TenBitColorEnabled.ToString());
             writer.WriteElementString("graphicsZOrder", GraphicsZOrder.ToString());
@@ -582,6 +603,7 @@ namespace BrightAuthor
                     case "monitorOverscan": sign._monitorOverscan = value; break;
                     case "isMosaic": sign.IsMosaic = Boolean.Parse(value); break;
                     case "dolbyVision": sign.DolbyVision = Boolean.Parse(value); break;
+                    case "forceResolution": sign.ForceResolution = Boolean.Parse(value); break;
                     case "fullResGraphicsEnabled": sign.FullResGraphicsEnabled = Boolean.Parse(value); break;
                     case "tenBitColorEnabled": sign.TenBitColorEnabled = Boolean.Parse(value); break;
                     case "graphicsZOrder": sign.GraphicsZOrder = (GraphicsZOrderPosition)Enum.Parse(typeof(GraphicsZOrderPosition), value); break;

@@ -84,11 +84,17 @@ namespace BrightAuthor
         {
             if (!SaveChangesIfWanted()) return;
 
-            Sign sign = new Sign();
-            sign.Name = GetDefaultProjectName(BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.Presentations));
-            sign.Model = UserPreferences.FenmeTecModel;
-            sign.VideoMode = UserPreferences.VideoMode;
-            sign.ConnectorType = UserPreferences.VideoConnector;
+            SignAttributesDlg signAttributesDlg = new SignAttributesDlg(BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.Presentations));
+            signAttributesDlg.Owner = this;
+            if (signAttributesDlg.ShowDialog() != true) return;
+
+            Sign sign = new Sign(signAttributesDlg.SignName, signAttributesDlg.FenmeTecModel, signAttributesDlg.VideoMode,
+                signAttributesDlg.VideoConnector, signAttributesDlg.MonitorOrientation, signAttributesDlg.MonitorOverscan);
+            sign.ForceResolution = signAttributesDlg.ForceResolution;
+            sign.DolbyVision = signAttributesDlg.DolbyVision;
+            sign.FullResGraphicsEnabled = signAttributesDlg.FullResGraphicsEnabled;
+            sign.TenBitColorEnabled = signAttributesDlg.TenBitColorEnabled;
+            sign.IsMosaic = signAttributesDlg.IsMosaic;
             SetPresentation(sign, null);
         }
 
