@@ -222,6 +222,8 @@ namespace BrightAuthor
                     return SignChannelPlaylistItem.ReadXml(reader);
                 case "tripleUSBItem":
                     return TripleUSBPlaylistItem.ReadXml(reader);
+                case "rfInputItem":
+                    return RFInputPlaylistItem.ReadXml(reader);
                 case "rfScanItem":
                     return RFScanPlaylistItem.ReadXml(reader);
                 case "rssItem":
