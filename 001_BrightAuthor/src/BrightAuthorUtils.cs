@@ -483,7 +483,8 @@ namespace BrightAuthor
 
         /// <summary>
         /// Checks a video for a zone (a zone of null is a video zone): the file must exist and be a
-        /// video, and the zone must play video.
+        /// video, and the zone must play video. mediaUnsupported warns of a legal file that some
+        /// players can't play; no such file is known here.
         /// </summary>
         public static bool VideoLegal(Zone zone, string filePath, out bool mediaUnsupported, out string errorMessage)
         {
@@ -496,7 +497,6 @@ namespace BrightAuthor
             }
             if (!IsVideoFile(filePath) || (zone != null && zone.ZoneType != "VideoOrImages" && zone.ZoneType != "VideoOnly"))
             {
-                mediaUnsupported = true;
                 errorMessage = string.Format(GetLocalizedString("PlayFileInvalidFileType"), Path.GetFileName(filePath));
                 return false;
             }
