@@ -419,7 +419,7 @@ namespace BrightAuthor
             if (!File.Exists(filePath))
             {
                 errorFound = true;
-                errorMessage = GetLocalizedString("FileNotFound") + " " + filePath;
+                errorMessage = string.Format(GetLocalizedString("FileNotFound"), filePath);
                 return false;
             }
 
@@ -434,7 +434,7 @@ namespace BrightAuthor
             if ((long)width * height > MaxImagePixels)
             {
                 errorFound = true;
-                errorMessage = GetLocalizedString("FileTooLarge") + " " + filePath;
+                errorMessage = string.Format(GetLocalizedString("FileTooLarge"), Path.GetFileName(filePath), width, height, MaxGraphicsWidth, MaxGraphicsHeight);
                 return false;
             }
 
@@ -443,7 +443,7 @@ namespace BrightAuthor
                 if (!videoPlayerAllowed)
                 {
                     errorFound = true;
-                    errorMessage = GetLocalizedString("FileTooLarge") + " " + filePath;
+                    errorMessage = string.Format(GetLocalizedString("FileTooLarge"), Path.GetFileName(filePath), width, height, MaxGraphicsWidth, MaxGraphicsHeight);
                     return false;
                 }
                 videoPlayerRequired = true;
@@ -458,7 +458,7 @@ namespace BrightAuthor
         {
             int width, height;
             if (!GetImageDimensions(filePath, out width, out height)) return string.Format(GetLocalizedString("ErrorReadingFile"), filePath);
-            if (width > MaxGraphicsWidth || height > MaxGraphicsHeight) return GetLocalizedString("FileTooLarge");
+            if (width > MaxGraphicsWidth || height > MaxGraphicsHeight) return string.Format(GetLocalizedString("FileTooLarge"), Path.GetFileName(filePath), width, height, MaxGraphicsWidth, MaxGraphicsHeight);
             return null;
         }
 
@@ -469,7 +469,7 @@ namespace BrightAuthor
             if (!File.Exists(filePath))
             {
                 showError = true;
-                errorMessage = GetLocalizedString("FileNotFound") + " " + filePath;
+                errorMessage = string.Format(GetLocalizedString("FileNotFound"), filePath);
                 return false;
             }
             if (!IsAudioFile(filePath))
@@ -492,7 +492,7 @@ namespace BrightAuthor
             errorMessage = string.Empty;
             if (!File.Exists(filePath))
             {
-                errorMessage = GetLocalizedString("FileNotFound") + " " + filePath;
+                errorMessage = string.Format(GetLocalizedString("FileNotFound"), filePath);
                 return false;
             }
             if (!IsVideoFile(filePath) || (zone != null && zone.ZoneType != "VideoOrImages" && zone.ZoneType != "VideoOnly"))
