@@ -419,7 +419,7 @@ namespace BrightAuthor
             if (!File.Exists(filePath))
             {
                 errorFound = true;
-                errorMessage = GetLocalizedString("FileNotFound") + " " + filePath;
+                errorMessage = string.Format(GetLocalizedString("FileNotFound"), filePath);
                 return false;
             }
 
@@ -434,7 +434,7 @@ namespace BrightAuthor
             if ((long)width * height > MaxImagePixels)
             {
                 errorFound = true;
-                errorMessage = GetLocalizedString("FileTooLarge") + " " + filePath;
+                errorMessage = string.Format(GetLocalizedString("FileTooLarge"), Path.GetFileName(filePath), width, height, MaxGraphicsWidth, MaxGraphicsHeight);
                 return false;
             }
 
@@ -443,7 +443,7 @@ namespace BrightAuthor
                 if (!videoPlayerAllowed)
                 {
                     errorFound = true;
-                    errorMessage = GetLocalizedString("FileTooLarge") + " " + filePath;
+                    errorMessage = string.Format(GetLocalizedString("FileTooLarge"), Path.GetFileName(filePath), width, height, MaxGraphicsWidth, MaxGraphicsHeight);
                     return false;
                 }
                 videoPlayerRequired = true;
@@ -458,7 +458,7 @@ namespace BrightAuthor
         {
             int width, height;
             if (!GetImageDimensions(filePath, out width, out height)) return string.Format(GetLocalizedString("ErrorReadingFile"), filePath);
-            if (width > MaxGraphicsWidth || height > MaxGraphicsHeight) return GetLocalizedString("FileTooLarge");
+            if (width > MaxGraphicsWidth || height > MaxGraphicsHeight) return string.Format(GetLocalizedString("FileTooLarge"), Path.GetFileName(filePath), width, height, MaxGraphicsWidth, MaxGraphicsHeight);
             return null;
         }
 
@@ -469,7 +469,7 @@ namespace BrightAuthor
             if (!File.Exists(filePath))
             {
                 showError = true;
-                errorMessage = GetLocalizedString("FileNotFound") + " " + filePath;
+                errorMessage = string.Format(GetLocalizedString("FileNotFound"), filePath);
                 return false;
             }
             if (!IsAudioFile(filePath))
@@ -483,7 +483,8 @@ namespace BrightAuthor
 
         /// <summary>
         /// Checks a video for a zone (a zone of null is a video zone): the file must exist and be a
-        /// video, and the zone must play video.
+        /// video, and the zone must play video. mediaUnsupported warns of a legal file that some
+        /// players can't play; no such file is known here.
         /// </summary>
         public static bool VideoLegal(Zone zone, string filePath, out bool mediaUnsupported, out string errorMessage)
         {
@@ -491,12 +492,11 @@ namespace BrightAuthor
             errorMessage = string.Empty;
             if (!File.Exists(filePath))
             {
-                errorMessage = GetLocalizedString("FileNotFound") + " " + filePath;
+                errorMessage = string.Format(GetLocalizedString("FileNotFound"), filePath);
                 return false;
             }
             if (!IsVideoFile(filePath) || (zone != null && zone.ZoneType != "VideoOrImages" && zone.ZoneType != "VideoOnly"))
             {
-                mediaUnsupported = true;
                 errorMessage = string.Format(GetLocalizedString("PlayFileInvalidFileType"), Path.GetFileName(filePath));
                 return false;
             }
