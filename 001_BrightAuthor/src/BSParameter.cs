@@ -20,6 +20,11 @@ namespace BrightAuthor
 
 		public string ValidationRule { get; set; }
 
+		public void GetUserVariablesInUse(System.Collections.Generic.List<UserVariable> userVariables)
+		{
+			ParameterValue.GetUserVariablesInUse(userVariables);
+		}
+
 		/// <summary>
 		/// Empty when the value keeps the rule, else the message to show. A value that holds user
 		/// variables is checked on the player.

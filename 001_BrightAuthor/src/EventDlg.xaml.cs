@@ -96,7 +96,7 @@ namespace BrightAuthor
 		/// </summary>
 		public static bool EventErrorsFound(TextBox textBox, int validationRules)
 		{
-			string error = GetParameterError(textBox.Text, validationRules);
+			string error = SimpleUserEvent.GetParameterError(textBox.Text, validationRules);
 			if (error == null)
 			{
 				return false;
@@ -104,23 +104,6 @@ namespace BrightAuthor
 			MessageBox.Show(BrightAuthorUtils.GetLocalizedString(error), BrightAuthorUtils.GetLocalizedString("EntryError"), MessageBoxButton.OK, MessageBoxImage.Hand);
 			textBox.Focus();
 			return true;
-		}
-
-		/// <summary>
-		/// The key of the message for a value that breaks the rules, or null.
-		/// </summary>
-		public static string GetParameterError(string value, int validationRules)
-		{
-			if ((validationRules & SimpleUserEvent.ValueRequired) != 0 && string.IsNullOrWhiteSpace(value))
-			{
-				return "ValueRequired";
-			}
-			int number;
-			if ((validationRules & SimpleUserEvent.PositiveInteger) != 0 && (!int.TryParse(value, out number) || number <= 0))
-			{
-				return "TimeoutMustBeNumber";
-			}
-			return null;
 		}
 
 		private void okButton_Click(object sender, RoutedEventArgs e)

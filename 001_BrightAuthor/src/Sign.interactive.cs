@@ -5,8 +5,9 @@ using System.Xml;
 namespace BrightAuthor
 {
 	/// <summary>
-	/// The user-defined events of the sign, which its interactive playlists use by name, and the
-	/// presentations their commands switch to. Both are written with each interactive playlist.
+	/// The user-defined events of the sign, which its interactive playlists use by name, the presentations
+	/// their commands switch to and the beacons they start; all are written with each interactive
+	/// playlist.
 	/// </summary>
 	public partial class Sign
 	{
@@ -16,6 +17,11 @@ namespace BrightAuthor
 		/// The presentations the sign's commands switch to.
 		/// </summary>
 		public PresentationIdentifierSet PresentationIdentifierSet { get; set; } = new PresentationIdentifierSet();
+
+		/// <summary>
+		/// The beacons the sign's commands start and stop.
+		/// </summary>
+		public BeaconSet BeaconSet { get; set; } = new BeaconSet();
 
 		public ObservableCollection<UserDefinedEvent> UserDefinedEvents
 		{

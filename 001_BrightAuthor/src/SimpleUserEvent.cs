@@ -38,6 +38,23 @@ namespace BrightAuthor
 
 		public int ValidationRules { get; set; }
 
+		/// <summary>
+		/// The key of the message for a typed value that breaks the rules, or null.
+		/// </summary>
+		public static string GetParameterError(string value, int validationRules)
+		{
+			if ((validationRules & ValueRequired) != 0 && string.IsNullOrWhiteSpace(value))
+			{
+				return "ValueRequired";
+			}
+			int number;
+			if ((validationRules & PositiveInteger) != 0 && (!int.TryParse(value, out number) || number <= 0))
+			{
+				return "TimeoutMustBeNumber";
+			}
+			return null;
+		}
+
 		private string _valueI18NResource;
 		public override string ValueI18NResource
 		{

@@ -56,8 +56,10 @@ namespace BrightAuthor
 		private void btnAdd_Click(object sender, RoutedEventArgs e)
 		{
 			SimpleUserEvent simpleUserEvent = (SimpleUserEvent)((SimpleUserEvent)((ComboBoxItem)cbEventKind.SelectedItem).Tag).Clone();
-			if (EventDlg.EventErrorsFound(txtBoxParameter, simpleUserEvent.ValidationRules))
+			string error = SimpleUserEvent.GetParameterError(txtBoxParameter.Text, simpleUserEvent.ValidationRules);
+			if (error != null)
 			{
+				MessageBox.Show(BrightAuthorUtils.GetLocalizedString(error), BrightAuthorUtils.GetLocalizedString("EntryError"), MessageBoxButton.OK, MessageBoxImage.Hand);
 				return;
 			}
 			simpleUserEvent.Parameter = txtBoxParameter.Text;

@@ -224,6 +224,7 @@ namespace BrightAuthor
 				}
 				writer.WriteEndElement();
 				sign.PresentationIdentifierSet.WriteToXml(writer, publish);
+				sign.BeaconSet.WriteToXml(writer, publish);
 			}
 			writer.WriteElementString("initialState", InitialMediaState != null ? InitialMediaState.Name : string.Empty);
 			foreach (MediaState mediaState in AllTopLevelMediaStates)
@@ -292,6 +293,13 @@ namespace BrightAuthor
 								{
 									sign.PresentationIdentifierSet.PresentationIdentifiers.Add(presentationIdentifier.Name, presentationIdentifier);
 								}
+							}
+							break;
+						case "beacons":
+							BeaconSet beaconSet = BeaconSet.ReadXml(reader);
+							if (sign != null && sign.BeaconSet.Beacons.Count == 0)
+							{
+								sign.BeaconSet = beaconSet;
 							}
 							break;
 						case "initialState":
