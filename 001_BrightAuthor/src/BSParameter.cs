@@ -1,49 +1,54 @@
+using System;
 using System.Globalization;
 
 namespace BrightAuthor
 {
-	/// <summary>
-	/// A named parameter of a player command, and its value. ValidationRule, when set, is the
-	/// range "min-max" a whole-number value must lie in.
-	/// </summary>
-	public class BSParameter
-	{
-		private BSParameterValue _parameterValue = new BSParameterValue();
+    /// <summary>
+    /// One named parameter of a player command, with its value and the rule its value must
+    /// keep.
+    /// </summary>
+    public class BSParameter
+    {
+        private BSParameterValue _parameterValue = new BSParameterValue();
 
-		public string ParameterName { get; set; }
+        public string ParameterName { get; set; }
 
-		public BSParameterValue ParameterValue
-		{
-			get { return _parameterValue; }
-			set { _parameterValue = value; }
-		}
+        public BSParameterValue ParameterValue
+        {
+            get { return _parameterValue; }
+            set { _parameterValue = value; }
+        }
 
-		public string ValidationRule { get; set; }
+        /// <summary>
+        /// "" for no rule, "integer", "nonNegativeInteger", "positiveInteger" or "volume" (a whole
+        /// number from 0 to 100).
+        /// </summary>
+        public string ValidationRule { get; set; }
 
-		public void GetUserVariablesInUse(System.Collections.Generic.List<UserVariable> userVariables)
-		{
-			ParameterValue.GetUserVariablesInUse(userVariables);
-		}
+        /// <summary>
+        /// "" when the value keeps the rule, else what is wrong with it. A value taken from a
+        /// user variable is only known on the player, so it always passes.
+        /// </summary>
+        public string Validate()
+        {
+            string text;
+            if (String.IsNullOrEmpty(ValidationRule) || _parameterValue == null || !_parameterValue.IsTextOnlyParameter(out text))
+                return String.Empty;
 
-		/// <summary>
-		/// Empty when the value keeps the rule, else the message to show. A value that holds user
-		/// variables is checked on the player.
-		/// </summary>
-		public string Validate()
-		{
-			string text;
-			if (string.IsNullOrEmpty(ValidationRule) || !ParameterValue.IsTextOnlyParameter(out text))
-			{
-				return string.Empty;
-			}
-			string[] range = ValidationRule.Split('-');
-			int number;
-			if (!int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out number)
-				|| number < int.Parse(range[0], CultureInfo.InvariantCulture) || number > int.Parse(range[1], CultureInfo.InvariantCulture))
-			{
-				return string.Format("{0}: please enter a number from {1} to {2}.", ParameterName, range[0], range[1]);
-			}
-			return string.Empty;
-		}
-	}
+            int number;
+            bool isInteger = Int32.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out number);
+            switch (ValidationRule)
+            {
+                case "integer":
+                    return isInteger ? String.Empty : String.Format("{0} must be a whole number.", ParameterName);
+                case "nonNegativeInteger":
+                    return isInteger && number >= 0 ? String.Empty : String.Format("{0} must be a whole number of 0 or more.", ParameterName);
+                case "positiveInteger":
+                    return isInteger && number > 0 ? String.Empty : String.Format("{0} must be a whole number greater than 0.", ParameterName);
+                case "volume":
+                    return isInteger && number >= 0 && number <= 100 ? String.Empty : String.Format("{0} must be a whole number from 0 to 100.", ParameterName);
+            }
+            return String.Empty;
+        }
+    }
 }

@@ -328,6 +328,36 @@ namespace BrightAuthor
             BindCommands();
             ScheduleBackups();
             Closing += Window1_Closing;
+            Loaded += Window1_Loaded;
+        }
+
+        /// <summary>
+        /// The start dialog offers a new presentation, one to open, a recent one, or the publish or
+        /// network areas.
+        /// </summary>
+        private void Window1_Loaded(object sender, RoutedEventArgs e)
+        {
+            LaunchedAppDlg dlg = new LaunchedAppDlg { Owner = this };
+            if (dlg.ShowDialog() != true) return;
+
+            switch (dlg.LaunchAction)
+            {
+                case "createProject":
+                    System.Windows.Input.ApplicationCommands.New.Execute(null, this);
+                    break;
+                case "openProject":
+                    System.Windows.Input.ApplicationCommands.Open.Execute(null, this);
+                    break;
+                case "openRecentProject":
+                    OpenPresentationFile(dlg.FileToOpen);
+                    break;
+                case "publishProject":
+                    tabControlMain.SelectedIndex = 1;
+                    break;
+                case "manageProject":
+                    tabControlMain.SelectedIndex = 2;
+                    break;
+            }
         }
 
         /// <summary>
@@ -389,28 +419,116 @@ namespace BrightAuthor
         }
 
 
+        /// <summary>
+        /// Opens the preferences with the current values; OK keeps what was set and saves it for the
+        /// next start.
+        /// </summary>
         private void EditPreferencesCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-        }
+            DraveTec.EditPreferencesDlg dlg = new DraveTec.EditPreferencesDlg();
+            dlg.Owner = this;
+            dlg.Volume = UserPreferences.Volume;
+            dlg.TimeOnScreen = UserPreferences.LiveVideoTimeOnScreen;
+            dlg.Transition = UserPreferences.SlideTransition;
+            dlg.TransitionDuration = UserPreferences.TransitionDuration;
+            dlg.SlideInterval = UserPreferences.SlideDelayInterval;
+            dlg.SignLanguage = UserPreferences.Language;
+            dlg.DefaultTimeoutValue = UserPreferences.TimeoutEventDefaultValue;
+            dlg.EnableALROVIK = UserPreferences.EnableALROVIK;
+            dlg.EnableLWS = UserPreferences.EnableLWS;
+            dlg.EnableBonjour = UserPreferences.EnableBonjour;
+            dlg.EnableSimpleFileNetworking = UserPreferences.EnableSimpleFileNetworking;
+            dlg.UseBAProxyServer = UserPreferences.UseBAProxyServer;
+            dlg.BAProxyServerAddress = UserPreferences.BAProxyServerAddress;
+            dlg.BAProxyServerPort = UserPreferences.BAProxyServerPort;
+            dlg.TransitionDisplayMode = UserPreferences.TransitionDisplayMode;
+            dlg.TransitionLabelLocation = UserPreferences.TransitionDisplayLabelLocation;
+            dlg.ExecuteNewSignInitialFolder = UserPreferences.ExecuteNewSignInitialFolder;
+            dlg.ShowSavePropertiesDialog = !UserPreferences.SavePropertiesDontAskAgain;
+            dlg.ShowContentUpdatePasswordClearedDialog = UserPreferences.DisplayContentUpdatePasswordClearedWarning;
+            dlg.ShowImageFileResizeDialog = UserPreferences.ShowImageFileResizeDialog;
+            dlg.ResizeImageFiles = UserPreferences.ResizeImages;
+            dlg.ShowFileOverwriteDialog = !UserPreferences.PublishOverwriteDontAskAgain;
+            dlg.CopyReplaceDuplicateFiles = !UserPreferences.PublishOverwriteDontCopy;
+            dlg.ShowSaveScheduleDialog = !UserPreferences.SaveScheduleDontAskAgain;
+            dlg.ShowFileSystemReadWriteWarningsDialog = UserPreferences.DisplayReadWriteFileSystemRequiredWarning;
+            dlg.ShowFileSystemReadOnlyWarningsDialog = UserPreferences.DisplayReadOnlyFileSystemRequiredWarning;
+            dlg.Alignment = UserPreferences.LiveTextAlignment;
+            dlg.FontPath = UserPreferences.LiveTextFont;
+            dlg.FontSize = UserPreferences.LiveTextFontSize;
+            dlg.ForegroundTextColor = UserPreferences.LiveTextForegroundTextColor;
+            dlg.BackgroundTextColor = UserPreferences.LiveTextBackgroundTextColor;
+            dlg.BackgroundColorSpecified = UserPreferences.LiveTextBackgroundColorSpecified;
+            dlg.EnableBackups = UserPreferences.EnableBackups;
+            dlg.BackupFrequency = UserPreferences.BackupFrequency;
+            dlg.BackupMaximumNumberOfFiles = UserPreferences.BackupMaximumNumberOfFiles;
+            dlg.LimitStorageSpace = UserPreferences.LimitStorageSpace;
+            dlg.SpaceLimitedByAbsoluteSize = UserPreferences.SpaceLimitedByAbsoluteSize;
+            dlg.PublishedDataSizeLimitMB = UserPreferences.PublishedDataSizeLimitMB;
+            dlg.DynamicDataSizeLimitMB = UserPreferences.DynamicDataSizeLimitMB;
+            dlg.HTMLDataSizeLimitMB = UserPreferences.HTMLDataSizeLimitMB;
+            dlg.HTMLLocalStorageSizeLimitMB = UserPreferences.HTMLLocalStorageSizeLimitMB;
+            dlg.HTMLIndexedDBSizeLimitMB = UserPreferences.HTMLIndexedDBSizeLimitMB;
+            dlg.PublishedDataSizeLimitPercentage = UserPreferences.PublishedDataSizeLimitPercentage;
+            dlg.DynamicDataSizeLimitPercentage = UserPreferences.DynamicDataSizeLimitPercentage;
+            dlg.HTMLDataSizeLimitPercentage = UserPreferences.HTMLDataSizeLimitPercentage;
+            dlg.HTMLLocalStorageSizeLimitPercentage = UserPreferences.HTMLLocalStorageSizeLimitPercentage;
+            dlg.HTMLIndexedDBSizeLimitPercentage = UserPreferences.HTMLIndexedDBSizeLimitPercentage;
 
-        private void ViewPresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-        }
+            if (dlg.ShowDialog() != true)
+            {
+                return;
+            }
 
-        private void ExpandPresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-        }
-
-        private void CollapsePresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-        }
-
-        private void SearchPresentationTreeFwdCommand_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-        }
-
-        private void SearchPresentationTreeRevCommand_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
+            UserPreferences.Volume = dlg.Volume;
+            UserPreferences.LiveVideoTimeOnScreen = dlg.TimeOnScreen;
+            UserPreferences.SlideTransition = dlg.Transition;
+            UserPreferences.TransitionDuration = dlg.TransitionDuration;
+            UserPreferences.SlideDelayInterval = dlg.SlideInterval;
+            UserPreferences.Language = dlg.SignLanguage;
+            UserPreferences.TimeoutEventDefaultValue = dlg.DefaultTimeoutValue;
+            UserPreferences.EnableALROVIK = dlg.EnableALROVIK;
+            UserPreferences.EnableLWS = dlg.EnableLWS;
+            UserPreferences.EnableBonjour = dlg.EnableBonjour;
+            UserPreferences.EnableSimpleFileNetworking = dlg.EnableSimpleFileNetworking;
+            UserPreferences.UseBAProxyServer = dlg.UseBAProxyServer;
+            UserPreferences.BAProxyServerAddress = dlg.BAProxyServerAddress;
+            UserPreferences.BAProxyServerPort = dlg.BAProxyServerPort;
+            UserPreferences.TransitionDisplayMode = dlg.TransitionDisplayMode;
+            UserPreferences.TransitionDisplayLabelLocation = dlg.TransitionLabelLocation;
+            UserPreferences.ExecuteNewSignInitialFolder = dlg.ExecuteNewSignInitialFolder;
+            UserPreferences.SavePropertiesDontAskAgain = !dlg.ShowSavePropertiesDialog;
+            UserPreferences.DisplayContentUpdatePasswordClearedWarning = dlg.ShowContentUpdatePasswordClearedDialog;
+            UserPreferences.ShowImageFileResizeDialog = dlg.ShowImageFileResizeDialog;
+            UserPreferences.ResizeImages = dlg.ResizeImageFiles;
+            UserPreferences.PublishOverwriteDontAskAgain = !dlg.ShowFileOverwriteDialog;
+            UserPreferences.PublishOverwriteDontCopy = !dlg.CopyReplaceDuplicateFiles;
+            UserPreferences.SaveScheduleDontAskAgain = !dlg.ShowSaveScheduleDialog;
+            UserPreferences.DisplayReadWriteFileSystemRequiredWarning = dlg.ShowFileSystemReadWriteWarningsDialog;
+            UserPreferences.DisplayReadOnlyFileSystemRequiredWarning = dlg.ShowFileSystemReadOnlyWarningsDialog;
+            UserPreferences.LiveTextAlignment = dlg.Alignment;
+            UserPreferences.LiveTextFont = dlg.FontPath;
+            UserPreferences.LiveTextFontSize = dlg.FontSize;
+            UserPreferences.LiveTextForegroundTextColor = dlg.ForegroundTextColor;
+            UserPreferences.LiveTextBackgroundTextColor = dlg.BackgroundTextColor;
+            UserPreferences.LiveTextBackgroundColorSpecified = dlg.BackgroundColorSpecified;
+            UserPreferences.EnableBackups = dlg.EnableBackups;
+            UserPreferences.BackupFrequency = dlg.BackupFrequency;
+            UserPreferences.BackupMaximumNumberOfFiles = dlg.BackupMaximumNumberOfFiles;
+            UserPreferences.LimitStorageSpace = dlg.LimitStorageSpace;
+            UserPreferences.SpaceLimitedByAbsoluteSize = dlg.SpaceLimitedByAbsoluteSize;
+            UserPreferences.PublishedDataSizeLimitMB = dlg.PublishedDataSizeLimitMB;
+            UserPreferences.DynamicDataSizeLimitMB = dlg.DynamicDataSizeLimitMB;
+            UserPreferences.HTMLDataSizeLimitMB = dlg.HTMLDataSizeLimitMB;
+            UserPreferences.HTMLLocalStorageSizeLimitMB = dlg.HTMLLocalStorageSizeLimitMB;
+            UserPreferences.HTMLIndexedDBSizeLimitMB = dlg.HTMLIndexedDBSizeLimitMB;
+            UserPreferences.PublishedDataSizeLimitPercentage = dlg.PublishedDataSizeLimitPercentage;
+            UserPreferences.DynamicDataSizeLimitPercentage = dlg.DynamicDataSizeLimitPercentage;
+            UserPreferences.HTMLDataSizeLimitPercentage = dlg.HTMLDataSizeLimitPercentage;
+            UserPreferences.HTMLLocalStorageSizeLimitPercentage = dlg.HTMLLocalStorageSizeLimitPercentage;
+            UserPreferences.HTMLIndexedDBSizeLimitPercentage = dlg.HTMLIndexedDBSizeLimitPercentage;
+            UserPreferences.WriteUserPreferences();
+            ScheduleBackups();
         }
 
         /// <summary>
@@ -543,6 +661,112 @@ namespace BrightAuthor
                 scrollViewer.ScrollToVerticalOffset(verticalOffset);
             }
         }
+
+        #region Interactive events
+
+        /// <summary>
+        /// The event kind whose button is down in the events toolbar ("timeoutEvent",
+        /// "udpInputEvent"...), empty when none is.
+        /// </summary>
+        public string CurrentSelectedEvent
+        {
+            get
+            {
+                foreach (object item in tbEventsToolbar.Items)
+                {
+                    RadioButton rb = item as RadioButton;
+                    if (rb != null && rb.IsChecked == true) return (string)rb.Tag;
+                }
+                return string.Empty;
+            }
+        }
+
+        #endregion
+
+        #region Publish firmware
+
+        /// <summary>
+        /// The firmware update chosen for each player family for the next publish, and when the
+        /// players apply it.
+        /// </summary>
+        public PublishFirmware.FirmwareUpdateType PublishFirmwareType { get; set; } = PublishFirmware.FirmwareUpdateType.Standard;
+
+        public PublishFirmware RaptorPublishFirmware { get; set; } = NewPublishFirmware("raptor");
+        public PublishFirmware CobraPublishFirmware { get; set; } = NewPublishFirmware("cobra");
+        public PublishFirmware PumaPublishFirmware { get; set; } = NewPublishFirmware("puma");
+        public PublishFirmware PaganiPublishFirmware { get; set; } = NewPublishFirmware("pagani");
+        public PublishFirmware PanteraPublishFirmware { get; set; } = NewPublishFirmware("pantera");
+        public PublishFirmware ImpalaPublishFirmware { get; set; } = NewPublishFirmware("impala");
+        public PublishFirmware MalibuPublishFirmware { get; set; } = NewPublishFirmware("malibu");
+        public PublishFirmware PantherPublishFirmware { get; set; } = NewPublishFirmware("panther");
+        public PublishFirmware CheetahPublishFirmware { get; set; } = NewPublishFirmware("cheetah");
+        public PublishFirmware TigerPublishFirmware { get; set; } = NewPublishFirmware("tiger");
+        public PublishFirmware BobcatPublishFirmware { get; set; } = NewPublishFirmware("bobcat");
+        public PublishFirmware LynxPublishFirmware { get; set; } = NewPublishFirmware("lynx");
+
+        private static PublishFirmware NewPublishFirmware(string family)
+        {
+            return new PublishFirmware
+            {
+                FirmwareUpdateSource = "none",
+                FirmwareUpdateStandardTargetFileName = family + "-update.bsfw",
+                FirmwareUpdateDifferentTargetFileName = family + "-update_different.bsfw",
+                FirmwareUpdateNewerTargetFileName = family + "-update_newer.bsfw",
+                FirmwareUpdateSaveTargetFileName = family + "-update_save.bsfw"
+            };
+        }
+
+        #endregion
+
+        #region Presentation tree
+
+        private BATreeView _presentationTree;
+
+        /// <summary>
+        /// Opens the tree of the presentation as it is now in a window of its own.
+        /// </summary>
+        private void ViewPresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            if (Sign == null) return;
+            if (_presentationTree != null) _presentationTree.Close();
+
+            _presentationTree = new BATreeView(Sign) { Owner = this };
+            _presentationTree.Closed += (s, args) => _presentationTree = null;
+            _presentationTree.Show();
+        }
+
+        /// <summary>
+        /// Expand, collapse and search from the main menu go to the open tree window.
+        /// </summary>
+        private void ExpandPresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ExecuteInPresentationTree(e.Command);
+        }
+
+        private void CollapsePresentationTreeCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ExecuteInPresentationTree(e.Command);
+        }
+
+        private void SearchPresentationTreeFwdCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ExecuteInPresentationTree(e.Command);
+        }
+
+        private void SearchPresentationTreeRevCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ExecuteInPresentationTree(e.Command);
+        }
+
+        private void ExecuteInPresentationTree(ICommand command)
+        {
+            RoutedCommand routedCommand = command as RoutedCommand;
+            if (_presentationTree == null || routedCommand == null) return;
+            _presentationTree.Activate();
+            if (routedCommand.CanExecute(null, _presentationTree)) routedCommand.Execute(null, _presentationTree);
+        }
+
+        #endregion
 
         #region Recent files
 
