@@ -57,6 +57,8 @@ namespace BrightAuthor.Tests
             either.UserEvents.Add(Simple("keyboard", "a"));
             either.UserEvents.Add(Simple("remote", "PLAY"));
             sign.UserDefinedEvents.Add(either);
+            sign.BeaconSet.SetBeacon(new Beacon() { Name = "Lobby", BeaconId = "b9407f30-f5f8-466e-aff9-25556b57fe6d", Data1 = "1", Data2 = "2" });
+            sign.PresentationIdentifierSet.PresentationIdentifiers.Add("Night", new PresentationIdentifier() { Name = "Night", Path = @"C:\Presentations\Night.bpf" });
 
             MediaState home = new MediaState("Home", null, new Point(10, 20), 0);
             MediaState video = new MediaState("Video", null, new Point(200, 20), 1);
@@ -126,6 +128,10 @@ namespace BrightAuthor.Tests
                 Assert.Same(read.UserDefinedEvents[0], onEither.BSEvent);
                 Assert.Equal(2, read.UserDefinedEvents[0].UserEvents.Count);
                 Assert.True(sign.UserDefinedEvents[0].IsEqual(read.UserDefinedEvents[0]));
+
+                // So do the beacons and presentations that commands name.
+                Assert.True(sign.BeaconSet.IsEqual(read.BeaconSet));
+                Assert.Equal(@"C:\Presentations\Night.bpf", read.PresentationIdentifierSet.PresentationIdentifiers["Night"].Path);
             }
             finally
             {
