@@ -102,7 +102,7 @@ namespace BrightAuthor
 							presentationName = parameterValue;
 
 							// build a list of user variables used in the name
-							parameter.GetUserVariablesInUse(usedUserVariables);
+							parameter.ParameterValue.GetUserVariablesInUse(usedUserVariables);
 							break;
 					}
 				}
