@@ -8,6 +8,14 @@ namespace BrightAuthor
     /// </summary>
     public partial class Window1
     {
+        /// <summary>
+        /// The file of the presentation being edited, under the name the publishers read it by.
+        /// </summary>
+        public string _signFileName
+        {
+            get { return _presentationFilePath; }
+        }
+
         private void ExportPresentationCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
         }

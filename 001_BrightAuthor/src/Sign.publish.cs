@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using System.IO;
+
+namespace BrightAuthor
+{
+    public partial class Sign
+    {
+        /// <summary>
+        /// Lists what publishing the presentation takes: the media of every zone's playlist, the
+        /// additional files, the local HTML sites, and the script, video mode and parser plugins.
+        /// </summary>
+        public void Publish(List<PublishFile> publishFiles, List<HTMLPublishSite> htmlSites,
+            List<string> scriptPluginFiles, List<string> videoModePluginFiles, List<string> parserPluginFiles)
+        {
+            foreach (Zone zone in ZoneList)
+            {
+                ZonePlaylist playlist = zone.Playlist;
+                if (playlist == null)
+                {
+                    continue;
+                }
+
+                if (playlist.IsInteractive)
+                {
+                    // A super state publishes the states inside it.
+                    foreach (MediaState mediaState in playlist.AllTopLevelMediaStates)
+                    {
+                        mediaState.MediaPlaylistItem.Publish(publishFiles);
+                    }
+                }
+                else
+                {
+                    foreach (PlaylistItem playlistItem in playlist.Items)
+                    {
+                        playlistItem.Publish(publishFiles);
+                    }
+                }
+            }
+
+            foreach (string filePath in AdditionalFilesToPublish)
+            {
+                publishFiles.Add(new PublishFile
+                {
+                    FileName = Path.GetFileName(filePath),
+                    FileNameWithoutSuffix = Path.GetFileNameWithoutExtension(filePath),
+                    FilePath = filePath,
+                    FileIsLocal = true,
+                    ForceContentTypeOther = true
+                });
+            }
+
+            GetLocalHTMLSites(htmlSites);
+
+            foreach (ScriptPlugin scriptPlugin in ScriptPluginSet.ScriptPlugins)
+            {
+                AddPluginFile(scriptPluginFiles, scriptPlugin.Path);
+            }
+            foreach (VideoModePlugin videoModePlugin in VideoModePluginSet.VideoModePlugins)
+            {
+                AddPluginFile(videoModePluginFiles, videoModePlugin.Path);
+            }
+            foreach (DraveTec.ParserPlugin parserPlugin in ParserPluginSet.ParserPlugins.Values)
+            {
+                AddPluginFile(parserPluginFiles, parserPlugin.Path);
+            }
+        }
+
+        private static void AddPluginFile(List<string> pluginFiles, string filePath)
+        {
+            if (!string.IsNullOrEmpty(filePath) && !pluginFiles.Contains(filePath))
+            {
+                pluginFiles.Add(filePath);
+            }
+        }
+
+        /// <summary>
+        /// Adds the presentation's HTML sites whose pages are local files, each once by name.
+        /// </summary>
+        public void GetLocalHTMLSites(List<HTMLPublishSite> htmlPublishSites)
+        {
+            foreach (HTMLSite htmlSite in HTMLSiteSet.HTMLSites.Values)
+            {
+                LocalHTMLSite localHTMLSite = htmlSite as LocalHTMLSite;
+                if (localHTMLSite != null && !htmlPublishSites.Exists(s => s.SiteName == localHTMLSite.Name))
+                {
+                    htmlPublishSites.Add(new HTMLPublishSite { SiteName = localHTMLSite.Name, FilePath = localHTMLSite.FilePath });
+                }
+            }
+        }
+    }
+}
