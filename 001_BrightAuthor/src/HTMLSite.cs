@@ -27,6 +27,25 @@ namespace BrightAuthor
 
         protected abstract string ElementName { get; }
 
+        /// <summary>
+        /// Where the site's start page is read from now, user variables at their default values.
+        /// </summary>
+        protected abstract string Address { get; }
+
+        /// <summary>
+        /// The address to open, with the query string after a "?".
+        /// </summary>
+        public string UriSpec
+        {
+            get
+            {
+                string query = QueryString.GetCurrentValue();
+                if (query.Length == 0)
+                    return Address;
+                return Address + (query.StartsWith("?") ? "" : "?") + query;
+            }
+        }
+
         public virtual HTMLSite Clone()
         {
             HTMLSite htmlSite = (HTMLSite)MemberwiseClone();
@@ -119,6 +138,11 @@ namespace BrightAuthor
             get { return "localHTMLSite"; }
         }
 
+        protected override string Address
+        {
+            get { return FilePath; }
+        }
+
         public override bool IsEqual(object obj)
         {
             return base.IsEqual(obj) && ((LocalHTMLSite)obj).FilePath == FilePath;
@@ -151,6 +175,11 @@ namespace BrightAuthor
         protected override string ElementName
         {
             get { return "remoteHTMLSite"; }
+        }
+
+        protected override string Address
+        {
+            get { return Url.GetCurrentValue(); }
         }
 
         public override HTMLSite Clone()
@@ -197,6 +226,14 @@ namespace BrightAuthor
         protected override string ElementName
         {
             get { return "brightPlateHTMLSite"; }
+        }
+
+        /// <summary>
+        /// A BrightPlate is read from the network service's library, which gives it no local address.
+        /// </summary>
+        protected override string Address
+        {
+            get { return string.Empty; }
         }
 
         public override bool IsEqual(object obj)

@@ -160,6 +160,14 @@ namespace BrightAuthor
             }
         }
 
+        /// <summary>
+        /// The name, which lists of feeds show.
+        /// </summary>
+        public override string ToString()
+        {
+            return Name;
+        }
+
         public LiveDataFeed Clone()
         {
             LiveDataFeed liveDataFeed = (LiveDataFeed)MemberwiseClone();

@@ -67,6 +67,7 @@ namespace BrightAuthor.Tests
                 Assert.Equal("http://127.0.0.1/weather/$$city$$.xml", weather.GetUrlValue());
                 Assert.Equal("http://127.0.0.1/weather/Oslo.xml", weather.Url.GetCurrentValue());
                 Assert.True(weather.IncludesPlugin);
+                Assert.Equal("http://127.0.0.1/page?lang=", read.HTMLSiteSet.GetHTMLSite("Remote").UriSpec);
 
                 read.LiveDataFeedSet.GetLiveDataFeed("Menu").LiveALROVIKTaggedPlaylist.TagMatching = LiveTaggedPlaylistFeed.TagMatchingType.DoNotMatchTags;
                 Assert.False(read.IsEqual(sign));
