@@ -29,6 +29,13 @@ namespace BrightAuthor
         }
 
         /// <summary>
+        /// Follows renames of the sign's user variables (UserVariableSet.UpdateUserVariableName).
+        /// </summary>
+        public virtual void UpdateUserVariables(UserVariableSet userVariableSet)
+        {
+        }
+
+        /// <summary>
         /// Follows renames of the sign's HTML sites (HTMLSiteSet.UpdateHTMLSiteName).
         /// </summary>
         public virtual void UpdateHTMLSites(HTMLSiteSet htmlSiteSet)
