@@ -97,8 +97,15 @@ namespace BrightAuthor
                     liveDataFeedNames.UnionWith(playlistItem.GetLiveDataFeedsInUse());
                 }
             }
+            AddStatesInUse(liveDataFeedNames, null);
             return liveDataFeedNames;
         }
+
+        /// <summary>
+        /// Adds what the states of interactive playlists read: feed names, and user variables when
+        /// userVariables is not null.
+        /// </summary>
+        partial void AddStatesInUse(HashSet<string> liveDataFeedNames, List<UserVariable> userVariables);
 
         /// <summary>
         /// Names of the user variables the presentation's items and feed addresses read.
@@ -116,6 +123,7 @@ namespace BrightAuthor
                     userVariables.AddRange(playlistItem.GetUserVariablesInUse());
                 }
             }
+            AddStatesInUse(new HashSet<string>(), userVariables);
             foreach (LiveDataFeed liveDataFeed in _liveDataFeedSet.LiveDataFeeds.Values)
             {
                 if (liveDataFeed.Url != null)
