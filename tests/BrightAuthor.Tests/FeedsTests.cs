@@ -152,5 +152,33 @@ namespace BrightAuthor.Tests
             Assert.True(sign.RemoveUserVariable("city"));
             Assert.False(sign.UserVariableSet.UserVariables.ContainsKey("city"));
         }
+
+        [Fact]
+        public void NewFeedNeedsANameNoFeedHas()
+        {
+            Dictionary<string, string> existing = new Dictionary<string, string> { { "Weather", "Weather" } };
+            Assert.Equal("", LiveDataFeed.NameValid("News", existing));
+            Assert.NotEqual("", LiveDataFeed.NameValid("  ", existing));
+            Assert.NotEqual("", LiveDataFeed.NameValid("Weather", existing));
+        }
+
+        [Fact]
+        public void ParserPluginIsRefusedForATakenNameOrParserFunction()
+        {
+            ParserPluginSet set = new ParserPluginSet();
+            set.SetParserPlugin(new ParserPlugin("weather", @"C:\p\weather.brs") { ParseFeedFunctionName = "parseWeather" });
+
+            Assert.NotEqual("", set.ParserPluginIsValid(new ParserPlugin("Weather", @"C:\p\w2.brs") { ParseFeedFunctionName = "other" }, true));
+            Assert.NotEqual("", set.ParserPluginIsValid(new ParserPlugin("news", @"C:\p
+ews.brs"), true));
+            Assert.NotEqual("", set.ParserPluginIsValid(new ParserPlugin("news", @"C:\p
+ews.brs") { ParseFeedFunctionName = "PARSEWEATHER" }, true));
+            Assert.Equal("", set.ParserPluginIsValid(new ParserPlugin("news", @"C:\p
+ews.brs") { ParseFeedFunctionName = "parseNews" }, true));
+
+            ParserPlugin edited = set.GetParserPlugin("weather").Clone();
+            edited.Path = @"C:\p\weather2.brs";
+            Assert.Equal("", set.ParserPluginIsValid(edited, false));
+        }
     }
 }
