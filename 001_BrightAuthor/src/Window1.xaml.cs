@@ -681,6 +681,18 @@ namespace BrightAuthor
             }
         }
 
+        /// <summary>
+        /// The user-defined event chosen in the events library.
+        /// </summary>
+        public UserDefinedEvent CurrentSelectedUserDefinedEvent
+        {
+            get
+            {
+                ListBox list = lbUserEventThumbs.Visibility == Visibility.Visible ? lbUserEventThumbs : lbUserEventItems;
+                return list.SelectedItem as UserDefinedEvent;
+            }
+        }
+
         #endregion
 
         #region Publish firmware
