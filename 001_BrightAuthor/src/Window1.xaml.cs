@@ -381,11 +381,11 @@ namespace BrightAuthor
         {
             Bind(System.Windows.Input.ApplicationCommands.New, NewCommand_Executed);
             Bind(System.Windows.Input.ApplicationCommands.Open, OpenCommand_Executed);
-            Bind(System.Windows.Input.ApplicationCommands.Save, SaveCommand_Executed);
-            Bind(System.Windows.Input.ApplicationCommands.SaveAs, SaveAsCommand_Executed);
-            Bind(System.Windows.Input.ApplicationCommands.Close, CloseCommand_Executed);
-            Bind(System.Windows.Input.ApplicationCommands.Undo, UndoCommand_Executed);
-            Bind(ApplicationCommands.EditUndo, UndoCommand_Executed);
+            Bind(System.Windows.Input.ApplicationCommands.Save, SaveCommand_Executed, PresentationOpen_CanExecute);
+            Bind(System.Windows.Input.ApplicationCommands.SaveAs, SaveAsCommand_Executed, PresentationOpen_CanExecute);
+            Bind(System.Windows.Input.ApplicationCommands.Close, CloseCommand_Executed, PresentationOpen_CanExecute);
+            Bind(System.Windows.Input.ApplicationCommands.Undo, UndoCommand_Executed, Undo_CanExecute);
+            Bind(ApplicationCommands.EditUndo, UndoCommand_Executed, Undo_CanExecute);
             Bind(ApplicationCommands.ExportStates, ExportStatesCommand_Executed);
             Bind(ApplicationCommands.ImportStates, ImportStatesCommand_Executed);
             Bind(ApplicationCommands.EditPreferences, EditPreferencesCommand_Executed);
@@ -406,16 +406,28 @@ namespace BrightAuthor
             Bind(ApplicationCommands.PresentationProperties, PresentationPropertiesCommand_Executed);
             Bind(ApplicationCommands.VideoWallProperties, VideoWallPropertiesCommand_Executed);
             Bind(ApplicationCommands.PreviewPresentation, PreviewPresentationCommand_Executed);
-            Bind(ApplicationCommands.ViewPresentationTree, ViewPresentationTreeCommand_Executed);
+            Bind(ApplicationCommands.ViewPresentationTree, ViewPresentationTreeCommand_Executed, PresentationOpen_CanExecute);
             Bind(ApplicationCommands.ExpandPresentationTree, ExpandPresentationTreeCommand_Executed);
             Bind(ApplicationCommands.CollapsePresentationTree, CollapsePresentationTreeCommand_Executed);
             Bind(ApplicationCommands.SearchPresentationTreeFwd, SearchPresentationTreeFwdCommand_Executed);
             Bind(ApplicationCommands.SearchPresentationTreeRev, SearchPresentationTreeRevCommand_Executed);
         }
 
-        private void Bind(ICommand command, ExecutedRoutedEventHandler executed)
+        private void Bind(ICommand command, ExecutedRoutedEventHandler executed, CanExecuteRoutedEventHandler canExecute = null)
         {
-            CommandBindings.Add(new CommandBinding(command, executed));
+            CommandBinding binding = new CommandBinding(command, executed);
+            if (canExecute != null) binding.CanExecute += canExecute;
+            CommandBindings.Add(binding);
+        }
+
+        private void PresentationOpen_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = Sign != null;
+        }
+
+        private void Undo_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = UndoMgr.CanUndo();
         }
 
 
