@@ -67,6 +67,7 @@ namespace BrightAuthor.Tests
                 Assert.Equal("http://127.0.0.1/weather/$$city$$.xml", weather.GetUrlValue());
                 Assert.Equal("http://127.0.0.1/weather/Oslo.xml", weather.Url.GetCurrentValue());
                 Assert.True(weather.IncludesPlugin);
+                Assert.Equal("http://127.0.0.1/page?lang=", read.HTMLSiteSet.GetHTMLSite("Remote").UriSpec);
 
                 read.LiveDataFeedSet.GetLiveDataFeed("Menu").LiveALROVIKTaggedPlaylist.TagMatching = LiveTaggedPlaylistFeed.TagMatchingType.DoNotMatchTags;
                 Assert.False(read.IsEqual(sign));
@@ -150,6 +151,34 @@ namespace BrightAuthor.Tests
             Assert.Null(sign.LiveDataFeedSet.GetLiveDataFeed("Weather"));
             Assert.True(sign.RemoveUserVariable("city"));
             Assert.False(sign.UserVariableSet.UserVariables.ContainsKey("city"));
+        }
+
+        [Fact]
+        public void NewFeedNeedsANameNoFeedHas()
+        {
+            Dictionary<string, string> existing = new Dictionary<string, string> { { "Weather", "Weather" } };
+            Assert.Equal("", LiveDataFeed.NameValid("News", existing));
+            Assert.NotEqual("", LiveDataFeed.NameValid("  ", existing));
+            Assert.NotEqual("", LiveDataFeed.NameValid("Weather", existing));
+        }
+
+        [Fact]
+        public void ParserPluginIsRefusedForATakenNameOrParserFunction()
+        {
+            ParserPluginSet set = new ParserPluginSet();
+            set.SetParserPlugin(new ParserPlugin("weather", @"C:\p\weather.brs") { ParseFeedFunctionName = "parseWeather" });
+
+            Assert.NotEqual("", set.ParserPluginIsValid(new ParserPlugin("Weather", @"C:\p\w2.brs") { ParseFeedFunctionName = "other" }, true));
+            Assert.NotEqual("", set.ParserPluginIsValid(new ParserPlugin("news", @"C:\p
+ews.brs"), true));
+            Assert.NotEqual("", set.ParserPluginIsValid(new ParserPlugin("news", @"C:\p
+ews.brs") { ParseFeedFunctionName = "PARSEWEATHER" }, true));
+            Assert.Equal("", set.ParserPluginIsValid(new ParserPlugin("news", @"C:\p
+ews.brs") { ParseFeedFunctionName = "parseNews" }, true));
+
+            ParserPlugin edited = set.GetParserPlugin("weather").Clone();
+            edited.Path = @"C:\p\weather2.brs";
+            Assert.Equal("", set.ParserPluginIsValid(edited, false));
         }
     }
 }
