@@ -64,41 +64,6 @@ namespace BrightAuthor
 			return conflicts;
 		}
 
-		/// <summary>
-		/// A state's new name must not be empty, nor (unless it is the state's current name) the
-		/// name of a state of the sign's interactive playlists; otherwise the user is told.
-		/// </summary>
-		public static bool MediaStateNameValid(string currentName, string newName)
-		{
-			string error = null;
-			if (string.IsNullOrWhiteSpace(newName))
-			{
-				error = BrightAuthorUtils.GetLocalizedString("MediaStateNameNotBlank");
-			}
-			else if (newName != currentName && CurrentSign != null && CurrentSign.MediaStateNameInUse(newName))
-			{
-				error = string.Format(BrightAuthorUtils.GetLocalizedString("MediaStateNameInUse"), newName);
-			}
-			if (error == null)
-			{
-				return true;
-			}
-			System.Windows.MessageBox.Show(error, BrightAuthorUtils.GetLocalizedString("EntryError"), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
-			return false;
-		}
-
-		public bool MediaStateNameInUse(string name)
-		{
-			foreach (Zone zone in ZoneList)
-			{
-				if (zone.Playlist != null && zone.Playlist.IsInteractive && zone.Playlist.MediaStateNameExists(name))
-				{
-					return true;
-				}
-			}
-			return false;
-		}
-
 		public UserDefinedEvent GetUserDefinedEvent(string name)
 		{
 			foreach (UserDefinedEvent userDefinedEvent in UserDefinedEvents)
