@@ -23,6 +23,16 @@ namespace BrightAuthor
 		/// </summary>
 		public BeaconSet BeaconSet { get; set; } = new BeaconSet();
 
+		private List<BoseProductInPresentation> _boseProducts = new List<BoseProductInPresentation>();
+
+		/// <summary>
+		/// The Bose products on the player's serial ports, offered as ports to send to.
+		/// </summary>
+		public List<BoseProductInPresentation> BoseProducts
+		{
+			get { return _boseProducts; }
+		}
+
 		public ObservableCollection<UserDefinedEvent> UserDefinedEvents
 		{
 			get { return _userDefinedEvents; }
