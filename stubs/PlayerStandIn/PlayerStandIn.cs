@@ -4,7 +4,8 @@
 // in its data folder: uploaded files in pool/, the last sync spec, the card limits, and the
 // snapshots it takes of what it would show. Its address, port, identity and credentials are
 // settings (command line: --address 127.0.0.1 --port 8080 --datafolder DIR --serialnumber ... --password ...,
-// any property of Player).
+// any property of Player); with --advertise true it announces itself by multicast DNS, so the
+// program's Find Players finds it.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -45,6 +46,12 @@ namespace PlayerStandIn
         public string UserName { get; set; } = string.Empty;
         public string Password { get; set; } = string.Empty;
         public bool SnapshotDisplayPortrait { get; set; }
+        /// <summary>
+        /// Announces the player by multicast DNS as a web service at Address, as players do.
+        /// </summary>
+        public bool Advertise { get; set; }
+
+        private Makaretu.Dns.ServiceDiscovery _serviceDiscovery;
 
         public static void Main(string[] args)
         {
@@ -86,11 +93,40 @@ namespace PlayerStandIn
             _listener.Start();
             _thread = new Thread(Serve) { IsBackground = true };
             _thread.Start();
+
+            if (Advertise)
+            {
+                StartAdvertising();
+            }
         }
 
         public void Stop()
         {
+            if (_serviceDiscovery != null)
+            {
+                _serviceDiscovery.Dispose();
+            }
             _listener.Close();
+        }
+
+        private void StartAdvertising()
+        {
+            // The multicast package was built against an older, differently signed
+            // System.Net.IPNetwork; the one shipped beside it is handed over instead.
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
+                new System.Reflection.AssemblyName(args.Name).Name == "System.Net.IPNetwork"
+                    ? System.Reflection.Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(typeof(Player).Assembly.Location), "System.Net.IPNetwork.dll"))
+                    : null;
+
+            Makaretu.Dns.ServiceProfile profile = new Makaretu.Dns.ServiceProfile("FenmeTec Web Service " + SerialNumber, "_http._tcp", (ushort)Port, new[] { IPAddress.Parse(Address) });
+            profile.AddProperty("serialnumber", SerialNumber);
+            profile.AddProperty("unitname", UnitName);
+            profile.AddProperty("unitnamingmethod", UnitNamingMethod);
+            profile.AddProperty("unitdescription", UnitDescription);
+            profile.AddProperty("functionality", Functionality);
+            _serviceDiscovery = new Makaretu.Dns.ServiceDiscovery();
+            _serviceDiscovery.Advertise(profile);
+            _serviceDiscovery.Mdns.Start();
         }
 
         private void Serve()
