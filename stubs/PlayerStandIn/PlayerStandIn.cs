@@ -41,7 +41,7 @@ namespace PlayerStandIn
         public string AutorunVersion { get; set; } = "10.0.98";
         public string Functionality { get; set; } = "full";
         /// <summary>
-        /// When set, every request must bring these (Basic authentication).
+        /// When set, every request but GetID must bring these (Basic authentication).
         /// </summary>
         public string UserName { get; set; } = string.Empty;
         public string Password { get; set; } = string.Empty;
@@ -88,7 +88,9 @@ namespace PlayerStandIn
             _listener.Prefixes.Add("http://" + Address + ":" + Port + "/");
             if (Password != string.Empty)
             {
-                _listener.AuthenticationSchemes = AuthenticationSchemes.Basic;
+                // Like a player, it tells who it is to anyone; everything else needs the password.
+                _listener.AuthenticationSchemeSelectorDelegate = request =>
+                    request.Url.AbsolutePath.Trim('/') == "GetID" ? AuthenticationSchemes.Anonymous : AuthenticationSchemes.Basic;
             }
             _listener.Start();
             _thread = new Thread(Serve) { IsBackground = true };
@@ -155,7 +157,7 @@ namespace PlayerStandIn
 
         private void Answer(HttpListenerContext context)
         {
-            if (Password != string.Empty)
+            if (Password != string.Empty && context.Request.Url.AbsolutePath.Trim('/') != "GetID")
             {
                 HttpListenerBasicIdentity identity = context.User == null ? null : context.User.Identity as HttpListenerBasicIdentity;
                 if (identity == null || identity.Name != UserName || identity.Password != Password)
