@@ -58,6 +58,36 @@ namespace BrightAuthor.Tests
         }
 
         [WpfFact]
+        public void StatusNeedsThePlayersCredentials()
+        {
+            ReadStatusWithCredentials();
+        }
+
+        private static void ReadStatusWithCredentials()
+        {
+            string dataFolder = Path.Combine(Path.GetTempPath(), "UnitsTests-" + Guid.NewGuid().ToString("N"));
+            PlayerStandIn.Player player = new PlayerStandIn.Player { DataFolder = dataFolder, UnitName = "Lobby", UserName = "admin", Password = "s3cret" };
+            player.Start();
+            try
+            {
+                LocalFenmeTec refused = new LocalFenmeTec { IPAddress = player.Address, UserName = "admin", Password = "wrong" };
+                LocalFenmeTecBackgroundWorker.GetDetailedStatusSync(refused);
+                Assert.True(refused.AccessDenied);
+                Assert.Equal("Access to " + player.Address + " denied", refused.UnitName);
+
+                LocalFenmeTec admitted = new LocalFenmeTec { IPAddress = player.Address, UserName = "admin", Password = "s3cret" };
+                LocalFenmeTecBackgroundWorker.GetDetailedStatusSync(admitted);
+                Assert.False(admitted.AccessDenied);
+                Assert.Equal("Lobby", admitted.UnitName);
+            }
+            finally
+            {
+                player.Stop();
+                Directory.Delete(dataFolder, true);
+            }
+        }
+
+        [WpfFact]
         public void PlayerThatDoesNotAnswerIsReported()
         {
             ReadStatusFromSilentPlayer();
