@@ -25,6 +25,11 @@ namespace BrightAuthor
 
         public string LiveDataFeedName { get; set; }
 
+        public string GetLiveTextDataUrlValue()
+        {
+            return GetLiveTextDataUrlValue(Sign.CurrentSign.LiveDataFeedSet);
+        }
+
         public string GetLiveTextDataUrlValue(LiveDataFeedSet liveDataFeedSet)
         {
             string urlValue = string.Empty;
