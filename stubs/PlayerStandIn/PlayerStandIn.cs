@@ -4,7 +4,8 @@
 // in its data folder: uploaded files in pool/, the last sync spec, the card limits, and the
 // snapshots it takes of what it would show. Its address, port, identity and credentials are
 // settings (command line: --address 127.0.0.1 --port 8080 --datafolder DIR --serialnumber ... --password ...,
-// any property of Player).
+// any property of Player); with --advertise true it announces itself by multicast DNS, so the
+// program's Find Players finds it.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -40,11 +41,17 @@ namespace PlayerStandIn
         public string AutorunVersion { get; set; } = "10.0.98";
         public string Functionality { get; set; } = "full";
         /// <summary>
-        /// When set, every request must bring these (Basic authentication).
+        /// When set, every request but GetID must bring these (Basic authentication).
         /// </summary>
         public string UserName { get; set; } = string.Empty;
         public string Password { get; set; } = string.Empty;
         public bool SnapshotDisplayPortrait { get; set; }
+        /// <summary>
+        /// Announces the player by multicast DNS as a web service at Address, as players do.
+        /// </summary>
+        public bool Advertise { get; set; }
+
+        private Makaretu.Dns.ServiceDiscovery _serviceDiscovery;
 
         public static void Main(string[] args)
         {
@@ -81,16 +88,47 @@ namespace PlayerStandIn
             _listener.Prefixes.Add("http://" + Address + ":" + Port + "/");
             if (Password != string.Empty)
             {
-                _listener.AuthenticationSchemes = AuthenticationSchemes.Basic;
+                // Like a player, it tells who it is to anyone; everything else needs the password.
+                _listener.AuthenticationSchemeSelectorDelegate = request =>
+                    request.Url.AbsolutePath.Trim('/') == "GetID" ? AuthenticationSchemes.Anonymous : AuthenticationSchemes.Basic;
             }
             _listener.Start();
             _thread = new Thread(Serve) { IsBackground = true };
             _thread.Start();
+
+            if (Advertise)
+            {
+                StartAdvertising();
+            }
         }
 
         public void Stop()
         {
+            if (_serviceDiscovery != null)
+            {
+                _serviceDiscovery.Dispose();
+            }
             _listener.Close();
+        }
+
+        private void StartAdvertising()
+        {
+            // The multicast package was built against an older, differently signed
+            // System.Net.IPNetwork; the one shipped beside it is handed over instead.
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
+                new System.Reflection.AssemblyName(args.Name).Name == "System.Net.IPNetwork"
+                    ? System.Reflection.Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(typeof(Player).Assembly.Location), "System.Net.IPNetwork.dll"))
+                    : null;
+
+            Makaretu.Dns.ServiceProfile profile = new Makaretu.Dns.ServiceProfile("FenmeTec Web Service " + SerialNumber, "_http._tcp", (ushort)Port, new[] { IPAddress.Parse(Address) });
+            profile.AddProperty("serialnumber", SerialNumber);
+            profile.AddProperty("unitname", UnitName);
+            profile.AddProperty("unitnamingmethod", UnitNamingMethod);
+            profile.AddProperty("unitdescription", UnitDescription);
+            profile.AddProperty("functionality", Functionality);
+            _serviceDiscovery = new Makaretu.Dns.ServiceDiscovery();
+            _serviceDiscovery.Advertise(profile);
+            _serviceDiscovery.Mdns.Start();
         }
 
         private void Serve()
@@ -119,7 +157,7 @@ namespace PlayerStandIn
 
         private void Answer(HttpListenerContext context)
         {
-            if (Password != string.Empty)
+            if (Password != string.Empty && context.Request.Url.AbsolutePath.Trim('/') != "GetID")
             {
                 HttpListenerBasicIdentity identity = context.User == null ? null : context.User.Identity as HttpListenerBasicIdentity;
                 if (identity == null || identity.Name != UserName || identity.Password != Password)
