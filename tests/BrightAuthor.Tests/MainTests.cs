@@ -166,5 +166,41 @@ namespace BrightAuthor.Tests
             tree.SearchText = "nowhere";
             Assert.False(tree.DoSearchText(false));
         }
+
+        [Fact]
+        public void PreferenceBlocksReadBackAndLeaveTheNextElementToTheParser()
+        {
+            System.IO.StringWriter text = new System.IO.StringWriter();
+            using (System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(text))
+            {
+                writer.WriteStartElement("BrightAuthorUserPreferences");
+                new SerialPortConfiguration { BaudRate = "9600", DataBits = "7", Parity = "E", StopBits = "2", Protocol = "Binary",
+                    SendEol = "LF", ReceiveEol = "CRLF", InvertSignals = true }.WriteToXml(writer, 1);
+                writer.WriteStartElement("networking");
+                writer.WriteElementString("netConnect", "yes");
+                writer.WriteElementString("Volume", "5");
+                writer.WriteEndElement();
+                writer.WriteElementString("Volume", "42");
+                writer.WriteEndElement();
+            }
+
+            SerialPortConfiguration port = null;
+            int portNumber = -1;
+            string netConnect = null, volume = null, s1, s2, s3;
+            System.Xml.XmlReader reader = System.Xml.XmlReader.Create(new System.IO.StringReader(text.ToString()));
+            while (reader.Read())
+            {
+                if (reader.NodeType != System.Xml.XmlNodeType.Element) continue;
+                if (reader.LocalName == "SerialPortConfiguration") port = SerialPortConfiguration.ReadXml(reader, out portNumber);
+                else if (reader.LocalName == "networking") BrightAuthorUtils.ReadNetworking(reader, out netConnect, out s1, out s2, out s3);
+                else if (reader.LocalName == "Volume") volume = reader.ReadString();
+            }
+
+            Assert.Equal(1, portNumber);
+            Assert.Equal(new object[] { "9600", "7", "E", "2", "Binary", "LF", "CRLF", true },
+                new object[] { port.BaudRate, port.DataBits, port.Parity, port.StopBits, port.Protocol, port.SendEol, port.ReceiveEol, port.InvertSignals });
+            Assert.Equal("yes", netConnect);
+            Assert.Equal("42", volume);
+        }
     }
 }
