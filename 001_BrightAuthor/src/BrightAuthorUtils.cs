@@ -550,6 +550,44 @@ namespace BrightAuthor
         }
 
         /// <summary>
+        /// Points each missing file of mediaLinks (IBrokenLinkFixer items) at a file of the same
+        /// name found where the user shows: one file at a time, or one folder for all the rest.
+        /// With folderOfPresentationOnly, the files are looked for beside the presentation only,
+        /// without asking.
+        /// </summary>
+        public static void FixBrokenMediaLinks(List<object> mediaLinks, string presentationFilePath, bool folderOfPresentationOnly)
+        {
+            string startingDirectory = Path.GetDirectoryName(presentationFilePath);
+            if (string.IsNullOrEmpty(startingDirectory)) startingDirectory = RetrieveDirectory(DirectoryCategories.Media);
+            string folderForAll = folderOfPresentationOnly ? startingDirectory : null;
+
+            for (int i = 0; i < mediaLinks.Count; i++)
+            {
+                IBrokenLinkFixer link = mediaLinks[i] as IBrokenLinkFixer;
+                if (link == null || string.IsNullOrEmpty(link.ItemFilePath) || File.Exists(link.ItemFilePath)) continue;
+
+                string fileName = Path.GetFileName(link.ItemFilePath);
+                if (folderForAll != null)
+                {
+                    string candidate = Path.Combine(folderForAll, fileName);
+                    if (File.Exists(candidate)) link.ItemFilePath = candidate;
+                    if (folderOfPresentationOnly || File.Exists(candidate)) continue;
+                }
+
+                DraveTec.FixBrokenLinksDlg dlg = new DraveTec.FixBrokenLinksDlg(startingDirectory, link.ItemFilePath, mediaLinks.Count - i - 1);
+                bool? useFolderForAll = dlg.ShowDialog();
+                if (useFolderForAll != true && dlg.CancelPressed) return;
+
+                string replacement = !string.IsNullOrEmpty(dlg.SelectedFile) && File.Exists(dlg.SelectedFile)
+                    ? dlg.SelectedFile : Path.Combine(dlg.SelectedDirectory, fileName);
+                if (File.Exists(replacement)) link.ItemFilePath = replacement;
+
+                startingDirectory = dlg.SelectedDirectory;
+                if (useFolderForAll == true) folderForAll = dlg.SelectedDirectory;
+            }
+        }
+
+        /// <summary>
         /// Moves a file's place in the image buffer to the file that replaces it.
         /// </summary>
         public static void ReplaceMediaFileInImageBuffer(string filePath, string replacementFilePath)
