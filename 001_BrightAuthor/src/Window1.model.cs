@@ -80,16 +80,28 @@ namespace BrightAuthor
             return true;
         }
 
+        /// <summary>
+        /// The new presentation dialog gives the name, folder, player and screen; the file is
+        /// written on the first save.
+        /// </summary>
         private void NewCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             if (!SaveChangesIfWanted()) return;
 
-            Sign sign = new Sign();
-            sign.Name = GetDefaultProjectName(BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.Presentations));
-            sign.Model = UserPreferences.FenmeTecModel;
-            sign.VideoMode = UserPreferences.VideoMode;
-            sign.ConnectorType = UserPreferences.VideoConnector;
+            SignAttributesDlg dlg = new SignAttributesDlg(BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.Presentations));
+            dlg.Owner = this;
+            if (dlg.ShowDialog() != true) return;
+
+            Sign sign = new Sign(dlg.SignName, dlg.FenmeTecModel, dlg.VideoMode, dlg.VideoConnector, dlg.MonitorOrientation, dlg.MonitorOverscan);
+            sign.DolbyVision = dlg.DolbyVision;
+            sign.FullResGraphicsEnabled = dlg.FullResGraphicsEnabled;
+            sign.TenBitColorEnabled = dlg.TenBitColorEnabled;
+            sign.IsMosaic = dlg.IsMosaic;
+            UserPreferences.ForceResolution = dlg.ForceResolution;
+
             SetPresentation(sign, null);
+            _presentationFilePath = Path.Combine(dlg.WorkingDirectory, dlg.SignName + ".bpf");
+            BrightAuthorUtils.SetDirectory(BrightAuthorUtils.DirectoryCategories.Presentations, dlg.WorkingDirectory);
         }
 
         private void OpenCommand_Executed(object sender, ExecutedRoutedEventArgs e)
