@@ -88,20 +88,20 @@ namespace BrightAuthor
         {
             if (!SaveChangesIfWanted()) return;
 
-            SignAttributesDlg dlg = new SignAttributesDlg(BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.Presentations));
-            dlg.Owner = this;
-            if (dlg.ShowDialog() != true) return;
+            SignAttributesDlg signAttributesDlg = new SignAttributesDlg(BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.Presentations));
+            signAttributesDlg.Owner = this;
+            if (signAttributesDlg.ShowDialog() != true) return;
 
-            Sign sign = new Sign(dlg.SignName, dlg.FenmeTecModel, dlg.VideoMode, dlg.VideoConnector, dlg.MonitorOrientation, dlg.MonitorOverscan);
-            sign.DolbyVision = dlg.DolbyVision;
-            sign.FullResGraphicsEnabled = dlg.FullResGraphicsEnabled;
-            sign.TenBitColorEnabled = dlg.TenBitColorEnabled;
-            sign.IsMosaic = dlg.IsMosaic;
-            UserPreferences.ForceResolution = dlg.ForceResolution;
-
+            Sign sign = new Sign(signAttributesDlg.SignName, signAttributesDlg.FenmeTecModel, signAttributesDlg.VideoMode,
+                signAttributesDlg.VideoConnector, signAttributesDlg.MonitorOrientation, signAttributesDlg.MonitorOverscan);
+            sign.ForceResolution = signAttributesDlg.ForceResolution;
+            sign.DolbyVision = signAttributesDlg.DolbyVision;
+            sign.FullResGraphicsEnabled = signAttributesDlg.FullResGraphicsEnabled;
+            sign.TenBitColorEnabled = signAttributesDlg.TenBitColorEnabled;
+            sign.IsMosaic = signAttributesDlg.IsMosaic;
             SetPresentation(sign, null);
-            _presentationFilePath = Path.Combine(dlg.WorkingDirectory, dlg.SignName + ".bpf");
-            BrightAuthorUtils.SetDirectory(BrightAuthorUtils.DirectoryCategories.Presentations, dlg.WorkingDirectory);
+            _presentationFilePath = Path.Combine(signAttributesDlg.WorkingDirectory, signAttributesDlg.SignName + ".bpf");
+            BrightAuthorUtils.SetDirectory(BrightAuthorUtils.DirectoryCategories.Presentations, signAttributesDlg.WorkingDirectory);
         }
 
         private void OpenCommand_Executed(object sender, ExecutedRoutedEventArgs e)
