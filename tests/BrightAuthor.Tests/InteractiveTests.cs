@@ -249,5 +249,22 @@ namespace BrightAuthor.Tests
             Assert.Same(existing, sign.UserDefinedEvents[0]);
             Assert.Same(added, sign.GetUserDefinedEvent("Touch anywhere"));
         }
+
+        [Fact]
+        public void BeaconsForTheBeaconCommandsAreChecked()
+        {
+            BeaconSet beaconSet = new BeaconSet();
+            Beacon lobby = new Beacon() { Name = "Lobby", BeaconId = "b9407f30-f5f8-466e-aff9-25556b57fe6d", Data1 = "1", Data2 = "65535" };
+            Assert.Equal(string.Empty, beaconSet.BeaconIsValid(lobby, true));
+            beaconSet.SetBeacon(lobby);
+
+            // A new beacon may not take an existing name, whatever its case.
+            Beacon sameName = lobby.Clone();
+            sameName.Name = "LOBBY";
+            Assert.NotEqual(string.Empty, beaconSet.BeaconIsValid(sameName, true));
+
+            Assert.NotEqual(string.Empty, beaconSet.BeaconIsValid(new Beacon() { Name = "Door", BeaconId = "not a guid", Data1 = "1", Data2 = "2" }, true));
+            Assert.NotEqual(string.Empty, beaconSet.BeaconIsValid(new Beacon() { Name = "Door", BeaconId = lobby.BeaconId, Data1 = "1", Data2 = "65536" }, true));
+        }
     }
 }
