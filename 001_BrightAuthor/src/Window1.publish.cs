@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows;
 using System.Windows.Input;
 
 namespace BrightAuthor
@@ -14,6 +18,106 @@ namespace BrightAuthor
         public string _signFileName
         {
             get { return _presentationFilePath; }
+        }
+
+        private PresentationScheduler _presentationScheduler;
+
+        /// <summary>
+        /// The schedule of the publish tab, drawn in its schedule area; made on first use.
+        /// </summary>
+        public PresentationScheduler PresentationScheduler
+        {
+            get
+            {
+                if (_presentationScheduler == null)
+                {
+                    List<string> hoursLabels = new List<string>();
+                    for (int hour = 0; hour < 24; hour++)
+                    {
+                        hoursLabels.Add(System.DateTime.Today.AddHours(hour).ToShortTimeString());
+                    }
+
+                    PresentationsSchedulerUIElements uiElements = new PresentationsSchedulerUIElements
+                    {
+                        svScheduler = presentationsScheduleScrollViewer,
+                        spPresentationsToSchedule = scheduleToALROVIKPanel,
+                        navigatorScheduler = schedulePresentationsNavigator,
+                        spDaysInSchedule = dayPresentationsScheduleStackPanel,
+                        txtBlockCurrentDateInSchedule = txtBlockSchedulePresentationsCurrentDate,
+                        spScheduleDateLabels = presentationsScheduleDateLabels,
+                        pnlSchedulePresentations = pnlSchedulePresentations,
+                        popupScheduleCalendar = popupPresentationsScheduleCalendar,
+                        dayScheduleHeaderStackPanel = dayScheduleHeaderStackPanel,
+                        timeOfDayCanvas = presentationsTimeOfDayCanvas
+                    };
+                    _presentationScheduler = new PresentationScheduler(this, uiElements, hoursLabels, false);
+                    lbSchedulePresentationDetails.ItemsSource = _presentationScheduler.PresentationsToSchedule;
+                }
+                return _presentationScheduler;
+            }
+        }
+
+        /// <summary>
+        /// Offers the open presentation for scheduling and shows the schedule.
+        /// </summary>
+        public void DisplayPresentationSchedule()
+        {
+            PresentationScheduler scheduler = PresentationScheduler;
+            if (!string.IsNullOrEmpty(_signFileName) && !scheduler.PresentationsToSchedule.Any(p => p.FilePath == _signFileName))
+            {
+                scheduler.PresentationsToSchedule.Add(new PresentationToSchedule
+                {
+                    Name = Path.GetFileNameWithoutExtension(_signFileName),
+                    FileName = Path.GetFileName(_signFileName),
+                    FilePath = _signFileName
+                });
+            }
+            scheduler.DisplayPresentationSchedules(true);
+        }
+
+        /// <summary>
+        /// Publishes the schedule, with the chosen firmware, to the local storage folder; with no
+        /// schedule the open presentation plays all day every day.
+        /// </summary>
+        public void btnPublishToLocalStorage_Click(object sender, RoutedEventArgs e)
+        {
+            string publishFolder = txtBoxLocalStorageTarget.Text.Trim();
+            if (publishFolder.Length == 0 || !Directory.Exists(publishFolder))
+            {
+                LocalPublisher.GetInstance().btnBrowseForLocalStorageTarget_Click(sender, e);
+                publishFolder = txtBoxLocalStorageTarget.Text.Trim();
+                if (publishFolder.Length == 0)
+                {
+                    return;
+                }
+            }
+
+            PresentationScheduler scheduler = PresentationScheduler;
+            List<ScheduledPresentation> scheduledPresentations = scheduler.AllScheduledPresentations;
+            if (scheduledPresentations.Count == 0)
+            {
+                if (string.IsNullOrEmpty(_signFileName))
+                {
+                    MessageBox.Show(BrightAuthorUtils.GetLocalizedString("NoPresentationsToSchedule"), "BrightAuthor", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    return;
+                }
+                DisplayPresentationSchedule();
+                scheduledPresentations = new List<ScheduledPresentation>
+                {
+                    new ScheduledPresentation(scheduler.PresentationsToSchedule.First(p => p.FilePath == _signFileName), System.DateTime.Today, 0, 24 * 60) { AllDayEveryDay = true }
+                };
+            }
+
+            LocalPublisher.GetInstance().PublishToLocalStorage(scheduler, scheduledPresentations, publishFolder, true, false, false, false, false,
+                PublishPasswordType.KeepPassword, string.Empty, string.Empty, PublishFirmwareType,
+                RaptorPublishFirmware, CobraPublishFirmware, PumaPublishFirmware, PaganiPublishFirmware, PanteraPublishFirmware,
+                ImpalaPublishFirmware, MalibuPublishFirmware, PantherPublishFirmware, CheetahPublishFirmware, TigerPublishFirmware,
+                BobcatPublishFirmware, LynxPublishFirmware, true);
+        }
+
+        public void btnBrowseForLocalStorageTarget_Click(object sender, RoutedEventArgs e)
+        {
+            LocalPublisher.GetInstance().btnBrowseForLocalStorageTarget_Click(sender, e);
         }
 
         private void ExportPresentationCommand_Executed(object sender, ExecutedRoutedEventArgs e)
