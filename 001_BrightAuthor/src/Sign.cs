@@ -45,7 +45,20 @@ namespace BrightAuthor
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public static Sign CurrentSign { get; set; }
+        private static Sign _currentSign;
+
+        /// <summary>
+        /// The presentation being edited; its player is the current model.
+        /// </summary>
+        public static Sign CurrentSign
+        {
+            get { return _currentSign; }
+            set
+            {
+                _currentSign = value;
+                FenmeTecModelMgr.SetCurrentFenmeTecModel(value == null ? null : value.Model);
+            }
+        }
 
         public Sign()
         {
@@ -90,7 +103,12 @@ namespace BrightAuthor
         public string Model
         {
             get { return _model; }
-            set { _model = value; }
+            set
+            {
+                _model = value;
+                if (this == _currentSign)
+                    FenmeTecModelMgr.SetCurrentFenmeTecModel(value);
+            }
         }
 
         /// <summary>
@@ -156,6 +174,7 @@ namespace BrightAuthor
 
         public bool IsMosaic { get; set; }
         public bool DolbyVision { get; set; }
+        public bool ForceResolution { get; set; }
         public bool FullResGraphicsEnabled { get; set; }
         public bool TenBitColorEnabled { get; set; }
         public GraphicsZOrderPosition GraphicsZOrder { get; set; }
@@ -307,7 +326,6 @@ namespace BrightAuthor
                 sign._zoneList.Add((Zone)zone.Clone());
             }
             CopyPartialState(sign);
-            CopyInteractiveState(sign);
             return sign;
         }
 
@@ -315,12 +333,6 @@ namespace BrightAuthor
         /// Lets other files of the class deep-copy the state they add.
         /// </summary>
         partial void CopyPartialState(Sign sign);
-
-        /// <summary>
-        /// The same for the interactive files (user-defined events), which hook in apart from
-        /// the others.
-        /// </summary>
-        partial void CopyInteractiveState(Sign sign);
 
         public bool IsEqual(Sign sign)
         {
@@ -330,7 +342,8 @@ namespace BrightAuthor
             if (sign._name != _name || sign._model != _model || sign._videoMode != _videoMode ||
                 sign.ConnectorType != ConnectorType || sign._monitorOrientation != _monitorOrientation ||
                 sign._monitorOverscan != _monitorOverscan || sign.IsMosaic != IsMosaic ||
-                sign.DolbyVision != DolbyVision || sign.FullResGraphicsEnabled != FullResGraphicsEnabled ||
+                sign.DolbyVision != DolbyVision || sign.ForceResolution != ForceResolution ||
+                sign.FullResGraphicsEnabled != FullResGraphicsEnabled ||
                 sign.TenBitColorEnabled != TenBitColorEnabled || sign.GraphicsZOrder != GraphicsZOrder ||
                 sign.AudioConfiguration != AudioConfiguration ||
                 sign.DeviceWebPageDisplaySelection != DeviceWebPageDisplaySelection ||
@@ -505,6 +518,7 @@ namespace BrightAuthor
             writer.WriteElementString("monitorOverscan", _monitorOverscan);
             writer.WriteElementString("isMosaic", IsMosaic.ToString());
             writer.WriteElementString("dolbyVision", DolbyVision.ToString());
+            writer.WriteElementString("forceResolution", ForceResolution.ToString());
             writer.WriteElementString("fullResGraphicsEnabled", FullResGraphicsEnabled.ToString());
             writer.WriteElementString("tenBitColorEnabled", TenBitColorEnabled.ToString());
             writer.WriteElementString("graphicsZOrder", GraphicsZOrder.ToString());
@@ -534,7 +548,6 @@ namespace BrightAuthor
                 writer.WriteEndElement();
             }
             WritePartialMetaXml(writer, publish);
-            WriteInteractiveMetaXml(writer, publish);
             writer.WriteEndElement(); // meta
 
             writer.WriteStartElement("zones");
@@ -551,13 +564,11 @@ namespace BrightAuthor
         /// Lets other files of the class write the sign state they add, inside meta.
         /// </summary>
         partial void WritePartialMetaXml(XmlTextWriter writer, bool publish);
-        partial void WriteInteractiveMetaXml(XmlTextWriter writer, bool publish);
 
         /// <summary>
         /// Lets other files of the class read an element of meta that they wrote.
         /// </summary>
         partial void ReadPartialMetaXml(XmlElement element);
-        partial void ReadInteractiveMetaXml(XmlElement element);
 
         /// <summary>
         /// Builds a sign from the BrightAuthor element of a presentation file. Throws
@@ -592,6 +603,7 @@ namespace BrightAuthor
                     case "monitorOverscan": sign._monitorOverscan = value; break;
                     case "isMosaic": sign.IsMosaic = Boolean.Parse(value); break;
                     case "dolbyVision": sign.DolbyVision = Boolean.Parse(value); break;
+                    case "forceResolution": sign.ForceResolution = Boolean.Parse(value); break;
                     case "fullResGraphicsEnabled": sign.FullResGraphicsEnabled = Boolean.Parse(value); break;
                     case "tenBitColorEnabled": sign.TenBitColorEnabled = Boolean.Parse(value); break;
                     case "graphicsZOrder": sign.GraphicsZOrder = (GraphicsZOrderPosition)Enum.Parse(typeof(GraphicsZOrderPosition), value); break;
@@ -618,7 +630,6 @@ namespace BrightAuthor
                         break;
                     default:
                         sign.ReadPartialMetaXml(element);
-                        sign.ReadInteractiveMetaXml(element);
                         break;
                 }
             }
