@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Xml;
 
-using BrightAuthor.Preview;
 
 namespace BrightAuthor
 {

@@ -216,6 +216,8 @@ namespace BrightAuthor
                     return LiveVideoPlaylistItem.ReadXml(reader);
                 case "videoStreamItem":
                     return VideoStreamPlaylistItem.ReadXml(reader);
+                case "audioStreamItem":
+                    return AudioStreamPlaylistItem.ReadXml(reader);
                 case "mjpegItem":
                     return MjpegPlaylistItem.ReadXml(reader);
                 case "signChannelItem":
