@@ -12,5 +12,6 @@ namespace BrightAuthor
         public string FilePath { get; set; }
         public string FileType { get; set; }
         public string VideoDisplayMode { get; set; }
+        public UDPEvent UDPEvent { get; set; }
     }
 }

@@ -224,6 +224,8 @@ namespace BrightAuthor
                     return SignChannelPlaylistItem.ReadXml(reader);
                 case "tripleUSBItem":
                     return TripleUSBPlaylistItem.ReadXml(reader);
+                case "playFileItem":
+                    return PlayFilePlaylistItem.ReadXml(reader);
                 case "rfInputItem":
                     return RFInputPlaylistItem.ReadXml(reader);
                 case "rfScanItem":
