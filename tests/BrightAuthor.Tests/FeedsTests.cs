@@ -7,6 +7,10 @@ using Xunit;
 
 namespace BrightAuthor.Tests
 {
+    /// <summary>
+    /// In one collection with the other tests that set Sign.CurrentSign, so they do not run at once.
+    /// </summary>
+    [Collection("Sign.CurrentSign")]
     public class FeedsTests
     {
         private static Sign MakeSign()
@@ -179,6 +183,44 @@ ews.brs") { ParseFeedFunctionName = "parseNews" }, true));
             ParserPlugin edited = set.GetParserPlugin("weather").Clone();
             edited.Path = @"C:\p\weather2.brs";
             Assert.Equal("", set.ParserPluginIsValid(edited, false));
+        }
+
+        private static TextItemIndexedLiveTextDataEntry ReadIndexedEntry(string xml)
+        {
+            using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(new StringReader(xml)))
+            {
+                reader.MoveToContent();
+                return TextItemIndexedLiveTextDataEntry.ReadXml(reader);
+            }
+        }
+
+        [Fact]
+        public void LiveTextEntryOfAnOlderFileBringsItsUrlAsAFeedOnce()
+        {
+            Sign sign = MakeSign();
+            string xml = "<textItemIndexedLiveTextDataEntry><LiveTextDataUrl>http://127.0.0.1/news.xml</LiveTextDataUrl><Index>2</Index></textItemIndexedLiveTextDataEntry>";
+
+            TextItemIndexedLiveTextDataEntry entry = ReadIndexedEntry(xml);
+            ReadIndexedEntry(xml);
+
+            Assert.Equal("http://127.0.0.1/news.xml", entry.LiveDataFeedName);
+            Assert.Equal(3, sign.LiveDataFeedSet.LiveDataFeeds.Count);
+            Assert.Equal(LiveDataFeed.DataFeedUsage.Text, sign.LiveDataFeedSet.GetLiveDataFeed(entry.LiveDataFeedName).DataFeedUse);
+            Assert.Equal("http://127.0.0.1/news.xml", entry.GetLiveTextDataUrlValue());
+
+            StringWriter text = new StringWriter();
+            using (System.Xml.XmlTextWriter writer = new System.Xml.XmlTextWriter(text))
+            {
+                entry.WriteToXml(writer, false);
+            }
+            Assert.True(ReadIndexedEntry(text.ToString()).IsEqual(entry));
+
+            text = new StringWriter();
+            using (System.Xml.XmlTextWriter writer = new System.Xml.XmlTextWriter(text))
+            {
+                entry.WriteToXml(writer, true);
+            }
+            Assert.Equal("1", ReadIndexedEntry(text.ToString()).Index);
         }
     }
 }

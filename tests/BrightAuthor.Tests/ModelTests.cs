@@ -5,6 +5,7 @@ using Xunit;
 
 namespace BrightAuthor.Tests
 {
+    [Collection("Sign.CurrentSign")]
     public class ModelTests
     {
         private static Sign MakeSign()
