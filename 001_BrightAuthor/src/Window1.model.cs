@@ -80,6 +80,10 @@ namespace BrightAuthor
             return true;
         }
 
+        /// <summary>
+        /// The new presentation dialog gives the name, folder, player and screen; the file is
+        /// written on the first save.
+        /// </summary>
         private void NewCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             if (!SaveChangesIfWanted()) return;
@@ -96,6 +100,8 @@ namespace BrightAuthor
             sign.TenBitColorEnabled = signAttributesDlg.TenBitColorEnabled;
             sign.IsMosaic = signAttributesDlg.IsMosaic;
             SetPresentation(sign, null);
+            _presentationFilePath = Path.Combine(signAttributesDlg.WorkingDirectory, signAttributesDlg.SignName + ".bpf");
+            BrightAuthorUtils.SetDirectory(BrightAuthorUtils.DirectoryCategories.Presentations, signAttributesDlg.WorkingDirectory);
         }
 
         private void OpenCommand_Executed(object sender, ExecutedRoutedEventArgs e)
