@@ -211,7 +211,7 @@ namespace BrightAuthor {
 
             writer.WriteStartElement("items");
 
-            foreach (PlaylistItem mediaItem in _items) {
+            foreach (MediaPlaylistItem mediaItem in _items) {
                 mediaItem.WriteToXml(writer, false, null, null);
             }
             writer.WriteFullEndElement();
