@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel.Security;
+using DraveTec;
 
 namespace BrightAuthor
 {

@@ -1,5 +1,6 @@
 using System.Windows.Controls;
 using System.Collections.Generic;
+using BrightAuthor;
 
 namespace DraveTec
 {
