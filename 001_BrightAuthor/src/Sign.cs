@@ -305,6 +305,21 @@ namespace BrightAuthor
             return null;
         }
 
+        /// <summary>
+        /// The media files the sign plays, each once, by file name with its path; the names of
+        /// its media counter variables.
+        /// </summary>
+        public Dictionary<string, string> GetUniqueMediaFiles()
+        {
+            Dictionary<string, string> mediaFiles = new Dictionary<string, string>();
+            foreach (Zone zone in _zoneList)
+            {
+                if (zone.Playlist != null)
+                    zone.Playlist.GetMediaFiles(mediaFiles);
+            }
+            return mediaFiles;
+        }
+
         #endregion
 
         #region Copy/Equal

@@ -43,6 +43,30 @@ namespace BrightAuthor
             IsInteractive = false;
         }
 
+        /// <summary>
+        /// Adds the media files the playlist plays, by file name with their paths.
+        /// </summary>
+        public void GetMediaFiles(Dictionary<string, string> mediaFiles)
+        {
+            foreach (PlaylistItem playlistItem in Items)
+            {
+                AddMediaFile(playlistItem, mediaFiles);
+            }
+            GetStateMediaFiles(mediaFiles);
+        }
+
+        protected static void AddMediaFile(PlaylistItem playlistItem, Dictionary<string, string> mediaFiles)
+        {
+            FilePlaylistItem filePlaylistItem = playlistItem as FilePlaylistItem;
+            if (filePlaylistItem != null && !String.IsNullOrEmpty(filePlaylistItem.FileName) && !mediaFiles.ContainsKey(filePlaylistItem.FileName))
+                mediaFiles.Add(filePlaylistItem.FileName, filePlaylistItem.FilePath);
+        }
+
+        /// <summary>
+        /// Lets the interactive files add the media files of the states.
+        /// </summary>
+        partial void GetStateMediaFiles(Dictionary<string, string> mediaFiles);
+
         partial void IsEmptyInteractive(ref bool isEmpty);
         partial void ConvertItemsToStates();
         partial void ClearStates();
