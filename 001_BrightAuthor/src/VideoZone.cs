@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
@@ -101,6 +102,11 @@ namespace BrightAuthor
         public bool Mosaic { get; set; }
         public MosaicDecoder.MaxContentResolution MaxResolution { get; set; }
 
+        /// <summary>
+        /// The decoder a mosaic gives the zone when it is published; empty until then.
+        /// </summary>
+        public string MosaicDecoderName { get; set; }
+
         public override object Clone()
         {
             return CopyVideoZone(new VideoZone());
@@ -154,6 +160,8 @@ namespace BrightAuthor
             writer.WriteElementString("zOrderFront", ZOrderFront.ToString());
             writer.WriteElementString("isMosaic", Mosaic.ToString());
             writer.WriteElementString("maxContentResolution", MaxResolution.ToString());
+            if (!String.IsNullOrEmpty(MosaicDecoderName))
+                writer.WriteElementString("mosaicDecoderName", MosaicDecoderName);
         }
 
         protected override void ReadZoneSpecificParameters(XmlElement parametersElement, Dictionary<string, string> parameters)
