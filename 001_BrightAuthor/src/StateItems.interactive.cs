@@ -5,8 +5,9 @@ using System.Xml;
 namespace BrightAuthor
 {
 	/// <summary>
-	/// The item kinds that only states hold (super states, media lists, interactive menus, event
-	/// handlers): how states read them and reach what is inside them.
+	/// The item kinds that only states hold (super states and interactive menus here, media lists
+	/// and event handlers in StateItems.lists.interactive.cs): how states read them and reach what
+	/// is inside them.
 	/// </summary>
 	public partial class MediaState
 	{
@@ -17,17 +18,19 @@ namespace BrightAuthor
 				case "superStateItem":
 					mediaPlaylistItem = SuperStatePlaylistItem.ReadXml(reader);
 					break;
-				case "mediaListItem":
-					mediaPlaylistItem = MediaListPlaylistItem.ReadXml(reader);
-					break;
 				case "interactiveMenuItem":
 					mediaPlaylistItem = InteractiveMenuPlaylistItem.ReadXml(reader);
 					break;
-				case "eventHandler2Item":
-					mediaPlaylistItem = EventHandlerPlaylistItem.ReadParameterizedXml(reader);
+				default:
+					ReadListOrHandlerItem(reader, ref mediaPlaylistItem);
 					break;
 			}
 		}
+
+		/// <summary>
+		/// Media lists and event handlers (StateItems.lists.interactive.cs).
+		/// </summary>
+		static partial void ReadListOrHandlerItem(XmlReader reader, ref MediaPlaylistItem mediaPlaylistItem);
 	}
 
 	public partial class ZonePlaylist
