@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Runtime.CompilerServices;
 using System.Xml;
 
 namespace BrightAuthor
@@ -35,22 +36,40 @@ namespace BrightAuthor
 
 	public partial class ZonePlaylist
 	{
+		/// <summary>
+		/// The kinds are told by name first, so that the classes of these kinds (which hold WPF
+		/// pictures) load only when a state has one.
+		/// </summary>
 		static partial void AddInnerMediaStates(MediaState mediaState, ObservableCollection<MediaState> mediaStates)
 		{
-			SuperStatePlaylistItem superStatePlaylistItem = mediaState.MediaPlaylistItem as SuperStatePlaylistItem;
-			if (superStatePlaylistItem != null)
+			if (mediaState.MediaPlaylistItem != null && mediaState.MediaPlaylistItem.GetType().Name == "SuperStatePlaylistItem")
 			{
-				foreach (MediaState innerMediaState in superStatePlaylistItem.MediaStates)
-				{
-					CollectMediaStates(innerMediaState, mediaStates);
-				}
+				AddSuperStateMediaStates(mediaState.MediaPlaylistItem, mediaStates);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static void AddSuperStateMediaStates(MediaPlaylistItem superStatePlaylistItem, ObservableCollection<MediaState> mediaStates)
+		{
+			foreach (MediaState innerMediaState in ((SuperStatePlaylistItem)superStatePlaylistItem).MediaStates)
+			{
+				CollectMediaStates(innerMediaState, mediaStates);
 			}
 		}
 
 		static partial void MatchMenuItemStates(MediaState mediaState, Dictionary<string, MediaState> allMediaStates)
 		{
-			InteractiveMenuPlaylistItem interactiveMenuPlaylistItem = mediaState.MediaPlaylistItem as InteractiveMenuPlaylistItem;
-			if (interactiveMenuPlaylistItem == null || interactiveMenuPlaylistItem.InteractiveMenuItems == null)
+			if (mediaState.MediaPlaylistItem != null && mediaState.MediaPlaylistItem.GetType().Name == "InteractiveMenuPlaylistItem")
+			{
+				MatchMenuItems(mediaState.MediaPlaylistItem, allMediaStates);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static void MatchMenuItems(MediaPlaylistItem mediaPlaylistItem, Dictionary<string, MediaState> allMediaStates)
+		{
+			InteractiveMenuPlaylistItem interactiveMenuPlaylistItem = (InteractiveMenuPlaylistItem)mediaPlaylistItem;
+			if (interactiveMenuPlaylistItem.InteractiveMenuItems == null)
 			{
 				return;
 			}
