@@ -173,12 +173,9 @@ namespace BrightAuthor.Tests
             set.SetParserPlugin(new ParserPlugin("weather", @"C:\p\weather.brs") { ParseFeedFunctionName = "parseWeather" });
 
             Assert.NotEqual("", set.ParserPluginIsValid(new ParserPlugin("Weather", @"C:\p\w2.brs") { ParseFeedFunctionName = "other" }, true));
-            Assert.NotEqual("", set.ParserPluginIsValid(new ParserPlugin("news", @"C:\p
-ews.brs"), true));
-            Assert.NotEqual("", set.ParserPluginIsValid(new ParserPlugin("news", @"C:\p
-ews.brs") { ParseFeedFunctionName = "PARSEWEATHER" }, true));
-            Assert.Equal("", set.ParserPluginIsValid(new ParserPlugin("news", @"C:\p
-ews.brs") { ParseFeedFunctionName = "parseNews" }, true));
+            Assert.NotEqual("", set.ParserPluginIsValid(new ParserPlugin("news", @"C:\p\news.brs"), true));
+            Assert.NotEqual("", set.ParserPluginIsValid(new ParserPlugin("news", @"C:\p\news.brs") { ParseFeedFunctionName = "PARSEWEATHER" }, true));
+            Assert.Equal("", set.ParserPluginIsValid(new ParserPlugin("news", @"C:\p\news.brs") { ParseFeedFunctionName = "parseNews" }, true));
 
             ParserPlugin edited = set.GetParserPlugin("weather").Clone();
             edited.Path = @"C:\p\weather2.brs";
@@ -221,6 +218,42 @@ ews.brs") { ParseFeedFunctionName = "parseNews" }, true));
                 entry.WriteToXml(writer, true);
             }
             Assert.Equal("1", ReadIndexedEntry(text.ToString()).Index);
+        }
+
+        private static TextItem WriteAndReadTextItem(TextItem textItem, bool publish)
+        {
+            StringWriter text = new StringWriter();
+            using (System.Xml.XmlTextWriter writer = new System.Xml.XmlTextWriter(text))
+            {
+                textItem.WriteToXml(writer, publish);
+            }
+            using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(new StringReader(text.ToString())))
+            {
+                reader.MoveToContent();
+                return TextItem.ReadXml(reader);
+            }
+        }
+
+        [Fact]
+        public void LiveTextItemIsReadBackWithItsFeedAndLook()
+        {
+            MakeSign();
+            Widget widget = new Widget("FFFFFFFF", "FF000080", @"C:\fonts\Big.ttf") { FontSize = 24 };
+            TextItem textItem = new TextItem
+            {
+                X = 10, Y = 20, Width = 300, Height = 40,
+                TextItemSpec = new TextItemTitledLiveTextDataEntry { LiveDataFeedName = "Weather", Title = "Today" },
+                TextWidget = new TextWidget("2", "5", "90", "center", "3"),
+                Widget = widget,
+                BackgroundColorSpecified = true
+            };
+
+            TextItem read = WriteAndReadTextItem(textItem, false);
+            Assert.True(read.IsEqual(textItem));
+            Assert.Equal("http://127.0.0.1/weather/$$city$$.xml", ((TextItemLiveTextDataEntry)read.TextItemSpec).GetLiveTextDataUrlValue());
+
+            Assert.Equal("Big.ttf", WriteAndReadTextItem(textItem, true).Widget.Font);
+            Assert.False(WriteAndReadTextItem(textItem, true).IsEqual(textItem));
         }
     }
 }
