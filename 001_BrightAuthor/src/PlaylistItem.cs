@@ -216,12 +216,16 @@ namespace BrightAuthor
                     return LiveVideoPlaylistItem.ReadXml(reader);
                 case "videoStreamItem":
                     return VideoStreamPlaylistItem.ReadXml(reader);
+                case "audioStreamItem":
+                    return AudioStreamPlaylistItem.ReadXml(reader);
                 case "mjpegItem":
                     return MjpegPlaylistItem.ReadXml(reader);
                 case "signChannelItem":
                     return SignChannelPlaylistItem.ReadXml(reader);
                 case "tripleUSBItem":
                     return TripleUSBPlaylistItem.ReadXml(reader);
+                case "playFileItem":
+                    return PlayFilePlaylistItem.ReadXml(reader);
                 case "rfInputItem":
                     return RFInputPlaylistItem.ReadXml(reader);
                 case "rfScanItem":
