@@ -1,0 +1,129 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Shapes;
+
+namespace BrightAuthor
+{
+    /// <summary>
+    /// The BrightWall commands through VideoWallEditor, and the thumbnail of the wall's screens.
+    /// </summary>
+    public partial class Window1
+    {
+        private bool _videoWallEditorInitialized;
+
+        private string VideoWallDirectory
+        {
+            get { return BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.VideoWalls); }
+        }
+
+        /// <summary>
+        /// The editor is set up on first use and its tab brought forward.
+        /// </summary>
+        private void ShowVideoWallEditor()
+        {
+            if (!_videoWallEditorInitialized)
+            {
+                VideoWallEditor.Initialize();
+                _videoWallEditorInitialized = true;
+            }
+            tabControlMain.SelectedIndex = 0;
+            ((TabItem)((FrameworkElement)pnlCreateVideoWall.Parent).Parent).IsSelected = true;
+        }
+
+        partial void NewVideoWall()
+        {
+            ShowVideoWallEditor();
+            VideoWallEditor.NewVideoWallPresentation(VideoWallDirectory);
+            if (VideoWallEditor.VideoWallPresentation != null)
+            {
+                ActiveBAItem = BsDevice.VideoWall;
+            }
+        }
+
+        partial void OpenVideoWall()
+        {
+            ShowVideoWallEditor();
+            VideoWallEditor.OpenVideoWallPresentation(VideoWallDirectory);
+            if (VideoWallEditor.VideoWallPresentation != null)
+            {
+                ActiveBAItem = BsDevice.VideoWall;
+            }
+        }
+
+        /// <summary>
+        /// Type, view mode, audio and the configuration of the open wall; the configuration tab
+        /// may rebuild its screens.
+        /// </summary>
+        partial void EditVideoWallProperties()
+        {
+            VideoWallPresentation presentation = VideoWallEditor.VideoWallPresentation;
+            if (presentation == null)
+            {
+                return;
+            }
+
+            VideoWallPresentationPropertiesDlg dlg = new VideoWallPresentationPropertiesDlg(true, presentation) { Owner = this };
+            dlg.Type = presentation.Type;
+            dlg.ShowLayoutScreens = presentation.ShowLayoutScreens;
+            dlg.ViewMode = presentation.ViewMode;
+            dlg.AnalogOutput = presentation.AnalogOutput;
+            dlg.Analog2Output = presentation.Analog2Output;
+            dlg.Analog3Output = presentation.Analog3Output;
+            dlg.HDMIOutput = presentation.HDMIOutput;
+            dlg.SPDIFOutput = presentation.SPDIFOutput;
+            dlg.USBOutput = presentation.USBOutput;
+            dlg.AudioMixMode = presentation.AudioMixMode;
+            dlg.ConfigurationPath = presentation.VideoWallConfigurationFilePath;
+
+            if (dlg.ShowDialog() == true)
+            {
+                presentation.Type = dlg.Type;
+                presentation.ShowLayoutScreens = dlg.ShowLayoutScreens;
+                presentation.ViewMode = dlg.ViewMode;
+                presentation.AnalogOutput = dlg.AnalogOutput;
+                presentation.Analog2Output = dlg.Analog2Output;
+                presentation.Analog3Output = dlg.Analog3Output;
+                presentation.HDMIOutput = dlg.HDMIOutput;
+                presentation.SPDIFOutput = dlg.SPDIFOutput;
+                presentation.USBOutput = dlg.USBOutput;
+                presentation.AudioMixMode = dlg.AudioMixMode;
+                presentation.VideoWallConfigurationFilePath = dlg.ConfigurationPath;
+
+                VideoWallEditor.UpdateWindowTitle();
+                VideoWallEditor.UpdateFeaturesBasedOnModel();
+                VideoWallEditor.SelectFirstScreen();
+            }
+        }
+
+        /// <summary>
+        /// Draws each screen of the wall scaled into the canvas, the selected one filled.
+        /// </summary>
+        public void UpdateVideoWallScreensThumb(Canvas canvas, Rectangle frame, VideoWallPresentation presentation, VideoWallScreen selectedScreen)
+        {
+            canvas.Children.Clear();
+            canvas.Children.Add(frame);
+            if (presentation == null)
+            {
+                return;
+            }
+
+            double scaleX = canvas.Width / presentation.VideoWallConfiguration.VideoWidth;
+            double scaleY = canvas.Height / presentation.VideoWallConfiguration.VideoHeight;
+
+            foreach (VideoWallScreen screen in presentation.Screens)
+            {
+                Rectangle rectangle = new Rectangle
+                {
+                    Width = screen.Width * scaleX,
+                    Height = screen.Height * scaleY,
+                    Stroke = Brushes.Gray,
+                    Fill = screen == selectedScreen ? Brushes.SteelBlue : Brushes.Transparent
+                };
+                Canvas.SetLeft(rectangle, screen.X * scaleX);
+                Canvas.SetTop(rectangle, screen.Y * scaleY);
+                canvas.Children.Add(rectangle);
+            }
+        }
+    }
+}
