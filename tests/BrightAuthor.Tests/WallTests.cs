@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+using BrightAuthor;
+using DraveTec;
+using Xunit;
+
+namespace BrightAuthor.Tests
+{
+    public class WallTests
+    {
+        private static string WriteScreens(IEnumerable<VideoWallScreen> screens)
+        {
+            StringWriter text = new StringWriter();
+            XmlTextWriter writer = new XmlTextWriter(text) { Formatting = Formatting.Indented };
+            writer.WriteStartElement("screens");
+            foreach (VideoWallScreen screen in screens)
+            {
+                screen.WriteToXml(writer);
+            }
+            writer.WriteEndElement();
+            writer.Flush();
+            return text.ToString();
+        }
+
+        private static List<VideoWallScreen> ReadScreens(string xml)
+        {
+            List<VideoWallScreen> screens = new List<VideoWallScreen>();
+            XmlReader reader = new XmlTextReader(new StringReader(xml));
+            while (reader.Read())
+            {
+                if (reader.NodeType == XmlNodeType.Element && reader.LocalName == "screen")
+                {
+                    screens.Add(VideoWallScreen.ReadXml(reader));
+                }
+            }
+            return screens;
+        }
+
+        [Fact]
+        public void ScreensOfAWallAreWrittenAndReadBackEqual()
+        {
+            List<VideoWallScreen> grid = new List<VideoWallScreen>();
+            for (int row = 0; row < 2; row++)
+            {
+                for (int column = 0; column < 3; column++)
+                {
+                    int number = row * 3 + column + 1;
+                    grid.Add(new VideoWallScreen("Screen " + number, number.ToString(), row, column, 640 * column, 540 * row, 640, 540));
+                }
+            }
+
+            List<VideoWallScreen> read = ReadScreens(WriteScreens(grid));
+
+            Assert.Equal(grid.Count, read.Count);
+            for (int i = 0; i < grid.Count; i++)
+            {
+                Assert.True(grid[i].IsEqual(read[i]));
+            }
+            Assert.False(grid[0].IsEqual(read[1]));
+        }
+
+        [Fact]
+        public void ScreenWithoutItsSizeIsRejected()
+        {
+            string xml = WriteScreens(new[] { new VideoWallScreen("Screen 1", "1", 0, 0, 0, 0, 960, 1080) });
+            XmlDocument document = new XmlDocument();
+            document.LoadXml(xml);
+            XmlNode width = document.SelectSingleNode("//width");
+            width.ParentNode.RemoveChild(width);
+
+            Assert.Null(ReadScreens(document.OuterXml)[0]);
+        }
+
+        [Fact]
+        public void DecodersAreOfferedHighestResolutionFirst()
+        {
+            MosaicDecoder hd = new MosaicDecoder { DecoderName = "hd" };
+            hd.MaxVideoPlayersByResolution.Add(MosaicDecoder.MaxContentResolution._4K, 0);
+            hd.MaxVideoPlayersByResolution.Add(MosaicDecoder.MaxContentResolution._HD, 4);
+            MosaicDecoder uhd = new MosaicDecoder { DecoderName = "uhd" };
+            uhd.MaxVideoPlayersByResolution.Add(MosaicDecoder.MaxContentResolution._4K, 1);
+
+            List<MosaicDecoderStatus> decoders = new List<MosaicDecoderStatus>
+            {
+                new MosaicDecoderStatus { DecoderName = "hd", MosaicDecoder = hd },
+                new MosaicDecoderStatus { DecoderName = "uhd", MosaicDecoder = uhd }
+            };
+            decoders.Sort(new MosaicDecoderMaxResolutionComparer());
+
+            Assert.Equal("uhd", decoders[0].DecoderName);
+            Assert.True(MosaicDecoderStatus.ResolutionGreatThanOrEqual(hd.GetMaxResolution(), MosaicDecoder.MaxContentResolution._HD));
+            Assert.False(MosaicDecoderStatus.ResolutionGreaterThan(hd.GetMaxResolution(), MosaicDecoder.MaxContentResolution._HD));
+        }
+    }
+}
