@@ -300,7 +300,7 @@ namespace BrightAuthor
         {
             ListView lv = sender as ListView;
             Point pt = e.GetPosition(lv);
-            var obj = PlaylistCommon.GetObjectDataFromPoint(lv, e.GetPosition(lv));
+            var obj = BrightAuthorUtils.GetParentElementFromChildElement(lv.InputHitTest(pt) as DependencyObject, "ListViewItem");
             if (obj != null && obj is UIElement)
             {
                 var parentListView = BrightAuthorUtils.GetParentElementFromChildElement(obj as UIElement, "ListView") as FrameworkElement;

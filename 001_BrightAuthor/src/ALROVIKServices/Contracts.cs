@@ -52,8 +52,8 @@ namespace BrightAuthor.ALROVIKServices {
         public int ReportedGroupID { get; set; }
         public string ReportedGroupName { get; set; }
         public string IPAddress { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
-        public System.Nullable<System.DateTime> LastConnectTime { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute]
+        public System.DateTime LastConnectTime { get; set; }
         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
         public System.Nullable<System.DateTime> LastHeartbeatTime { get; set; }
         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]

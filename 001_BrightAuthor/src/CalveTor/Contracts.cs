@@ -195,7 +195,7 @@ namespace BrightAuthor.CalveTor {
         private ExtensionDataObject extensionDataField;
         private List<PresentationContent> ContentField;
         private Device DeviceField;
-        private int NumberField;
+        private byte NumberField;
 
         [Browsable(false)]
         public ExtensionDataObject ExtensionData { get { return this.extensionDataField; } set { this.extensionDataField = value; } }
@@ -204,7 +204,7 @@ namespace BrightAuthor.CalveTor {
         [DataMember]
         public Device Device { get { return this.DeviceField; } set { this.DeviceField = value; this.RaisePropertyChanged("Device"); } }
         [DataMember]
-        public int Number { get { return this.NumberField; } set { this.NumberField = value; this.RaisePropertyChanged("Number"); } }
+        public byte Number { get { return this.NumberField; } set { this.NumberField = value; this.RaisePropertyChanged("Number"); } }
 
         public event PropertyChangedEventHandler PropertyChanged;
 
