@@ -174,7 +174,7 @@ namespace BrightAuthor
                 GroupInfo[] groupInfo_list = _networkMgr.BNMService.GetActiveGroupUnitStatus(_networkMgr.BNMCredentials, DateTime.Now.AddDays(-1));
                 foreach (GroupInfo groupInfo in groupInfo_list)
                 {
-                    foreach (UnitInfo unitInfo in groupInfo.UnitList)
+                    foreach (ALROVIKServices.UnitInfo unitInfo in groupInfo.UnitList)
                     {
                         _devicePlaylists.Add(new DevicePlaylist()
                         {

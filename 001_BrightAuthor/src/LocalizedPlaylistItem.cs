@@ -299,7 +299,7 @@ namespace BrightAuthor
     public class DevicePlaylist
     {
         public string DeviceName { get; set; }
-        public UnitInfo BSUnitInfo { get; set; }
+        public ALROVIKServices.UnitInfo BSUnitInfo { get; set; }
         public string DynamicPlaylistDataFeedName { get; set; }
 
         public string UnitName

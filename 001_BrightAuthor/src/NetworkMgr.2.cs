@@ -776,7 +776,7 @@ namespace BrightAuthor
                 baGroupInfo.ScheduledPresentations = groupInfo.ScheduledPresentations;
                 ObservableCollection<BAUnitInfo> unitInfos = new ObservableCollection<BAUnitInfo>();
 
-                foreach (UnitInfo unitInfo in groupInfo.UnitList)
+                foreach (ALROVIKServices.UnitInfo unitInfo in groupInfo.UnitList)
                 {
                     BAUnitInfo bau = GetBAUnitInfoFromUnitInfo(st, unitInfo, ref greenCount, ref yellowCount, ref redCount);
                     unitInfos.Add(bau);

@@ -468,7 +468,7 @@ namespace BrightAuthor
         /// to exactly one of the three caller-owned counters, so callers summing a list must start
         /// them at zero.
         /// </summary>
-        BAUnitInfo GetBAUnitInfoFromUnitInfo(DateTime serverDateTime, UnitInfo bsUnitInfo, ref Int32 greenUnits, ref Int32 yellowUnits, ref Int32 redUnits)
+        BAUnitInfo GetBAUnitInfoFromUnitInfo(DateTime serverDateTime, ALROVIKServices.UnitInfo bsUnitInfo, ref Int32 greenUnits, ref Int32 yellowUnits, ref Int32 redUnits)
         {
             var lastConnectTime = bsUnitInfo.LastConnectTime;
 
@@ -522,7 +522,7 @@ namespace BrightAuthor
         /// caller in display form. Four remote-snapshot fields are renamed on the way. A field
         /// added to UnitInfo is not shown until it is mapped here.
         /// </summary>
-        public BAUnitInfo BAUnitInfoFromUnitInfo(UnitInfo bsUnitInfo, String status, String lastConnectTime)
+        public BAUnitInfo BAUnitInfoFromUnitInfo(ALROVIKServices.UnitInfo bsUnitInfo, String status, String lastConnectTime)
         {
             var baUnitInfo = new BAUnitInfo
             {
