@@ -7,10 +7,6 @@ using Xunit;
 
 namespace BrightAuthor.Tests
 {
-    /// <summary>
-    /// In one collection with the other tests that set Sign.CurrentSign, so they do not run at once.
-    /// </summary>
-    [Collection("Sign.CurrentSign")]
     public class FeedsTests
     {
         private static Sign MakeSign()

@@ -5,7 +5,6 @@ using Xunit;
 
 namespace BrightAuthor.Tests
 {
-    [Collection("Sign.CurrentSign")]
     public class ModelTests
     {
         private static Sign MakeSign()
