@@ -92,5 +92,29 @@ namespace BrightAuthor.Tests
             Assert.True(MosaicDecoderStatus.ResolutionGreatThanOrEqual(hd.GetMaxResolution(), MosaicDecoder.MaxContentResolution._HD));
             Assert.False(MosaicDecoderStatus.ResolutionGreaterThan(hd.GetMaxResolution(), MosaicDecoder.MaxContentResolution._HD));
         }
+            private static List<VideoZone> HDZones(int count)
+        {
+            List<VideoZone> zones = new List<VideoZone>();
+            for (int i = 0; i < count; i++)
+            {
+                zones.Add(new VideoZone { MaxResolution = MosaicDecoder.MaxContentResolution._HD });
+            }
+            return zones;
+        }
+
+        [Fact]
+        public void ZonesAreTiedToDecodersWithinTheirPlayerCount()
+        {
+            FenmeTecModel model = FenmeTecModelMgr.GetFenmeTecModel("XT1144");
+
+            List<VideoZone> zones = HDZones(4);
+            List<PublishedMosaicDecoder> published = MosaicDecoderMgr.GetMosaicDecoderConfiguration(model, zones);
+
+            Assert.Single(published);
+            Assert.Equal("HD", published[0].TimeSliceMode);
+            Assert.All(zones, zone => Assert.Equal(published[0].DecoderName, zone.MosaicDecoderName));
+            Assert.True(MosaicDecoderMgr.VideoZoneConfigurationSupported(model, HDZones(4)));
+            Assert.False(MosaicDecoderMgr.VideoZoneConfigurationSupported(model, HDZones(5)));
+        }
     }
 }
