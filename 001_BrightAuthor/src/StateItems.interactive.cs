@@ -1,12 +1,14 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Runtime.CompilerServices;
 using System.Xml;
 
 namespace BrightAuthor
 {
 	/// <summary>
-	/// The item kinds that only states hold (super states, media lists, interactive menus, event
-	/// handlers): how states read them and reach what is inside them.
+	/// The item kinds that only states hold (super states and interactive menus here, media lists
+	/// and event handlers in StateItems.lists.interactive.cs): how states read them and reach what
+	/// is inside them.
 	/// </summary>
 	public partial class MediaState
 	{
@@ -17,37 +19,57 @@ namespace BrightAuthor
 				case "superStateItem":
 					mediaPlaylistItem = SuperStatePlaylistItem.ReadXml(reader);
 					break;
-				case "mediaListItem":
-					mediaPlaylistItem = MediaListPlaylistItem.ReadXml(reader);
-					break;
 				case "interactiveMenuItem":
 					mediaPlaylistItem = InteractiveMenuPlaylistItem.ReadXml(reader);
 					break;
-				case "eventHandler2Item":
-					mediaPlaylistItem = EventHandlerPlaylistItem.ReadParameterizedXml(reader);
+				default:
+					ReadListOrHandlerItem(reader, ref mediaPlaylistItem);
 					break;
 			}
 		}
+
+		/// <summary>
+		/// Media lists and event handlers (StateItems.lists.interactive.cs).
+		/// </summary>
+		static partial void ReadListOrHandlerItem(XmlReader reader, ref MediaPlaylistItem mediaPlaylistItem);
 	}
 
 	public partial class ZonePlaylist
 	{
+		/// <summary>
+		/// The kinds are told by name first, so that the classes of these kinds (which hold WPF
+		/// pictures) load only when a state has one.
+		/// </summary>
 		static partial void AddInnerMediaStates(MediaState mediaState, ObservableCollection<MediaState> mediaStates)
 		{
-			SuperStatePlaylistItem superStatePlaylistItem = mediaState.MediaPlaylistItem as SuperStatePlaylistItem;
-			if (superStatePlaylistItem != null)
+			if (mediaState.MediaPlaylistItem != null && mediaState.MediaPlaylistItem.GetType().Name == "SuperStatePlaylistItem")
 			{
-				foreach (MediaState innerMediaState in superStatePlaylistItem.MediaStates)
-				{
-					CollectMediaStates(innerMediaState, mediaStates);
-				}
+				AddSuperStateMediaStates(mediaState.MediaPlaylistItem, mediaStates);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static void AddSuperStateMediaStates(MediaPlaylistItem superStatePlaylistItem, ObservableCollection<MediaState> mediaStates)
+		{
+			foreach (MediaState innerMediaState in ((SuperStatePlaylistItem)superStatePlaylistItem).MediaStates)
+			{
+				CollectMediaStates(innerMediaState, mediaStates);
 			}
 		}
 
 		static partial void MatchMenuItemStates(MediaState mediaState, Dictionary<string, MediaState> allMediaStates)
 		{
-			InteractiveMenuPlaylistItem interactiveMenuPlaylistItem = mediaState.MediaPlaylistItem as InteractiveMenuPlaylistItem;
-			if (interactiveMenuPlaylistItem == null || interactiveMenuPlaylistItem.InteractiveMenuItems == null)
+			if (mediaState.MediaPlaylistItem != null && mediaState.MediaPlaylistItem.GetType().Name == "InteractiveMenuPlaylistItem")
+			{
+				MatchMenuItems(mediaState.MediaPlaylistItem, allMediaStates);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static void MatchMenuItems(MediaPlaylistItem mediaPlaylistItem, Dictionary<string, MediaState> allMediaStates)
+		{
+			InteractiveMenuPlaylistItem interactiveMenuPlaylistItem = (InteractiveMenuPlaylistItem)mediaPlaylistItem;
+			if (interactiveMenuPlaylistItem.InteractiveMenuItems == null)
 			{
 				return;
 			}
