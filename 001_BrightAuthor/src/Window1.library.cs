@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows.Input;
 
 namespace BrightAuthor
@@ -8,6 +9,20 @@ namespace BrightAuthor
     /// </summary>
     public partial class Window1
     {
+        /// <summary>
+        /// Asks where the opened presentation's missing files went; each relinked file is saved
+        /// with the presentation.
+        /// </summary>
+        private static void CheckForBrokenLinks(Sign sign, string filePath)
+        {
+            List<object> mediaLinks = new List<object>();
+            sign.FindBrokenMediaLinks(mediaLinks);
+            if (mediaLinks.Count > 0)
+            {
+                BrightAuthorUtils.FixBrokenMediaLinks(mediaLinks, filePath, false);
+            }
+        }
+
         private void ReplaceMediaFilesCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
         }

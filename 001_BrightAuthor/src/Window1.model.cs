@@ -136,6 +136,7 @@ namespace BrightAuthor
             }
 
             SetPresentation(sign, filePath);
+            CheckForBrokenLinks(sign, filePath);
             _openedFromBackup = pathToRead != filePath;
             if (_openedFromBackup) _savedSign = null;
             BrightAuthorUtils.SetDirectory(BrightAuthorUtils.DirectoryCategories.Presentations, Path.GetDirectoryName(filePath));

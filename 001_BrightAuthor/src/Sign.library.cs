@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using System.IO;
+
+namespace BrightAuthor
+{
+    public partial class Sign
+    {
+        /// <summary>
+        /// Adds an IBrokenLinkFixer for each file the presentation names that is not where it
+        /// says: the media of every zone's playlist, and the sign's own files (custom autorun,
+        /// device web page, RF channel file, additional files, plug-ins, feed parsers, local
+        /// HTML sites and linked presentations).
+        /// </summary>
+        public void FindBrokenMediaLinks(List<object> brokenLinks)
+        {
+            foreach (Zone zone in ZoneList)
+            {
+                ZonePlaylist playlist = zone.Playlist;
+                if (playlist == null)
+                {
+                    continue;
+                }
+
+                if (playlist.IsInteractive)
+                {
+                    foreach (MediaState mediaState in playlist.AllTopLevelMediaStates)
+                    {
+                        mediaState.MediaPlaylistItem.FindBrokenMediaLinks(brokenLinks);
+                    }
+                }
+                else
+                {
+                    foreach (PlaylistItem playlistItem in playlist.Items)
+                    {
+                        playlistItem.FindBrokenMediaLinks(brokenLinks);
+                    }
+                }
+            }
+
+            if (IsBroken(CustomAutorun)) brokenLinks.Add(new SignCustomAutorunBrokenLink { FilePath = CustomAutorun });
+            if (IsBroken(CustomDeviceWebPage)) brokenLinks.Add(new SignCustomDeviceWebPageBrokenLink { FilePath = CustomDeviceWebPage });
+            if (IsBroken(RFChannelDataFilePath)) brokenLinks.Add(new SignRFChannelDataFileBrokenLink { FilePath = RFChannelDataFilePath });
+            foreach (string filePath in AdditionalFilesToPublish)
+            {
+                if (IsBroken(filePath)) brokenLinks.Add(new SignAdditionalFileToPublishBrokenLink { FilePath = filePath });
+            }
+            foreach (ScriptPlugin scriptPlugin in ScriptPluginSet.ScriptPlugins)
+            {
+                if (IsBroken(scriptPlugin.Path)) brokenLinks.Add(new SignScriptPluginBrokenLink { FilePath = scriptPlugin.Path });
+            }
+            foreach (VideoModePlugin videoModePlugin in VideoModePluginSet.VideoModePlugins)
+            {
+                if (IsBroken(videoModePlugin.Path)) brokenLinks.Add(new SignVideoModePluginBrokenLink { FilePath = videoModePlugin.Path });
+            }
+            foreach (DraveTec.ParserPlugin parserPlugin in ParserPluginSet.ParserPlugins.Values)
+            {
+                if (IsBroken(parserPlugin.Path)) brokenLinks.Add(new SignParserPluginBrokenLink { FilePath = parserPlugin.Path });
+            }
+            foreach (LiveDataFeed liveDataFeed in LiveDataFeedSet.LiveDataFeeds.Values)
+            {
+                if (!string.IsNullOrEmpty(liveDataFeed.ParserFunctionName) && IsBroken(liveDataFeed.PluginFilePath))
+                {
+                    brokenLinks.Add(new SignLiveDataFeedBrokenLink { FilePath = liveDataFeed.PluginFilePath });
+                }
+                if (!string.IsNullOrEmpty(liveDataFeed.UVParserFunctionName) && IsBroken(liveDataFeed.UVPluginFilePath))
+                {
+                    brokenLinks.Add(new SignLiveDataFeedBrokenLink { FilePath = liveDataFeed.UVPluginFilePath });
+                }
+            }
+            foreach (HTMLSite htmlSite in HTMLSiteSet.HTMLSites.Values)
+            {
+                LocalHTMLSite localHTMLSite = htmlSite as LocalHTMLSite;
+                if (localHTMLSite != null && IsBroken(localHTMLSite.FilePath)) brokenLinks.Add(new HTMLSiteBrokenLink { FilePath = localHTMLSite.FilePath });
+            }
+            foreach (PresentationIdentifier presentationIdentifier in PresentationIdentifierSet.PresentationIdentifiers.Values)
+            {
+                if (IsBroken(presentationIdentifier.Path)) brokenLinks.Add(new SwitchToPresentationTargetBrokenLink { FilePath = presentationIdentifier.Path });
+            }
+        }
+
+        private static bool IsBroken(string filePath)
+        {
+            return !string.IsNullOrEmpty(filePath) && !File.Exists(filePath);
+        }
+    }
+}
