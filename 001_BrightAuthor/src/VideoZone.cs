@@ -102,6 +102,11 @@ namespace BrightAuthor
         public bool Mosaic { get; set; }
         public MosaicDecoder.MaxContentResolution MaxResolution { get; set; }
 
+        /// <summary>
+        /// The decoder a mosaic gives the zone when it is published; empty until then.
+        /// </summary>
+        public string MosaicDecoderName { get; set; }
+
         public override object Clone()
         {
             return CopyVideoZone(new VideoZone());
