@@ -165,4 +165,34 @@ namespace BrightAuthor.Tests
 			}
 		}
 	}
+
+	public class NetworkTagTests
+	{
+		[Fact]
+		public void ParsedRuleIsMatchedToItsOperatorAndItsValuesAreTypedFromTheTagSpec()
+		{
+			var rules = new List<TagRule>
+			{
+				new TagRule { Operator = "IS", ALROVIKOperator = "is" },
+				new TagRule { Operator = "CONTAINSANY", ALROVIKOperator = "containsany" },
+			};
+			var parsed = new ClientRule { Tag = "Region", Operator = "ContainsAny", Values = new List<string> { "North" } };
+
+			Assert.Same(rules[1], TagUtils.GetTagRuleFromClientRule(rules, parsed));
+			Assert.Equal("Price", TagUtils.GetTagNameFromTagSpec("number:<Price>"));
+			Assert.Equal(DataType.Number, TagUtils.GetDataTagTypeFromTagSpec("number:<Price>"));
+			Assert.Equal(DataType.String, TagUtils.GetDataTagTypeFromTagSpec("colour:<Shade>"));
+		}
+
+		[Fact]
+		public void MalformedTagValueIsRefusedByTheTypeOfTheKnownTag()
+		{
+			var known = new List<BATag> { new BATag { Name = "Price", TagType = DataType.Number } };
+
+			Assert.False(TagUtils.IsTagValueValid(known, new BATag { Name = "Price", Value = "cheap", TagType = DataType.None }));
+			Assert.True(TagUtils.IsTagValueValid(known, new BATag { Name = "Price", Value = "12", TagType = DataType.None }));
+			Assert.False(TagUtils.IsTagValueValid(known, new BATag { Name = "Open", Value = "yes", TagType = DataType.Boolean }));
+			Assert.Throws<ArgumentOutOfRangeException>(() => TagUtils.GetTagNameFromTagSpec("Price"));
+		}
+	}
 }
