@@ -93,19 +93,10 @@ namespace BrightAuthor
             }
 
             PresentationScheduler scheduler = PresentationScheduler;
-            List<ScheduledPresentation> scheduledPresentations = scheduler.AllScheduledPresentations;
-            if (scheduledPresentations.Count == 0)
+            List<ScheduledPresentation> scheduledPresentations = ScheduledPresentationsToPublish();
+            if (scheduledPresentations == null)
             {
-                if (string.IsNullOrEmpty(_signFileName))
-                {
-                    MessageBox.Show(BrightAuthorUtils.GetLocalizedString("NoPresentationsToSchedule"), "BrightAuthor", MessageBoxButton.OK, MessageBoxImage.Exclamation);
-                    return;
-                }
-                DisplayPresentationSchedule();
-                scheduledPresentations = new List<ScheduledPresentation>
-                {
-                    new ScheduledPresentation(scheduler.PresentationsToSchedule.First(p => p.FilePath == _signFileName), System.DateTime.Today, 0, 24 * 60) { AllDayEveryDay = true }
-                };
+                return;
             }
 
             LocalPublisher.GetInstance().PublishToLocalStorage(scheduler, scheduledPresentations, publishFolder, true, false, false, false, false,
@@ -115,13 +106,96 @@ namespace BrightAuthor
                 BobcatPublishFirmware, LynxPublishFirmware, true);
         }
 
+        /// <summary>
+        /// The schedule's presentations; with no schedule the open presentation all day every day;
+        /// null (after telling the user) when there is nothing to publish.
+        /// </summary>
+        private List<ScheduledPresentation> ScheduledPresentationsToPublish()
+        {
+            PresentationScheduler scheduler = PresentationScheduler;
+            List<ScheduledPresentation> scheduledPresentations = scheduler.AllScheduledPresentations;
+            if (scheduledPresentations.Count == 0)
+            {
+                if (string.IsNullOrEmpty(_signFileName))
+                {
+                    MessageBox.Show(BrightAuthorUtils.GetLocalizedString("NoPresentationsToSchedule"), "BrightAuthor", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    return null;
+                }
+                DisplayPresentationSchedule();
+                scheduledPresentations = new List<ScheduledPresentation>
+                {
+                    new ScheduledPresentation(scheduler.PresentationsToSchedule.First(p => p.FilePath == _signFileName), System.DateTime.Today, 0, 24 * 60) { AllDayEveryDay = true }
+                };
+            }
+            return scheduledPresentations;
+        }
+
+        /// <summary>
+        /// Publishes the schedule as a simple file networking setup to the chosen folder.
+        /// </summary>
+        public void btnPublishToSimpleFileNetworking_Click(object sender, RoutedEventArgs e)
+        {
+            string publishFolder = txtBoxSimpleNetworkingTarget.Text.Trim();
+            if (publishFolder.Length == 0 || !Directory.Exists(publishFolder))
+            {
+                SFNPublisher.GetInstance().btnBrowseForSimpleNetworkingTarget_Click(sender, e);
+                publishFolder = txtBoxSimpleNetworkingTarget.Text.Trim();
+                if (publishFolder.Length == 0)
+                {
+                    return;
+                }
+            }
+
+            List<ScheduledPresentation> scheduledPresentations = ScheduledPresentationsToPublish();
+            if (scheduledPresentations == null)
+            {
+                return;
+            }
+
+            SFNPublisher.GetInstance().PublishToSimpleFileNetworking(PresentationScheduler, scheduledPresentations, publishFolder, PublishFirmwareType,
+                RaptorPublishFirmware, CobraPublishFirmware, PumaPublishFirmware, PaganiPublishFirmware, PanteraPublishFirmware,
+                ImpalaPublishFirmware, MalibuPublishFirmware, PantherPublishFirmware, CheetahPublishFirmware, TigerPublishFirmware,
+                BobcatPublishFirmware, LynxPublishFirmware, true);
+        }
+
+        public void btnBrowseForSimpleNetworkingTarget_Click(object sender, RoutedEventArgs e)
+        {
+            SFNPublisher.GetInstance().btnBrowseForSimpleNetworkingTarget_Click(sender, e);
+        }
+
+        private void tabItemPublish_Selected(object sender, RoutedEventArgs e)
+        {
+            // Selected also bubbles up from the tab's own list boxes.
+            if (e.OriginalSource == sender)
+            {
+                DisplayPresentationSchedule();
+            }
+        }
+
         public void btnBrowseForLocalStorageTarget_Click(object sender, RoutedEventArgs e)
         {
             LocalPublisher.GetInstance().btnBrowseForLocalStorageTarget_Click(sender, e);
         }
 
+        /// <summary>
+        /// Exports the open presentation, with everything it plays, to a folder the user picks.
+        /// </summary>
         private void ExportPresentationCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            if (string.IsNullOrEmpty(_signFileName))
+            {
+                return;
+            }
+            using (System.Windows.Forms.FolderBrowserDialog dlg = new System.Windows.Forms.FolderBrowserDialog())
+            {
+                dlg.SelectedPath = BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.PresentationsExport);
+                if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                {
+                    return;
+                }
+                BrightAuthorUtils.SetDirectory(BrightAuthorUtils.DirectoryCategories.PresentationsExport, dlg.SelectedPath);
+                ExportPresentationPublisher.GetInstance().ExportPresentation(dlg.SelectedPath, Path.GetFileNameWithoutExtension(_signFileName));
+            }
         }
 
         private void ExportVideoWallCommand_Executed(object sender, ExecutedRoutedEventArgs e)
