@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
+using BrightAuthor.Preview;
 
 namespace BrightAuthor
 {
