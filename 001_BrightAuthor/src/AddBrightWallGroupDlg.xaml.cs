@@ -40,7 +40,7 @@ namespace BrightAuthor
             // keeps it above this dialog.
             pleaseWaitDlg.Show();
             
-            brightWallConfigurationsChoice_t configurations = BSNAPIInterface.GetBrightWallConfigurations();
+            PagedBrightWallConfigurationList configurations = BSNAPIInterface.GetBrightWallConfigurations();
             foreach (BrightWallConfiguration configuration in configurations.Items)
             {
                 _brightWallConfigurations.Add(configuration);
