@@ -116,5 +116,36 @@ namespace BrightAuthor.Tests
             Assert.True(MosaicDecoderMgr.VideoZoneConfigurationSupported(model, HDZones(4)));
             Assert.False(MosaicDecoderMgr.VideoZoneConfigurationSupported(model, HDZones(5)));
         }
+    
+
+        [Fact]
+        public void WallIsWrittenToBvwAndBwcAndReadBackEqual()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            try
+            {
+                VideoWallConfiguration configuration = new VideoWallConfiguration(0, "Lobby", "XT1144", "HDMI", "1920x1080x60p", MonitorOrientation.Landscape,
+                    "noOverscan", "0", 2, 3, true, 5, 5, 0, 0, 0, 0);
+                VideoWallPresentation wall = new VideoWallPresentation("Lobby wall", string.Empty, configuration, VideoWallType.Stretched, false, "fill",
+                    AudioZone.AudioOutputType.PCM, AudioZone.AudioOutputType.None, AudioZone.AudioOutputType.None, AudioZone.AudioOutputType.PassThrough,
+                    AudioZone.AudioOutputType.None, AudioZone.AudioOutputType.None, AudioZone.AudioMixMode.Stereo, true);
+                string bvw = Path.Combine(folder, "Lobby wall.bvw");
+
+                Assert.True(wall.WriteToXml(bvw));
+                VideoWallPresentation read = VideoWallPresentation.ReadVideoWallPresentationFile(bvw);
+
+                Assert.True(File.Exists(Path.Combine(folder, "Lobby.bwc")));
+                Assert.Equal(6, read.Screens.Count);
+                Assert.Equal(new[] { "Lobby", "XT1144", "1920x1080x60p" }, new[] { read.VideoWallConfiguration.Name, read.VideoWallConfiguration.Model, read.VideoWallConfiguration.VideoMode });
+                Assert.Equal(new[] { 2, 3, 1920, 1080 }, new[] { read.VideoWallConfiguration.NumRows, read.VideoWallConfiguration.NumColumns, read.VideoWallConfiguration.VideoWidth, read.VideoWallConfiguration.VideoHeight });
+                read.VideoWallConfiguration = configuration;
+                Assert.True(wall.IsEqual(read));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }
