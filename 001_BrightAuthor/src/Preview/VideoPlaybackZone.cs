@@ -35,7 +35,7 @@ namespace BrightAuthor.Preview
 			_mediaElement.MaxHeight = zone.Height / _scaleFactor;
 			// With Manual, nothing plays on load; playback starts only when Play is called on the
 			// element.
-			_mediaElement.LoadedBehavior = MediaState.Manual;
+			_mediaElement.LoadedBehavior = System.Windows.Controls.MediaState.Manual;
 			_mediaElement.MediaOpened += _mediaElement_MediaOpened;
 			_mediaElement.Loaded += _mediaElement_Loaded;
 			_mediaElement.MediaEnded += _mediaElement_MediaEnded;

@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Net;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Xml;
+
+namespace BrightAuthor.Preview
+{
+    /// <summary>
+    /// The sign as the preview plays it: one playback zone per zone, the live data feeds read
+    /// once before the start, and the user variables at their default values.
+    /// </summary>
+    public class PlaybackSign
+    {
+        private Sign _sign;
+        private Canvas _canvas;
+        private double _scaleFactor;
+        private List<PlaybackZone> _playbackZones = new List<PlaybackZone>();
+        private Dictionary<string, List<LiveDataFeedItem>> _liveDataFeedItems = new Dictionary<string, List<LiveDataFeedItem>>();
+
+        public PlaybackSign(Sign sign, Canvas canvas, double scaleFactor)
+        {
+            _sign = sign;
+            _canvas = canvas;
+            _scaleFactor = scaleFactor;
+        }
+
+        public Sign CurrentSign
+        {
+            get { return _sign; }
+        }
+
+        public bool PrepareNeeded
+        {
+            get { return _sign.LiveDataFeedSet != null && _sign.LiveDataFeedSet.LiveDataFeeds.Count > 0; }
+        }
+
+        /// <summary>
+        /// Reads every live data feed; a feed that fails to load stays empty.
+        /// </summary>
+        public void Prepare(BackgroundWorker bw, DoWorkEventArgs we)
+        {
+            foreach (LiveDataFeed feed in _sign.LiveDataFeedSet.LiveDataFeeds.Values)
+            {
+                if (bw.CancellationPending)
+                {
+                    we.Cancel = true;
+                    return;
+                }
+                try
+                {
+                    WebClient webClient = new WebClient();
+                    webClient.Proxy = NetworkMgr.GetBAWebProxy();
+                    _liveDataFeedItems[feed.Name] = ParseFeed(webClient.DownloadString(feed.Url.GetCurrentValue()));
+                }
+                catch (Exception)
+                {
+                    _liveDataFeedItems[feed.Name] = new List<LiveDataFeedItem>();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The items of an RSS document, with the url, medium and duration of an MRSS
+        /// media:content element when there is one.
+        /// </summary>
+        public static List<LiveDataFeedItem> ParseFeed(string xml)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(xml);
+            List<LiveDataFeedItem> items = new List<LiveDataFeedItem>();
+            foreach (XmlElement itemElement in doc.GetElementsByTagName("item"))
+            {
+                LiveDataFeedItem item = new LiveDataFeedItem();
+                foreach (XmlNode child in itemElement.ChildNodes)
+                {
+                    XmlElement element = child as XmlElement;
+                    if (element == null)
+                        continue;
+                    switch (element.LocalName)
+                    {
+                        case "title": item.Title = element.InnerText; break;
+                        case "description": item.Description = element.InnerText; break;
+                        case "content":
+                            item.ContentUrl = element.GetAttribute("url");
+                            item.ContentMedium = element.GetAttribute("medium");
+                            double duration;
+                            if (Double.TryParse(element.GetAttribute("duration"), out duration))
+                                item.ContentDuration = duration;
+                            break;
+                    }
+                }
+                items.Add(item);
+            }
+            return items;
+        }
+
+        public List<LiveDataFeedItem> GetLiveDataFeedItemList(string liveDataFeedName)
+        {
+            List<LiveDataFeedItem> items;
+            return _liveDataFeedItems.TryGetValue(liveDataFeedName, out items) ? items : null;
+        }
+
+        public string GetUserVariableCurrentValue(string userVariableName)
+        {
+            UserVariable userVariable;
+            if (_sign.UserVariableSet != null && _sign.UserVariableSet.UserVariables.TryGetValue(userVariableName, out userVariable))
+                return userVariable.DefaultValue;
+            return String.Empty;
+        }
+
+        public void Start()
+        {
+            foreach (Zone zone in _sign.ZoneList)
+            {
+                PlaybackZone playbackZone;
+                if (zone is ClockZone)
+                    playbackZone = new ClockPlaybackZone(zone, _canvas, this, _scaleFactor);
+                else if (zone is VideoZone)
+                    playbackZone = new VideoPlaybackZone(zone, _canvas, this, _scaleFactor);
+                else
+                    playbackZone = new PlaybackZone(zone, _canvas, this, _scaleFactor);
+                _playbackZones.Add(playbackZone);
+            }
+            foreach (PlaybackZone playbackZone in _playbackZones)
+                playbackZone.Start();
+        }
+
+        public void Stop()
+        {
+            foreach (PlaybackZone playbackZone in _playbackZones)
+                playbackZone.Stop();
+            _playbackZones.Clear();
+            _canvas.Children.Clear();
+        }
+
+        /// <summary>
+        /// A click on the preview is a touch at that point in sign pixels.
+        /// </summary>
+        public void HandleMouseEvent(object sender, MouseButtonEventArgs e)
+        {
+            System.Windows.Point point = e.GetPosition(_canvas);
+            foreach (PlaybackZone playbackZone in _playbackZones.ToArray())
+            {
+                if (playbackZone.ActivePlaybackMediaState != null)
+                    playbackZone.ActivePlaybackMediaState.HandleTouch(point.X * _scaleFactor, point.Y * _scaleFactor);
+            }
+        }
+    }
+}

@@ -1,0 +1,94 @@
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+
+namespace BrightAuthor.Preview
+{
+    /// <summary>
+    /// A zone of the sign while the preview plays it: its own canvas inside the preview canvas,
+    /// scaled down by the scale factor, and the media state it is in.
+    /// </summary>
+    public class PlaybackZone
+    {
+        protected Zone _zone;
+        protected PlaybackSign _playbackSign;
+        protected double _scaleFactor;
+        protected Canvas _zoneCanvas;
+        protected Image _image;
+        protected PlaybackMediaState _activePlaybackMediaState;
+
+        public PlaybackZone(Zone zone, Canvas parentCanvas, PlaybackSign sign, double scaleFactor)
+        {
+            _zone = zone;
+            _playbackSign = sign;
+            _scaleFactor = scaleFactor;
+
+            _zoneCanvas = new Canvas();
+            _zoneCanvas.Width = zone.Width / scaleFactor;
+            _zoneCanvas.Height = zone.Height / scaleFactor;
+            _zoneCanvas.MaxWidth = _zoneCanvas.Width;
+            _zoneCanvas.MaxHeight = _zoneCanvas.Height;
+            _zoneCanvas.ClipToBounds = true;
+            Canvas.SetLeft(_zoneCanvas, zone.X / scaleFactor);
+            Canvas.SetTop(_zoneCanvas, zone.Y / scaleFactor);
+            parentCanvas.Children.Add(_zoneCanvas);
+
+            _image = new Image();
+            _image.Width = _zoneCanvas.Width;
+            _image.Height = _zoneCanvas.Height;
+            _image.Stretch = Stretch.Uniform;
+        }
+
+        public Zone Zone { get { return _zone; } }
+        public Canvas ZoneCanvas { get { return _zoneCanvas; } }
+        public Image Image { get { return _image; } }
+        public double ScaleFactor { get { return _scaleFactor; } }
+        public PlaybackSign PlaybackSign { get { return _playbackSign; } }
+        public PlaybackMediaState ActivePlaybackMediaState { get { return _activePlaybackMediaState; } }
+
+        /// <summary>
+        /// The image as the zone shows it; the zone's Image element fits it to the zone size.
+        /// </summary>
+        public ImageSource PrepareImageForSizeAndMode(BitmapImage image)
+        {
+            return image;
+        }
+
+        /// <summary>
+        /// Starts at the playlist's initial state, or its first state when none is marked.
+        /// </summary>
+        public void Start()
+        {
+            ZonePlaylist playlist = _zone.Playlist;
+            if (playlist == null || playlist.AllTopLevelMediaStates == null)
+                return;
+            MediaState initialState = playlist.InitialMediaState;
+            if (initialState == null && playlist.AllTopLevelMediaStates.Count > 0)
+                initialState = playlist.AllTopLevelMediaStates[0];
+            if (initialState != null)
+                GoToState(initialState, null);
+        }
+
+        public void Stop()
+        {
+            if (_activePlaybackMediaState != null)
+            {
+                _activePlaybackMediaState.Exit();
+                _activePlaybackMediaState = null;
+            }
+        }
+
+        public void GoToState(MediaState mediaState, string eventData)
+        {
+            Stop();
+            _activePlaybackMediaState = new PlaybackMediaState(mediaState, this);
+            _activePlaybackMediaState.Enter(eventData);
+        }
+
+        public void HandleEvent(string eventType, string eventData)
+        {
+            if (_activePlaybackMediaState != null)
+                _activePlaybackMediaState.HandleEvent(eventType, eventData);
+        }
+    }
+}
