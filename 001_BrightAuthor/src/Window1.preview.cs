@@ -10,6 +10,10 @@ namespace BrightAuthor
     {
         private void PreviewPresentationCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            if (Sign.CurrentSign == null) return;
+            BAPreview preview = new BAPreview(Sign.CurrentSign, this);
+            preview.Owner = this;
+            preview.ShowDialog();
         }
     }
 }
