@@ -12,23 +12,6 @@ namespace BrightAuthor
 	/// One suggestion of an AutoCompleteTextBox: the text it puts in the box and the words that
 	/// find it.
 	/// </summary>
-	public class AutoCompleteEntry
-	{
-		public AutoCompleteEntry(string displayName, string[] keywords)
-		{
-			DisplayName = displayName;
-			KeywordStrings = keywords ?? new string[0];
-		}
-
-		public string DisplayName { get; private set; }
-		public string[] KeywordStrings { get; private set; }
-
-		public override string ToString()
-		{
-			return DisplayName;
-		}
-	}
-
 	/// <summary>
 	/// A text box that, while the user types, lists below it the entries with a keyword that
 	/// starts with the text; choosing one (click, or Down then Enter) puts it in the box.

@@ -11,14 +11,6 @@ namespace BrightAuthor
 	public partial class MediaPlaylistItem
 	{
 		/// <summary>
-		/// Writes the item of a state; kinds that hold nothing for the state write as in a list.
-		/// </summary>
-		public virtual void WriteToXml(XmlTextWriter writer, bool publish, Sign sign, MediaState mediaState)
-		{
-			WriteToXml(writer, publish);
-		}
-
-		/// <summary>
 		/// The event that moves on from the item when it is a state: a timeout by default.
 		/// </summary>
 		public virtual SimpleUserEvent CreateDefaultTransitionEvent()

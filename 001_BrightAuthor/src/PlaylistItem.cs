@@ -200,6 +200,14 @@ namespace BrightAuthor
         {
         }
 
+        /// <summary>
+        /// Writes the item of a state; kinds that hold nothing for the state write as in a list.
+        /// </summary>
+        public virtual void WriteToXml(XmlTextWriter writer, bool publish, Sign sign, MediaState mediaState)
+        {
+            WriteToXml(writer, publish);
+        }
+
         public virtual void WriteToXml(XmlTextWriter writer, bool publish)
         {
         }
