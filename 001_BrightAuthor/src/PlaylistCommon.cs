@@ -809,8 +809,8 @@ namespace BrightAuthor
 								HTMLSiteDlg htmlSiteDlg = new HTMLSiteDlg();
 								htmlSiteDlg.Owner = parent;
 								
-								bool? result = htmlSiteDlg.ShowDialog();
-								if (result == true)
+								bool? htmlSiteResult = htmlSiteDlg.ShowDialog();
+								if (htmlSiteResult == true)
 								{
 									HTMLSite htmlSite = htmlSiteDlg.HTMLSite;
 									Sign.CurrentSign.HTMLSiteSet.AddHTMLSite(htmlSite);

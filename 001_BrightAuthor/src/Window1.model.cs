@@ -20,6 +20,27 @@ namespace BrightAuthor
         private string _presentationFilePath;
         private Sign _savedSign;
         private bool _openedFromBackup;
+        private ContentEditor _contentEditor;
+
+        /// <summary>
+        /// The one editor of the presentation's zones and playlists, made when first reached.
+        /// </summary>
+        public ContentEditor ContentEditor
+        {
+            get
+            {
+                if (_contentEditor == null)
+                {
+                    _contentEditor = new ContentEditor();
+                }
+                return _contentEditor;
+            }
+        }
+
+        public ContentEditor GetContentEditor()
+        {
+            return ContentEditor;
+        }
 
         /// <summary>
         /// The presentation being edited; also Sign.CurrentSign.
