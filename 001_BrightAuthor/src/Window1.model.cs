@@ -21,6 +21,7 @@ namespace BrightAuthor
         private Sign _savedSign;
         private bool _openedFromBackup;
         private ContentEditor _contentEditor;
+        private ZoneEditor _zoneEditor;
 
         /// <summary>
         /// The one editor of the presentation's zones and playlists, made when first reached.
@@ -31,7 +32,7 @@ namespace BrightAuthor
             {
                 if (_contentEditor == null)
                 {
-                    _contentEditor = new ContentEditor();
+                    JoinContentEditor();
                 }
                 return _contentEditor;
             }
@@ -53,6 +54,128 @@ namespace BrightAuthor
                 _sign = value;
                 Sign.CurrentSign = value;
                 UpdateTitle();
+                ShowPresentation();
+            }
+        }
+
+        /// <summary>
+        /// Shows the sign in the layout (zone editor) and in the playlist area (content editor),
+        /// keeping the zone that was shown when the sign is replaced (undo).
+        /// </summary>
+        private void ShowPresentation()
+        {
+            if (_sign == null)
+            {
+                cbZoneSelection.ItemsSource = null;
+                cbSignLayoutZoneSelection.ItemsSource = null;
+                lbPlaylistItems.ItemsSource = null;
+                lvPlaylistItems.ItemsSource = null;
+                zonesCanvas.Children.Clear();
+                return;
+            }
+
+            string zoneId = _contentEditor != null && _contentEditor.CurrentZone != null ? _contentEditor.CurrentZone.ZoneID : null;
+            if (_zoneEditor == null)
+            {
+                JoinZoneEditor();
+            }
+            _zoneEditor.RevisitLayoutEditor();
+            _zoneEditor.zonesCanvas_Paint();
+            ContentEditor.BuildEventList();
+            ContentEditor.SelectFirstZone();
+            if (zoneId != null)
+            {
+                ContentEditor.SelectZone(zoneId);
+            }
+        }
+
+        /// <summary>
+        /// Makes the content editor and joins the media library and playlist controls to it: items
+        /// are dragged from the library lists onto the playlist, where they are reordered, edited
+        /// and deleted.
+        /// </summary>
+        private void JoinContentEditor()
+        {
+            _contentEditor = new ContentEditor();
+            NonInteractive nonInteractive = _contentEditor.NonInteractive;
+
+            cbZoneSelection.SelectionChanged += _contentEditor.cbZoneSelection_SelectionChanged;
+            ZoneTemplateCanvas.MouseLeftButtonDown += _contentEditor.ZoneTemplateCanvas_MouseLeftButtonDown;
+            rbNonInteractivePlaylist.Checked += _contentEditor.SwitchFromInteractiveToNonInteractivePlaylist;
+            rbInteractivePlaylist.Checked += _contentEditor.SwitchFromNonInteractiveToInteractivePlaylist;
+            dragMediaHintLabel.Drop += _contentEditor.dragMediaHintLabel_Drop;
+            dragMediaHintLabel.DragOver += _contentEditor.dragMediaHintLabel_DragOver;
+
+            foreach (ListBox lb in new ListBox[] { lbFileListThumbs, lbFileListDetails, lbRemoteFileListThumbs, lbRemoteFileListDetails,
+                lbBackgroundImageFileThumbs, lbBackgroundImageFiles, lbTextFileThumbs, lbTextFiles })
+            {
+                lb.PreviewMouseDown += _contentEditor.lbFileListThumbs_PreviewMouseDown;
+                lb.MouseMove += _contentEditor.ZoneItems_MouseMove;
+            }
+            foreach (ListBox lb in new ListBox[] { lbRSSFeedsThumbs, lbRSSFeeds, lbClocksThumbs, lbClocks, lbOtherThumbs, lbOther,
+                lbEventThumbs, lbEventItems, lbUserEventThumbs, lbUserEventItems })
+            {
+                lb.PreviewMouseDown += lb_PreviewMouseDown;
+                lb.MouseMove += ContentEditor.lbPlaylistItem_MouseMove;
+            }
+            foreach (ListBox lb in new ListBox[] { lbPlaylistItems, lvPlaylistItems })
+            {
+                lb.DragOver += nonInteractive.ZoneItems_DragOver;
+                lb.DragLeave += nonInteractive.ZoneItems_DragLeave;
+                lb.Drop += nonInteractive.ZoneItems_Drop;
+                lb.PreviewMouseDown += nonInteractive.ZoneItems_PreviewMouseDown;
+                lb.PreviewKeyDown += nonInteractive.ZoneItems_PreviewKeyDown;
+                lb.MouseDoubleClick += nonInteractive.ZoneItems_DoubleClick;
+                lb.MouseMove += _contentEditor.ZoneItems_MouseMove;
+            }
+
+            _contentEditor.InitializeRSSList(lbRSSFeeds, lbRSSFeedsThumbs);
+            _contentEditor.InitializeClockList(lbClocks, lbClocksThumbs);
+            _contentEditor.InitializeOtherList(lbOther, lbOtherThumbs);
+        }
+
+        /// <summary>
+        /// Makes the zone editor and joins the layout controls to it: zones are selected, moved,
+        /// resized, renamed and deleted on the canvas and in the boxes above it.
+        /// </summary>
+        private void JoinZoneEditor()
+        {
+            _zoneEditor = new ZoneEditor();
+            _zoneEditor.InitializeLayoutEditor();
+
+            zonesCanvas.SizeChanged += _zoneEditor.zonesCanvas_SizeChanged;
+            zonesCanvas.MouseDown += _zoneEditor.zonesCanvas_MouseDown;
+            zonesCanvas.MouseUp += _zoneEditor.zonesCanvas_MouseUp;
+            zonesCanvas.MouseMove += _zoneEditor.zonesCanvas_MouseMove;
+            zonesCanvas.KeyDown += _zoneEditor.zonesCanvas_KeyDown;
+            cbSignLayoutZoneSelection.SelectionChanged += _zoneEditor.cbSignLayoutZoneSelection_SelectionChanged;
+            SignLayoutThumbLayoutView.MouseLeftButtonDown += _zoneEditor.SignLayoutThumbLayoutView_MouseLeftButtonDown;
+            txtBoxZoneName.PreviewKeyUp += _zoneEditor.txtBoxZoneName_PreviewKeyUp;
+            txtBoxZoneName.LostKeyboardFocus += _zoneEditor.txtBoxZoneName_LostKeyboardFocus;
+            txtBoxZoneXStart.PreviewKeyUp += _zoneEditor.txtBoxZoneXStart_PreviewKeyUp;
+            txtBoxZoneXStart.LostKeyboardFocus += _zoneEditor.txtBoxZoneXStart_LostKeyboardFocus;
+            txtBoxZoneYStart.PreviewKeyUp += _zoneEditor.txtBoxZoneYStart_PreviewKeyUp;
+            txtBoxZoneYStart.LostKeyboardFocus += _zoneEditor.txtBoxZoneYStart_LostKeyboardFocus;
+            txtBoxZoneWidth.PreviewKeyUp += _zoneEditor.txtBoxZoneWidth_PreviewKeyUp;
+            txtBoxZoneWidth.LostKeyboardFocus += _zoneEditor.txtBoxZoneWidth_LostKeyboardFocus;
+            txtBoxZoneHeight.PreviewKeyUp += _zoneEditor.txtBoxZoneHeight_PreviewKeyUp;
+            txtBoxZoneHeight.LostKeyboardFocus += _zoneEditor.txtBoxZoneHeight_LostKeyboardFocus;
+            rbFront.Checked += _zoneEditor.rbFront_Checked;
+            rbBack.Checked += _zoneEditor.rbBack_Checked;
+            rbGraphicsFront.Checked += (s, e) => _zoneEditor.GraphicsZOrderChecked(Sign.GraphicsZOrderPosition.Front);
+            rbGraphicsMiddle.Checked += (s, e) => _zoneEditor.GraphicsZOrderChecked(Sign.GraphicsZOrderPosition.Middle);
+            rbGraphicsBack.Checked += (s, e) => _zoneEditor.GraphicsZOrderChecked(Sign.GraphicsZOrderPosition.Back);
+            rbNoOverscan.Checked += (s, e) => SetMonitorOverscan("noOverscan");
+            rbOverscanActionSafe.Checked += (s, e) => SetMonitorOverscan("overscanActionSafe");
+            rbOverscanTitleSafe.Checked += (s, e) => SetMonitorOverscan("overscanTitleSafe");
+        }
+
+        private void SetMonitorOverscan(string monitorOverscan)
+        {
+            if (_sign != null && _sign.MonitorOverscan != monitorOverscan)
+            {
+                UndoMgr.SnapshotForUndo();
+                _zoneEditor.MonitorOverscanChanged(monitorOverscan);
             }
         }
 
@@ -371,10 +494,42 @@ namespace BrightAuthor
 
         private void EditPlaylistItemCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            if (_sign != null && ContentEditor.CurrentZone != null)
+            {
+                ContentEditor.EditPlaylistItemCommand_Executed(sender, e);
+            }
         }
 
+        /// <summary>
+        /// The presentation's player, screen and zone settings through SignAttributesDlg; OK puts
+        /// them on the sign (the name stays the file's).
+        /// </summary>
         private void PresentationPropertiesCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            if (_sign == null) return;
+
+            SignAttributesDlg dlg = new SignAttributesDlg(_presentationFilePath == null ? BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.Presentations) : Path.GetDirectoryName(_presentationFilePath));
+            dlg.Owner = this;
+            dlg.ForceResolution = _sign.ForceResolution;
+            dlg.DolbyVision = _sign.DolbyVision;
+            dlg.FullResGraphicsEnabled = _sign.FullResGraphicsEnabled;
+            dlg.TenBitColorEnabled = _sign.TenBitColorEnabled;
+            dlg.IsMosaic = _sign.IsMosaic;
+            dlg.MonitorOverscan = _sign.MonitorOverscan;
+            if (dlg.ShowDialog() != true) return;
+
+            UndoMgr.SnapshotForUndo();
+            _sign.Model = dlg.FenmeTecModel;
+            _sign.VideoMode = dlg.VideoMode;
+            _sign.ConnectorType = dlg.VideoConnector;
+            _sign.MonitorOrientation = dlg.MonitorOrientation;
+            _sign.ForceResolution = dlg.ForceResolution;
+            _sign.DolbyVision = dlg.DolbyVision;
+            _sign.FullResGraphicsEnabled = dlg.FullResGraphicsEnabled;
+            _sign.TenBitColorEnabled = dlg.TenBitColorEnabled;
+            _sign.IsMosaic = dlg.IsMosaic;
+            _zoneEditor.MonitorOverscanChanged(dlg.MonitorOverscan);
+            ShowPresentation();
         }
     }
 }

@@ -2057,7 +2057,7 @@ namespace BrightAuthor
 			}
 			
 			if (selectedZone.Name != name) {
-				GetSelectedZone();
+				UndoMgr.SnapshotForUndo();
 				selectedZone.Name = name;
 				zonesCanvas_Paint();
 			}
