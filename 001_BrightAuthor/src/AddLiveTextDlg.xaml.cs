@@ -8,6 +8,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using System.Xml;
+using BrightAuthor.Preview;
 
 using Forms = System.Windows.Forms;
 

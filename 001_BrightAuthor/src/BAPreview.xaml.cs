@@ -130,5 +130,11 @@ namespace BrightAuthor
       if (e.Key == Key.Escape)
         Close();
     }
+
+    private void previewGrid_TextInput(object sender, TextCompositionEventArgs e)
+    {
+      if (_playbackSign != null)
+        _playbackSign.HandleKeyboardInput(e.Text);
+    }
   }
 }

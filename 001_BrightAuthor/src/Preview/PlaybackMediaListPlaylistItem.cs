@@ -166,6 +166,8 @@ namespace BrightAuthor.Preview
                 return false;
             }
 
+            if (_mediaListPlaylistItem.SendZoneMessage)
+                _playbackZone.PlaybackSign.EventMgr.SendZoneMessage(item.FileName);
             bool fileExists = File.Exists(item.FilePath);
             Uri fileUri = new Uri(item.FilePath);
 

@@ -10,7 +10,8 @@ namespace BrightAuthor.Preview
 {
     /// <summary>
     /// The sign as the preview plays it: one playback zone per zone, the live data feeds read
-    /// once before the start, and the user variables at their default values.
+    /// once before the start, the user variables its zones share, and the zone messages they send
+    /// each other.
     /// </summary>
     public class PlaybackSign
     {
@@ -25,7 +26,13 @@ namespace BrightAuthor.Preview
             _sign = sign;
             _canvas = canvas;
             _scaleFactor = scaleFactor;
+            UserVariables = new PlaybackUserVariables(sign.UserVariableSet);
+            EventMgr = new PlaybackEventMgr();
         }
+
+        public PlaybackUserVariables UserVariables { get; private set; }
+
+        public PlaybackEventMgr EventMgr { get; private set; }
 
         public Sign CurrentSign
         {
@@ -105,10 +112,7 @@ namespace BrightAuthor.Preview
 
         public string GetUserVariableCurrentValue(string userVariableName)
         {
-            UserVariable userVariable;
-            if (_sign.UserVariableSet != null && _sign.UserVariableSet.UserVariables.TryGetValue(userVariableName, out userVariable))
-                return userVariable.DefaultValue;
-            return String.Empty;
+            return UserVariables[userVariableName];
         }
 
         public void Start()
@@ -143,10 +147,16 @@ namespace BrightAuthor.Preview
         {
             System.Windows.Point point = e.GetPosition(_canvas);
             foreach (PlaybackZone playbackZone in _playbackZones.ToArray())
-            {
-                if (playbackZone.ActivePlaybackMediaState != null)
-                    playbackZone.ActivePlaybackMediaState.HandleTouch(point.X * _scaleFactor, point.Y * _scaleFactor);
-            }
+                playbackZone.HandleTouch(point.X * _scaleFactor, point.Y * _scaleFactor);
+        }
+
+        /// <summary>
+        /// A key typed on the preview is a keyboard event in every zone.
+        /// </summary>
+        public void HandleKeyboardInput(string text)
+        {
+            foreach (PlaybackZone playbackZone in _playbackZones.ToArray())
+                playbackZone.HandleEvent("keyboard", text);
         }
     }
 }

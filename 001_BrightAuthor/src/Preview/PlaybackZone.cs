@@ -16,6 +16,7 @@ namespace BrightAuthor.Preview
         protected Canvas _zoneCanvas;
         protected Image _image;
         protected PlaybackMediaState _activePlaybackMediaState;
+        private PlaybackStateMachine _stateMachine;
 
         public PlaybackZone(Zone zone, Canvas parentCanvas, PlaybackSign sign, double scaleFactor)
         {
@@ -37,6 +38,9 @@ namespace BrightAuthor.Preview
             _image.Width = _zoneCanvas.Width;
             _image.Height = _zoneCanvas.Height;
             _image.Stretch = Stretch.Uniform;
+
+            _stateMachine = new PlaybackStateMachine(zone.Playlist, sign.UserVariables);
+            sign.EventMgr.ZoneMessageSent += (s, e) => HandleEvent("zoneMessage", e.Data);
         }
 
         public Zone Zone { get { return _zone; } }
@@ -54,19 +58,15 @@ namespace BrightAuthor.Preview
             return image;
         }
 
+        public PlaybackStateMachine StateMachine { get { return _stateMachine; } }
+
         /// <summary>
-        /// Starts at the playlist's initial state, or its first state when none is marked.
+        /// Enters the playlist's first state.
         /// </summary>
         public void Start()
         {
-            ZonePlaylist playlist = _zone.Playlist;
-            if (playlist == null || playlist.AllTopLevelMediaStates == null)
-                return;
-            MediaState initialState = playlist.InitialMediaState;
-            if (initialState == null && playlist.AllTopLevelMediaStates.Count > 0)
-                initialState = playlist.AllTopLevelMediaStates[0];
-            if (initialState != null)
-                GoToState(initialState, null);
+            if (_stateMachine.Start() != null)
+                EnterState(null);
         }
 
         public void Stop()
@@ -78,17 +78,29 @@ namespace BrightAuthor.Preview
             }
         }
 
-        public void GoToState(MediaState mediaState, string eventData)
+        private void EnterState(string eventData)
         {
             Stop();
-            _activePlaybackMediaState = new PlaybackMediaState(mediaState, this);
-            _activePlaybackMediaState.Enter(eventData);
+            _activePlaybackMediaState = new PlaybackMediaState(_stateMachine.CurrentState, this);
+            _activePlaybackMediaState.Enter(eventData, _stateMachine.TimeoutSeconds);
         }
 
+        /// <summary>
+        /// Gives the event to the playing item, then follows the state's transition on it.
+        /// </summary>
         public void HandleEvent(string eventType, string eventData)
         {
-            if (_activePlaybackMediaState != null)
-                _activePlaybackMediaState.HandleEvent(eventType, eventData);
+            if (_activePlaybackMediaState == null)
+                return;
+            _activePlaybackMediaState.HandleSimpleUserEvent(eventType, eventData);
+            if (_stateMachine.HandleEvent(eventType, eventData))
+                EnterState(eventData);
+        }
+
+        public void HandleTouch(double x, double y)
+        {
+            if (_activePlaybackMediaState != null && _stateMachine.HandleTouch(x, y))
+                EnterState(null);
         }
     }
 }

@@ -14,6 +14,8 @@ namespace BrightAuthor.Preview
     {
         private TextBlock _textBlock = new TextBlock();
         private Border _border = new Border();
+        private bool _quarterTurn;
+        private double _offset;
 
         public TextItemVisual()
         {
@@ -49,7 +51,6 @@ namespace BrightAuthor.Preview
                                          string foregroundColor, bool backgroundColorSpecified, string backgroundColor)
         {
             _textBlock.Text = text;
-            _textBlock.FontSize = Math.Max(1, fontSize / scaleFactor);
             if (!string.IsNullOrEmpty(font) && font != "System")
             {
                 _textBlock.FontFamily = new FontFamily(font);
@@ -63,16 +64,52 @@ namespace BrightAuthor.Preview
                 case "right": _textBlock.TextAlignment = TextAlignment.Right; break;
                 default: _textBlock.TextAlignment = TextAlignment.Left; break;
             }
-
             _border.Background = backgroundColorSpecified ? new SolidColorBrush(ToColor(backgroundColor)) : Brushes.Transparent;
-            _border.Width = width / scaleFactor;
-            _border.Height = height / scaleFactor;
-            double angle;
+            UpdateFontSize(fontSize, width, height, scaleFactor, rotation, numberOfLines);
+            UpdateDimensions(width, height, scaleFactor, rotation);
+            UpdateLocation(x, y, scaleFactor);
+        }
+
+        /// <summary>
+        /// A font size of 0 is automatic: the lines fill the box across the text's height (the box
+        /// width when the text is turned a quarter).
+        /// </summary>
+        public void UpdateFontSize(int fontSize, double width, double height, double scaleFactor, string rotation, int numberOfLines)
+        {
+            double lineSpace = (IsQuarterTurn(rotation) ? width : height) / Math.Max(1, numberOfLines);
+            _textBlock.FontSize = Math.Max(1, (fontSize > 0 ? fontSize : lineSpace * 0.75) / scaleFactor);
+        }
+
+        /// <summary>
+        /// Sizes the text to the box, turned about its centre; a quarter turn swaps the text's width
+        /// and height so the turned text fills the box.
+        /// </summary>
+        public void UpdateDimensions(double width, double height, double scaleFactor, string rotation)
+        {
+            bool quarterTurn = IsQuarterTurn(rotation);
+            _border.Width = (quarterTurn ? height : width) / scaleFactor;
+            _border.Height = (quarterTurn ? width : height) / scaleFactor;
+            _offset = (width - height) / 2 / scaleFactor;
+            _quarterTurn = quarterTurn;
             _border.RenderTransformOrigin = new Point(0.5, 0.5);
-            _border.RenderTransform = double.TryParse(rotation, NumberStyles.Float, CultureInfo.InvariantCulture, out angle)
-                ? new RotateTransform(angle) : Transform.Identity;
-            Canvas.SetLeft(_border, x / scaleFactor);
-            Canvas.SetTop(_border, y / scaleFactor);
+            _border.RenderTransform = new RotateTransform(Angle(rotation));
+        }
+
+        public void UpdateLocation(double x, double y, double scaleFactor)
+        {
+            Canvas.SetLeft(_border, x / scaleFactor + (_quarterTurn ? _offset : 0));
+            Canvas.SetTop(_border, y / scaleFactor - (_quarterTurn ? _offset : 0));
+        }
+
+        private static double Angle(string rotation)
+        {
+            double angle;
+            return double.TryParse(rotation, NumberStyles.Float, CultureInfo.InvariantCulture, out angle) ? angle : 0;
+        }
+
+        private static bool IsQuarterTurn(string rotation)
+        {
+            return Math.Abs(Angle(rotation)) % 180 == 90;
         }
 
         private static Color ToColor(string argb)

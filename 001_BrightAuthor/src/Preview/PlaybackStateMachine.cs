@@ -1,0 +1,244 @@
+using System;
+using System.Collections.Generic;
+
+namespace BrightAuthor.Preview
+{
+    /// <summary>
+    /// Which state of a zone's playlist the preview is in and where each event takes it. A
+    /// non-interactive playlist plays as the states ConvertToInteractive makes of a copy: its items
+    /// in order, each leaving on its default event (its duration), the last back to the first.
+    /// The user variables are the sign's, shared by its zones.
+    /// </summary>
+    public class PlaybackStateMachine
+    {
+        private ZonePlaylist _playlist;
+        private PlaybackUserVariables _userVariables;
+
+        public PlaybackStateMachine(ZonePlaylist playlist, PlaybackUserVariables userVariables)
+        {
+            _playlist = playlist;
+            if (playlist != null && !playlist.IsInteractive)
+            {
+                _playlist = playlist.Copy();
+                _playlist.ConvertToInteractive();
+            }
+            _userVariables = userVariables;
+        }
+
+        public MediaState CurrentState { get; private set; }
+
+        public MediaState PreviousState { get; private set; }
+
+        /// <summary>
+        /// Enters the playlist's initial state, or its first state when none is marked; null when
+        /// it has none.
+        /// </summary>
+        public MediaState Start()
+        {
+            PreviousState = null;
+            CurrentState = null;
+            if (_playlist != null)
+            {
+                CurrentState = _playlist.InitialMediaState;
+                if (CurrentState == null && _playlist.AllTopLevelMediaStates.Count > 0)
+                    CurrentState = _playlist.AllTopLevelMediaStates[0];
+            }
+            return CurrentState;
+        }
+
+        /// <summary>
+        /// Seconds of the current state's timeout, or 0 when it has none.
+        /// </summary>
+        public double TimeoutSeconds
+        {
+            get
+            {
+                Transition timeout = FindTransition("timeout", null);
+                double seconds;
+                return timeout != null && Double.TryParse(((SimpleUserEvent)timeout.BSEvent).Parameter, out seconds) ? seconds : 0;
+            }
+        }
+
+        public bool HasTransition(string eventType)
+        {
+            return FindTransition(eventType, null) != null;
+        }
+
+        /// <summary>
+        /// Follows the current state's first transition on a simple event of that name whose value
+        /// is empty or equals eventData (ignoring case). Returns true when a state is entered.
+        /// </summary>
+        public bool HandleEvent(string eventType, string eventData)
+        {
+            Transition transition = FindTransition(eventType, eventData);
+            return transition != null && Follow(transition, eventData);
+        }
+
+        /// <summary>
+        /// Follows the first touch transition whose region holds the point (sign pixels).
+        /// </summary>
+        public bool HandleTouch(double x, double y)
+        {
+            if (CurrentState == null)
+                return false;
+            foreach (Transition transition in CurrentState.TransitionsOut)
+            {
+                RectangularTouchUserEvent touch = transition.BSEvent as RectangularTouchUserEvent;
+                if (touch != null && x >= touch.X && x < touch.X + touch.Width && y >= touch.Y && y < touch.Y + touch.Height)
+                    return Follow(transition, null);
+            }
+            return false;
+        }
+
+        private Transition FindTransition(string eventType, string eventData)
+        {
+            if (CurrentState == null)
+                return null;
+            foreach (Transition transition in CurrentState.TransitionsOut)
+            {
+                SimpleUserEvent userEvent = transition.BSEvent as SimpleUserEvent;
+                if (userEvent == null || userEvent.UserEventName != eventType)
+                    continue;
+                if (eventData == null || String.IsNullOrEmpty(userEvent.Parameter) ||
+                    String.Compare(userEvent.Parameter, eventData, true) == 0)
+                    return transition;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Takes the first conditional target whose test on its user variable holds, else the
+        /// transition's own target, running the commands of the one taken. A transition with no
+        /// target stays in the state.
+        /// </summary>
+        private bool Follow(Transition transition, string eventData)
+        {
+            if (transition.AssignInputToVariable && eventData != null)
+                _userVariables[transition.VariableToAssign] = eventData;
+
+            MediaState target = transition.TargetMediaState;
+            bool toPrevious = transition.TargetMediaStateIsPreviousState;
+            List<FenmeTecCmd> commands = transition.FenmeTecCmds;
+            foreach (ConditionalTarget conditionalTarget in transition.ConditionalTargets)
+            {
+                if (ConditionHolds(conditionalTarget))
+                {
+                    target = conditionalTarget.TargetMediaState;
+                    toPrevious = conditionalTarget.TargetMediaStateIsPreviousState;
+                    commands = conditionalTarget.FenmeTecCmds;
+                    break;
+                }
+            }
+            RunCommands(commands);
+
+            if (toPrevious)
+                target = PreviousState;
+            if (target == null)
+                return false;
+            PreviousState = CurrentState;
+            CurrentState = target;
+            return true;
+        }
+
+        /// <summary>
+        /// EQ compares text ignoring case; LT, GT and B (between, both ends in) compare integers.
+        /// </summary>
+        private bool ConditionHolds(ConditionalTarget conditionalTarget)
+        {
+            string value = _userVariables[conditionalTarget.VariableName];
+            string operand = conditionalTarget.VariableValue == null ? String.Empty : conditionalTarget.VariableValue.GetCurrentValue();
+            if (conditionalTarget.Operator == "EQ")
+                return String.Compare(value, operand, true) == 0;
+
+            int number, first, second;
+            if (!Int32.TryParse(value, out number) || !Int32.TryParse(operand, out first))
+                return false;
+            switch (conditionalTarget.Operator)
+            {
+                case "LT": return number < first;
+                case "GT": return number > first;
+                case "B":
+                    return conditionalTarget.VariableValue2 != null && Int32.TryParse(conditionalTarget.VariableValue2.GetCurrentValue(), out second) &&
+                        number >= first && number <= second;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The variable commands change the sign's user variables; the preview runs no others.
+        /// </summary>
+        private void RunCommands(List<FenmeTecCmd> commands)
+        {
+            foreach (FenmeTecCmd fenmeTecCmd in commands)
+            {
+                foreach (BSCommand command in fenmeTecCmd.Commands)
+                {
+                    string name = ParameterValue(command, "variableName");
+                    int number;
+                    switch (command.Name)
+                    {
+                        case "setVariable":
+                            _userVariables[name] = ParameterValue(command, "variableValue");
+                            break;
+                        case "incrementVariable":
+                        case "decrementVariable":
+                            Int32.TryParse(_userVariables[name], out number);
+                            _userVariables[name] = (number + (command.Name == "incrementVariable" ? 1 : -1)).ToString();
+                            break;
+                        case "resetVariable":
+                            _userVariables.Reset(name);
+                            break;
+                        case "resetVariables":
+                            _userVariables.ResetAll();
+                            break;
+                    }
+                }
+            }
+        }
+
+        private static string ParameterValue(BSCommand command, string parameterName)
+        {
+            BSParameter parameter;
+            return command.Parameters.TryGetValue(parameterName, out parameter) ? parameter.ParameterValue.GetCurrentValue() : String.Empty;
+        }
+    }
+
+    /// <summary>
+    /// The sign's user variables while the preview plays: each starts at its default value.
+    /// </summary>
+    public class PlaybackUserVariables
+    {
+        private UserVariableSet _userVariableSet;
+        private Dictionary<string, string> _values = new Dictionary<string, string>();
+
+        public PlaybackUserVariables(UserVariableSet userVariableSet)
+        {
+            _userVariableSet = userVariableSet;
+        }
+
+        public string this[string name]
+        {
+            get
+            {
+                string value;
+                UserVariable userVariable;
+                if (_values.TryGetValue(name, out value))
+                    return value;
+                if (_userVariableSet != null && _userVariableSet.UserVariables.TryGetValue(name, out userVariable))
+                    return userVariable.DefaultValue;
+                return String.Empty;
+            }
+            set { _values[name] = value; }
+        }
+
+        public void Reset(string name)
+        {
+            _values.Remove(name);
+        }
+
+        public void ResetAll()
+        {
+            _values.Clear();
+        }
+    }
+}
