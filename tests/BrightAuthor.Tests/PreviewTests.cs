@@ -128,7 +128,7 @@ namespace BrightAuthor.Tests
         }
 
         [Fact]
-        public void ConditionalTargetsFollowTheUserVariablesTheCommandsChange()
+        public void ConditionalTargetsFollowTheUserVariablesThatCommandsChange()
         {
             UserVariableSet userVariableSet = new UserVariableSet();
             userVariableSet.UserVariables.Add("count", new UserVariable() { Name = "count", DefaultValue = "0" });
@@ -147,6 +147,7 @@ namespace BrightAuthor.Tests
             answer.ConditionalTargets.Add(Condition("count", "GT", "2", null, high));
             Join(low, Simple("timeout", "5"), question).FenmeTecCmds.Add(Command("resetVariable", "count", null));
             Join(high, Simple("keyboard", "s"), question).FenmeTecCmds.Add(Command("setVariable", "count", "2"));
+            high.FenmeTecEntryCmds.Add(Command("setVariable", "seen", "high"));
             Transition typed = Join(question, Simple("keyboard", ""), null);
             typed.AssignInputToVariable = true;
             typed.VariableToAssign = "last";
@@ -168,6 +169,7 @@ namespace BrightAuthor.Tests
                 machine.HandleEvent("keyboard", "+");
             machine.HandleEvent("keyboard", "=");
             Assert.Same(high, machine.CurrentState);
+            Assert.Equal("high", userVariables["seen"]);
             machine.HandleEvent("keyboard", "s");
             machine.HandleEvent("keyboard", "=");
             Assert.Same(low, machine.CurrentState);

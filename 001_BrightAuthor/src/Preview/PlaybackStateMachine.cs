@@ -43,6 +43,8 @@ namespace BrightAuthor.Preview
                 if (CurrentState == null && _playlist.AllTopLevelMediaStates.Count > 0)
                     CurrentState = _playlist.AllTopLevelMediaStates[0];
             }
+            if (CurrentState != null)
+                RunCommands(CurrentState.FenmeTecEntryCmds);
             return CurrentState;
         }
 
@@ -108,8 +110,8 @@ namespace BrightAuthor.Preview
 
         /// <summary>
         /// Takes the first conditional target whose test on its user variable holds, else the
-        /// transition's own target, running the commands of the one taken. A transition with no
-        /// target stays in the state.
+        /// transition's own target, running the commands of the one taken, then the state's exit
+        /// and the target's entry commands. A transition with no target stays in the state.
         /// </summary>
         private bool Follow(Transition transition, string eventData)
         {
@@ -135,8 +137,10 @@ namespace BrightAuthor.Preview
                 target = PreviousState;
             if (target == null)
                 return false;
+            RunCommands(CurrentState.FenmeTecExitCmds);
             PreviousState = CurrentState;
             CurrentState = target;
+            RunCommands(CurrentState.FenmeTecEntryCmds);
             return true;
         }
 
