@@ -16,6 +16,7 @@ using System.Windows.Threading;
 using System.Xml;
 
 using BrightAuthor.CalveTor;
+using FileInfo = System.IO.FileInfo;
 
 namespace BrightAuthor
 {

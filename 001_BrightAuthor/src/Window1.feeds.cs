@@ -6,17 +6,20 @@ using System.Xml;
 namespace BrightAuthor
 {
     /// <summary>
-    /// Window1's commands whose work is the feeds part's (live data feeds and user variables). A body that calls nothing waits
-    /// for that part's classes to build.
+    /// Window1's commands whose work is the feeds part's (live data feeds and user variables).
     /// </summary>
     public partial class Window1
     {
         private void NewLiveDataFeedCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            if (DataFeedEditor.DataFeed == null) DataFeedEditor.Initialize();
+            DataFeedEditor.NewDataFeed(BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.LiveDataFeed));
         }
 
         private void OpenLiveDataFeedCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            if (DataFeedEditor.DataFeed == null) DataFeedEditor.Initialize();
+            DataFeedEditor.OpenDataFeed(BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.LiveDataFeed));
         }
 
         /// <summary>

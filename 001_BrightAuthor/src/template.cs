@@ -443,7 +443,7 @@ namespace BrightAuthor
                 // With HWZ on in a video-or-images zone, the zone is switched to full view mode.
                 if (widgetDlg.HWZOn && zone.ZoneType == "VideoOrImages")
                 {
-                    (zone as VideoZone).ViewMode = VideoOnBSDeviceMode.FULL;
+                    (zone as VideoZone).ViewMode = (int)VideoZoneViewMode.Stretch;
                 }
             }
         }
