@@ -22,7 +22,7 @@ namespace BrightAuthor
         public override bool IsEqual(object obj)
         {
             TextPlaylistItem item = obj as TextPlaylistItem;
-            return item != null && item._filePath == _filePath && base.IsEqual(obj);
+            return item != null && item._fileName == _fileName && item._filePath == _filePath && base.IsEqual(obj);
         }
 
         public override int GetHashCode()

@@ -36,7 +36,7 @@ namespace BrightAuthor
         public override bool IsEqual(object obj)
         {
             TwitterPlaylistItem item = obj as TwitterPlaylistItem;
-            return item != null && item.GetType() == GetType() && item.UserName == UserName && item.AuthToken == AuthToken &&
+            return item != null && item.UserName == UserName && item.AuthToken == AuthToken &&
                 item.EncryptedTwitterSecrets == EncryptedTwitterSecrets && item.UpdateInterval == UpdateInterval &&
                 item.RestrictNumberOfTweets == RestrictNumberOfTweets && item.NumberOfTweetsToShow == NumberOfTweetsToShow && base.IsEqual(obj);
         }

@@ -251,5 +251,46 @@ namespace BrightAuthor.Tests
             Assert.Equal("Big.ttf", WriteAndReadTextItem(textItem, true).Widget.Font);
             Assert.False(WriteAndReadTextItem(textItem, true).IsEqual(textItem));
         }
+
+        private static T WriteAndReadItem<T>(PlaylistItem item, bool publish, Func<System.Xml.XmlReader, T> read)
+        {
+            StringWriter text = new StringWriter();
+            using (System.Xml.XmlTextWriter writer = new System.Xml.XmlTextWriter(text))
+            {
+                item.WriteToXml(writer, publish, null, null);
+            }
+            using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(new StringReader(text.ToString())))
+            {
+                reader.MoveToContent();
+                return read(reader);
+            }
+        }
+
+        [Fact]
+        public void TwitterTickerItemIsReadBackWithItsAccountAndLimits()
+        {
+            TwitterPlaylistItem item = new TwitterPlaylistItem("signage", "token", "secrets", "600", true, "5");
+
+            TwitterPlaylistItem read = WriteAndReadItem(item, false, TwitterPlaylistItem.ReadXml);
+            Assert.True(read.IsEqual(item));
+            Assert.Equal("signage", read.FileName);
+
+            read.NumberOfTweetsToShow = "6";
+            Assert.False(read.IsEqual(item));
+        }
+
+        [Fact]
+        public void TextFileTickerItemKeepsItsPathOutOfThePublishedFile()
+        {
+            TextPlaylistItem item = new TextPlaylistItem("news.txt", @"C:\media\news.txt");
+
+            TextPlaylistItem read = WriteAndReadItem(item, false, TextPlaylistItem.ReadXml);
+            Assert.True(read.IsEqual(item));
+            Assert.Null(WriteAndReadItem(item, true, TextPlaylistItem.ReadXml).FilePath);
+
+            List<PublishFile> publishFiles = new List<PublishFile>();
+            item.Publish(publishFiles);
+            Assert.Equal(@"C:\media\news.txt", Assert.Single(publishFiles).FilePath);
+        }
     }
 }
