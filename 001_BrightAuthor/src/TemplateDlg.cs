@@ -17,6 +17,7 @@ using System.Xml;
 
 using BrightAuthor.CalveTor;
 using BrightAuthor.Preview;
+using FileInfo = System.IO.FileInfo;
 
 namespace BrightAuthor
 {
