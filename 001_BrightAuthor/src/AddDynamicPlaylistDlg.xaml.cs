@@ -19,7 +19,7 @@ namespace BrightAuthor
         /// </summary>
         NetworkMgr _networkMgr = null;
         string _rssTitle = "";
-        ObservableCollection<DynamicPlaylist> _dynamicPlaylistList = new ObservableCollection<DynamicPlaylist>();
+        ObservableCollection<ALROVIKServices.DynamicPlaylist> _dynamicPlaylistList = new ObservableCollection<ALROVIKServices.DynamicPlaylist>();
 
         public AddDynamicPlaylistDlg()
         {
@@ -107,7 +107,7 @@ namespace BrightAuthor
                 {
                     // The combo box is bound to the playlist collection, so each item is a
                     // DynamicPlaylist.
-                    DynamicPlaylist dynamicPlaylist = cbDynamicPlaylists.Items[selectedIndex] as DynamicPlaylist;
+                    ALROVIKServices.DynamicPlaylist dynamicPlaylist = cbDynamicPlaylists.Items[selectedIndex] as ALROVIKServices.DynamicPlaylist;
                     rssUrl = dynamicPlaylist.FilePath;
                     rssUrl = rssUrl.Trim();
                 }
@@ -134,12 +134,12 @@ namespace BrightAuthor
             {
                 Mouse.OverrideCursor = Cursors.Wait;
 
-                DynamicPlaylist[] dynamicPlaylists = _networkMgr.BNMService.GetDynamicPlaylists(_networkMgr.BNMCredentials);
+                ALROVIKServices.DynamicPlaylist[] dynamicPlaylists = _networkMgr.BNMService.GetDynamicPlaylists(_networkMgr.BNMCredentials);
 
                 // Clearing first keeps the list free of duplicates if the window loads again.
                 _dynamicPlaylistList.Clear();
 
-                foreach (DynamicPlaylist dynamicPlaylist in dynamicPlaylists)
+                foreach (ALROVIKServices.DynamicPlaylist dynamicPlaylist in dynamicPlaylists)
                 {
                     _dynamicPlaylistList.Add(dynamicPlaylist);
                 }

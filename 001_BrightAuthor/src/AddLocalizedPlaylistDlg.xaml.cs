@@ -16,7 +16,7 @@ namespace BrightAuthor
 	{
         private NetworkMgr _networkMgr = null;
         private MediaRSSSpec _defaultPlaylist = null;
-        private ObservableCollection<DynamicPlaylist> _dynamicPlaylistList = new ObservableCollection<DynamicPlaylist>();
+        private ObservableCollection<ALROVIKServices.DynamicPlaylist> _dynamicPlaylistList = new ObservableCollection<ALROVIKServices.DynamicPlaylist>();
         private ObservableCollection<DevicePlaylist> _devicePlaylists = new ObservableCollection<DevicePlaylist>();
 
         private Dictionary<string, ComboBox> _deviceDynamicPlaylistCB = new Dictionary<string,ComboBox>();
@@ -88,7 +88,7 @@ namespace BrightAuthor
 				// URL.
 				if (cbDefaultPlaylist.SelectedIndex > 0)
 				{
-					DynamicPlaylist dynamicPlaylist = (DynamicPlaylist) ((ComboBoxItem)cbDefaultPlaylist.Items[cbDefaultPlaylist.SelectedIndex]).Tag;
+					ALROVIKServices.DynamicPlaylist dynamicPlaylist = (ALROVIKServices.DynamicPlaylist) ((ComboBoxItem)cbDefaultPlaylist.Items[cbDefaultPlaylist.SelectedIndex]).Tag;
 					return new MediaRSSSpec()
 					{
 						Name = dynamicPlaylist.Name,
@@ -124,7 +124,7 @@ namespace BrightAuthor
                     ComboBox comboBoxDynamicPlaylist = kv.Value;
                     if (comboBoxDynamicPlaylist.SelectedIndex > 0)
                     {
-                        DynamicPlaylist dynamicPlaylist = (DynamicPlaylist) ((ComboBoxItem)comboBoxDynamicPlaylist.Items[comboBoxDynamicPlaylist.SelectedIndex]).Tag;
+                        ALROVIKServices.DynamicPlaylist dynamicPlaylist = (ALROVIKServices.DynamicPlaylist) ((ComboBoxItem)comboBoxDynamicPlaylist.Items[comboBoxDynamicPlaylist.SelectedIndex]).Tag;
                         devicePlaylists.Add(new DevicePlaylist()
                         {
                             DeviceName = deviceName,
@@ -163,10 +163,10 @@ namespace BrightAuthor
 				_dynamicPlaylistList.Clear();
                 _devicePlaylists.Clear();
                  
-				DynamicPlaylist[] dynamicPlaylistArray = _networkMgr.BNMService.GetDynamicPlaylists(_networkMgr.BNMCredentials);
-				foreach (DynamicPlaylist dynamicPlaylist in dynamicPlaylistArray)
+				ALROVIKServices.DynamicPlaylist[] dynamicPlaylistArray = _networkMgr.BNMService.GetDynamicPlaylists(_networkMgr.BNMCredentials);
+				foreach (ALROVIKServices.DynamicPlaylist dynamicPlaylist in dynamicPlaylistArray)
 				{
-					DynamicPlaylist dynamicPlaylistCopy = dynamicPlaylist;
+					ALROVIKServices.DynamicPlaylist dynamicPlaylistCopy = dynamicPlaylist;
 					_dynamicPlaylistList.Add(dynamicPlaylistCopy);
 				}
 
@@ -193,7 +193,7 @@ namespace BrightAuthor
                 cbItem.Tag = "None";
 				cbDefaultPlaylist.Items.Add(cbItem);
 
-				foreach (DynamicPlaylist dynamicPlaylist in _dynamicPlaylistList)
+				foreach (ALROVIKServices.DynamicPlaylist dynamicPlaylist in _dynamicPlaylistList)
 				{
 					cbItem = new ComboBoxItem();
 					cbItem.Content = dynamicPlaylist.Name;
@@ -243,7 +243,7 @@ namespace BrightAuthor
             // dynamic playlist sits at index 3. Matching is by name, and the last match wins.
             int index = 1;
             int selectedIndex = 0;
-            foreach (DynamicPlaylist dynamicPlaylist in _dynamicPlaylistList)
+            foreach (ALROVIKServices.DynamicPlaylist dynamicPlaylist in _dynamicPlaylistList)
             {
                 cbItem = new ComboBoxItem();
                 cbItem.Content = dynamicPlaylist.Name;
@@ -277,9 +277,9 @@ namespace BrightAuthor
                 int index = 1;
                 foreach (ComboBoxItem cbItem in cbDefaultPlaylist.Items)
                 {
-                    if (cbItem.Tag is DynamicPlaylist)
+                    if (cbItem.Tag is ALROVIKServices.DynamicPlaylist)
                     {
-                        DynamicPlaylist dynamicPlaylist = cbItem.Tag as DynamicPlaylist;
+                        ALROVIKServices.DynamicPlaylist dynamicPlaylist = cbItem.Tag as ALROVIKServices.DynamicPlaylist;
                         if (dynamicPlaylist.FilePath == _defaultPlaylist.Url)
                         {
                             cbDefaultPlaylist.SelectedIndex = index;

@@ -19,7 +19,7 @@ namespace BrightAuthor
         public DynamicPlaylistInfoDlg(DynamicPlaylistInfo dynamicPlaylistInfo)
         {
             InitializeComponent();
-            DynamicPlaylist dynamicPlaylist = dynamicPlaylistInfo.DynamicPlaylist;
+            ALROVIKServices.DynamicPlaylist dynamicPlaylist = dynamicPlaylistInfo.DynamicPlaylist;
 
             this.Title = dynamicPlaylist.Name + " " + BrightAuthorUtils.GetLocalizedString("Info");
             txtBoxModifiedDate.Text = GetDate(dynamicPlaylist.LastModifiedDate);

@@ -296,7 +296,7 @@ namespace BrightAuthor
     /// <summary>
     /// One per-device override naming the live feed that device plays in place of the default.
     /// </summary>
-    public class DevicePlaylist
+    public partial class DevicePlaylist
     {
         public string DeviceName { get; set; }
         public ALROVIKServices.UnitInfo BSUnitInfo { get; set; }
@@ -405,7 +405,7 @@ namespace BrightAuthor
 
     }
 
-    public class MediaRSSSpec
+    public partial class MediaRSSSpec
     {
         public string Name { get; set; }
         public string Url { get; set; }

@@ -265,12 +265,12 @@ namespace BrightAuthor
             pleaseWaitDlg.Owner = _mainWindow;
             pleaseWaitDlg.Show();
 
-            DynamicPlaylist[] dynamicPlaylists = BNMService.GetDynamicPlaylists2(_bnmBACredentials.BNMCredentials, true, true, true);
+            ALROVIKServices.DynamicPlaylist[] dynamicPlaylists = BNMService.GetDynamicPlaylists2(_bnmBACredentials.BNMCredentials, true, true, true);
 
             _dynamicPlaylistInfoList.Clear();
             if (dynamicPlaylists != null)
             {
-                foreach (DynamicPlaylist dynamicPlaylist in dynamicPlaylists)
+                foreach (ALROVIKServices.DynamicPlaylist dynamicPlaylist in dynamicPlaylists)
                 {
                     DynamicPlaylistInfo dynamicPlaylistInfo = new DynamicPlaylistInfo();
                     dynamicPlaylistInfo.DynamicPlaylist = dynamicPlaylist;

@@ -8,6 +8,19 @@ namespace BrightAuthor
     /// </summary>
     public partial class Window1
     {
+        public NetworkMgr NetworkMgr
+        {
+            get { return NetworkMgr.GetInstance(); }
+        }
+
+        /// <summary>
+        /// Signs in to the network through the shared NetworkMgr; false when the user cancels.
+        /// </summary>
+        public bool SignInToBNM()
+        {
+            return NetworkMgr.SignInToBNM();
+        }
+
         private void NewDynamicPlaylistCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
         }
