@@ -220,6 +220,12 @@ namespace BrightAuthor
         {
             switch (reader.LocalName)
             {
+                case "videoItem":
+                    return VideoPlaylistItem.ReadXml(reader);
+                case "imageItem":
+                    return ImagePlaylistItem.ReadXml(reader);
+                case "audioItem":
+                    return AudioPlaylistItem.ReadXml(reader);
                 case "liveVideoItem":
                     return LiveVideoPlaylistItem.ReadXml(reader);
                 case "videoStreamItem":
