@@ -30,7 +30,7 @@ namespace BrightAuthor
                 gpsEventDlg.Source = sourceMediaStates[0].Name;
             }
 
-            gpsEventDlg.SetNextMediaState(nextMediaState);
+            gpsEventDlg.SetNextMediaState(nextMediaState, false, TransitionRemainOnCurrentStateActions.None);
             gpsEventDlg.EnterRegion = true;
 
             GPSRegion gpsRegion = new GPSRegion();
@@ -288,7 +288,7 @@ namespace BrightAuthor
 
             if (nextMediaState != null)
             {
-                rectangularTouchEventDialog.SetNextMediaState(nextMediaState);
+                rectangularTouchEventDialog.SetNextMediaState(nextMediaState, false, TransitionRemainOnCurrentStateActions.None);
             }
 
             if (rectangularTouchEventDialog.ShowDialog() == true)
@@ -361,7 +361,7 @@ namespace BrightAuthor
                 eventDlg.Source = sourceMediaStates[0].Name;
             }
 
-            eventDlg.SetNextMediaState(nextMediaState);
+            eventDlg.SetNextMediaState(nextMediaState, false, TransitionRemainOnCurrentStateActions.None);
 
             if (eventDlg.ShowDialog() == true)
             {

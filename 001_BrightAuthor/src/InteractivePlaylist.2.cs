@@ -108,10 +108,6 @@ namespace BrightAuthor
                                     oldFilePlaylistItem.Thumbnail = newFilePlaylistItem.Thumbnail;
                                     oldFilePlaylistItem.FileName = newFilePlaylistItem.FileName;
                                     oldFilePlaylistItem.FilePath = newFilePlaylistItem.FilePath;
-
-                                    // The state keeps its own copy of the file name, so it is
-                                    // updated along with the item.
-                                    oldMediaState.FileName = newFilePlaylistItem.FileName;
                                 }
                                 else
                                 {
@@ -184,8 +180,6 @@ namespace BrightAuthor
                                     oldFilePlaylistItem.Thumbnail = newFilePlaylistItem.Thumbnail;
                                     oldFilePlaylistItem.FileName = newFilePlaylistItem.FileName;
                                     oldFilePlaylistItem.FilePath = newFilePlaylistItem.FilePath;
-
-                                    oldMediaState.FileName = newFilePlaylistItem.FileName;
                                 }
                                 else
                                 {
@@ -784,10 +778,10 @@ namespace BrightAuthor
                                 htmlsDlg.EnableMouseEvents, htmlsDlg.DisplayCursor, "0", htmlsDlg.HWZOn, htmlsDlg.EnableScrollBars, htmlsDlg.UseUserStylesheet, htmlsDlg.UserStylesheet, htmlsDlg.CustomFonts);
 
                             // With hardware acceleration on in a VideoOrImages zone, the zone's
-                            // view mode is switched to Graphics.
+                            // view mode is switched to Scale to Fill.
                             if (htmlsDlg.HWZOn && _contentEditor.CurrentZone.ZoneType == "VideoOrImages")
                             {
-                                ((VideoZone)_contentEditor.CurrentZone).ViewMode = VideoMode.Graphics;
+                                ((VideoZone)_contentEditor.CurrentZone).ViewMode = (int)VideoZoneViewMode.Stretch;
                             }
                         }
                         else

@@ -1214,7 +1214,7 @@ namespace BrightAuthor
                     return false;
                 }
 
-                List<UDPEventData> udpEventsData = BrightAuthorUtils.GetUDPEventData(null);
+                ObservableCollection<UDPEventData> udpEventsData = BrightAuthorUtils.GetUDPEventData(null);
 
                 foreach (UDPEventData udpEventData in udpEventsData)
                 {

@@ -1575,7 +1575,7 @@ namespace BrightAuthor
             this.rectangularTouchRegion = new RectangularTouchRegion(this.canvasTouch);
             if (this._activeTouchRegionIndex < 0)
             {
-                activeTransition = new Transition();
+                activeTransition = new Transition(this._sourceMediaState, null, null, null, null, null);
                 activeTransition.TargetMediaState = this.NextMediaState;
                 activeTransition.TargetMediaStateIsPreviousState = false;
                 activeTransition.DisplayMode = DisplayMode;
@@ -1691,7 +1691,7 @@ namespace BrightAuthor
                 return;
             }
             
-            Transition activeTransition = new Transition();
+            Transition activeTransition = new Transition(this._sourceMediaState, null, null, null, null, null);
 
             TouchRegion touchRegion = new TouchRegion();
             touchRegion.Transition = activeTransition;

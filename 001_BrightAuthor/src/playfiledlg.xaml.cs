@@ -310,7 +310,7 @@ namespace BrightAuthor
 				// save off the chosen directory
 				BrightAuthorUtils.SetDirectory(BrightAuthorUtils.DirectoryCategories.CSV, Path.GetDirectoryName(openFileDialog.FileName));
 
-				Dictionary<string, string> xmlUDPEventsLabelParameterDictionary = BrightAuthorUtils.GetUDPEventsLabelParameterDictionary(Sign.CurrentSign, (NormalPlaylist)null, _playFilePlaylistItem);
+				Dictionary<string, string> xmlUDPEventsLabelParameterDictionary = BrightAuthorUtils.GetUDPEventsLabelParameterDictionary(Sign.CurrentSign, (ZonePlaylist)null, _playFilePlaylistItem);
 
 				List<string> labelsToAdd = new List<string>();
 
