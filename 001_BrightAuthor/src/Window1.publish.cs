@@ -198,8 +198,32 @@ namespace BrightAuthor
             }
         }
 
+        /// <summary>
+        /// Exports the open BrightWall (its .bvw, its .bwc and every screen's media) to a folder the
+        /// user picks. The .bvw is copied from its file, so a wall not yet written is saved first.
+        /// </summary>
         private void ExportVideoWallCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            VideoWallPresentation presentation = VideoWallEditor.VideoWallPresentation;
+            if (presentation == null)
+            {
+                return;
+            }
+            if ((!File.Exists(VideoWallEditor.VideoWallPresentationFilePath) || VideoWallEditor.VideoWallPresentationIsDirty())
+                && !VideoWallEditor.ExecuteSave(VideoWallDirectory))
+            {
+                return;
+            }
+            using (System.Windows.Forms.FolderBrowserDialog dlg = new System.Windows.Forms.FolderBrowserDialog())
+            {
+                dlg.SelectedPath = BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.PresentationsExport);
+                if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                {
+                    return;
+                }
+                BrightAuthorUtils.SetDirectory(BrightAuthorUtils.DirectoryCategories.PresentationsExport, dlg.SelectedPath);
+                ExportPresentationPublisher.GetInstance().ExportVideoWallPresentation(dlg.SelectedPath, presentation, VideoWallEditor.VideoWallPresentationFilePath);
+            }
         }
     }
 }

@@ -4,8 +4,7 @@ namespace BrightAuthor
 {
     /// <summary>
     /// Window1's commands whose work is the wall part's (BrightWall presentations). Each calls a
-    /// partial method of Window1.wall.editor.cs, which builds together with VideoWallEditor; until
-    /// then the calls fall away.
+    /// partial method that Window1.wall.editor.cs implements with VideoWallEditor.
     /// </summary>
     public partial class Window1
     {

@@ -25,30 +25,44 @@ namespace BrightAuthor
             if (!_videoWallEditorInitialized)
             {
                 VideoWallEditor.Initialize();
+                VideoWallScreensThumbs.MouseLeftButtonDown += VideoWallEditor.VideoWallScreensThumbs_MouseLeftButtonDown;
+                cbVideoWallScreenSelection.SelectionChanged += VideoWallEditor.cbVideoWallScreenSelection_SelectionChanged;
+                lbVideoWallItems.Drop += VideoWallEditor.VideoWallItems_Drop;
+                lbVideoWallItems.DragOver += VideoWallEditor.VideoWallItems_DragOver;
+                lbVideoWallItems.DragLeave += VideoWallEditor.VideoWallItems_DragLeave;
+                lbVideoWallItems.PreviewKeyDown += VideoWallEditor.VideoWallItems_PreviewKeyDown;
+                lbVideoWallFileListThumbs.MouseMove += VideoWallEditor.VideoWallItems_MouseMove;
+                lbOtherVideoWallThumbs.MouseMove += VideoWallEditor.VideoWallItems_MouseMove;
                 _videoWallEditorInitialized = true;
             }
             tabControlMain.SelectedIndex = 0;
             ((TabItem)((FrameworkElement)pnlCreateVideoWall.Parent).Parent).IsSelected = true;
         }
 
+        /// <summary>
+        /// With a wall open, the media library lists the video folder (split sets per screen).
+        /// </summary>
+        private void ShowVideoWall()
+        {
+            if (VideoWallEditor.VideoWallPresentation != null)
+            {
+                ActiveBAItem = BsDevice.VideoWall;
+                VideoWallEditor.UpdateMediaDirectory(BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.Video));
+            }
+        }
+
         partial void NewVideoWall()
         {
             ShowVideoWallEditor();
             VideoWallEditor.NewVideoWallPresentation(VideoWallDirectory);
-            if (VideoWallEditor.VideoWallPresentation != null)
-            {
-                ActiveBAItem = BsDevice.VideoWall;
-            }
+            ShowVideoWall();
         }
 
         partial void OpenVideoWall()
         {
             ShowVideoWallEditor();
             VideoWallEditor.OpenVideoWallPresentation(VideoWallDirectory);
-            if (VideoWallEditor.VideoWallPresentation != null)
-            {
-                ActiveBAItem = BsDevice.VideoWall;
-            }
+            ShowVideoWall();
         }
 
         /// <summary>
