@@ -403,7 +403,8 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// Checks an image for a playlist. A file that can't be read fails (errorFound set); an image
+        /// Checks an image for a playlist. A file that can't be read fails (errorFound set); one larger
+        /// than the player decodes may be replaced by a resized copy (fileBestAlternative); an image
         /// larger than the graphics plane is taken only where the video player may show it
         /// (videoPlayerAllowed), which sets videoPlayerRequired.
         /// </summary>
@@ -433,9 +434,14 @@ namespace BrightAuthor
 
             if ((long)width * height > MaxImagePixels)
             {
-                errorFound = true;
-                errorMessage = string.Format(GetLocalizedString("FileTooLarge"), Path.GetFileName(filePath), width, height, MaxGraphicsWidth, MaxGraphicsHeight);
-                return false;
+                if (!ResizeImageIfWanted(filePath, width, height, out fileBestAlternative))
+                {
+                    errorFound = true;
+                    errorMessage = string.Format(GetLocalizedString("FileTooLarge"), Path.GetFileName(filePath), width, height, MaxGraphicsWidth, MaxGraphicsHeight);
+                    return false;
+                }
+                replacedWithReconciledItem = true;
+                GetImageDimensions(fileBestAlternative, out width, out height);
             }
 
             if (width > MaxGraphicsWidth || height > MaxGraphicsHeight)

@@ -13,28 +13,9 @@ namespace BrightAuthor
         /// </summary>
         public void FindBrokenMediaLinks(List<object> brokenLinks)
         {
-            foreach (Zone zone in ZoneList)
+            foreach (PlaylistItem playlistItem in AllPlaylistItems())
             {
-                ZonePlaylist playlist = zone.Playlist;
-                if (playlist == null)
-                {
-                    continue;
-                }
-
-                if (playlist.IsInteractive)
-                {
-                    foreach (MediaState mediaState in playlist.AllTopLevelMediaStates)
-                    {
-                        mediaState.MediaPlaylistItem.FindBrokenMediaLinks(brokenLinks);
-                    }
-                }
-                else
-                {
-                    foreach (PlaylistItem playlistItem in playlist.Items)
-                    {
-                        playlistItem.FindBrokenMediaLinks(brokenLinks);
-                    }
-                }
+                playlistItem.FindBrokenMediaLinks(brokenLinks);
             }
 
             if (IsBroken(CustomAutorun)) brokenLinks.Add(new SignCustomAutorunBrokenLink { FilePath = CustomAutorun });
@@ -75,6 +56,60 @@ namespace BrightAuthor
             foreach (PresentationIdentifier presentationIdentifier in PresentationIdentifierSet.PresentationIdentifiers.Values)
             {
                 if (IsBroken(presentationIdentifier.Path)) brokenLinks.Add(new SwitchToPresentationTargetBrokenLink { FilePath = presentationIdentifier.Path });
+            }
+        }
+
+        /// <summary>
+        /// The media files the presentation's playlist items play, as Replace Media Files lists them.
+        /// </summary>
+        public void GetMediaFiles(List<PublishFile> publishFiles)
+        {
+            foreach (PlaylistItem playlistItem in AllPlaylistItems())
+            {
+                playlistItem.Publish(publishFiles);
+            }
+        }
+
+        /// <summary>
+        /// Swaps each file of replacementFiles (original path => new path, empty for none) in
+        /// every playlist item that uses it.
+        /// </summary>
+        public void ReplaceMediaFiles(Dictionary<string, string> replacementFiles, bool preserveStateNames, string fileNameSuffix)
+        {
+            foreach (PlaylistItem playlistItem in AllPlaylistItems())
+            {
+                playlistItem.ReplaceMediaFiles(replacementFiles, preserveStateNames, fileNameSuffix);
+            }
+        }
+
+        /// <summary>
+        /// Every zone's playlist items; for an interactive playlist the items of all its states,
+        /// those inside super states included.
+        /// </summary>
+        private IEnumerable<PlaylistItem> AllPlaylistItems()
+        {
+            foreach (Zone zone in ZoneList)
+            {
+                ZonePlaylist playlist = zone.Playlist;
+                if (playlist == null)
+                {
+                    continue;
+                }
+
+                if (playlist.IsInteractive)
+                {
+                    foreach (MediaState mediaState in playlist.AllMediaStates)
+                    {
+                        yield return mediaState.MediaPlaylistItem;
+                    }
+                }
+                else
+                {
+                    foreach (PlaylistItem playlistItem in playlist.Items)
+                    {
+                        yield return playlistItem;
+                    }
+                }
             }
         }
 

@@ -4,8 +4,7 @@ using System.Windows.Input;
 namespace BrightAuthor
 {
     /// <summary>
-    /// Window1's commands whose work is the library part's (media files replaced). A body that calls nothing waits
-    /// for that part's classes to build.
+    /// Window1's jobs that are the library part's (broken links on open, media files replaced).
     /// </summary>
     public partial class Window1
     {
@@ -23,8 +22,19 @@ namespace BrightAuthor
             }
         }
 
+        /// <summary>
+        /// Lists the presentation's media in ReplaceMediaFilesDlg and swaps each chosen file in
+        /// every item that uses it.
+        /// </summary>
         private void ReplaceMediaFilesCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            if (Sign.CurrentSign == null) return;
+            List<PublishFile> publishFiles = new List<PublishFile>();
+            Sign.CurrentSign.GetMediaFiles(publishFiles);
+            ReplaceMediaFilesDlg dlg = new ReplaceMediaFilesDlg(publishFiles);
+            dlg.Owner = this;
+            if (dlg.ShowDialog() != true) return;
+            Sign.CurrentSign.ReplaceMediaFiles(dlg.ReplacementFiles, dlg.PreserveStateNames, dlg.FileNameSuffix);
         }
     }
 }
