@@ -202,5 +202,36 @@ namespace BrightAuthor.Tests
             Assert.Equal("yes", netConnect);
             Assert.Equal("42", volume);
         }
+
+        [Fact]
+        public void TimeZoneListsBindUnderTheProvidersTimezonesNodeInTheOrderTheDialogsIndex()
+        {
+            // App.xaml's xmlTimezoneData, read with its XPath and then with the combo boxes' XPath
+            string appXaml = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(SourceFile()), "..", "..", "001_BrightAuthor", "src", "App.xaml");
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.Load(appXaml);
+            System.Xml.XmlNamespaceManager ns = new System.Xml.XmlNamespaceManager(doc.NameTable);
+            ns.AddNamespace("p", "http://schemas.microsoft.com/winfx/2006/xaml/presentation");
+            ns.AddNamespace("x", "http://schemas.microsoft.com/winfx/2006/xaml");
+            System.Xml.XmlElement provider = (System.Xml.XmlElement)doc.SelectSingleNode("//p:XmlDataProvider[@x:Key='xmlTimezoneData']", ns);
+            System.Xml.XmlDocument data = new System.Xml.XmlDocument();
+            data.LoadXml(provider.SelectSingleNode("x:XData", ns).InnerXml);
+
+            System.Xml.XmlNode timezones = data.SelectSingleNode(provider.GetAttribute("XPath"));
+            Assert.Equal("timezones", timezones.Name);
+            foreach (string dialog in new[] { "EditUnitDlg.xaml", "unitsetupdlg.xaml" })
+            {
+                string xaml = System.IO.File.ReadAllText(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(appXaml), dialog));
+                string xpath = System.Text.RegularExpressions.Regex.Match(xaml, @"StaticResource xmlTimezoneData\}, XPath=([^}]*)\}").Groups[1].Value;
+                System.Xml.XmlNodeList listed = timezones.SelectNodes(xpath);
+                Assert.True(listed.Count > 0, dialog);
+                Assert.Equal(timezones.ChildNodes.Cast<System.Xml.XmlNode>(), listed.Cast<System.Xml.XmlNode>());
+            }
+        }
+
+        private static string SourceFile([System.Runtime.CompilerServices.CallerFilePath] string path = "")
+        {
+            return path;
+        }
     }
 }
