@@ -1,0 +1,44 @@
+Library "autoplugins.brs"
+
+' The presentation's autorun: plays in turn, full screen, the images and videos that the published
+' sync spec lists (local-sync.xml, or current-sync.xml with simple file networking), each from the
+' pool file it links to.
+Sub Main()
+    files = ReadSyncSpecFiles()
+    if files.Count() = 0 then return
+
+    port = CreateObject("roMessagePort")
+    videoPlayer = CreateObject("roVideoPlayer")
+    videoPlayer.SetPort(port)
+    imagePlayer = CreateObject("roImagePlayer")
+    while true
+        for each file in files
+            extension = LCase(Right(file.name, 4))
+            if extension = ".jpg" or extension = ".png" or extension = ".bmp" or extension = "jpeg" then
+                imagePlayer.DisplayFile(file.link)
+                sleep(5000)
+            else if extension = ".mp4" or extension = ".mov" or extension = ".mpg" or extension = ".wmv" or extension = ".ts" then
+                if videoPlayer.PlayFile(file.link) then
+                    ' 8: the video ended
+                    while true
+                        event = wait(0, port)
+                        if type(event) = "roVideoEvent" and event.GetInt() = 8 then exit while
+                    end while
+                end if
+            end if
+        next
+    end while
+End Sub
+
+' The sync spec's downloads outside a group (the scripts have one): name and pool link.
+Function ReadSyncSpecFiles() as Object
+    files = []
+    xml = CreateObject("roXMLElement")
+    if not xml.Parse(ReadAsciiFile("local-sync.xml")) and not xml.Parse(ReadAsciiFile("current-sync.xml")) then return files
+    for each download in xml.GetNamedElements("files").GetNamedElements("download")
+        if download.GetNamedElements("group").Count() = 0 then
+            files.Push({ name: download.GetNamedElements("name").GetText(), link: download.GetNamedElements("link").GetText() })
+        end if
+    next
+    return files
+End Function
