@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json;
 
@@ -31,7 +30,7 @@ namespace BrightAuthor
         private static string _lwsPassword = string.Empty;
 
         /// <summary>
-        /// Written as they are kept: the passwords protected for the current Windows user.
+        /// Written as they are kept: the passwords obfuscated as the program stores passphrases.
         /// </summary>
         private class LocalFenmeTecSettings
         {
@@ -267,17 +266,12 @@ namespace BrightAuthor
 
         private static string Protect(string password)
         {
-            byte[] data = Encoding.UTF8.GetBytes(password ?? string.Empty);
-            return Convert.ToBase64String(ProtectedData.Protect(data, null, DataProtectionScope.CurrentUser));
+            return UnitSetupDlg.EncryptPassphrase(password ?? string.Empty);
         }
 
         private static string Unprotect(string protectedPassword)
         {
-            if (string.IsNullOrEmpty(protectedPassword))
-            {
-                return string.Empty;
-            }
-            return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(protectedPassword), null, DataProtectionScope.CurrentUser));
+            return UnitSetupDlg.DecryptStringFromObfuscatedPassphrase(protectedPassword ?? string.Empty);
         }
 
         private static void ReadSettings()

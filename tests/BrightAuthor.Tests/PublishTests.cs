@@ -126,5 +126,76 @@ namespace BrightAuthor.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void PoolCopyReportsEachChunkAndACancelledCopyLeavesNoPartialFile()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "publishtests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                // Two and a half chunks of one megabyte.
+                byte[] content = new byte[5 * 1024 * 1024 / 2];
+                new Random(8).NextBytes(content);
+                string source = Path.Combine(folder, "clip.mp4");
+                File.WriteAllBytes(source, content);
+
+                string destination = Path.Combine(folder, "sha1-copy");
+                var reported = new List<double>();
+                XCopy.CopyFile(source, destination, (transferred, total) => { Assert.Equal((double)content.Length, total); reported.Add(transferred); });
+                Assert.Equal(new double[] { 1024 * 1024, 2 * 1024 * 1024, content.Length }, reported);
+                Assert.Equal(content, File.ReadAllBytes(destination));
+
+                // Cancelled after the first chunk (as the progress window's Cancel does): the
+                // partial pool file goes and the publish thread sees the cancel.
+                string cancelled = Path.Combine(folder, "sha1-cancelled");
+                Assert.Throws<OperationCanceledException>(() => XCopy.CopyFile(source, cancelled, (transferred, total) => XCopy.CancelCopy()));
+                Assert.False(File.Exists(cancelled));
+
+                // The next publish copies again.
+                XCopy.CopyFile(source, cancelled, null);
+                Assert.Equal(content, File.ReadAllBytes(cancelled));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void EachFirmwareUpdateTypeWritesTheFileNameThePlayerLooksFor()
+        {
+            var firmware = new PublishFirmware
+            {
+                FirmwareUpdateStandardTargetFileName = "cobra-update.bsfw",
+                FirmwareUpdateDifferentTargetFileName = "cobra-update_different.bsfw",
+                FirmwareUpdateNewerTargetFileName = "cobra-update_newer.bsfw",
+                FirmwareUpdateSaveTargetFileName = "cobra-update_save.bsfw"
+            };
+            Assert.Equal("cobra-update.bsfw", firmware.GetFirmwareUpdateTargetFileName(PublishFirmware.FirmwareUpdateType.Standard));
+            Assert.Equal("cobra-update_different.bsfw", firmware.GetFirmwareUpdateTargetFileName(PublishFirmware.FirmwareUpdateType.Different));
+            Assert.Equal("cobra-update_newer.bsfw", firmware.GetFirmwareUpdateTargetFileName(PublishFirmware.FirmwareUpdateType.Newer));
+            Assert.Equal("cobra-update_save.bsfw", firmware.GetFirmwareUpdateTargetFileName(PublishFirmware.FirmwareUpdateType.Save));
+        }
+
+        [Fact]
+        public void TheFilesThePublishersAndUnitSetupCopyShipBesideTheProgram()
+        {
+            string templates = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates");
+            foreach (string name in new[] { "autoxml.brs", "autoplugins.brs", "autoscheduleSetup.xml", "featureMinRevs.xml", "deviceWebPage.html",
+                "deviceIdWebPage.html", "setup.brs", "standaloneToAlrovikSetup.brs", "autorun-setup-simple-networking.brs", "localSetup.brs",
+                "setupCommon.brs", "setupNetworkDiagnostics.brs" })
+            {
+                Assert.True(File.Exists(Path.Combine(templates, name)), name);
+            }
+            Assert.True(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "www", "FenmeTecApplicationServer", "index.html")));
+
+            // The local setup's schedule is one the schedule reader takes: the group, nothing scheduled.
+            var doc = new XmlDocument();
+            doc.Load(Path.Combine(templates, "autoscheduleSetup.xml"));
+            Assert.Equal("LocalStorageGroup", doc.DocumentElement["group"].InnerText);
+            Assert.Null(doc.DocumentElement["scheduledPresentation"]);
+            new XmlDocument().Load(Path.Combine(templates, "featureMinRevs.xml"));
+        }
     }
 }

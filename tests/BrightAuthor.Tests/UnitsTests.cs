@@ -102,5 +102,27 @@ namespace BrightAuthor.Tests
             Assert.False(lbs.IsConnected);
             Assert.Equal("Unable to connect to 127.0.0.2", lbs.UnitName);
         }
+
+        [WpfFact]
+        public void PassphraseStoredObfuscatedIsReadBack()
+        {
+            ReadBackObfuscatedPassphrase();
+        }
+
+        private static void ReadBackObfuscatedPassphrase()
+        {
+            // As unit setup stores the wireless passphrase, and the player passwords are kept.
+            string stored = UnitSetupDlg.EncryptPassphrase("wifi pass \u00e9");
+            string again = UnitSetupDlg.EncryptPassphrase("wifi pass \u00e9");
+            Assert.StartsWith("A", stored);
+            Assert.NotEqual(stored, again);
+            Assert.Equal("wifi pass \u00e9", UnitSetupDlg.DecryptStringFromObfuscatedPassphrase(stored));
+            Assert.Equal("wifi pass \u00e9", UnitSetupDlg.DecryptStringFromObfuscatedPassphrase(again));
+
+            // Nothing stored, or a value not in this form, reads as no passphrase.
+            Assert.Equal(string.Empty, UnitSetupDlg.EncryptPassphrase(string.Empty));
+            Assert.Equal(string.Empty, UnitSetupDlg.DecryptStringFromObfuscatedPassphrase(string.Empty));
+            Assert.Equal(string.Empty, UnitSetupDlg.DecryptStringFromObfuscatedPassphrase("B" + stored.Substring(1)));
+        }
     }
 }
