@@ -494,7 +494,9 @@ namespace BrightAuthor
 
         private void EditPlaylistItemCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            if (_sign != null && ContentEditor.CurrentZone != null)
+            // as ContentEditor.EditPlaylistItemCommand_CanExecute: an enhanced audio playlist can't be edited
+            if (_sign == null || ContentEditor.CurrentZone == null || ContentEditor.CurrentZone is EnhancedAudioZone) return;
+            if (ContentEditor.Interactive.EditPlaylistItemCommand_CanExecute() || ContentEditor.NonInteractive.EditPlaylistItemCommand_CanExecute())
             {
                 ContentEditor.EditPlaylistItemCommand_Executed(sender, e);
             }
