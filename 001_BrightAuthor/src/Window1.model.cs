@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using Rectangle = System.Windows.Shapes.Rectangle;
@@ -129,6 +130,9 @@ namespace BrightAuthor
                 lb.MouseMove += _contentEditor.ZoneItems_MouseMove;
             }
 
+            TabItem playlistTab = (TabItem)pnlContent.Parent;
+            playlistTab.AddHandler(Selector.SelectedEvent, new RoutedEventHandler((s, e) => { if (e.OriginalSource == playlistTab) _contentEditor.DisplayContentEditor(); }));
+
             _contentEditor.InitializeRSSList(lbRSSFeeds, lbRSSFeedsThumbs);
             _contentEditor.InitializeClockList(lbClocks, lbClocksThumbs);
             _contentEditor.InitializeOtherList(lbOther, lbOtherThumbs);
@@ -165,6 +169,9 @@ namespace BrightAuthor
             rbGraphicsFront.Checked += (s, e) => _zoneEditor.GraphicsZOrderChecked(Sign.GraphicsZOrderPosition.Front);
             rbGraphicsMiddle.Checked += (s, e) => _zoneEditor.GraphicsZOrderChecked(Sign.GraphicsZOrderPosition.Middle);
             rbGraphicsBack.Checked += (s, e) => _zoneEditor.GraphicsZOrderChecked(Sign.GraphicsZOrderPosition.Back);
+            // the layout is drawn afresh each time its tab is selected
+            TabItem layoutTab = (TabItem)pnlLayout.Parent;
+            layoutTab.AddHandler(Selector.SelectedEvent, new RoutedEventHandler((s, e) => { if (e.OriginalSource == layoutTab && _sign != null) _zoneEditor.RevisitLayoutEditor(); }));
             rbNoOverscan.Checked += (s, e) => SetMonitorOverscan("noOverscan");
             rbOverscanActionSafe.Checked += (s, e) => SetMonitorOverscan("overscanActionSafe");
             rbOverscanTitleSafe.Checked += (s, e) => SetMonitorOverscan("overscanTitleSafe");
