@@ -2,8 +2,8 @@
 // A plain HTTP listener on 127.0.0.1 that answers the SOAP 1.1 envelopes the program's clients
 // send: the WCF clients of MainService and ApplicationService (user "account/user" and password
 // by HTTP Basic authentication) and the SOAP client BNMServices (credentials in each request).
-// It answers sign-in, groups, presentations, walls, tagged playlists, content, schedules and
-// devices from what earlier calls stored; lists come back in pages (see Page).
+// It answers sign-in, groups, presentations, walls, tagged and dynamic playlists, content, schedules
+// and devices from what earlier calls stored; lists come back in pages (see Page).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -425,6 +425,33 @@ namespace NetworkServiceStandIn
                 case "DeleteLiveTextFeed":
                     value = Kind("LiveTextFeed").RemoveAll(e => Value(e, "Id") == Arg(operation, "liveTextFeedID")) > 0;
                     break;
+                case "CreateDynamicPlaylist3":
+                    var dynamicPlaylist = new XElement(Dto + "DynamicPlaylist", new XElement(Dto + "Id", _nextId++), new XElement(Dto + "Name", Arg(operation, "name")), new XElement(Dto + "LastModifiedDate"), new XElement(Dto + "Contents"));
+                    Kind("DynamicPlaylist").Add(dynamicPlaylist);
+                    SetDynamicPlaylistContents(dynamicPlaylist, operation);
+                    value = SoapyDynamicPlaylist(ns, dynamicPlaylist);
+                    break;
+                case "UpdateDynamicPlaylist":
+                    XElement updated = Find("DynamicPlaylist", "Id", Arg(operation, "dynamicPlaylistID"));
+                    if (updated != null)
+                    {
+                        SetChild(updated, "Name", Arg(operation, "name"));
+                        SetDynamicPlaylistContents(updated, operation);
+                    }
+                    value = updated != null;
+                    break;
+                case "GetExistingDynamicPlaylist":
+                    XElement existing = Find("DynamicPlaylist", "Name", Arg(operation, "name"));
+                    value = existing == null ? null : SoapyDynamicPlaylist(ns, existing);
+                    break;
+                case "GetDynamicPlaylists":
+                case "GetDynamicPlaylists2":
+                    value = Kind("DynamicPlaylist").Select(e => SoapyDynamicPlaylist(ns, e)).ToList();
+                    break;
+                case "DeleteDynamicPlaylist":
+                    string deletedId = Value(operation.Elements().First(e => e.Name.LocalName == "dynamicPlaylist"), "Id");
+                    value = Kind("DynamicPlaylist").RemoveAll(e => Value(e, "Id") == deletedId) > 0;
+                    break;
                 case "GetUnitInfo":
                     // Players report themselves to the service; none has here.
                     value = null;
@@ -486,6 +513,21 @@ namespace NetworkServiceStandIn
                 new XElement(Dto + "Tags", new XAttribute(XNamespace.Xmlns + "b", Arrays)),
                 new XElement(Dto + "UploadDate", now)));
             return id;
+        }
+
+        /// <summary>A dynamic playlist takes the content sent with it; no presentation uses one here.</summary>
+        static void SetDynamicPlaylistContents(XElement dynamicPlaylist, XElement operation)
+        {
+            XElement contents = operation.Elements().FirstOrDefault(e => e.Name.LocalName == "contents");
+            SetChild(dynamicPlaylist, "LastModifiedDate", DateTime.UtcNow);
+            dynamicPlaylist.Element(Dto + "Contents").ReplaceNodes(contents == null ? null : contents.Elements().Select(c => new XElement(Dto + "DynamicPlaylistContent", c.Elements().Select(m => new XElement(Dto + m.Name.LocalName, m.Value)))));
+        }
+
+        static XElement SoapyDynamicPlaylist(XNamespace ns, XElement entity)
+        {
+            return new XElement(ns + "DynamicPlaylist", new XElement(ns + "Id", Value(entity, "Id")), new XElement(ns + "Name", Value(entity, "Name")), new XElement(ns + "LastModifiedDate", Value(entity, "LastModifiedDate")),
+                new XElement(ns + "Contents", entity.Element(Dto + "Contents").Elements().Select(c => new XElement(ns + "DynamicPlaylistContent", c.Elements().Select(m => new XElement(ns + m.Name.LocalName, m.Value))))),
+                new XElement(ns + "SyncListsUsingContent"));
         }
 
         static XElement Soapy(XNamespace ns, string name, XElement entity, params string[] members)
