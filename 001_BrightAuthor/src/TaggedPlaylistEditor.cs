@@ -89,6 +89,14 @@ namespace BrightAuthor
 
 		public void Display()
 		{			
+			// The tags rules and the content order choose from are the content's tags on the network.
+			_allTagSpecs.Clear();
+			foreach (string tagSpec in BSNAPIInterface.GetAllContentTagNames())
+			{
+				string tagName = TagUtils.GetTagNameFromTagSpec(tagSpec);
+				_allTagSpecs.Add(new BATagSpec { Name = tagName, FriendlyName = TagUtils.GetFriendlyTagName(tagName), Type = TagUtils.GetDataTagTypeFromTagSpec(tagSpec) });
+			}
+
 			PopulateContentOrderTags();
 		}
 
