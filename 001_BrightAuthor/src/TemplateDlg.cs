@@ -16,6 +16,8 @@ using System.Windows.Threading;
 using System.Xml;
 
 using BrightAuthor.CalveTor;
+using BrightAuthor.Preview;
+using FileInfo = System.IO.FileInfo;
 
 namespace BrightAuthor
 {
