@@ -195,4 +195,36 @@ namespace BrightAuthor.Tests
 			Assert.Throws<ArgumentOutOfRangeException>(() => TagUtils.GetTagNameFromTagSpec("Price"));
 		}
 	}
+
+	public class NetworkDynamicPlaylistTests
+	{
+		[Fact]
+		public void DynamicPlaylistFileIsReadBackUnderItsNameAndRefusedWhenAnItemComesBeforeTheName()
+		{
+			var text = new StringWriter();
+			using (var writer = new System.Xml.XmlTextWriter(text))
+			{
+				writer.WriteStartElement("dynamicPlaylist");
+				new DynamicPlaylist("Lobby").WriteToXml(writer);
+				writer.WriteEndElement();
+			}
+
+			DynamicPlaylist read = Read(text.ToString());
+			Assert.Equal("Lobby", read.Name);
+			Assert.Empty(read.Items);
+			Assert.Null(Read("<dynamicPlaylist><imageItem /><name>Lobby</name></dynamicPlaylist>"));
+		}
+
+		/// <summary>
+		/// Reads a playlist file as Open Dynamic Playlist does.
+		/// </summary>
+		private static DynamicPlaylist Read(string xml)
+		{
+			using (var reader = new System.Xml.XmlTextReader(new StringReader(xml)))
+			{
+				reader.MoveToContent();
+				return DynamicPlaylist.ReadXml(reader, null);
+			}
+		}
+	}
 }
