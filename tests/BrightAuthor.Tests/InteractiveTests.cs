@@ -251,6 +251,46 @@ namespace BrightAuthor.Tests
         }
 
         [Fact]
+        public void UDPEventsOfOneLabelShareOneMessageAndExportFlag()
+        {
+            ZonePlaylist playlist;
+            Sign sign = MakeSign(out playlist);
+            UDPEvent back = (UDPEvent)playlist.AllTopLevelMediaStates[1].TransitionsOut[1].BSEvent;
+            UDPEvent alsoBack = new UDPEvent() { Parameter = "back", Label = "back", Export = false };
+            Join(playlist.AllTopLevelMediaStates[2], alsoBack, playlist.AllTopLevelMediaStates[0]);
+            UDPEvent forward = new UDPEvent() { Parameter = "next", Label = "forward", Export = true };
+            sign.UserDefinedEvents[0].UserEvents.Add(forward);
+            Sign.CurrentSign = sign;
+            try
+            {
+                Dictionary<string, string> labels = BrightAuthorUtils.GetUDPEventsLabelParameterDictionary(sign, null, null);
+                Assert.Equal(2, labels.Count);
+                Assert.Equal("next", labels["forward"]);
+                // The event being edited, or a playlist, is left out.
+                Assert.False(BrightAuthorUtils.GetUDPEventsLabelParameterDictionary(sign, forward, null).ContainsKey("forward"));
+                Assert.Equal(new[] { "forward" }, BrightAuthorUtils.GetUDPEventsLabelParameterDictionary(sign, playlist, null).Keys);
+
+                ObservableCollection<UDPEventData> data = BrightAuthorUtils.GetUDPEventData(null);
+                Assert.Equal(2, data.Count);
+                UDPEventData backData = data[0].Label == "back" ? data[0] : data[1];
+                Assert.Equal(new[] { back, alsoBack }, backData.UDPEvents);
+
+                // Changing one event's export flag changes it on every event of that label only.
+                BrightAuthorUtils.UpdateCorrespondingEventsExportValue(new UDPEvent() { Parameter = "back", Label = "back", Export = true });
+                Assert.True(back.Export);
+                Assert.True(alsoBack.Export);
+                BrightAuthorUtils.UpdateCorrespondingEventsExportValue(new UDPEvent() { Parameter = "back", Label = "back", Export = false });
+                Assert.False(back.Export);
+                Assert.False(alsoBack.Export);
+                Assert.True(forward.Export);
+            }
+            finally
+            {
+                Sign.CurrentSign = null;
+            }
+        }
+
+        [Fact]
         public void BeaconsForTheBeaconCommandsAreChecked()
         {
             BeaconSet beaconSet = new BeaconSet();
