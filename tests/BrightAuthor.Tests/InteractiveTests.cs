@@ -268,7 +268,7 @@ namespace BrightAuthor.Tests
                 Assert.Equal("next", labels["forward"]);
                 // The event being edited, or a playlist, is left out.
                 Assert.False(BrightAuthorUtils.GetUDPEventsLabelParameterDictionary(sign, forward, null).ContainsKey("forward"));
-                Assert.Equal(new[] { "forward" }, BrightAuthorUtils.GetUDPEventsLabelParameterDictionary(sign, playlist, null).Keys);
+                Assert.Equal("forward", Assert.Single(BrightAuthorUtils.GetUDPEventsLabelParameterDictionary(sign, playlist, null)).Key);
 
                 ObservableCollection<UDPEventData> data = BrightAuthorUtils.GetUDPEventData(null);
                 Assert.Equal(2, data.Count);
