@@ -197,5 +197,28 @@ namespace BrightAuthor.Tests
             Assert.Null(doc.DocumentElement["scheduledPresentation"]);
             new XmlDocument().Load(Path.Combine(templates, "featureMinRevs.xml"));
         }
+
+        [Fact]
+        public void APresentationListsItsAdditionalFilesLocalSitesAndEachPluginOnce()
+        {
+            Sign sign = new Sign("Lobby", "XT1144", "1920x1080x60p", "HDMI", MonitorOrientation.Landscape, "noOverscan");
+            sign.AdditionalFilesToPublish.Add(Path.Combine("extra", "data.txt"));
+            sign.HTMLSiteSet.AddHTMLSite(new LocalHTMLSite { Name = "menu", FilePath = Path.Combine("menu", "index.html") });
+            sign.HTMLSiteSet.AddHTMLSite(new RemoteHTMLSite { Name = "news" });
+            sign.ScriptPluginSet.ScriptPlugins.Add(new ScriptPlugin { Name = "clock", Path = Path.Combine("plugins", "clock.brs") });
+            sign.ScriptPluginSet.ScriptPlugins.Add(new ScriptPlugin { Name = "clock2", Path = Path.Combine("plugins", "clock.brs") });
+
+            var files = new List<PublishFile>();
+            var sites = new List<HTMLPublishSite> { new HTMLPublishSite { SiteName = "menu", FilePath = Path.Combine("menu", "index.html") } };
+            var scriptPlugins = new List<string>();
+            sign.Publish(files, sites, scriptPlugins, new List<string>(), new List<string>());
+
+            PublishFile extra = Assert.Single(files);
+            Assert.Equal("data.txt", extra.FileName);
+            Assert.True(extra.FileIsLocal && extra.ForceContentTypeOther);
+            // The remote site is read by the player; a local one named by an earlier presentation is published once.
+            Assert.Single(sites);
+            Assert.Equal(new[] { Path.Combine("plugins", "clock.brs") }, scriptPlugins);
+        }
     }
 }
