@@ -21,8 +21,8 @@ Sub Main()
                 if videoPlayer.PlayFile(file.link) then
                     ' 8: the video ended
                     while true
-                        event = wait(0, port)
-                        if type(event) = "roVideoEvent" and event.GetInt() = 8 then exit while
+                        msg = wait(0, port)
+                        if type(msg) = "roVideoEvent" and msg.GetInt() = 8 then exit while
                     end while
                 end if
             end if
@@ -34,7 +34,9 @@ End Sub
 Function ReadSyncSpecFiles() as Object
     files = []
     xml = CreateObject("roXMLElement")
-    if not xml.Parse(ReadAsciiFile("local-sync.xml")) and not xml.Parse(ReadAsciiFile("current-sync.xml")) then return files
+    if not xml.Parse(ReadAsciiFile("local-sync.xml")) then
+        if not xml.Parse(ReadAsciiFile("current-sync.xml")) then return files
+    end if
     for each download in xml.GetNamedElements("files").GetNamedElements("download")
         if download.GetNamedElements("group").Count() = 0 then
             files.Push({ name: download.GetNamedElements("name").GetText(), link: download.GetNamedElements("link").GetText() })
