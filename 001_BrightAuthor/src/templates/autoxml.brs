@@ -13,11 +13,12 @@ Sub Main()
     imagePlayer = CreateObject("roImagePlayer")
     while true
         for each file in files
-            extension = LCase(Right(file.name, 4))
-            if extension = ".jpg" or extension = ".png" or extension = ".bmp" or extension = "jpeg" then
+            name = LCase(file.name)
+            extension = Right(name, 4)
+            if extension = ".jpg" or extension = ".png" or extension = ".bmp" or Right(name, 5) = ".jpeg" then
                 imagePlayer.DisplayFile(file.link)
                 sleep(5000)
-            else if extension = ".mp4" or extension = ".mov" or extension = ".mpg" or extension = ".wmv" or extension = ".ts" then
+            else if extension = ".mp4" or extension = ".mov" or extension = ".mpg" or extension = ".wmv" or Right(name, 3) = ".ts" then
                 if videoPlayer.PlayFile(file.link) then
                     ' 8: the video ended
                     while true
