@@ -266,7 +266,7 @@ namespace BrightAuthor.Tests
             }
         }
 
-        [Fact]
+        [WpfFact] // playlist items name WPF types, so they load only where WPF is
         public void TwitterTickerItemIsReadBackWithItsAccountAndLimits()
         {
             TwitterPlaylistItem item = new TwitterPlaylistItem("signage", "token", "secrets", "600", true, "5");
@@ -279,7 +279,7 @@ namespace BrightAuthor.Tests
             Assert.False(read.IsEqual(item));
         }
 
-        [Fact]
+        [WpfFact] // playlist items name WPF types, so they load only where WPF is
         public void TextFileTickerItemKeepsItsPathOutOfThePublishedFile()
         {
             TextPlaylistItem item = new TextPlaylistItem("news.txt", @"C:\media\news.txt");
