@@ -20,11 +20,12 @@ namespace BrightAuthor.Preview
                 _playbackItem = mediaState.MediaPlaylistItem.GetPlaybackMediaPlaylistItem(playbackZone);
         }
 
+        /// <summary>
+        /// The timer starts before the item, so a state the launch itself leaves (on a zone
+        /// message its item sends) stops it.
+        /// </summary>
         public void Enter(string eventData, double timeoutSeconds)
         {
-            if (_playbackItem != null)
-                _playbackItem.LaunchPlayback(eventData);
-
             if (timeoutSeconds > 0)
             {
                 _timeoutTimer = new DispatcherTimer();
@@ -32,6 +33,9 @@ namespace BrightAuthor.Preview
                 _timeoutTimer.Tick += (s, e) => _playbackZone.HandleEvent("timeout", null);
                 _timeoutTimer.Start();
             }
+
+            if (_playbackItem != null)
+                _playbackItem.LaunchPlayback(eventData);
         }
 
         public void Exit()
