@@ -246,6 +246,32 @@ namespace BrightAuthor
                     return RFScanPlaylistItem.ReadXml(reader);
                 case "rssItem":
                     return RSSPlaylistItem.ReadXml(reader);
+                case "clockItem":
+                    return ClockPlaylistItem.ReadXml(reader, zone as ClockZone);
+                case "xModemItem":
+                    return XModemPlaylistItem.ReadXml(reader);
+                case "audioInItem":
+                    return AudioInPlaylistItem.ReadXml(reader);
+                case "backgroundImageItem":
+                    return BackgroundImagePlaylistItem.ReadXml(reader);
+                case "localPlaylistItem":
+                    return LocalizedPlaylistItem.ReadXml(reader);
+                case "liveTextItem":
+                    return LiveTextPlaylistItem.ReadXml(reader);
+                case "twitterItem":
+                    return TwitterPlaylistItem.ReadXml(reader);
+                case "textFileItem":
+                    return TextPlaylistItem.ReadXml(reader);
+                case "userVariableInTickerItem":
+                    return UserVariablePlaylistItem.ReadXml(reader);
+                case "rssDataFeedPlaylistItem":
+                    return RSSDataFeedPlaylistItem.ReadXml(reader);
+                case "mrssDataFeedPlaylistItem":
+                    return MRSSDataFeedPlaylistItem.ReadXml(reader);
+                case "templatePlaylistItem":
+                    return TemplatePlaylistItem.ReadXml(reader);
+                case "html5Item":
+                    return HTML5PlaylistItem.ReadXml(reader);
                 default:
                     return null;
             }

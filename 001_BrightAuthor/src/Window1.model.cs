@@ -65,6 +65,8 @@ namespace BrightAuthor
         /// </summary>
         private void ShowPresentation()
         {
+            // the layout and playlist controls work on a sign: with none they are off
+            pnlLayout.IsEnabled = pnlContent.IsEnabled = menuItemLayout.IsEnabled = _sign != null;
             if (_sign == null)
             {
                 cbZoneSelection.ItemsSource = null;
@@ -106,6 +108,8 @@ namespace BrightAuthor
             rbInteractivePlaylist.Checked += _contentEditor.SwitchFromNonInteractiveToInteractivePlaylist;
             dragMediaHintLabel.Drop += _contentEditor.dragMediaHintLabel_Drop;
             dragMediaHintLabel.DragOver += _contentEditor.dragMediaHintLabel_DragOver;
+            btnEditPlaylist.Click += _contentEditor.EditPlaylist_Click;
+            btnEditZone.Click += _contentEditor.btnEditZone_Click;
 
             foreach (ListBox lb in new ListBox[] { lbFileListThumbs, lbFileListDetails, lbRemoteFileListThumbs, lbRemoteFileListDetails,
                 lbBackgroundImageFileThumbs, lbBackgroundImageFiles, lbTextFileThumbs, lbTextFiles })
@@ -169,6 +173,20 @@ namespace BrightAuthor
             rbGraphicsFront.Checked += (s, e) => _zoneEditor.GraphicsZOrderChecked(Sign.GraphicsZOrderPosition.Front);
             rbGraphicsMiddle.Checked += (s, e) => _zoneEditor.GraphicsZOrderChecked(Sign.GraphicsZOrderPosition.Middle);
             rbGraphicsBack.Checked += (s, e) => _zoneEditor.GraphicsZOrderChecked(Sign.GraphicsZOrderPosition.Back);
+            btnAddZone.Click += _zoneEditor.btnAddZone_Click;
+            btnSaveTemplate.Click += (s, e) => _zoneEditor.SaveTemplate();
+            menuItemLayout.SubmenuOpened += _zoneEditor.FormatZones_SubmenuOpened;
+            menuItemAlignLefts.Click += _zoneEditor.AlignLefts_Click;
+            menuItemAlignCenters.Click += _zoneEditor.AlignCenters_Click;
+            menuItemAlignRights.Click += _zoneEditor.AlignRights_Click;
+            menuItemAlignTops.Click += _zoneEditor.AlignTops_Click;
+            menuItemAlignMiddles.Click += _zoneEditor.AlignMiddles_Click;
+            menuItemAlignBottoms.Click += _zoneEditor.AlignBottoms_Click;
+            menuItemMakeSameSizeWidth.Click += _zoneEditor.MakeSameSizeWidth_Click;
+            menuItemMakeSameSizeHeight.Click += _zoneEditor.MakeSameSizeHeight_Click;
+            menuItemMakeSameSizeBoth.Click += _zoneEditor.MakeSameSizeBoth_Click;
+            menuItemCenterInFormHorizontally.Click += _zoneEditor.CenterInFormHorizontally_Click;
+            menuItemCenterInFormVertically.Click += _zoneEditor.CenterInFormVertically_Click;
             // the layout is drawn afresh each time its tab is selected
             TabItem layoutTab = (TabItem)pnlLayout.Parent;
             layoutTab.AddHandler(Selector.SelectedEvent, new RoutedEventHandler((s, e) => { if (e.OriginalSource == layoutTab && _sign != null) _zoneEditor.RevisitLayoutEditor(); }));
@@ -251,8 +269,38 @@ namespace BrightAuthor
             sign.TenBitColorEnabled = signAttributesDlg.TenBitColorEnabled;
             sign.IsMosaic = signAttributesDlg.IsMosaic;
             SetPresentation(sign, null);
+            AddTemplateZones(sign);
             _presentationFilePath = Path.Combine(signAttributesDlg.WorkingDirectory, signAttributesDlg.SignName + ".bpf");
             BrightAuthorUtils.SetDirectory(BrightAuthorUtils.DirectoryCategories.Presentations, signAttributesDlg.WorkingDirectory);
+        }
+
+        /// <summary>
+        /// Gives the new sign the zones of the template chosen in TemplatePickerDlg (the first
+        /// built-in one when the picker is closed), placed by the template's percentages of the screen.
+        /// </summary>
+        private void AddTemplateZones(Sign sign)
+        {
+            bool landscape = sign.MonitorOrientation == MonitorOrientation.Landscape;
+            TemplatePickerDlg templatePickerDlg = new TemplatePickerDlg(sign,
+                landscape ? ZoneTemplateData.SystemZoneLandscapeTemplates : ZoneTemplateData.SystemZonePortraitTemplates,
+                landscape ? ZoneTemplateData.UserZoneLandscapeTemplates : ZoneTemplateData.UserZonePortraitTemplates,
+                ZoneTemplateData.SystemMosaicZoneLandscapeTemplates, ZoneTemplateData.UserMosaicZoneLandscapeTemplates, sign.MonitorOrientation);
+            templatePickerDlg.Owner = this;
+            ZoneTemplate zoneTemplate = templatePickerDlg.ShowDialog() == true ? templatePickerDlg.SelectedZoneTemplate : templatePickerDlg.DefaultZoneTemplate;
+
+            foreach (ZoneTemplateItem item in zoneTemplate.ZoneTemplateItems)
+            {
+                int audioDecoders = 0;
+                foreach (Zone zone in sign.ZoneList) audioDecoders += zone.UsedAudioDecoders();
+                MosaicZoneTemplateItem mosaicItem = item as MosaicZoneTemplateItem;
+                Zone newZone = _zoneEditor.AddZone(item.Name, item.ZoneType,
+                    mosaicItem == null ? MosaicDecoder.MaxContentResolution._NotApplicable : mosaicItem.MaxResolution, audioDecoders);
+                newZone.X = item.XStart * sign.VideoWidth / 100;
+                newZone.Y = item.YStart * sign.VideoHeight / 100;
+                newZone.Width = item.Width * sign.VideoWidth / 100;
+                newZone.Height = item.Height * sign.VideoHeight / 100;
+            }
+            ShowPresentation();
         }
 
         private void OpenCommand_Executed(object sender, ExecutedRoutedEventArgs e)

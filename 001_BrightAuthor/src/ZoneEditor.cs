@@ -2303,8 +2303,6 @@ namespace BrightAuthor
 
 		public void btnAddZone_Click(Object sender, RoutedEventArgs e)
 		{
-			Widget widget = null;
-
 			AddZoneDlg addZoneDlg = new AddZoneDlg(_mainWindow.Sign);
 			addZoneDlg.Owner = _mainWindow;
 			
@@ -2392,15 +2390,23 @@ namespace BrightAuthor
 
 			if (addZoneDlg.ShowDialog() == true) {
 				UndoMgr.SnapshotForUndo();
-				
+				AddZone(addZoneDlg.ZoneName, addZoneDlg.GetSelectedZoneType(), addZoneDlg.MaxContentResolution, audioDecoders);
+			}
+		}
+
+		/// <summary>
+		/// Makes a zone of the type with the default settings, adds it to the sign and selects it;
+		/// audioDecoders are those the sign's zones already use.
+		/// </summary>
+		public Zone AddZone(string zoneName, string zoneType, MosaicDecoder.MaxContentResolution maxContentResolution, int audioDecoders)
+		{
+				Widget widget = null;
 				Zone zone = null;
 
 				AudioZone.AudioOutputSelection audioOutput;
 				AudioZone.AudioModeSelection audioMode;
 				AudioZone.AudioMappingSelection audioMapping;
 
-				string zoneName = addZoneDlg.ZoneName;
-				string zoneType = addZoneDlg.GetSelectedZoneType();
 				string zoneID = BrightAuthorUtils.GetDefaultZoneID(_mainWindow.Sign);
 				
 				bool zOrderFront = true;
@@ -2465,7 +2471,7 @@ namespace BrightAuthor
 				if (_isMosaic) {
 					zOrderFront = false;
 					
-					switch (addZoneDlg.MaxContentResolution) {
+					switch (maxContentResolution) {
 						case MosaicDecoder.MaxContentResolution._4K:
 						case MosaicDecoder.MaxContentResolution._HD:
 							width = 1920;
@@ -2542,7 +2548,7 @@ namespace BrightAuthor
 							UserPreferences.Hue,
 							zOrderFront,
 							_isMosaic,
-							addZoneDlg.MaxContentResolution);
+							maxContentResolution);
 
 						break;
 					
@@ -2593,7 +2599,7 @@ namespace BrightAuthor
 							UserPreferences.Hue,
 							zOrderFront,
 							_isMosaic,
-							addZoneDlg.MaxContentResolution);
+							maxContentResolution);
 
 						break;
 					
@@ -2749,8 +2755,7 @@ namespace BrightAuthor
 				CreateDisplayedZone(zone);
 				SelectZone(_displayedZones.Count - 1);
 				zonesCanvas_Paint();
-			}
-			
+				return zone;
 		}
 
 		public void SaveTemplate()

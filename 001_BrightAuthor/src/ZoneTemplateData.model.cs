@@ -6,11 +6,56 @@ using System.Xml;
 namespace BrightAuthor
 {
     /// <summary>
-    /// The zone templates the user saved from the zone editor, kept beside the user preferences:
-    /// classic templates in one file (landscape and portrait), mosaic templates in another.
+    /// The zone templates new presentations start from: the built-in ones in the templates folder
+    /// beside the program, and those the user saved from the zone editor, kept beside the user
+    /// preferences; classic templates in one file (landscape and portrait), mosaic templates in another.
     /// </summary>
     public static partial class ZoneTemplateData
     {
+        private static List<ZoneTemplate> _systemZoneLandscapeTemplates;
+        private static List<ZoneTemplate> _systemZonePortraitTemplates;
+        private static List<ZoneTemplate> _systemMosaicZoneLandscapeTemplates;
+
+        public static List<ZoneTemplate> SystemZoneLandscapeTemplates
+        {
+            get
+            {
+                ReadSystemZoneTemplates();
+                return _systemZoneLandscapeTemplates;
+            }
+        }
+
+        public static List<ZoneTemplate> SystemZonePortraitTemplates
+        {
+            get
+            {
+                ReadSystemZoneTemplates();
+                return _systemZonePortraitTemplates;
+            }
+        }
+
+        public static List<ZoneTemplate> SystemMosaicZoneLandscapeTemplates
+        {
+            get
+            {
+                ReadSystemZoneTemplates();
+                return _systemMosaicZoneLandscapeTemplates;
+            }
+        }
+
+        private static void ReadSystemZoneTemplates()
+        {
+            if (_systemZoneLandscapeTemplates == null)
+            {
+                string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates");
+                _systemZoneLandscapeTemplates = new List<ZoneTemplate>();
+                _systemZonePortraitTemplates = new List<ZoneTemplate>();
+                _systemMosaicZoneLandscapeTemplates = new List<ZoneTemplate>();
+                ReadZoneTemplatesFile(Path.Combine(folder, "ZoneTemplates.xml"), _systemZoneLandscapeTemplates, _systemZonePortraitTemplates);
+                ReadZoneTemplatesFile(Path.Combine(folder, "MosaicZoneTemplates.xml"), _systemMosaicZoneLandscapeTemplates, _systemMosaicZoneLandscapeTemplates);
+            }
+        }
+
         private static List<ZoneTemplate> _userZoneLandscapeTemplates;
         private static List<ZoneTemplate> _userZonePortraitTemplates;
         private static List<ZoneTemplate> _userMosaicZoneLandscapeTemplates;
@@ -56,17 +101,17 @@ namespace BrightAuthor
             {
                 _userZoneLandscapeTemplates = new List<ZoneTemplate>();
                 _userZonePortraitTemplates = new List<ZoneTemplate>();
-                ReadUserZoneTemplatesFile(UserTemplatesFilePath(false), _userZoneLandscapeTemplates, _userZonePortraitTemplates);
+                ReadZoneTemplatesFile(UserTemplatesFilePath(false), _userZoneLandscapeTemplates, _userZonePortraitTemplates);
             }
             if (_userMosaicZoneLandscapeTemplates == null)
             {
                 // mosaic zones are landscape only
                 _userMosaicZoneLandscapeTemplates = new List<ZoneTemplate>();
-                ReadUserZoneTemplatesFile(UserTemplatesFilePath(true), _userMosaicZoneLandscapeTemplates, _userMosaicZoneLandscapeTemplates);
+                ReadZoneTemplatesFile(UserTemplatesFilePath(true), _userMosaicZoneLandscapeTemplates, _userMosaicZoneLandscapeTemplates);
             }
         }
 
-        private static void ReadUserZoneTemplatesFile(string filePath, List<ZoneTemplate> landscapeZoneTemplates, List<ZoneTemplate> portraitZoneTemplates)
+        private static void ReadZoneTemplatesFile(string filePath, List<ZoneTemplate> landscapeZoneTemplates, List<ZoneTemplate> portraitZoneTemplates)
         {
             if (!File.Exists(filePath))
                 return;
