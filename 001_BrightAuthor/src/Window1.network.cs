@@ -1,6 +1,9 @@
+using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml;
 
@@ -92,7 +95,8 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// The tagged playlist editor is bound to this window's tagged playlist area on first use.
+        /// The tagged playlist editor is bound to this window's tagged playlist area on first use;
+        /// the area is shown.
         /// </summary>
         private TaggedPlaylistEditor GetTaggedPlaylistEditor()
         {
@@ -102,7 +106,207 @@ namespace BrightAuthor
                 taggedPlaylistEditor.Initialize();
                 taggedPlaylistEditor.Display();
             }
+            tabItemNetwork.IsSelected = true;
+            taggedPlaylistExpander.IsExpanded = true;
             return taggedPlaylistEditor;
         }
+
+        #region Network library
+
+        /// <summary>
+        /// Showing the tab signs in and fills its lists from the network.
+        /// </summary>
+        private void tabItemNetwork_Selected(object sender, RoutedEventArgs e)
+        {
+            // Selected also bubbles up from the tab's own lists.
+            if (e.OriginalSource != sender || !SignInToBNM()) return;
+
+            NetworkMgr.DisplayPresentations();
+            NetworkMgr.DisplayUnitsList();
+            NetworkMgr.DisplayLibrary();
+            NetworkMgr.DisplayDynamicPlaylist();
+            NetworkMgr.DisplayDataFeed();
+            NetworkMgr.DisplayHTMLSites();
+        }
+
+        private void presentationsExpander_Expanded(object sender, RoutedEventArgs e)
+        {
+            if (SignInToBNM()) NetworkMgr.presentationsExpanded();
+        }
+
+        private void groupsExpander_Expanded(object sender, RoutedEventArgs e)
+        {
+            if (SignInToBNM()) NetworkMgr.groupsExpanded();
+        }
+
+        private void btnDeletePresentations_Click(object sender, RoutedEventArgs e)
+        {
+            NetworkMgr.DeletePresentations(lvPresentations.SelectedItems);
+        }
+
+        private void btnAddGroup_Click(object sender, RoutedEventArgs e)
+        {
+            if (!SignInToBNM()) return;
+            AddGroupDlg dlg = new AddGroupDlg(NetworkMgr.GroupInfoList);
+            dlg.Owner = this;
+            if (dlg.ShowDialog() == true) NetworkMgr.AddGroup(dlg.GroupName);
+        }
+
+        private void btnDeleteGroups_Click(object sender, RoutedEventArgs e)
+        {
+            NetworkMgr.DeleteGroups(lvGroups.SelectedItems);
+        }
+
+        private void btnEditUnit_Click(object sender, RoutedEventArgs e)
+        {
+            BAUnitInfo unitInfo = lvUnitsInGroup.SelectedItem as BAUnitInfo;
+            if (unitInfo != null) NetworkMgr.EditUnit(unitInfo, null);
+        }
+
+        private void btnUnitTags_Click(object sender, RoutedEventArgs e)
+        {
+            BAUnitInfo unitInfo = lvUnitsInGroup.SelectedItem as BAUnitInfo;
+            if (unitInfo != null) new UnitTagsDlg(unitInfo) { Owner = this }.ShowDialog();
+        }
+
+        private void btnUnitSnapshots_Click(object sender, RoutedEventArgs e)
+        {
+            BAUnitInfo unitInfo = lvUnitsInGroup.SelectedItem as BAUnitInfo;
+            if (unitInfo != null) NetworkMgr.ViewRemoteSnapshots(unitInfo);
+        }
+
+        private void btnDeleteUnits_Click(object sender, RoutedEventArgs e)
+        {
+            NetworkMgr.DeleteUnits(lvUnitsInGroup.SelectedItems.Cast<BAUnitInfo>().ToList());
+        }
+
+        /// <summary>
+        /// The library shows the same items as thumbnails and as details; the selection is taken from
+        /// the one where something is selected.
+        /// </summary>
+        private IList SelectedNetworkLibraryItems
+        {
+            get { return lvNetworkLibrary.SelectedItems.Count > 0 ? lvNetworkLibrary.SelectedItems : lbNetworkLibrary.SelectedItems; }
+        }
+
+        private void btnNetworkLibraryItemInfo_Click(object sender, RoutedEventArgs e)
+        {
+            BSNAPIContentData contentData = SelectedNetworkLibraryItems.Cast<BSNAPIContentData>().FirstOrDefault();
+            if (contentData != null) new LibraryItemInfoDlg(contentData) { Owner = this }.ShowDialog();
+        }
+
+        /// <summary>
+        /// Edits the tags of the chosen item; the item is read again from the network after OK.
+        /// </summary>
+        private void btnNetworkLibraryItemEdit_Click(object sender, RoutedEventArgs e)
+        {
+            BSNAPIContentData contentData = SelectedNetworkLibraryItems.Cast<BSNAPIContentData>().FirstOrDefault();
+            if (contentData != null && new LibraryItemEditDlg(contentData) { Owner = this }.ShowDialog() == true)
+            {
+                NetworkMgr.UpdateContentDataItem(contentData.Content.Id);
+            }
+        }
+
+        private void btnDeleteNetworkLibraryItems_Click(object sender, RoutedEventArgs e)
+        {
+            NetworkMgr.DeleteNetworkLibraryItems(SelectedNetworkLibraryItems);
+        }
+
+        private void btnDynamicPlaylistInfo_Click(object sender, RoutedEventArgs e)
+        {
+            ALROVIKServices.DynamicPlaylistInfo dynamicPlaylistInfo = lvDynamicPlaylist.SelectedItem as ALROVIKServices.DynamicPlaylistInfo;
+            if (dynamicPlaylistInfo != null) new DynamicPlaylistInfoDlg(dynamicPlaylistInfo) { Owner = this }.ShowDialog();
+        }
+
+        private void btnDeleteDynamicPlaylists_Click(object sender, RoutedEventArgs e)
+        {
+            NetworkMgr.DeleteDynamicPlaylist(lvDynamicPlaylist.SelectedItems);
+        }
+
+        private void btnDownloadDataFeed_Click(object sender, RoutedEventArgs e)
+        {
+            ALROVIKServices.LiveTextFeed liveTextFeed = lvALROVIKDataFeeds.SelectedItem as ALROVIKServices.LiveTextFeed;
+            if (liveTextFeed != null) NetworkMgr.DownloadDataFeed(liveTextFeed);
+        }
+
+        private void btnDeleteDataFeeds_Click(object sender, RoutedEventArgs e)
+        {
+            NetworkMgr.DeleteDataFeed(lvALROVIKDataFeeds.SelectedItems);
+        }
+
+        private void btnDeleteHTMLSites_Click(object sender, RoutedEventArgs e)
+        {
+            NetworkMgr.DeleteHTMLSite(lvHTMLSite.SelectedItems);
+        }
+
+        // the lists' column headers sort them through NetworkMgr
+        private void lvPresentations_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvPresentations_gvcLoaded(sender, e);
+        private void lvPresentations_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvPresentations_SortClick(sender, e);
+        private void lvGroups_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvGroups_gvcLoaded(sender, e);
+        private void lvGroups_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvGroups_SortClick(sender, e);
+        private void lvNetworkLibrary_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvNetworkLibrary_gvcLoaded(sender, e);
+        private void lvNetworkLibrary_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvNetworkLibrary_SortClick(sender, e);
+        private void lvDynamicPlaylist_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvDynamicPlaylist_gvcLoaded(sender, e);
+        private void lvDynamicPlaylist_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvDynamicPlaylist_SortClick(sender, e);
+        private void lvDataFeed_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvDataFeed_gvcLoaded(sender);
+        private void lvDataFeed_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvDataFeed_SortClick(sender);
+        private void lvHTMLSite_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvHTMLSite_gvcLoaded(sender);
+        private void lvHTMLSite_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvHTMLSite_SortClick(sender);
+
+        #endregion
+
+        #region Tagged playlist area
+
+        private void rbTaggedPlaylistAll_Checked(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().rbTaggedPlaylistAll_Checked();
+        private void rbTaggedPlaylistAny_Checked(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().rbTaggedPlaylistAny_Checked();
+        private void cbContentOrderTags_SelectionChanged(object sender, SelectionChangedEventArgs e) => TaggedPlaylistEditor.GetInstance().cbContentOrderTags_SelectionChanged();
+
+        private void btnAddMediaRule_Click(object sender, RoutedEventArgs e)
+        {
+            if (SignInToBNM()) GetTaggedPlaylistEditor().btnAddMediaRule_Click(sender, e);
+        }
+
+        private void btnAddMediaRule_MouseEnter(object sender, MouseEventArgs e)
+        {
+            // the editor knows this window once a tagged playlist is started
+            if (TaggedPlaylistEditor.GetInstance().TaggedPlaylist != null) TaggedPlaylistEditor.GetInstance().btnAddMediaRule_MouseEnter(sender, e);
+        }
+
+        private void btnAddMediaRule_MouseLeave(object sender, MouseEventArgs e)
+        {
+            if (TaggedPlaylistEditor.GetInstance().TaggedPlaylist != null) TaggedPlaylistEditor.GetInstance().btnAddMediaRule_MouseLeave(sender, e);
+        }
+
+        private void btnTPLUpdatePreview_Click(object sender, RoutedEventArgs e)
+        {
+            if (SignInToBNM()) GetTaggedPlaylistEditor().TPLUpdatePreview();
+        }
+
+        private void btnSaveTaggedPlaylist_Click(object sender, RoutedEventArgs e)
+        {
+            if (SignInToBNM()) GetTaggedPlaylistEditor().ExecuteSave();
+        }
+
+        private void btnApproveChangesToTPL_Click(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().btnApproveChangesToTPL_Clicked();
+
+        // the rows of the rules list and the preview list exist only once the editor has started
+        private void cbMediaRuleTagNames_Loaded(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().cbMediaRuleTagNames_Loaded(sender, e);
+        private void cbMediaRuleTagNames_SelectionChanged(object sender, SelectionChangedEventArgs e) => TaggedPlaylistEditor.GetInstance().cbMediaRuleTagNames_SelectionChanged(sender, e);
+        private void cbMediaRuleConditions_Loaded(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().cbMediaRuleConditions_Loaded(sender, e);
+        private void cbMediaRuleConditions_SelectionChanged(object sender, SelectionChangedEventArgs e) => TaggedPlaylistEditor.GetInstance().cbMediaRuleConditions_SelectionChanged(sender, e);
+        private void spBooleanValue_Loaded(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().spBooleanValue_Loaded(sender, e);
+        private void spSingleValue_Loaded(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().spSingleValue_Loaded(sender, e);
+        private void spRangeValue_Loaded(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().spRangeValue_Loaded(sender, e);
+        private void spLastDateValue_Loaded(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().spLastDateValue_Loaded(sender, e);
+        private void spGPSValue_Loaded(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().spGPSValue_Loaded(sender, e);
+        private void cbDateUnit_SelectionChanged(object sender, SelectionChangedEventArgs e) => TaggedPlaylistEditor.GetInstance().cbDateUnit_SelectionChanged(sender, e);
+        private void txtBoxTagValue_TextChanged(object sender, TextChangedEventArgs e) => TaggedPlaylistEditor.GetInstance().txtBoxTagValue_TextChanged();
+        private void btnDeleteMediaRule_Click(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().btnDeleteMediaRule_Click(sender, e);
+        private void TPLContents_SelectionChanged(object sender, SelectionChangedEventArgs e) => TaggedPlaylistEditor.GetInstance().TPLContents_SelectionChanged(sender, e);
+        private void TPLItem_MouseMove(object sender, MouseEventArgs e) => TaggedPlaylistEditor.GetInstance().TPLItem_MouseMove(sender, e);
+        private void TPLItem_DragOver(object sender, DragEventArgs e) => TaggedPlaylistEditor.GetInstance().TPLItem_DragOver(sender, e);
+        private void TPLItem_Drop(object sender, DragEventArgs e) => TaggedPlaylistEditor.GetInstance().TPLItem_Drop(sender, e);
+
+        #endregion
     }
 }
