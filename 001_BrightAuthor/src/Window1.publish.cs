@@ -7,8 +7,8 @@ using System.Windows.Input;
 namespace BrightAuthor
 {
     /// <summary>
-    /// Window1's commands whose work is the publish part's (export of presentations and BrightWalls). A body that calls nothing waits
-    /// for that part's classes to build.
+    /// Window1's commands whose work is the publish part's: the publish tab (local storage, simple
+    /// file networking, players on the local network) and the export of presentations and BrightWalls.
     /// </summary>
     public partial class Window1
     {
@@ -76,8 +76,8 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// Publishes the schedule, with the chosen firmware, to the local storage folder; with no
-        /// schedule the open presentation plays all day every day.
+        /// Publishes the schedule, with the chosen firmware and content update password, to the
+        /// local storage folder; with no schedule the open presentation plays all day every day.
         /// </summary>
         public void btnPublishToLocalStorage_Click(object sender, RoutedEventArgs e)
         {
@@ -94,13 +94,65 @@ namespace BrightAuthor
 
             PresentationScheduler scheduler = PresentationScheduler;
             List<ScheduledPresentation> scheduledPresentations = ScheduledPresentationsToPublish();
-            if (scheduledPresentations == null)
+            if (scheduledPresentations == null || !AskPublishPassword())
             {
                 return;
             }
 
             LocalPublisher.GetInstance().PublishToLocalStorage(scheduler, scheduledPresentations, publishFolder, true, false, false, false, false,
-                PublishPasswordType.KeepPassword, string.Empty, string.Empty, PublishFirmwareType,
+                _publishPasswordType, _publishPassword, PublishObfuscatedPassphrase, PublishFirmwareType,
+                RaptorPublishFirmware, CobraPublishFirmware, PumaPublishFirmware, PaganiPublishFirmware, PanteraPublishFirmware,
+                ImpalaPublishFirmware, MalibuPublishFirmware, PantherPublishFirmware, CheetahPublishFirmware, TigerPublishFirmware,
+                BobcatPublishFirmware, LynxPublishFirmware, true);
+        }
+
+        private PublishPasswordType _publishPasswordType = PublishPasswordType.KeepPassword;
+        private string _publishPassword = string.Empty;
+
+        /// <summary>
+        /// Asks what the publish does with the players' content update password, starting from the
+        /// last answer, which is kept; false when the user cancels.
+        /// </summary>
+        private bool AskPublishPassword()
+        {
+            PublishPasswordDlg dlg = new PublishPasswordDlg(false) { Owner = this, PresentationPublishPassword = _publishPasswordType, PresentationPassword = _publishPassword };
+            if (dlg.ShowDialog() != true)
+            {
+                return false;
+            }
+            _publishPasswordType = dlg.PresentationPublishPassword;
+            _publishPassword = dlg.PresentationPassword;
+            return true;
+        }
+
+        /// <summary>
+        /// The password set, obfuscated as the players read it; empty unless one is set.
+        /// </summary>
+        private string PublishObfuscatedPassphrase
+        {
+            get { return _publishPasswordType == PublishPasswordType.SetPassword ? UnitSetupDlg.EncryptPassphrase(_publishPassword) : string.Empty; }
+        }
+
+        /// <summary>
+        /// Publishes the schedule to the players selected in Window1's players list, through their
+        /// local web servers.
+        /// </summary>
+        public void btnPublishToLocalWebServer_Click(object sender, RoutedEventArgs e)
+        {
+            List<LocalFenmeTec> players = (lvLocalUnits == null) ? new List<LocalFenmeTec>() : lvLocalUnits.SelectedItems.Cast<LocalFenmeTec>().ToList();
+            if (players.Count == 0)
+            {
+                MessageBox.Show(BrightAuthorUtils.GetLocalizedString("CannotPublishNoDevices"), BrightAuthorUtils.GetLocalizedString("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+
+            List<ScheduledPresentation> scheduledPresentations = ScheduledPresentationsToPublish();
+            if (scheduledPresentations == null)
+            {
+                return;
+            }
+
+            LWSPublisher.GetInstance().PublishToLocalWebServer(PresentationScheduler, scheduledPresentations, players, PublishObfuscatedPassphrase, PublishFirmwareType,
                 RaptorPublishFirmware, CobraPublishFirmware, PumaPublishFirmware, PaganiPublishFirmware, PanteraPublishFirmware,
                 ImpalaPublishFirmware, MalibuPublishFirmware, PantherPublishFirmware, CheetahPublishFirmware, TigerPublishFirmware,
                 BobcatPublishFirmware, LynxPublishFirmware, true);

@@ -220,5 +220,28 @@ namespace BrightAuthor.Tests
             Assert.Single(sites);
             Assert.Equal(new[] { Path.Combine("plugins", "clock.brs") }, scriptPlugins);
         }
+
+        [Fact]
+        public void BoundedRecurrenceExpiresOnItsLastPlayingDayAtOrBeforeItsEnd()
+        {
+            var monday = new DateTime(2026, 1, 5);
+            // Weekly on Monday and Wednesday, ending on a Tuesday: the Monday before.
+            var weekly = new ScheduledPresentation(monday, 8 * 60, 30)
+            {
+                Recurrence = true, RecurrencePattern = "Weekly", RecurrencePatternDaysOfWeek = 2 + 8,
+                RecurrenceGoesForever = false, RecurrenceEndDate = new DateTime(2026, 2, 3)
+            };
+            Assert.Equal(TimeZoneInfo.ConvertTimeToUtc(new DateTime(2026, 2, 2, 8, 30, 0)), weekly.CalculateExpirationDate());
+
+            // Weekdays ending on a Sunday: the Friday before; every day: the end date itself.
+            var daily = new ScheduledPresentation(monday, 22 * 60, 60)
+            {
+                Recurrence = true, RecurrencePattern = "Daily", RecurrencePatternDaily = "EveryWeekday",
+                RecurrenceGoesForever = false, RecurrenceEndDate = new DateTime(2026, 2, 8)
+            };
+            Assert.Equal(TimeZoneInfo.ConvertTimeToUtc(new DateTime(2026, 2, 6, 23, 0, 0)), daily.CalculateExpirationDate());
+            daily.RecurrencePatternDaily = "EveryDay";
+            Assert.Equal(TimeZoneInfo.ConvertTimeToUtc(new DateTime(2026, 2, 8, 23, 0, 0)), daily.CalculateExpirationDate());
+        }
     }
 }
