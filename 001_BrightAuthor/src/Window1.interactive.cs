@@ -22,7 +22,7 @@ namespace BrightAuthor
         private InteractivePlaylist GetCurrentInteractivePlaylist()
         {
             ContentEditor contentEditor = GetContentEditor();
-            if (contentEditor == null || contentEditor.CurrentPlaylist == null || !contentEditor.CurrentPlaylist.IsInteractive) return null;
+            if (contentEditor.CurrentPlaylist == null || !contentEditor.CurrentPlaylist.IsInteractive) return null;
             return contentEditor.Interactive.InteractivePlaylist;
         }
 
