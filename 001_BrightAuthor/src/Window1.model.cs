@@ -296,12 +296,14 @@ namespace BrightAuthor
 
         private void SaveCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            SavePresentation(false);
+            if (ActiveBAItem == BsDevice.VideoWall) VideoWallEditor.ExecuteSave(VideoWallDirectory);
+            else SavePresentation(false);
         }
 
         private void SaveAsCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            SavePresentation(true);
+            if (ActiveBAItem == BsDevice.VideoWall) VideoWallEditor.ExecuteSaveAs(VideoWallDirectory);
+            else SavePresentation(true);
         }
 
         /// <summary>

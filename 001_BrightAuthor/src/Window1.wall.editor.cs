@@ -58,10 +58,13 @@ namespace BrightAuthor
             ShowVideoWall();
         }
 
+        /// <summary>
+        /// The BrightWall dialog with its open and recent-file rows (and create).
+        /// </summary>
         partial void OpenVideoWall()
         {
             ShowVideoWallEditor();
-            VideoWallEditor.OpenVideoWallPresentation(VideoWallDirectory);
+            if (VideoWallEditor.ProceedWithClose(VideoWallDirectory)) VideoWallEditor.ExecuteVideoWallAttributes(VideoWallDirectory, true);
             ShowVideoWall();
         }
 

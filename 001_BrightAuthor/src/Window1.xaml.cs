@@ -381,8 +381,8 @@ namespace BrightAuthor
         {
             Bind(System.Windows.Input.ApplicationCommands.New, NewCommand_Executed);
             Bind(System.Windows.Input.ApplicationCommands.Open, OpenCommand_Executed);
-            Bind(System.Windows.Input.ApplicationCommands.Save, SaveCommand_Executed, PresentationOpen_CanExecute);
-            Bind(System.Windows.Input.ApplicationCommands.SaveAs, SaveAsCommand_Executed, PresentationOpen_CanExecute);
+            Bind(System.Windows.Input.ApplicationCommands.Save, SaveCommand_Executed, Save_CanExecute);
+            Bind(System.Windows.Input.ApplicationCommands.SaveAs, SaveAsCommand_Executed, Save_CanExecute);
             Bind(System.Windows.Input.ApplicationCommands.Close, CloseCommand_Executed, PresentationOpen_CanExecute);
             Bind(System.Windows.Input.ApplicationCommands.Undo, UndoCommand_Executed, Undo_CanExecute);
             Bind(ApplicationCommands.EditUndo, UndoCommand_Executed, Undo_CanExecute);
@@ -423,6 +423,14 @@ namespace BrightAuthor
         private void PresentationOpen_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             e.CanExecute = Sign != null;
+        }
+
+        /// <summary>
+        /// Save and Save As act on the open BrightWall while it is the item being edited.
+        /// </summary>
+        private void Save_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = ActiveBAItem == BsDevice.VideoWall ? VideoWallEditor.VideoWallPresentation != null : Sign != null;
         }
 
         private void Undo_CanExecute(object sender, CanExecuteRoutedEventArgs e)
