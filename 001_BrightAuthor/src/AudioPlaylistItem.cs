@@ -269,5 +269,10 @@ namespace BrightAuthor
         {
             return (SimpleUserEvent)TransitionEventMgr.GetSimpleUserEvent("mediaEnd").Clone();
         }
+
+        public override PlaybackMediaPlaylistItem GetPlaybackMediaPlaylistItem(PlaybackZone playbackZone)
+        {
+            return new PlaybackAudioVideoPlaylistItem(this, playbackZone);
+        }
     }
 }

@@ -11,5 +11,14 @@ namespace BrightAuthor
 		{
 			return null;
 		}
+
+		/// <summary>
+		/// The state the preview goes on into on entering this item's state: a super state's
+		/// initial state; null for other items.
+		/// </summary>
+		public virtual MediaState InitialInnerMediaState
+		{
+			get { return null; }
+		}
 	}
 }

@@ -120,6 +120,14 @@ namespace BrightAuthor
             }
         }
 
+        /// <summary>
+        /// The preview enters the initial state, or the first when none is marked.
+        /// </summary>
+        public override MediaState InitialInnerMediaState
+        {
+            get { return InitialMediaState ?? (MediaStates.Count > 0 ? MediaStates[0] : null); }
+        }
+
         public ObservableCollection<MediaState> MediaStates
         {
             get

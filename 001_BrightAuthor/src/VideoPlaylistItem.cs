@@ -287,5 +287,10 @@ namespace BrightAuthor
         {
             return (SimpleUserEvent)TransitionEventMgr.GetSimpleUserEvent("mediaEnd").Clone();
         }
+
+        public override Preview.PlaybackMediaPlaylistItem GetPlaybackMediaPlaylistItem(Preview.PlaybackZone playbackZone)
+        {
+            return new Preview.PlaybackAudioVideoPlaylistItem(this, playbackZone);
+        }
     }
 }

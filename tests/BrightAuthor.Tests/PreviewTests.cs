@@ -31,6 +31,19 @@ namespace BrightAuthor.Tests
             }
         }
 
+        /// <summary>
+        /// A super state's item as the preview sees it: the inner state it goes on into.
+        /// </summary>
+        private class SuperItem : MediaPlaylistItem
+        {
+            public MediaState Initial;
+
+            public override MediaState InitialInnerMediaState
+            {
+                get { return Initial; }
+            }
+        }
+
         private static Transition Join(MediaState source, BSEvent bsEvent, MediaState target)
         {
             Transition transition = new Transition(source, bsEvent, target, null, "displayLabel", "right");
@@ -177,6 +190,35 @@ namespace BrightAuthor.Tests
             machine.HandleEvent("timeout", null);
             Assert.False(machine.HandleEvent("keyboard", "q"));
             Assert.Equal("q", userVariables["last"]);
+        }
+
+        [Fact]
+        public void SuperStateIsEnteredAtItsInitialStateAndLeftOnItsOwnTransitions()
+        {
+            PlaybackUserVariables userVariables = new PlaybackUserVariables(null);
+            ZonePlaylist playlist = new ZonePlaylist("Menu") { IsInteractive = true };
+            MediaState welcome = new MediaState("Welcome", null, new Point(0, 0), 1);
+            MediaState choices = new MediaState("Choices", null, new Point(200, 0), 2);
+            MediaState menu = new MediaState("Menu", new SuperItem() { Initial = choices }, new Point(0, 0), 0);
+            MediaState attract = new MediaState("Attract", null, new Point(200, 0), 3);
+            playlist.AllTopLevelMediaStates.Add(menu);
+            playlist.AllTopLevelMediaStates.Add(attract);
+            Join(choices, Simple("keyboard", "w"), welcome);
+            Join(menu, Simple("mediaListEnd", ""), attract);
+            menu.FenmeTecExitCmds.Add(Command("setVariable", "left", "menu"));
+            Join(attract, Simple("keyboard", ""), menu);
+            PlaybackStateMachine machine = new PlaybackStateMachine(playlist, userVariables);
+
+            Assert.Same(choices, machine.Start());
+            Assert.True(machine.HandleEvent("keyboard", "w"));
+
+            // The super state's transitions hold in its inner states and leave them with it.
+            Assert.True(machine.HandleEvent("mediaListEnd", null));
+            Assert.Same(attract, machine.CurrentState);
+            Assert.Equal("menu", userVariables["left"]);
+            Assert.False(machine.HandleEvent("mediaListEnd", null));
+            Assert.True(machine.HandleEvent("keyboard", "a"));
+            Assert.Same(choices, machine.CurrentState);
         }
     }
 }

@@ -16,6 +16,7 @@ namespace BrightAuthor.Preview
         private MediaElement _mediaElement;
         private int _nextFileIndex;
         private int _prevFileIndex;
+        private int _filesPlayed;
         private DispatcherTimer _imageTimer;
         private Random _shufflePicker;
 
@@ -71,6 +72,7 @@ namespace BrightAuthor.Preview
             // always play first item in media list ?
             if (_mediaListPlaylistItem.PlayFromBeginning)
                 _nextFileIndex = 0;
+            _filesPlayed = 0;
 
             try
             {
@@ -102,6 +104,17 @@ namespace BrightAuthor.Preview
         private void _imageTimerTimeout(object sender, EventArgs e)
         {
             Trace.WriteLine("_imageTimerTimeout");
+            PlayNextFile();
+        }
+
+        /// <summary>
+        /// Each time as many files have played as the list holds, the list raises its media list
+        /// end; when the state leaves on it, no further file is shown.
+        /// </summary>
+        private void PlayNextFile()
+        {
+            if (++_filesPlayed % _mediaListPlaylistItem.FilePlaylistItems.Count == 0 && _playbackZone.HandleEvent("mediaListEnd", null))
+                return;
             DisplayNextFile(false);
         }
 
@@ -114,8 +127,7 @@ namespace BrightAuthor.Preview
         {
             if (_mediaListPlaylistItem.MediaType == "video" && _mediaListPlaylistItem.AdvanceOnMediaEnd)
             {
-
-                DisplayNextFile(false);
+                PlayNextFile();
                 return true;
             }
 

@@ -13,6 +13,8 @@ namespace BrightAuthor.Preview
     {
         private ZonePlaylist _playlist;
         private PlaybackUserVariables _userVariables;
+        // The super states the current state is inside, outermost first.
+        private List<MediaState> _superStates = new List<MediaState>();
 
         public PlaybackStateMachine(ZonePlaylist playlist, PlaybackUserVariables userVariables)
         {
@@ -37,6 +39,7 @@ namespace BrightAuthor.Preview
         {
             PreviousState = null;
             CurrentState = null;
+            _superStates.Clear();
             if (_playlist != null)
             {
                 CurrentState = _playlist.InitialMediaState;
@@ -44,8 +47,37 @@ namespace BrightAuthor.Preview
                     CurrentState = _playlist.AllTopLevelMediaStates[0];
             }
             if (CurrentState != null)
-                RunCommands(CurrentState.FenmeTecEntryCmds);
+                Enter(CurrentState);
             return CurrentState;
+        }
+
+        /// <summary>
+        /// Runs the state's entry commands; a super state goes on into its initial state, or its
+        /// first when none is marked.
+        /// </summary>
+        private void Enter(MediaState state)
+        {
+            CurrentState = state;
+            RunCommands(state.FenmeTecEntryCmds);
+            MediaState innerState = state.MediaPlaylistItem == null ? null : state.MediaPlaylistItem.InitialInnerMediaState;
+            if (innerState != null)
+            {
+                _superStates.Add(state);
+                Enter(innerState);
+            }
+        }
+
+        /// <summary>
+        /// The current state's transitions, then those of the super states it is inside, innermost
+        /// first.
+        /// </summary>
+        private IEnumerable<Transition> TransitionsOut()
+        {
+            List<MediaState> states = new List<MediaState>(_superStates);
+            states.Add(CurrentState);
+            for (int i = states.Count - 1; i >= 0; i--)
+                foreach (Transition transition in states[i].TransitionsOut)
+                    yield return transition;
         }
 
         /// <summary>
@@ -83,7 +115,7 @@ namespace BrightAuthor.Preview
         {
             if (CurrentState == null)
                 return false;
-            foreach (Transition transition in CurrentState.TransitionsOut)
+            foreach (Transition transition in TransitionsOut())
             {
                 RectangularTouchUserEvent touch = transition.BSEvent as RectangularTouchUserEvent;
                 if (touch != null && x >= touch.X && x < touch.X + touch.Width && y >= touch.Y && y < touch.Y + touch.Height)
@@ -96,7 +128,7 @@ namespace BrightAuthor.Preview
         {
             if (CurrentState == null)
                 return null;
-            foreach (Transition transition in CurrentState.TransitionsOut)
+            foreach (Transition transition in TransitionsOut())
             {
                 SimpleUserEvent userEvent = transition.BSEvent as SimpleUserEvent;
                 if (userEvent == null || userEvent.UserEventName != eventType)
@@ -111,7 +143,8 @@ namespace BrightAuthor.Preview
         /// <summary>
         /// Takes the first conditional target whose test on its user variable holds, else the
         /// transition's own target, running the commands of the one taken, then the state's exit
-        /// and the target's entry commands. A transition with no target stays in the state.
+        /// and the target's entry commands. A transition with no target stays in the state; one of
+        /// a super state leaves the states inside it too.
         /// </summary>
         private bool Follow(Transition transition, string eventData)
         {
@@ -139,8 +172,15 @@ namespace BrightAuthor.Preview
                 return false;
             RunCommands(CurrentState.FenmeTecExitCmds);
             PreviousState = CurrentState;
-            CurrentState = target;
-            RunCommands(CurrentState.FenmeTecEntryCmds);
+            int level = _superStates.FindIndex(superState => superState.TransitionsOut.Contains(transition));
+            if (level >= 0)
+            {
+                for (int i = _superStates.Count - 1; i >= level; i--)
+                    RunCommands(_superStates[i].FenmeTecExitCmds);
+                PreviousState = _superStates[level];
+                _superStates.RemoveRange(level, _superStates.Count - level);
+            }
+            Enter(target);
             return true;
         }
 

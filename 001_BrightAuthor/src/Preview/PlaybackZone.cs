@@ -86,15 +86,18 @@ namespace BrightAuthor.Preview
         }
 
         /// <summary>
-        /// Gives the event to the playing item, then follows the state's transition on it.
+        /// Gives the event to the playing item, then follows the state's transition on it; true
+        /// when a state is entered.
         /// </summary>
-        public void HandleEvent(string eventType, string eventData)
+        public bool HandleEvent(string eventType, string eventData)
         {
             if (_activePlaybackMediaState == null)
-                return;
+                return false;
             _activePlaybackMediaState.HandleSimpleUserEvent(eventType, eventData);
-            if (_stateMachine.HandleEvent(eventType, eventData))
-                EnterState(eventData);
+            if (!_stateMachine.HandleEvent(eventType, eventData))
+                return false;
+            EnterState(eventData);
+            return true;
         }
 
         public void HandleTouch(double x, double y)
