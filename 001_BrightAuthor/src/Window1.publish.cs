@@ -238,15 +238,27 @@ namespace BrightAuthor
             {
                 return;
             }
+            string folder = PickExportFolder();
+            if (folder != null)
+            {
+                ExportPresentationPublisher.GetInstance().ExportPresentation(folder, Path.GetFileNameWithoutExtension(_signFileName));
+            }
+        }
+
+        /// <summary>
+        /// The export folder the user picks (remembered for next time), or null.
+        /// </summary>
+        private static string PickExportFolder()
+        {
             using (System.Windows.Forms.FolderBrowserDialog dlg = new System.Windows.Forms.FolderBrowserDialog())
             {
                 dlg.SelectedPath = BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.PresentationsExport);
                 if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                 {
-                    return;
+                    return null;
                 }
                 BrightAuthorUtils.SetDirectory(BrightAuthorUtils.DirectoryCategories.PresentationsExport, dlg.SelectedPath);
-                ExportPresentationPublisher.GetInstance().ExportPresentation(dlg.SelectedPath, Path.GetFileNameWithoutExtension(_signFileName));
+                return dlg.SelectedPath;
             }
         }
 
@@ -266,15 +278,10 @@ namespace BrightAuthor
             {
                 return;
             }
-            using (System.Windows.Forms.FolderBrowserDialog dlg = new System.Windows.Forms.FolderBrowserDialog())
+            string folder = PickExportFolder();
+            if (folder != null)
             {
-                dlg.SelectedPath = BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.PresentationsExport);
-                if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK)
-                {
-                    return;
-                }
-                BrightAuthorUtils.SetDirectory(BrightAuthorUtils.DirectoryCategories.PresentationsExport, dlg.SelectedPath);
-                ExportPresentationPublisher.GetInstance().ExportVideoWallPresentation(dlg.SelectedPath, presentation, VideoWallEditor.VideoWallPresentationFilePath);
+                ExportPresentationPublisher.GetInstance().ExportVideoWallPresentation(folder, presentation, VideoWallEditor.VideoWallPresentationFilePath);
             }
         }
     }
