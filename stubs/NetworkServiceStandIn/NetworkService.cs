@@ -412,7 +412,7 @@ namespace NetworkServiceStandIn
                     value = Soapy(ns, "LiveTextFeed", feed, "Id", "Name");
                     break;
                 case "GetLiveTextFeeds":
-                    value = Kind("LiveTextFeed").Select(e => Soapy(ns, "LiveTextFeed", e, "Id", "Name")).ToList();
+                    value = Kind("LiveTextFeed").Select(e => { XElement f = Soapy(ns, "LiveTextFeed", e, "Id", "Name"); f.Add(new XElement(ns + "Presentations")); return f; }).ToList();
                     break;
                 case "UpdateLiveTextFeed":
                     XElement stored = Find("LiveTextFeed", "Id", Arg(operation, "liveTextFeedID"));
