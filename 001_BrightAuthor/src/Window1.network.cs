@@ -139,6 +139,21 @@ namespace BrightAuthor
             if (SignInToBNM()) NetworkMgr.groupsExpanded();
         }
 
+        private void brightWallGroupsExpander_Expanded(object sender, RoutedEventArgs e)
+        {
+            if (SignInToBNM()) NetworkMgr.brightWallGroupsExpanded();
+        }
+
+        private void brightWallPresentationsExpander_Expanded(object sender, RoutedEventArgs e)
+        {
+            if (SignInToBNM()) NetworkMgr.brightWallPresentationsExpanded();
+        }
+
+        private void brightWallConfigurationsExpander_Expanded(object sender, RoutedEventArgs e)
+        {
+            if (SignInToBNM()) NetworkMgr.brightWallConfigurationsExpanded();
+        }
+
         private void btnDeletePresentations_Click(object sender, RoutedEventArgs e)
         {
             NetworkMgr.DeletePresentations(lvPresentations.SelectedItems);
