@@ -52,6 +52,8 @@ namespace BrightAuthor
             AddUnitsMenuItem(unitsMenu, "Re_fresh Status", () => { if (SelectedLocalFenmeTec != null) new LocalFenmeTecBackgroundWorker(true).ConnectAndGetDetailedStatus(SelectedLocalFenmeTec); });
             AddUnitsMenuItem(unitsMenu, "Player _Information...", ShowLocalUnitInfo);
             AddUnitsMenuItem(unitsMenu, "_Snapshots...", ShowRemoteSnapshots);
+            AddUnitsMenuItem(unitsMenu, "_Network Player Information...", ShowNetworkUnitInfo);
+            AddUnitsMenuItem(unitsMenu, "Network Player _Download Progress...", ShowDownloadProgress);
             unitsMenu.Items.Add(new Separator());
             AddUnitSetupMenuItem(unitsMenu);
             AddUnitsMenuItem(unitsMenu, "Player _Logging...", () => new SpecifyLoggingDlg { Owner = this }.ShowDialog());
@@ -121,6 +123,44 @@ namespace BrightAuthor
             if (SelectedLocalFenmeTec != null)
             {
                 RemoteSnapshotDlg dlg = new RemoteSnapshotDlg(lvLocalUnits.Items, SelectedLocalFenmeTec);
+                dlg.Owner = this;
+                dlg.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// The player chosen in the Network tab's list of a group's players.
+        /// </summary>
+        private BAUnitInfo SelectedNetworkUnit
+        {
+            get { return lvUnitsInGroup.SelectedItem as BAUnitInfo; }
+        }
+
+        private void ShowNetworkUnitInfo()
+        {
+            if (SelectedNetworkUnit != null)
+            {
+                UnitInfoDlg dlg = new UnitInfoDlg(SelectedNetworkUnit);
+                dlg.Owner = this;
+                dlg.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// The files the network service reports the player downloading; the dialog shows only
+        /// when its first fetch succeeded, else it is closed unseen.
+        /// </summary>
+        private void ShowDownloadProgress()
+        {
+            if (SelectedNetworkUnit != null)
+            {
+                bool initializationSuccessful = false;
+                DownloadProgressDlg dlg = new DownloadProgressDlg(SelectedNetworkUnit.DeviceID, ref initializationSuccessful);
+                if (!initializationSuccessful)
+                {
+                    dlg.Close();
+                    return;
+                }
                 dlg.Owner = this;
                 dlg.ShowDialog();
             }
