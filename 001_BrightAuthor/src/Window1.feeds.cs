@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml;
 
@@ -10,16 +12,118 @@ namespace BrightAuthor
     /// </summary>
     public partial class Window1
     {
+        private static string LiveDataFeedDirectory
+        {
+            get { return BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.LiveDataFeed); }
+        }
+
         private void NewLiveDataFeedCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            if (DataFeedEditor.DataFeed == null) DataFeedEditor.Initialize();
-            DataFeedEditor.NewDataFeed(BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.LiveDataFeed));
+            ShowDataFeedEditor();
+            DataFeedEditor.NewDataFeed(LiveDataFeedDirectory);
         }
 
         private void OpenLiveDataFeedCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            ShowDataFeedEditor();
+            DataFeedEditor.OpenDataFeed(LiveDataFeedDirectory);
+        }
+
+        /// <summary>
+        /// The feed editor's rows sit in the network tab's data feeds area.
+        /// </summary>
+        private void ShowDataFeedEditor()
+        {
             if (DataFeedEditor.DataFeed == null) DataFeedEditor.Initialize();
-            DataFeedEditor.OpenDataFeed(BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.LiveDataFeed));
+            tabItemNetwork.IsSelected = true;
+            ((Expander)((FrameworkElement)lvLiveDataFeedItems.Parent).Parent).IsExpanded = true;
+        }
+
+        private void btnAddDataFeedItem_Click(object sender, RoutedEventArgs e)
+        {
+            if (DataFeedEditor.DataFeed == null) DataFeedEditor.Initialize();
+            DataFeedEditor.AddDataFeedItem();
+        }
+
+        private void btnSaveDataFeed_Click(object sender, RoutedEventArgs e)
+        {
+            if (DataFeedEditor.DataFeed != null) DataFeedEditor.ExecuteSave(LiveDataFeedDirectory);
+        }
+
+        private void btnSaveDataFeedAs_Click(object sender, RoutedEventArgs e)
+        {
+            if (DataFeedEditor.DataFeed != null) DataFeedEditor.ExecuteSaveAs(LiveDataFeedDirectory);
+        }
+
+        private void btnUploadDataFeed_Click(object sender, RoutedEventArgs e)
+        {
+            if (DataFeedEditor.DataFeed != null) DataFeedEditor.UploadToNetwork(LiveDataFeedDirectory);
+        }
+
+        private void lvLiveDataFeedItems_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (DataFeedEditor.DataFeed != null) DataFeedEditor.KeyDown(e);
+        }
+
+        private void btnMoveDataFeedItemUp_Click(object sender, RoutedEventArgs e) => DataFeedEditor.MoveDataFeedItemUp(sender);
+        private void btnMoveDataFeedItemUp_Loaded(object sender, RoutedEventArgs e) => DataFeedEditor.MoveDataFeedItemUp_Loaded(sender);
+        private void btnMoveDataFeedItemDown_Click(object sender, RoutedEventArgs e) => DataFeedEditor.MoveDataFeedItemDown(sender);
+        private void btnMoveDataFeedItemDown_Loaded(object sender, RoutedEventArgs e) => DataFeedEditor.MoveDataFeedItemDown_Loaded(sender);
+        private void hlDeleteDataFeedItem_Click(object sender, RoutedEventArgs e) => DataFeedEditor.DeleteDataFeedItem(sender);
+
+        /// <summary>
+        /// While signed in to the network, asks for a replacement of each network feed of the opened
+        /// presentation that the account no longer has (matched by id); a cancelled choice keeps it.
+        /// </summary>
+        private void FixMissingLiveDataFeeds(Sign sign)
+        {
+            if (!NetworkMgr.GetInstance().SignedInToBNM) return;
+            List<LiveDataFeed> liveDataFeeds = new List<LiveDataFeed>(sign.LiveDataFeedSet.LiveDataFeeds.Values).FindAll(feed =>
+                feed.LiveALROVIKDataFeed != null || feed.LiveALROVIKMediaFeed != null || feed.LiveDynamicPlaylist != null || feed.LiveALROVIKTaggedPlaylist != null);
+            if (liveDataFeeds.Count == 0) return;
+
+            List<LiveALROVIKFeed> dataFeeds, mediaFeeds;
+            List<LiveDynamicPlaylistFeed> dynamicPlaylists;
+            List<LiveTaggedPlaylistFeed> taggedPlaylists;
+            BrightAuthorUtils.GetALROVIKFeeds(this, out dataFeeds, out mediaFeeds, out dynamicPlaylists, out taggedPlaylists);
+
+            foreach (LiveDataFeed liveDataFeed in liveDataFeeds)
+            {
+                if (liveDataFeed.LiveALROVIKDataFeed != null && !dataFeeds.Exists(feed => feed.Id == liveDataFeed.LiveALROVIKDataFeed.Id))
+                {
+                    DraveTec.FixMissingLiveDataFeedDlg dlg = new DraveTec.FixMissingLiveDataFeedDlg(liveDataFeed, dataFeeds) { Owner = this };
+                    if (dlg.ShowDialog() != true) continue;
+                    liveDataFeed.LiveALROVIKDataFeed = dlg.SelectedLiveALROVIKDataFeed;
+                    if (dlg.SelectedLiveALROVIKDataFeedIsClone) dataFeeds.Add(dlg.SelectedLiveALROVIKDataFeed);
+                }
+                else if (liveDataFeed.LiveALROVIKMediaFeed != null && !mediaFeeds.Exists(feed => feed.Id == liveDataFeed.LiveALROVIKMediaFeed.Id))
+                {
+                    DraveTec.FixMissingLiveMediaFeedDlg dlg = new DraveTec.FixMissingLiveMediaFeedDlg(liveDataFeed, mediaFeeds) { Owner = this };
+                    if (dlg.ShowDialog() == true) liveDataFeed.LiveALROVIKMediaFeed = dlg.SelectedLiveALROVIKMediaFeed;
+                }
+                else if (liveDataFeed.LiveDynamicPlaylist != null && !dynamicPlaylists.Exists(feed => feed.Id == liveDataFeed.LiveDynamicPlaylist.Id))
+                {
+                    string name = SelectLiveFeedName(liveDataFeed.LiveDynamicPlaylist.Name, dynamicPlaylists.ConvertAll(feed => feed.Name));
+                    if (name != null) liveDataFeed.LiveDynamicPlaylist = dynamicPlaylists.Find(feed => feed.Name == name);
+                }
+                else if (liveDataFeed.LiveALROVIKTaggedPlaylist != null && !taggedPlaylists.Exists(feed => feed.Id == liveDataFeed.LiveALROVIKTaggedPlaylist.Id))
+                {
+                    string name = SelectLiveFeedName(liveDataFeed.LiveALROVIKTaggedPlaylist.Name, taggedPlaylists.ConvertAll(feed => feed.Name));
+                    if (name == null) continue;
+                    LiveTaggedPlaylistFeed taggedPlaylist = taggedPlaylists.Find(feed => feed.Name == name);
+                    taggedPlaylist.TagMatching = liveDataFeed.LiveALROVIKTaggedPlaylist.TagMatching;
+                    liveDataFeed.LiveALROVIKTaggedPlaylist = taggedPlaylist;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The name of the network playlist chosen in place of a missing one; null when cancelled.
+        /// </summary>
+        private string SelectLiveFeedName(string missingName, List<string> names)
+        {
+            DraveTec.FixMissingLiveFeedDlg dlg = new DraveTec.FixMissingLiveFeedDlg(missingName, names) { Owner = this };
+            return dlg.ShowDialog() == true ? dlg.SelectedLiveALROVIKFeedName : null;
         }
 
         /// <summary>

@@ -336,6 +336,7 @@ namespace BrightAuthor
 
             SetPresentation(sign, filePath);
             CheckForBrokenLinks(sign, filePath);
+            FixMissingLiveDataFeeds(sign);
             _openedFromBackup = pathToRead != filePath;
             if (_openedFromBackup) _savedSign = null;
             BrightAuthorUtils.SetDirectory(BrightAuthorUtils.DirectoryCategories.Presentations, Path.GetDirectoryName(filePath));
