@@ -25,7 +25,7 @@ namespace BrightAuthor
 
                 foreach (BrightWallGroup group in brightWallGroups)
                 {
-                    if (group.Id == baBrightWall.BrightWall.Id)
+                    if (group.Id == baBrightWall.BrightWallGroup.Id)
                     {
                         cbBrightWallGroups.SelectedIndex = index;
                         break;
