@@ -154,6 +154,47 @@ namespace BrightAuthor.Tests
         }
 
         [Fact]
+        public void MovedFeedParsersAndLocalSiteAreRelinkedOnOpen()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            try
+            {
+                Sign sign = new Sign("Feeds", "XT1144", "1920x1080x60p", "HDMI", MonitorOrientation.Landscape, "noOverscan");
+                Sign.CurrentSign = sign;
+                string gone = Path.Combine(dir, "gone", "parser.brs");
+                sign.LiveDataFeedSet.AddLiveDataFeed(new LiveDataFeed { Name = "News", PluginFilePath = gone, ParserFunctionName = "parse",
+                    UVPluginFilePath = gone, UVParserFunctionName = "parseUV" });
+                sign.LiveDataFeedSet.AddLiveDataFeed(new LiveDataFeed { Name = "Bare", PluginFilePath = gone });
+                sign.HTMLSiteSet.AddHTMLSite(new LocalHTMLSite { Name = "Local", FilePath = Path.Combine(dir, "gone", "index.html") });
+
+                List<object> links = new List<object>();
+                sign.FindBrokenMediaLinks(links);
+                Assert.Equal(3, links.Count);
+                foreach (IBrokenLinkFixer link in links)
+                {
+                    link.ItemFilePath = Path.Combine(dir, Path.GetFileName(link.ItemFilePath));
+                }
+
+                string path = Path.Combine(dir, "Feeds.bpf");
+                sign.WriteToFile(path);
+                PresentationOpenResult result = new PresentationOpenResult();
+                Sign read = BrightAuthorUtils.ReadBSPFile(path, ref result);
+
+                LiveDataFeed news = read.LiveDataFeedSet.GetLiveDataFeed("News");
+                Assert.Equal(Path.Combine(dir, "parser.brs"), news.PluginFilePath);
+                Assert.Equal(Path.Combine(dir, "parser.brs"), news.UVPluginFilePath);
+                Assert.Equal(gone, read.LiveDataFeedSet.GetLiveDataFeed("Bare").PluginFilePath);
+                Assert.Equal(Path.Combine(dir, "index.html"), ((LocalHTMLSite)read.HTMLSiteSet.GetHTMLSite("Local")).FilePath);
+            }
+            finally
+            {
+                Sign.CurrentSign = null;
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void NewFeedNeedsANameNoFeedHas()
         {
             Dictionary<string, string> existing = new Dictionary<string, string> { { "Weather", "Weather" } };
