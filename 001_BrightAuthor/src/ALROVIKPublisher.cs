@@ -24,8 +24,13 @@ namespace BrightAuthor
             return _alrovikPublisher;
         }
 
+        /// <summary>
+        /// Nothing cancels these uploads (they run while the user waits), so the upload is never
+        /// asked to stop.
+        /// </summary>
         private ALROVIKPublisher()
         {
+            ContinuePublish = true;
         }
 
         /// <summary>

@@ -304,6 +304,7 @@ namespace BrightAuthor
         {
             Mouse.OverrideCursor = Cursors.Wait;
             SaveSchedule();
+            Mouse.OverrideCursor = null;
         }
 
         public void SaveSchedule()

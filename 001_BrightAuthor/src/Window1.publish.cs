@@ -31,12 +31,6 @@ namespace BrightAuthor
             {
                 if (_presentationScheduler == null)
                 {
-                    List<string> hoursLabels = new List<string>();
-                    for (int hour = 0; hour < 24; hour++)
-                    {
-                        hoursLabels.Add(System.DateTime.Today.AddHours(hour).ToShortTimeString());
-                    }
-
                     PresentationsSchedulerUIElements uiElements = new PresentationsSchedulerUIElements
                     {
                         svScheduler = presentationsScheduleScrollViewer,
@@ -47,22 +41,153 @@ namespace BrightAuthor
                         spScheduleDateLabels = presentationsScheduleDateLabels,
                         pnlSchedulePresentations = pnlSchedulePresentations,
                         popupScheduleCalendar = popupPresentationsScheduleCalendar,
+                        calendarSchedule = calendarPresentationsSchedule,
                         dayScheduleHeaderStackPanel = dayScheduleHeaderStackPanel,
                         timeOfDayCanvas = presentationsTimeOfDayCanvas
                     };
-                    _presentationScheduler = new PresentationScheduler(this, uiElements, hoursLabels, false);
-                    lbSchedulePresentationDetails.ItemsSource = _presentationScheduler.PresentationsToSchedule;
+                    _presentationScheduler = new PresentationScheduler(this, uiElements, ScheduleHoursLabels(), false);
                 }
                 return _presentationScheduler;
             }
         }
 
+        private static List<string> ScheduleHoursLabels()
+        {
+            List<string> hoursLabels = new List<string>();
+            for (int hour = 0; hour < 24; hour++)
+            {
+                hoursLabels.Add(System.DateTime.Today.AddHours(hour).ToShortTimeString());
+            }
+            return hoursLabels;
+        }
+
+        private NetworkPresentationScheduler _networkPresentationScheduler;
+
         /// <summary>
-        /// Offers the open presentation for scheduling and shows the schedule.
+        /// The schedule of a network player group or BrightWall group, drawn in the same schedule
+        /// area; made on first use. Its BrightWall groups are chosen in the BrightWall tab.
+        /// </summary>
+        public NetworkPresentationScheduler NetworkPresentationScheduler
+        {
+            get
+            {
+                if (_networkPresentationScheduler == null)
+                {
+                    _networkPresentationScheduler = new NetworkPresentationScheduler(null, null, ScheduleHoursLabels());
+                    cbBrightWallGroups.DisplayMemberPath = "Name";
+                    cbBrightWallGroups.SelectionChanged += cbBrightWallGroups_SelectionChanged;
+                }
+                return _networkPresentationScheduler;
+            }
+        }
+
+        /// <summary>
+        /// True while the schedule area shows a network group's schedule rather than the local one.
+        /// </summary>
+        private bool NetworkScheduleShown
+        {
+            get { return rbLocalSchedule.IsChecked != true; }
+        }
+
+        /// <summary>
+        /// Shows the local schedule, or, once signed in to the network, the schedule of the player
+        /// group or BrightWall group chosen; changing between the two kinds of group changes the
+        /// network scheduler's mode, which shows the other kind's schedule.
+        /// </summary>
+        private void rbSchedule_Click(object sender, RoutedEventArgs e)
+        {
+            if (!NetworkScheduleShown)
+            {
+                DisplayPresentationSchedule();
+            }
+            else if (!SignInToBNM())
+            {
+                rbLocalSchedule.IsChecked = true;
+            }
+            else if (NetworkPresentationScheduler.SchedulingPresentations != (rbGroupSchedule.IsChecked == true))
+            {
+                NetworkPresentationScheduler.SchedulingPresentations = rbGroupSchedule.IsChecked == true;
+            }
+            else
+            {
+                NetworkPresentationScheduler.DisplayNetworkPresentationSchedules();
+            }
+        }
+
+        private void cbGroupScheduleSelection_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            if (rbGroupSchedule.IsChecked == true) NetworkPresentationScheduler.cbGroupScheduleSelection_SelectionChanged(sender, e);
+        }
+
+        private void cbBrightWallGroups_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            if (rbBrightWallGroupSchedule.IsChecked == true) NetworkPresentationScheduler.cbBrightWallGroups_SelectionChanged(sender, e);
+        }
+
+        /// <summary>
+        /// Publishes the shown network group's schedule, with the chosen firmware updates.
+        /// </summary>
+        private void btnSaveSchedule_Click(object sender, RoutedEventArgs e)
+        {
+            if (NetworkScheduleShown) NetworkPresentationScheduler.btnSaveSchedule_Click(sender, e);
+        }
+
+        // A presentation is dragged from either list onto a day of the shown schedule.
+        private void lbSchedulePresentationDetails_MouseMove(object sender, MouseEventArgs e)
+        {
+            NetworkPresentationScheduler.lbSchedulePresentationDetails_MouseMove(sender, e);
+        }
+
+        private void lbScheduleBrightWallPresentationDetails_MouseMove(object sender, MouseEventArgs e)
+        {
+            NetworkPresentationScheduler.lbScheduleBrightWallPresentationDetails_MouseMove(sender, e);
+        }
+
+        // The schedule area's navigation acts on the schedule shown.
+        private void btnNavigatePresentationsScheduleForward_Click(object sender, RoutedEventArgs e)
+        {
+            if (NetworkScheduleShown) NetworkPresentationScheduler.btnNavigatePresentationsScheduleForward_Click(sender, e);
+            else PresentationScheduler.btnNavigatePresentationsScheduleForward_Click(sender, e);
+        }
+
+        private void btnNavigatePresentationsScheduleBackward_Click(object sender, RoutedEventArgs e)
+        {
+            if (NetworkScheduleShown) NetworkPresentationScheduler.btnNavigatePresentationsScheduleBackward_Click(sender, e);
+            else PresentationScheduler.btnNavigatePresentationsScheduleBackward_Click(sender, e);
+        }
+
+        private void btnNavigatePresentationsScheduleToday_Click(object sender, RoutedEventArgs e)
+        {
+            if (NetworkScheduleShown) NetworkPresentationScheduler.btnNavigatePresentationsScheduleToday_Click(sender, e);
+            else PresentationScheduler.btnNavigatePresentationsScheduleToday_Click(sender, e);
+        }
+
+        private void btnPresentationsScheduleCalendar_Click(object sender, RoutedEventArgs e)
+        {
+            if (NetworkScheduleShown) NetworkPresentationScheduler.btnPresentationsScheduleCalendar_Click(sender, e);
+            else PresentationScheduler.btnPresentationsScheduleCalendar_Click(sender, e);
+        }
+
+        private void calendarPresentationsSchedule_SelectedDatesChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            if (NetworkScheduleShown) NetworkPresentationScheduler.calendarPresentationsSchedule_SelectedDatesChanged(sender, e);
+            else PresentationScheduler.calendarPresentationsSchedule_SelectedDatesChanged(sender, e);
+        }
+
+        private void gridSchedulePresentationsDisplay_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            if (NetworkScheduleShown) NetworkPresentationScheduler.gridSchedulePresentationsDisplay_SizeChanged(sender, e);
+            else PresentationScheduler.gridSchedulePresentationsDisplay_SizeChanged(sender, e);
+        }
+
+        /// <summary>
+        /// Offers the open presentation for scheduling and shows the local schedule.
         /// </summary>
         public void DisplayPresentationSchedule()
         {
             PresentationScheduler scheduler = PresentationScheduler;
+            rbLocalSchedule.IsChecked = true;
+            lbSchedulePresentationDetails.ItemsSource = scheduler.PresentationsToSchedule;
             if (!string.IsNullOrEmpty(_signFileName) && !scheduler.PresentationsToSchedule.Any(p => p.FilePath == _signFileName))
             {
                 scheduler.PresentationsToSchedule.Add(new PresentationToSchedule
@@ -217,8 +342,8 @@ namespace BrightAuthor
 
         private void tabItemPublish_Selected(object sender, RoutedEventArgs e)
         {
-            // Selected also bubbles up from the tab's own list boxes.
-            if (e.OriginalSource == sender)
+            // Selected also bubbles up from the tab's own list boxes; a network schedule stays shown.
+            if (e.OriginalSource == sender && !NetworkScheduleShown)
             {
                 DisplayPresentationSchedule();
             }

@@ -204,7 +204,8 @@ namespace NetworkServiceStandIn
             }
             if ((m = Regex.Match(name, "^Get(\\w+)ById$")).Success)
             {
-                return Find(m.Groups[1].Value, "Id", Arg(operation, 0));
+                XElement found = Find(m.Groups[1].Value, "Id", Arg(operation, 0));
+                return found == null || Arg(operation, 1) != "true" ? found : Loaded(found);
             }
             if ((m = Regex.Match(name, "^Get(\\w+)ByName$")).Success)
             {
@@ -361,6 +362,27 @@ namespace NetworkServiceStandIn
             return new XElement(Dto + "LibraryItem", new XAttribute(Xsi + "type", "a:Content"), entity.Elements());
         }
 
+        /// <summary>
+        /// An entity with the list its call asked to load: a BrightWall group's walls (those stored
+        /// with its id), a wall's screens as stored (none when none were sent).
+        /// </summary>
+        XElement Loaded(XElement entity)
+        {
+            var copy = new XElement(entity);
+            XElement walls = copy.Element(Dto + "BrightWalls");
+            if (walls != null)
+            {
+                walls.ReplaceAll(Kind("BrightWall").Where(w => Value(w, "BrightWallGroupId") == Value(entity, "Id"))
+                    .Select(w => new XElement(Dto + "BrightWallInfo", new XElement(Dto + "Id", Value(w, "Id")), new XElement(Dto + "Name", Value(w, "Name")))));
+            }
+            XElement screens = copy.Element(Dto + "Screens");
+            if (screens != null)
+            {
+                screens.Attributes(Xsi + "nil").Remove();
+            }
+            return copy;
+        }
+
         string ConfigurationOf(XElement entity)
         {
             XElement configuration = entity.Element(Dto + "Configuration");
@@ -390,7 +412,26 @@ namespace NetworkServiceStandIn
                     value = int.Parse(Value(group, "Id"));
                     break;
                 case "GetAllGroups":
-                    value = Kind("Group").Select(e => Soapy(ns, "Group", e, "Id", "Name")).ToList();
+                    // Each group with the settings and schedule it was last published with (none before).
+                    value = Kind("Group").Select(e => new XElement(ns + "Group",
+                        e.Elements().Where(m => !m.HasElements && m.Value.Length > 0).Select(m => new XElement(ns + m.Name.LocalName, m.Value)),
+                        new XElement(ns + "ScheduledSyncLists", e.Elements(Dto + "ScheduledSyncLists").Elements().Select(l => new XElement(l))))).ToList();
+                    break;
+                case "UploadSchedule12":
+                    // The group keeps each setting under its member's name (the argument's, capitalised),
+                    // the uploaded schedule file as its ScheduleId, and answers that id.
+                    XElement scheduled = Find("Group", "Id", Arg(operation, "groupID"));
+                    if (scheduled == null)
+                    {
+                        throw new ArgumentException("There is no group " + Arg(operation, "groupID") + ".");
+                    }
+                    foreach (XElement argument in operation.Elements().Where(a => a.Name.LocalName != "bnmCredentials" && a.Name.LocalName != "groupID"))
+                    {
+                        string member = argument.Name.LocalName == "autoScheduleID" ? "ScheduleId" : char.ToUpperInvariant(argument.Name.LocalName[0]) + argument.Name.LocalName.Substring(1);
+                        scheduled.Elements(Dto + member).Remove();
+                        scheduled.Add(new XElement(Dto + member, argument.Nodes()));
+                    }
+                    value = int.Parse(Value(scheduled, "ScheduleId"));
                     break;
                 case "DeleteGroupV2":
                     value = Kind("Group").RemoveAll(e => Value(e, "Id") == Arg(operation, "groupID")) > 0;
@@ -458,7 +499,7 @@ namespace NetworkServiceStandIn
                     break;
                 default:
                     // Lists of what no call here stores (sync lists, devices, web pages...) are empty.
-                    if (!name.StartsWith("Get") || !name.EndsWith("s"))
+                    if (!name.StartsWith("Get") || !(name.EndsWith("s") || name.EndsWith("List")))
                     {
                         throw new NotSupportedException("The stand-in does not answer " + name + ".");
                     }
