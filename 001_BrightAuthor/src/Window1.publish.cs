@@ -114,6 +114,16 @@ namespace BrightAuthor
             }
         }
 
+        /// <summary>
+        /// The BrightWall groups' schedule offers BrightWall presentations, the others presentations.
+        /// </summary>
+        private void rbBrightWallGroupSchedule_CheckedChanged(object sender, RoutedEventArgs e)
+        {
+            bool brightWalls = rbBrightWallGroupSchedule.IsChecked == true;
+            lbScheduleBrightWallPresentationDetails.Visibility = brightWalls ? Visibility.Visible : Visibility.Collapsed;
+            lbSchedulePresentationDetails.Visibility = brightWalls ? Visibility.Collapsed : Visibility.Visible;
+        }
+
         private void cbGroupScheduleSelection_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             if (rbGroupSchedule.IsChecked == true) NetworkPresentationScheduler.cbGroupScheduleSelection_SelectionChanged(sender, e);
