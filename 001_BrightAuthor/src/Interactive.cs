@@ -33,9 +33,22 @@ namespace BrightAuthor
 
 		public void SetPlaylist(Zone zone, ZonePlaylist playlist)
 		{
+			_interactivePlaylist.SetAllTBVisibility();
 			HookCanvas();
 			_interactivePlaylist.Playlist = playlist;
 			_interactivePlaylist.DisplayPlaylist_ResetToTop();
+			Window1.GetInstance().ShowSuperStatePath();
+			UpdateUserDefinedEvents();
+		}
+
+		/// <summary>
+		/// Lists the sign's user-defined events among the events and enables the user event button
+		/// when there is one.
+		/// </summary>
+		public void UpdateUserDefinedEvents()
+		{
+			_contentEditor.BuildUserDefinedEventList(Sign.CurrentSign.UserDefinedEvents);
+			_interactivePlaylist.SetToolbarButtonsEnabled();
 		}
 
 		/// <summary>
@@ -69,6 +82,50 @@ namespace BrightAuthor
 			_canvas.MouseMove += (sender, e) => { if (IsActive) _interactivePlaylist.ExecuteMouseMove(sender, e); };
 			_canvas.MouseLeftButtonUp += (sender, e) => { if (IsActive) _interactivePlaylist.ExecuteMouseUp(e); };
 			_canvas.KeyDown += interactiveCanvas_KeyDown;
+			_canvas.MouseRightButtonDown += (sender, e) =>
+			{
+				MediaState mediaState = IsActive ? GetDisplayedMediaStateAt(e.GetPosition(_canvas)) : null;
+				if (mediaState != null)
+				{
+					_interactivePlaylist.SelectMediaStateViaRightClick(mediaState);
+				}
+			};
+			// Ctrl+C and Ctrl+V on the canvas copy the selected states and paste states.
+			_canvas.CommandBindings.Add(new CommandBinding(System.Windows.Input.ApplicationCommands.Copy, (sender, e) => { if (IsActive) _interactivePlaylist.CopySelectedStates(); }));
+			_canvas.CommandBindings.Add(new CommandBinding(System.Windows.Input.ApplicationCommands.Paste, (sender, e) => { if (IsActive) { _interactivePlaylist.Paste(); UpdateUserDefinedEvents(); } }));
+
+			// The toolbar's check boxes show and hide its buttons when the user clicks them (not
+			// when SetAllTBVisibility sets them from the preferences).
+			foreach (CheckBox checkBox in ((Panel)Window1.GetInstance().cbTimeout.Parent).Children)
+			{
+				checkBox.Click += (sender, e) =>
+				{
+					if (((CheckBox)sender).IsChecked == true)
+					{
+						_interactivePlaylist.CBTBSelection_Checked(sender, e);
+					}
+					else
+					{
+						_interactivePlaylist.CBTBSelection_Unchecked(sender, e);
+					}
+				};
+			}
+		}
+
+		/// <summary>
+		/// The first state shown on the canvas whose box holds the point, else null.
+		/// </summary>
+		private MediaState GetDisplayedMediaStateAt(Point point)
+		{
+			SuperStatePlaylistItem superState = _interactivePlaylist.ExpandedSuperStatePlaylistItem;
+			foreach (MediaState mediaState in superState != null ? superState.MediaStates : _interactivePlaylist.Playlist.AllTopLevelMediaStates)
+			{
+				if (mediaState.Rect.Contains(point))
+				{
+					return mediaState;
+				}
+			}
+			return null;
 		}
 
 		public void Erase()

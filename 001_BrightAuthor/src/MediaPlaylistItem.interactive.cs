@@ -64,18 +64,11 @@ namespace BrightAuthor
 		protected static void UpdateUserDefinedEvent(BSEvent bsEvent, ObservableCollection<UserDefinedEvent> userDefinedEvents)
 		{
 			UserDefinedEvent userDefinedEvent = bsEvent as UserDefinedEvent;
-			if (userDefinedEvent == null)
+			UserDefinedEvent edited = userDefinedEvent == null ? null : UserDefinedEvent.FindEdited(userDefinedEvent.Name, userDefinedEvents);
+			if (edited != null)
 			{
-				return;
-			}
-			foreach (UserDefinedEvent edited in userDefinedEvents)
-			{
-				if (edited.OriginalName == userDefinedEvent.Name || (edited.OriginalName == null && edited.Name == userDefinedEvent.Name))
-				{
-					userDefinedEvent.Name = edited.Name;
-					userDefinedEvent.UserEvents = new List<UserEvent>(edited.UserEvents);
-					return;
-				}
+				userDefinedEvent.Name = edited.Name;
+				userDefinedEvent.UserEvents = new List<UserEvent>(edited.UserEvents);
 			}
 		}
 	}

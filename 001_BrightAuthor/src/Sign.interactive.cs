@@ -87,6 +87,75 @@ namespace BrightAuthor
 		}
 
 		/// <summary>
+		/// The user-defined events the states of the interactive playlists use, by name: those of
+		/// their transitions and those their items use (an interactive menu's navigation).
+		/// </summary>
+		public Dictionary<string, UserDefinedEvent> GetUsedUserDefinedEvents()
+		{
+			Dictionary<string, UserDefinedEvent> usedUserDefinedEvents = new Dictionary<string, UserDefinedEvent>();
+			foreach (MediaState mediaState in GetInteractiveMediaStates())
+			{
+				if (mediaState.MediaPlaylistItem != null)
+				{
+					mediaState.MediaPlaylistItem.GetUsedUserDefinedEvents(usedUserDefinedEvents);
+				}
+				foreach (Transition transition in mediaState.TransitionsOut)
+				{
+					UserDefinedEvent userDefinedEvent = transition.BSEvent as UserDefinedEvent;
+					if (userDefinedEvent != null)
+					{
+						usedUserDefinedEvents[userDefinedEvent.Name] = userDefinedEvent;
+					}
+				}
+			}
+			return usedUserDefinedEvents;
+		}
+
+		/// <summary>
+		/// Takes the list edited in ManageUserDefinedEventsDlg as the sign's events: a transition
+		/// takes the entry its event became (UserDefinedEvent.FindEdited), and the items take its
+		/// name and events.
+		/// </summary>
+		public void UpdateUserDefinedEvents(ObservableCollection<UserDefinedEvent> userDefinedEvents)
+		{
+			foreach (MediaState mediaState in GetInteractiveMediaStates())
+			{
+				if (mediaState.MediaPlaylistItem != null)
+				{
+					mediaState.MediaPlaylistItem.UpdateUserDefinedEvents(userDefinedEvents);
+				}
+				foreach (Transition transition in mediaState.TransitionsOut)
+				{
+					UserDefinedEvent userDefinedEvent = transition.BSEvent as UserDefinedEvent;
+					UserDefinedEvent edited = userDefinedEvent == null ? null : UserDefinedEvent.FindEdited(userDefinedEvent.Name, userDefinedEvents);
+					if (edited != null)
+					{
+						transition.BSEvent = edited;
+					}
+				}
+			}
+			// the renames are carried out: a later edit starts from the new names
+			foreach (UserDefinedEvent edited in userDefinedEvents)
+			{
+				edited.OriginalName = null;
+			}
+			UserDefinedEvents = userDefinedEvents;
+		}
+
+		private List<MediaState> GetInteractiveMediaStates()
+		{
+			List<MediaState> mediaStates = new List<MediaState>();
+			foreach (Zone zone in ZoneList)
+			{
+				if (zone.Playlist != null && zone.Playlist.IsInteractive)
+				{
+					mediaStates.AddRange(zone.Playlist.AllMediaStates);
+				}
+			}
+			return mediaStates;
+		}
+
+		/// <summary>
 		/// Asks, for each conflict (or once for all the remaining ones), whether the new event
 		/// replaces the sign's; Cancel keeps the sign's for the rest.
 		/// </summary>

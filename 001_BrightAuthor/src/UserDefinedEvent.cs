@@ -124,5 +124,27 @@ namespace BrightAuthor
 			}
 			return new UserDefinedEvent() { Name = name };
 		}
+
+		/// <summary>
+		/// The entry of a list edited in ManageUserDefinedEventsDlg that the event of this name
+		/// becomes: the one renamed (or edited) from it, else the one of the name that was left
+		/// alone; null when it was deleted.
+		/// </summary>
+		public static UserDefinedEvent FindEdited(string name, IEnumerable<UserDefinedEvent> editedEvents)
+		{
+			UserDefinedEvent sameName = null;
+			foreach (UserDefinedEvent edited in editedEvents)
+			{
+				if (edited.OriginalName == name)
+				{
+					return edited;
+				}
+				if (edited.OriginalName == null && edited.Name == name)
+				{
+					sameName = edited;
+				}
+			}
+			return sameName;
+		}
 	}
 }

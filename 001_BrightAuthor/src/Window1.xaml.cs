@@ -702,14 +702,17 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// The user-defined event chosen in the events library.
+        /// The user-defined event chosen in the events library while the user event button is
+        /// down in the events toolbar.
         /// </summary>
         public UserDefinedEvent CurrentSelectedUserDefinedEvent
         {
             get
             {
+                if (CurrentSelectedEvent != "userEvent") return null;
                 ListBox list = lbUserEventThumbs.Visibility == Visibility.Visible ? lbUserEventThumbs : lbUserEventItems;
-                return list.SelectedItem as UserDefinedEvent;
+                InteractiveEvent interactiveEvent = list.SelectedItem as InteractiveEvent;
+                return interactiveEvent == null ? null : interactiveEvent.BSEvent as UserDefinedEvent;
             }
         }
 

@@ -251,6 +251,28 @@ namespace BrightAuthor.Tests
         }
 
         [Fact]
+        public void UserDefinedEventsEditedForTheSignReachTheTransitionsUsingThem()
+        {
+            ZonePlaylist playlist;
+            Sign sign = MakeSign(out playlist);
+            Assert.Equal(new[] { "Either key" }, sign.GetUsedUserDefinedEvents().Keys);
+
+            // As ManageUserDefinedEventsDlg hands the list back: a new event takes the old name
+            // (listed first), the used one is renamed and loses its remote key.
+            UserDefinedEvent newUnderOldName = new UserDefinedEvent() { Name = "Either key" };
+            UserDefinedEvent renamed = (UserDefinedEvent)sign.UserDefinedEvents[0].Clone();
+            renamed.Name = "Any key";
+            renamed.OriginalName = "Either key";
+            renamed.UserEvents.RemoveAt(1);
+            sign.UpdateUserDefinedEvents(new ObservableCollection<UserDefinedEvent> { newUnderOldName, renamed });
+
+            Transition transition = playlist.AllTopLevelMediaStates[2].TransitionsOut[1];
+            Assert.Same(renamed, transition.BSEvent);
+            Assert.Null(renamed.OriginalName);
+            Assert.Equal(new[] { "Any key" }, sign.GetUsedUserDefinedEvents().Keys);
+        }
+
+        [Fact]
         public void UDPEventsOfOneLabelShareOneMessageAndExportFlag()
         {
             ZonePlaylist playlist;
