@@ -33,7 +33,11 @@ namespace BrightAuthor
 
 		public void SetPlaylist(Zone zone, ZonePlaylist playlist)
 		{
-			_interactivePlaylist.SetAllTBVisibility();
+			// the toolbar shows the buttons the sign's model offers and the user chose
+			if (FenmeTecModelMgr.CurrentFenmeTecModel != null)
+			{
+				_interactivePlaylist.SetAllTBVisibility();
+			}
 			HookCanvas();
 			_interactivePlaylist.Playlist = playlist;
 			_interactivePlaylist.DisplayPlaylist_ResetToTop();
