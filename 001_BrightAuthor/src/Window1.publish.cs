@@ -184,6 +184,13 @@ namespace BrightAuthor
             else PresentationScheduler.calendarPresentationsSchedule_SelectedDatesChanged(sender, e);
         }
 
+        // A redrawn schedule keeps the time of day scrolled to.
+        private void presentationsScheduleScrollViewer_ScrollChanged(object sender, System.Windows.Controls.ScrollChangedEventArgs e)
+        {
+            if (NetworkScheduleShown) NetworkPresentationScheduler.CaptureVerticalOffset(e.VerticalOffset);
+            else PresentationScheduler.CaptureVerticalOffset(e.VerticalOffset);
+        }
+
         private void gridSchedulePresentationsDisplay_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             if (NetworkScheduleShown) NetworkPresentationScheduler.gridSchedulePresentationsDisplay_SizeChanged(sender, e);
