@@ -79,6 +79,7 @@ namespace BrightAuthor
 					BNMService = service;
 					_bnmBACredentials = credentials;
 					SignedInToBNM = true;
+					HTMLSiteDlg.OnALROVIKLoginLogout();
 					UserALROVIKPermissions = ALROVIKPermissions.Setup;
 					SaveBNMCredentials(UserPreferences.BNMRememberCredentials ? credentials : null);
 					return true;
