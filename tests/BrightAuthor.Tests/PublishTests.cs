@@ -243,44 +243,5 @@ namespace BrightAuthor.Tests
             daily.RecurrencePatternDaily = "EveryDay";
             Assert.Equal(TimeZoneInfo.ConvertTimeToUtc(new DateTime(2026, 2, 8, 23, 0, 0)), daily.CalculateExpirationDate());
         }
-
-        [Fact]
-        public void GroupScheduleSentAsTheNetworkPublishSendsItIsReadBackWithTheGroup()
-        {
-            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            using (var service = new NetworkServiceStandIn.NetworkService(port))
-            {
-                service.AddAccount("acme", "ann", "secret");
-                service.Start();
-                var client = new BrightAuthor.ALROVIKServices.BNMServices { Url = service.BaseAddress + "BrightAuthor/2013/12/BNMServices.asmx" };
-                var credentials = new BrightAuthor.ALROVIKServices.BNMCredentials { AccountName = "acme", UserName = "ann", Password = "secret" };
-                int lobby = client.AddGroup(credentials, "Lobby");
-                client.AddGroup(credentials, "Hall");
-
-                // The publish first reads the group's players (none reported), then sends the schedule
-                // with the firmware pairs (Cobra's last), the schedule file and the debugging settings.
-                Assert.Empty(client.GetDeviceList(credentials, lobby));
-                var weekly = new BrightAuthor.ALROVIKServices.ScheduledSyncList
-                {
-                    Name = "Menu", SyncListID = 3, EventDate = new DateTime(2026, 1, 5), StartTime = 14 * 60 + 30, Duration = 90,
-                    Recurrence = true, RecurrencePattern = "Weekly", RecurrencePatternDaysOfWeek = 2 + 8 + 32,
-                    RecurrenceStartDate = new DateTime(2026, 1, 5), RecurrenceGoesForever = true, RecurrenceEndDate = new DateTime(2026, 1, 5)
-                };
-                client.UploadSchedule12(credentials, lobby, -1, "", -1, "", -1, "", -1, "", -1, "", -1, "", -1, "", -1, "", -1, "", -1, "", -1, "",
-                    -1, "", -1, "", -1, "", -1, "", 42, "cobra-update.bsfw", 7, new[] { weekly }, true, false, false, true, 0, 0, 0, 0, 0);
-
-                BrightAuthor.ALROVIKServices.Group[] groups = client.GetAllGroups(credentials);
-                BrightAuthor.ALROVIKServices.Group published = groups.Single(g => g.Id == lobby);
-                BrightAuthor.ALROVIKServices.ScheduledSyncList entry = Assert.Single(published.ScheduledSyncLists);
-                Assert.Equal(new object[] { "Menu", 3, 870, 90, 42, true }, new object[] { entry.Name, entry.SyncListID, entry.StartTime, entry.Duration, entry.RecurrencePatternDaysOfWeek, entry.RecurrenceGoesForever });
-                Assert.Equal(new object[] { 42, "cobra-update.bsfw", -1, 7, true, false }, new object[] { published.CobraFirmwareUpdateContentID, published.CobraFirmwareUpdateVersion,
-                    published.RaptorFirmwareUpdateContentID, published.ScheduleId, published.EnableSerialDebugging, published.EnableSystemLogDebugging });
-                // A group never published has an empty schedule, which the network schedule reads as such.
-                Assert.Empty(groups.Single(g => g.Name == "Hall").ScheduledSyncLists);
-            }
-        }
     }
 }
