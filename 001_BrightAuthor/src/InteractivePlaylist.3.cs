@@ -161,7 +161,7 @@ namespace BrightAuthor
             {
                 // The 0.1 offsets move the line ends just outside the two rectangles so the end
                 // states themselves do not count as overlapped.
-                if (InteractivePlaylist.DoesTransitionOverlapMediaState(this.AllDisplayedMediaStates, sourceMediaState.Rect.X + sourceMediaState.Rect.Width / 2, sourceMediaState.Rect.Bottom + .1, targetMediaState.Rect.X + targetMediaState.Rect.Width / 2, targetMediaState.Rect.Top - .1)) 
+                if (InteractivePlaylist.DoesTransitionOverlapMediaState(this.AllDisplayedMediaStates, targetMediaState.Rect.X + targetMediaState.Rect.Width / 2, targetMediaState.Rect.Bottom + .1, sourceMediaState.Rect.X + sourceMediaState.Rect.Width / 2, sourceMediaState.Rect.Top - .1)) 
                 {
                     displayMode = "displayLabel";
                 }
