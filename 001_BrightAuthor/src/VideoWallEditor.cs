@@ -905,8 +905,8 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// The thumbnail canvas (96 by 54 units) is scaled to the wall's video size. Example:
-        /// x = 48 on a 3840-wide wall maps to 1920. Division by doubles keeps fractions. The first
+        /// The thumbnail is drawn as 124 by 82 units and scaled to the wall's video size. Example:
+        /// x = 62 on a 3840-wide wall maps to 1920. Division by doubles keeps fractions. The first
         /// screen containing the point wins, and a point outside every screen returns null.
         /// </summary>
         static public VideoWallScreen GetSelectedScreenInThumb(double mouseX, double mouseY)
@@ -914,8 +914,8 @@ namespace BrightAuthor
             Point mousePoint = new Point(mouseX, mouseY);
 
             // Need Floats
-            double videoX_X = mousePoint.X / _mainWindow.VideoWallScreensThumbs.Width * _videoWallPresentation.VideoWallConfiguration.VideoWidth;
-            double videoX_Y = mousePoint.Y / _mainWindow.VideoWallScreensThumbs.Height * _videoWallPresentation.VideoWallConfiguration.VideoHeight;
+            double videoX_X = mousePoint.X / 124.0 * _videoWallPresentation.VideoWallConfiguration.VideoWidth;
+            double videoX_Y = mousePoint.Y / 82.0 * _videoWallPresentation.VideoWallConfiguration.VideoHeight;
 
             Point videoXPoint = new Point(videoX_X, videoX_Y);
 
