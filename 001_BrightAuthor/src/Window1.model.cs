@@ -590,6 +590,9 @@ namespace BrightAuthor
             _sign.IsMosaic = dlg.IsMosaic;
             _zoneEditor.MonitorOverscanChanged(dlg.MonitorOverscan);
             ShowPresentation();
+            // the same zone stays selected, so the event toolbar is set here for the new model
+            ContentEditor.Interactive.InteractivePlaylist.SetAllTBVisibility();
+            ContentEditor.Interactive.UpdateUserDefinedEvents();
         }
     }
 }
