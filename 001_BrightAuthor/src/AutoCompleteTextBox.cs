@@ -9,10 +9,6 @@ using System.Windows.Input;
 namespace BrightAuthor
 {
 	/// <summary>
-	/// One suggestion of an AutoCompleteTextBox: the text it puts in the box and the words that
-	/// find it.
-	/// </summary>
-	/// <summary>
 	/// A text box that, while the user types, lists below it the entries with a keyword that
 	/// starts with the text; choosing one (click, or Down then Enter) puts it in the box.
 	/// </summary>

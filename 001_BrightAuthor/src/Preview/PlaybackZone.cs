@@ -61,7 +61,7 @@ namespace BrightAuthor.Preview
         public PlaybackStateMachine StateMachine { get { return _stateMachine; } }
 
         /// <summary>
-        /// Enters the playlist's first state.
+        /// Starts at the playlist's initial state, or its first state when none is marked.
         /// </summary>
         public void Start()
         {
