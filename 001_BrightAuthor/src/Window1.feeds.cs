@@ -65,11 +65,11 @@ namespace BrightAuthor
             if (DataFeedEditor.DataFeed != null) DataFeedEditor.KeyDown(e);
         }
 
-        private void btnMoveDataFeedItemUp_Click(object sender, RoutedEventArgs e) => DataFeedEditor.MoveDataFeedItemUp(sender);
-        private void btnMoveDataFeedItemUp_Loaded(object sender, RoutedEventArgs e) => DataFeedEditor.MoveDataFeedItemUp_Loaded(sender);
-        private void btnMoveDataFeedItemDown_Click(object sender, RoutedEventArgs e) => DataFeedEditor.MoveDataFeedItemDown(sender);
-        private void btnMoveDataFeedItemDown_Loaded(object sender, RoutedEventArgs e) => DataFeedEditor.MoveDataFeedItemDown_Loaded(sender);
-        private void hlDeleteDataFeedItem_Click(object sender, RoutedEventArgs e) => DataFeedEditor.DeleteDataFeedItem(sender);
+        private void btnMoveDataFeedItemUp_Click(object sender, RoutedEventArgs e) { DataFeedEditor.MoveDataFeedItemUp(sender); }
+        private void btnMoveDataFeedItemUp_Loaded(object sender, RoutedEventArgs e) { DataFeedEditor.MoveDataFeedItemUp_Loaded(sender); }
+        private void btnMoveDataFeedItemDown_Click(object sender, RoutedEventArgs e) { DataFeedEditor.MoveDataFeedItemDown(sender); }
+        private void btnMoveDataFeedItemDown_Loaded(object sender, RoutedEventArgs e) { DataFeedEditor.MoveDataFeedItemDown_Loaded(sender); }
+        private void hlDeleteDataFeedItem_Click(object sender, RoutedEventArgs e) { DataFeedEditor.DeleteDataFeedItem(sender); }
 
         /// <summary>
         /// While signed in to the network, asks for a replacement of each network feed of the opened

@@ -255,26 +255,26 @@ namespace BrightAuthor
         }
 
         // the lists' column headers sort them through NetworkMgr
-        private void lvPresentations_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvPresentations_gvcLoaded(sender, e);
-        private void lvPresentations_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvPresentations_SortClick(sender, e);
-        private void lvGroups_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvGroups_gvcLoaded(sender, e);
-        private void lvGroups_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvGroups_SortClick(sender, e);
-        private void lvNetworkLibrary_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvNetworkLibrary_gvcLoaded(sender, e);
-        private void lvNetworkLibrary_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvNetworkLibrary_SortClick(sender, e);
-        private void lvDynamicPlaylist_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvDynamicPlaylist_gvcLoaded(sender, e);
-        private void lvDynamicPlaylist_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvDynamicPlaylist_SortClick(sender, e);
-        private void lvDataFeed_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvDataFeed_gvcLoaded(sender);
-        private void lvDataFeed_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvDataFeed_SortClick(sender);
-        private void lvHTMLSite_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvHTMLSite_gvcLoaded(sender);
-        private void lvHTMLSite_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvHTMLSite_SortClick(sender);
+        private void lvPresentations_gvcLoaded(object sender, RoutedEventArgs e) { NetworkMgr.lvPresentations_gvcLoaded(sender, e); }
+        private void lvPresentations_SortClick(object sender, RoutedEventArgs e) { NetworkMgr.lvPresentations_SortClick(sender, e); }
+        private void lvGroups_gvcLoaded(object sender, RoutedEventArgs e) { NetworkMgr.lvGroups_gvcLoaded(sender, e); }
+        private void lvGroups_SortClick(object sender, RoutedEventArgs e) { NetworkMgr.lvGroups_SortClick(sender, e); }
+        private void lvNetworkLibrary_gvcLoaded(object sender, RoutedEventArgs e) { NetworkMgr.lvNetworkLibrary_gvcLoaded(sender, e); }
+        private void lvNetworkLibrary_SortClick(object sender, RoutedEventArgs e) { NetworkMgr.lvNetworkLibrary_SortClick(sender, e); }
+        private void lvDynamicPlaylist_gvcLoaded(object sender, RoutedEventArgs e) { NetworkMgr.lvDynamicPlaylist_gvcLoaded(sender, e); }
+        private void lvDynamicPlaylist_SortClick(object sender, RoutedEventArgs e) { NetworkMgr.lvDynamicPlaylist_SortClick(sender, e); }
+        private void lvDataFeed_gvcLoaded(object sender, RoutedEventArgs e) { NetworkMgr.lvDataFeed_gvcLoaded(sender); }
+        private void lvDataFeed_SortClick(object sender, RoutedEventArgs e) { NetworkMgr.lvDataFeed_SortClick(sender); }
+        private void lvHTMLSite_gvcLoaded(object sender, RoutedEventArgs e) { NetworkMgr.lvHTMLSite_gvcLoaded(sender); }
+        private void lvHTMLSite_SortClick(object sender, RoutedEventArgs e) { NetworkMgr.lvHTMLSite_SortClick(sender); }
 
         #endregion
 
         #region Tagged playlist area
 
-        private void rbTaggedPlaylistAll_Checked(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().rbTaggedPlaylistAll_Checked();
-        private void rbTaggedPlaylistAny_Checked(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().rbTaggedPlaylistAny_Checked();
-        private void cbContentOrderTags_SelectionChanged(object sender, SelectionChangedEventArgs e) => TaggedPlaylistEditor.GetInstance().cbContentOrderTags_SelectionChanged();
+        private void rbTaggedPlaylistAll_Checked(object sender, RoutedEventArgs e) { TaggedPlaylistEditor.GetInstance().rbTaggedPlaylistAll_Checked(); }
+        private void rbTaggedPlaylistAny_Checked(object sender, RoutedEventArgs e) { TaggedPlaylistEditor.GetInstance().rbTaggedPlaylistAny_Checked(); }
+        private void cbContentOrderTags_SelectionChanged(object sender, SelectionChangedEventArgs e) { TaggedPlaylistEditor.GetInstance().cbContentOrderTags_SelectionChanged(); }
 
         private void btnAddMediaRule_Click(object sender, RoutedEventArgs e)
         {
@@ -302,25 +302,25 @@ namespace BrightAuthor
             if (SignInToBNM()) GetTaggedPlaylistEditor().ExecuteSave();
         }
 
-        private void btnApproveChangesToTPL_Click(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().btnApproveChangesToTPL_Clicked();
+        private void btnApproveChangesToTPL_Click(object sender, RoutedEventArgs e) { TaggedPlaylistEditor.GetInstance().btnApproveChangesToTPL_Clicked(); }
 
         // the rows of the rules list and the preview list exist only once the editor has started
-        private void cbMediaRuleTagNames_Loaded(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().cbMediaRuleTagNames_Loaded(sender, e);
-        private void cbMediaRuleTagNames_SelectionChanged(object sender, SelectionChangedEventArgs e) => TaggedPlaylistEditor.GetInstance().cbMediaRuleTagNames_SelectionChanged(sender, e);
-        private void cbMediaRuleConditions_Loaded(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().cbMediaRuleConditions_Loaded(sender, e);
-        private void cbMediaRuleConditions_SelectionChanged(object sender, SelectionChangedEventArgs e) => TaggedPlaylistEditor.GetInstance().cbMediaRuleConditions_SelectionChanged(sender, e);
-        private void spBooleanValue_Loaded(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().spBooleanValue_Loaded(sender, e);
-        private void spSingleValue_Loaded(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().spSingleValue_Loaded(sender, e);
-        private void spRangeValue_Loaded(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().spRangeValue_Loaded(sender, e);
-        private void spLastDateValue_Loaded(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().spLastDateValue_Loaded(sender, e);
-        private void spGPSValue_Loaded(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().spGPSValue_Loaded(sender, e);
-        private void cbDateUnit_SelectionChanged(object sender, SelectionChangedEventArgs e) => TaggedPlaylistEditor.GetInstance().cbDateUnit_SelectionChanged(sender, e);
-        private void txtBoxTagValue_TextChanged(object sender, TextChangedEventArgs e) => TaggedPlaylistEditor.GetInstance().txtBoxTagValue_TextChanged();
-        private void btnDeleteMediaRule_Click(object sender, RoutedEventArgs e) => TaggedPlaylistEditor.GetInstance().btnDeleteMediaRule_Click(sender, e);
-        private void TPLContents_SelectionChanged(object sender, SelectionChangedEventArgs e) => TaggedPlaylistEditor.GetInstance().TPLContents_SelectionChanged(sender, e);
-        private void TPLItem_MouseMove(object sender, MouseEventArgs e) => TaggedPlaylistEditor.GetInstance().TPLItem_MouseMove(sender, e);
-        private void TPLItem_DragOver(object sender, DragEventArgs e) => TaggedPlaylistEditor.GetInstance().TPLItem_DragOver(sender, e);
-        private void TPLItem_Drop(object sender, DragEventArgs e) => TaggedPlaylistEditor.GetInstance().TPLItem_Drop(sender, e);
+        private void cbMediaRuleTagNames_Loaded(object sender, RoutedEventArgs e) { TaggedPlaylistEditor.GetInstance().cbMediaRuleTagNames_Loaded(sender, e); }
+        private void cbMediaRuleTagNames_SelectionChanged(object sender, SelectionChangedEventArgs e) { TaggedPlaylistEditor.GetInstance().cbMediaRuleTagNames_SelectionChanged(sender, e); }
+        private void cbMediaRuleConditions_Loaded(object sender, RoutedEventArgs e) { TaggedPlaylistEditor.GetInstance().cbMediaRuleConditions_Loaded(sender, e); }
+        private void cbMediaRuleConditions_SelectionChanged(object sender, SelectionChangedEventArgs e) { TaggedPlaylistEditor.GetInstance().cbMediaRuleConditions_SelectionChanged(sender, e); }
+        private void spBooleanValue_Loaded(object sender, RoutedEventArgs e) { TaggedPlaylistEditor.GetInstance().spBooleanValue_Loaded(sender, e); }
+        private void spSingleValue_Loaded(object sender, RoutedEventArgs e) { TaggedPlaylistEditor.GetInstance().spSingleValue_Loaded(sender, e); }
+        private void spRangeValue_Loaded(object sender, RoutedEventArgs e) { TaggedPlaylistEditor.GetInstance().spRangeValue_Loaded(sender, e); }
+        private void spLastDateValue_Loaded(object sender, RoutedEventArgs e) { TaggedPlaylistEditor.GetInstance().spLastDateValue_Loaded(sender, e); }
+        private void spGPSValue_Loaded(object sender, RoutedEventArgs e) { TaggedPlaylistEditor.GetInstance().spGPSValue_Loaded(sender, e); }
+        private void cbDateUnit_SelectionChanged(object sender, SelectionChangedEventArgs e) { TaggedPlaylistEditor.GetInstance().cbDateUnit_SelectionChanged(sender, e); }
+        private void txtBoxTagValue_TextChanged(object sender, TextChangedEventArgs e) { TaggedPlaylistEditor.GetInstance().txtBoxTagValue_TextChanged(); }
+        private void btnDeleteMediaRule_Click(object sender, RoutedEventArgs e) { TaggedPlaylistEditor.GetInstance().btnDeleteMediaRule_Click(sender, e); }
+        private void TPLContents_SelectionChanged(object sender, SelectionChangedEventArgs e) { TaggedPlaylistEditor.GetInstance().TPLContents_SelectionChanged(sender, e); }
+        private void TPLItem_MouseMove(object sender, MouseEventArgs e) { TaggedPlaylistEditor.GetInstance().TPLItem_MouseMove(sender, e); }
+        private void TPLItem_DragOver(object sender, DragEventArgs e) { TaggedPlaylistEditor.GetInstance().TPLItem_DragOver(sender, e); }
+        private void TPLItem_Drop(object sender, DragEventArgs e) { TaggedPlaylistEditor.GetInstance().TPLItem_Drop(sender, e); }
 
         #endregion
     }

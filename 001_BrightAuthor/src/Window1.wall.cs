@@ -131,16 +131,16 @@ namespace BrightAuthor
         }
 
         // the lists' column headers sort them through NetworkMgr
-        private void lvBrightWallGroups_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvBrightWallGroups_gvcLoaded(sender, e);
-        private void lvBrightWallGroups_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvBrightWallGroups_SortClick(sender, e);
-        private void lvBrightWallsInGroup_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvBrightWallsInGroup_gvcLoaded(sender, e);
-        private void lvBrightWallsInGroup_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvBrightWallsInGroup_SortClick(sender, e);
-        private void lvBrightWallScreens_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvBrightWallScreens_gvcLoaded(sender, e);
-        private void lvBrightWallScreens_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvBrightWallScreens_SortClick(sender, e);
-        private void lvBrightWallPresentations_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvBrightWallPresentations_gvcLoaded(sender, e);
-        private void lvBrightWallPresentations_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvBrightWallPresentations_SortClick(sender, e);
-        private void lvBrightWallConfigurations_gvcLoaded(object sender, RoutedEventArgs e) => NetworkMgr.lvBrightWallConfigurations_gvcLoaded(sender, e);
-        private void lvBrightWallConfigurations_SortClick(object sender, RoutedEventArgs e) => NetworkMgr.lvBrightWallConfigurations_SortClick(sender, e);
+        private void lvBrightWallGroups_gvcLoaded(object sender, RoutedEventArgs e) { NetworkMgr.lvBrightWallGroups_gvcLoaded(sender, e); }
+        private void lvBrightWallGroups_SortClick(object sender, RoutedEventArgs e) { NetworkMgr.lvBrightWallGroups_SortClick(sender, e); }
+        private void lvBrightWallsInGroup_gvcLoaded(object sender, RoutedEventArgs e) { NetworkMgr.lvBrightWallsInGroup_gvcLoaded(sender, e); }
+        private void lvBrightWallsInGroup_SortClick(object sender, RoutedEventArgs e) { NetworkMgr.lvBrightWallsInGroup_SortClick(sender, e); }
+        private void lvBrightWallScreens_gvcLoaded(object sender, RoutedEventArgs e) { NetworkMgr.lvBrightWallScreens_gvcLoaded(sender, e); }
+        private void lvBrightWallScreens_SortClick(object sender, RoutedEventArgs e) { NetworkMgr.lvBrightWallScreens_SortClick(sender, e); }
+        private void lvBrightWallPresentations_gvcLoaded(object sender, RoutedEventArgs e) { NetworkMgr.lvBrightWallPresentations_gvcLoaded(sender, e); }
+        private void lvBrightWallPresentations_SortClick(object sender, RoutedEventArgs e) { NetworkMgr.lvBrightWallPresentations_SortClick(sender, e); }
+        private void lvBrightWallConfigurations_gvcLoaded(object sender, RoutedEventArgs e) { NetworkMgr.lvBrightWallConfigurations_gvcLoaded(sender, e); }
+        private void lvBrightWallConfigurations_SortClick(object sender, RoutedEventArgs e) { NetworkMgr.lvBrightWallConfigurations_SortClick(sender, e); }
 
         #endregion
     }
