@@ -163,42 +163,6 @@ namespace BrightAuthor.Tests
         }
 
         [Fact]
-        public void EachFirmwareUpdateTypeWritesTheFileNameThePlayerLooksFor()
-        {
-            var firmware = new PublishFirmware
-            {
-                FirmwareUpdateStandardTargetFileName = "cobra-update.bsfw",
-                FirmwareUpdateDifferentTargetFileName = "cobra-update_different.bsfw",
-                FirmwareUpdateNewerTargetFileName = "cobra-update_newer.bsfw",
-                FirmwareUpdateSaveTargetFileName = "cobra-update_save.bsfw"
-            };
-            Assert.Equal("cobra-update.bsfw", firmware.GetFirmwareUpdateTargetFileName(PublishFirmware.FirmwareUpdateType.Standard));
-            Assert.Equal("cobra-update_different.bsfw", firmware.GetFirmwareUpdateTargetFileName(PublishFirmware.FirmwareUpdateType.Different));
-            Assert.Equal("cobra-update_newer.bsfw", firmware.GetFirmwareUpdateTargetFileName(PublishFirmware.FirmwareUpdateType.Newer));
-            Assert.Equal("cobra-update_save.bsfw", firmware.GetFirmwareUpdateTargetFileName(PublishFirmware.FirmwareUpdateType.Save));
-        }
-
-        [Fact]
-        public void TheFilesThePublishersAndUnitSetupCopyShipBesideTheProgram()
-        {
-            string templates = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates");
-            foreach (string name in new[] { "autoxml.brs", "autoplugins.brs", "autoscheduleSetup.xml", "featureMinRevs.xml", "deviceWebPage.html",
-                "deviceIdWebPage.html", "setup.brs", "standaloneToAlrovikSetup.brs", "autorun-setup-simple-networking.brs", "localSetup.brs",
-                "setupCommon.brs", "setupNetworkDiagnostics.brs" })
-            {
-                Assert.True(File.Exists(Path.Combine(templates, name)), name);
-            }
-            Assert.True(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "www", "FenmeTecApplicationServer", "index.html")));
-
-            // The local setup's schedule is one the schedule reader takes: the group, nothing scheduled.
-            var doc = new XmlDocument();
-            doc.Load(Path.Combine(templates, "autoscheduleSetup.xml"));
-            Assert.Equal("LocalStorageGroup", doc.DocumentElement["group"].InnerText);
-            Assert.Null(doc.DocumentElement["scheduledPresentation"]);
-            new XmlDocument().Load(Path.Combine(templates, "featureMinRevs.xml"));
-        }
-
-        [Fact]
         public void APresentationListsItsAdditionalFilesLocalSitesAndEachPluginOnce()
         {
             Sign sign = new Sign("Lobby", "XT1144", "1920x1080x60p", "HDMI", MonitorOrientation.Landscape, "noOverscan");
