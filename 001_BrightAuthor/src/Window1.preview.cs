@@ -3,8 +3,7 @@ using System.Windows.Input;
 namespace BrightAuthor
 {
     /// <summary>
-    /// Window1's commands whose work is the preview part's (presentation preview). A body that calls nothing waits
-    /// for that part's classes to build.
+    /// Window1's commands whose work is the preview part's (presentation preview).
     /// </summary>
     public partial class Window1
     {
