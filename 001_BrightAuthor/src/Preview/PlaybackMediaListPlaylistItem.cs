@@ -127,6 +127,7 @@ namespace BrightAuthor.Preview
         {
             if (_mediaListPlaylistItem.MediaType == "video" && _mediaListPlaylistItem.AdvanceOnMediaEnd)
             {
+
                 PlayNextFile();
                 return true;
             }
