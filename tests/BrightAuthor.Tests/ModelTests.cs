@@ -179,5 +179,13 @@ namespace BrightAuthor.Tests
             Assert.Equal(1080, sign.VideoWidth);
             Assert.Equal(1920, sign.VideoHeight);
         }
+
+        [Fact]
+        public void XModemCrcOfKnownDataAndOnlyTheGivenLength()
+        {
+            byte[] data = System.Text.Encoding.ASCII.GetBytes("123456789!");
+            Assert.Equal(0x31C3, CRC16.ComputeCRC16(data, 9));
+            Assert.Equal(0, CRC16.ComputeCRC16(data, 0));
+        }
     }
 }
