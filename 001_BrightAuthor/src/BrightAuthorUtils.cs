@@ -91,12 +91,12 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// The text of key, or null when the table has none.
+        /// The text of key, or an empty string when the table has none.
         /// </summary>
         public static string TryGetLocalizedString(string key)
         {
             string value;
-            return TryGetLocalizedString(key, out value) ? value : null;
+            return TryGetLocalizedString(key, out value) ? value : string.Empty;
         }
 
         private static bool TryGetLocalizedString(string key, out string value)

@@ -13,7 +13,8 @@ namespace BrightAuthor.Tests
         {
             Assert.Equal("Delete these {0} items?", BrightAuthorUtils.GetLocalizedString("TheseItems"));
             Assert.Equal("NoSuchKeyAnywhere", BrightAuthorUtils.GetLocalizedString("NoSuchKeyAnywhere"));
-            Assert.Null(BrightAuthorUtils.TryGetLocalizedString("NoSuchKeyAnywhere"));
+            // ZoneTemplate keeps a template name whose text is empty (not found)
+            Assert.Equal(string.Empty, BrightAuthorUtils.TryGetLocalizedString("NoSuchKeyAnywhere"));
         }
 
         [Fact]
