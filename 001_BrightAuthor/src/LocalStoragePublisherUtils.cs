@@ -148,10 +148,11 @@ namespace BrightAuthor
             ContinuePublish = true;
             Thread publishThread = new Thread(PublishToStorageThread);
             publishThread.IsBackground = true;
-            publishThread.Start();
 
+            // the dialog exists before the thread can report to it or close it
             PublishProgress = new PublishProgress();
             PublishProgress.Owner = MainWindow;
+            publishThread.Start();
             if (PublishProgress.ShowDialog() != true)
             {
                 ContinuePublish = false;
