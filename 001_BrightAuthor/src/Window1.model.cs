@@ -570,6 +570,11 @@ namespace BrightAuthor
 
             SignAttributesDlg dlg = new SignAttributesDlg(_presentationFilePath == null ? BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.Presentations) : Path.GetDirectoryName(_presentationFilePath));
             dlg.Owner = this;
+            // the dialog starts from the preferences; in the model's order, as the dialog cascades them
+            dlg.cbModels.SelectedItem = _sign.Model;
+            dlg.cbConnectorType.SelectedItem = _sign.ConnectorType;
+            dlg.cbScreenResolution.SelectedItem = _sign.VideoMode;
+            dlg.cbMonitorOrientation.SelectedIndex = (int)_sign.MonitorOrientation;
             dlg.ForceResolution = _sign.ForceResolution;
             dlg.DolbyVision = _sign.DolbyVision;
             dlg.FullResGraphicsEnabled = _sign.FullResGraphicsEnabled;
