@@ -60,13 +60,34 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// The media files the presentation's playlist items play, as Replace Media Files lists them.
+        /// The media files of every zone's playlist, as publishing takes them and Replace Media
+        /// Files lists them.
         /// </summary>
         public void GetMediaFiles(List<PublishFile> publishFiles)
         {
-            foreach (PlaylistItem playlistItem in AllPlaylistItems())
+            foreach (Zone zone in ZoneList)
             {
-                playlistItem.Publish(publishFiles);
+                ZonePlaylist playlist = zone.Playlist;
+                if (playlist == null)
+                {
+                    continue;
+                }
+
+                if (playlist.IsInteractive)
+                {
+                    // A super state publishes the states inside it.
+                    foreach (MediaState mediaState in playlist.AllTopLevelMediaStates)
+                    {
+                        mediaState.MediaPlaylistItem.Publish(publishFiles);
+                    }
+                }
+                else
+                {
+                    foreach (PlaylistItem playlistItem in playlist.Items)
+                    {
+                        playlistItem.Publish(publishFiles);
+                    }
+                }
             }
         }
 

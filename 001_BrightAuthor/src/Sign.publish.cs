@@ -12,30 +12,7 @@ namespace BrightAuthor
         public void Publish(List<PublishFile> publishFiles, List<HTMLPublishSite> htmlSites,
             List<string> scriptPluginFiles, List<string> videoModePluginFiles, List<string> parserPluginFiles)
         {
-            foreach (Zone zone in ZoneList)
-            {
-                ZonePlaylist playlist = zone.Playlist;
-                if (playlist == null)
-                {
-                    continue;
-                }
-
-                if (playlist.IsInteractive)
-                {
-                    // A super state publishes the states inside it.
-                    foreach (MediaState mediaState in playlist.AllTopLevelMediaStates)
-                    {
-                        mediaState.MediaPlaylistItem.Publish(publishFiles);
-                    }
-                }
-                else
-                {
-                    foreach (PlaylistItem playlistItem in playlist.Items)
-                    {
-                        playlistItem.Publish(publishFiles);
-                    }
-                }
-            }
+            GetMediaFiles(publishFiles);
 
             foreach (string filePath in AdditionalFilesToPublish)
             {
