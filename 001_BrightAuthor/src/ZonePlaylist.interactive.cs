@@ -388,7 +388,7 @@ namespace BrightAuthor
 			}
 			Items.Clear();
 
-			for (int i = 0; i < mediaStates.Count && mediaStates.Count > 1; i++)
+			for (int i = 0; i < mediaStates.Count; i++)
 			{
 				MediaState target = mediaStates[(i + 1) % mediaStates.Count];
 				Transition transition = new Transition(mediaStates[i], mediaStates[i].MediaPlaylistItem.CreateDefaultTransitionEvent(), target, null,

@@ -109,6 +109,14 @@ namespace BrightAuthor.Tests
             Assert.False(playlist.IsInteractive);
             Assert.Equal(3, playlist.Items.Count);
             Assert.Empty(playlist.AllTopLevelMediaStates);
+
+            // A lone item plays again when it ends.
+            ZonePlaylist single = new ZonePlaylist("Single");
+            single.Items.Add(new TimedItem("intro.mp4", null));
+            machine = new PlaybackStateMachine(single, new PlaybackUserVariables(null));
+            MediaState only = machine.Start();
+            Assert.True(machine.HandleEvent("mediaEnd", null));
+            Assert.Same(only, machine.CurrentState);
         }
 
         [Fact]
