@@ -46,10 +46,15 @@ namespace NetworkTest
         }
 
         /// <summary>
-        /// The external and proxy tests read the proxy from the settings, so the fields are saved first.
+        /// The external and proxy tests read the proxy from the settings, so the fields are saved first;
+        /// a proxy built from other settings is dropped.
         /// </summary>
         private void SaveProxySettings()
         {
+            if (Settings.Default.UseProxyServer != (cbUseProxyServer.IsChecked == true)
+                || Settings.Default.ProxyServerAddress != txtProxyServerAddress.Text.Trim()
+                || Settings.Default.ProxyServerPort != txtProxyServerPort.Text.Trim())
+                NetworkTestManager.ResetWebProxy();
             Settings.Default.UseProxyServer = cbUseProxyServer.IsChecked == true;
             Settings.Default.ProxyServerAddress = txtProxyServerAddress.Text.Trim();
             Settings.Default.ProxyServerPort = txtProxyServerPort.Text.Trim();
