@@ -111,7 +111,8 @@ namespace BrightAuthor
         /// </summary>
         public static string GetExistingLocalizedString(string label)
         {
-            return TryGetLocalizedString(label) ?? label ?? string.Empty;
+            string value;
+            return TryGetLocalizedString(label, out value) ? value : label ?? string.Empty;
         }
 
         #endregion

@@ -108,17 +108,14 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// Takes a player off the list: one added by hand is forgotten, a discovered one is hidden
-        /// by its serial number so later browses leave it out.
+        /// Takes a player off the list: its address is forgotten and its serial number hidden, so
+        /// neither the added players nor later browses bring it back.
         /// </summary>
         public static void RemoveLocalFenmeTec(LocalFenmeTec lbs)
         {
             ReadSettings();
-            if (lbs.LocalFenmeTecType == LocalFenmeTecType.AddedUnit)
-            {
-                _addedFenmeTecs.RemoveAll(added => added.IPAddress == lbs.IPAddress);
-            }
-            else if (!string.IsNullOrEmpty(lbs.Label))
+            _addedFenmeTecs.RemoveAll(added => added.IPAddress == lbs.IPAddress);
+            if (!string.IsNullOrEmpty(lbs.Label))
             {
                 _hiddenFenmeTecs.Add(new HiddenFenmeTec { SerialNumber = lbs.Label });
             }
@@ -153,14 +150,15 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// A player's status has come back. A player whose web server refused the stored
-        /// credentials gets asked for new ones, which are kept and tried at once.
+        /// A player's status has come back; one taken off the list meanwhile stays off. A player
+        /// whose web server refused the stored credentials gets asked for new ones, which are kept
+        /// and tried at once.
         /// </summary>
         public static void FenmeTecDetailsRetrieved(LocalFenmeTec lbs)
         {
             if (!_contentLocalFenmeTecs.Contains(lbs))
             {
-                _contentLocalFenmeTecs.Add(lbs);
+                return;
             }
 
             if (lbs.AccessDenied && _mainWindow != null)
