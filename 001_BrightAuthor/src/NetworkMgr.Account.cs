@@ -378,6 +378,11 @@ namespace BrightAuthor
 				}
 			}
 
+			foreach (VideoPlaylistItem videoPlaylistItem in videoWallPresentation.Screens.SelectMany(screen => screen.Items).OfType<VideoPlaylistItem>())
+			{
+				videoPlaylistItem.FilePath = Path.Combine(folder, videoPlaylistItem.FileName);
+			}
+
 			string presentationPath = Path.Combine(folder, videoWallPresentation.Name + ".bvw");
 			if (!videoWallPresentation.WriteToXml(presentationPath))
 			{

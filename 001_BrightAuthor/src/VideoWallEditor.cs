@@ -1111,8 +1111,8 @@ namespace BrightAuthor
 
 				foreach (PlaylistItem playlistItem in _mediaLibraryVideoFileList)
 				{
-					// This cast assumes every library entry is a VideoPlaylistItem. A null from
-					// the "as" cast would throw on .FilePath.
+					// The library also lists its subfolders.
+					if (!(playlistItem is VideoPlaylistItem)) continue;
 					string filePath = Path.GetFileNameWithoutExtension((playlistItem as VideoPlaylistItem).FilePath);
 
 					if (fileName == filePath)

@@ -319,9 +319,7 @@ namespace BrightAuthor
             videoWallConfigureDlg.FenmeTecModel = existingVideoWallConfiguration.Model;
             videoWallConfigureDlg.VideoConnector = existingVideoWallConfiguration.VideoConnector;
             videoWallConfigureDlg.VideoMode = existingVideoWallConfiguration.VideoMode;
-            // Copies the dialog's own orientation back onto itself rather than the value from the
-            // existing file.
-            videoWallConfigureDlg.MonitorOrientation = videoWallConfigureDlg.MonitorOrientation;
+            videoWallConfigureDlg.MonitorOrientation = existingVideoWallConfiguration.MonitorOrientation;
             videoWallConfigureDlg.MonitorOverscan = existingVideoWallConfiguration.MonitorOverscan;
             videoWallConfigureDlg.PTPDomain = existingVideoWallConfiguration.PTPDomain;
             videoWallConfigureDlg.VideoWallRows = existingVideoWallConfiguration.NumRows;

@@ -31,8 +31,18 @@ namespace BrightAuthor
                 lbVideoWallItems.DragOver += VideoWallEditor.VideoWallItems_DragOver;
                 lbVideoWallItems.DragLeave += VideoWallEditor.VideoWallItems_DragLeave;
                 lbVideoWallItems.PreviewKeyDown += VideoWallEditor.VideoWallItems_PreviewKeyDown;
-                lbVideoWallFileListThumbs.MouseMove += VideoWallEditor.VideoWallItems_MouseMove;
-                lbOtherVideoWallThumbs.MouseMove += VideoWallEditor.VideoWallItems_MouseMove;
+                lbVideoWallItems.PreviewMouseDown += VideoWallEditor.VideoWallItems_PreviewMouseDown;
+                lbVideoWallItems.MouseMove += VideoWallEditor.VideoWallItems_MouseMove;
+                foreach (ListBox lb in new ListBox[] { lbVideoWallFileListThumbs, lbVideoWallFileListDetails })
+                {
+                    lb.PreviewMouseDown += VideoWallEditor.lbFileList_PreviewMouseDown;
+                    lb.MouseMove += VideoWallEditor.VideoWallItems_MouseMove;
+                }
+                foreach (ListBox lb in new ListBox[] { lbOtherVideoWallThumbs, lbOtherVideoWall })
+                {
+                    lb.PreviewMouseDown += lb_PreviewMouseDown;
+                    lb.MouseMove += VideoWallEditor.lbOtherVideoWall_MouseMove;
+                }
                 _videoWallEditorInitialized = true;
             }
             tabControlMain.SelectedIndex = 0;
@@ -106,6 +116,7 @@ namespace BrightAuthor
                 presentation.USBOutput = dlg.USBOutput;
                 presentation.AudioMixMode = dlg.AudioMixMode;
                 presentation.VideoWallConfigurationFilePath = dlg.ConfigurationPath;
+                presentation.VideoWallConfiguration = VideoWallConfiguration.ReadVideoWallConfigurationFile(dlg.ConfigurationPath) ?? presentation.VideoWallConfiguration;
 
                 VideoWallEditor.UpdateWindowTitle();
                 VideoWallEditor.UpdateFeaturesBasedOnModel();

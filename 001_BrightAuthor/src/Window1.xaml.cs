@@ -361,11 +361,12 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// A changed presentation may be saved first; the preferences are kept for the next start.
+        /// A changed presentation or BrightWall may be saved first; the preferences are kept for
+        /// the next start.
         /// </summary>
         private void Window1_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            if (!SaveChangesIfWanted())
+            if (!SaveChangesIfWanted() || !VideoWallEditor.ProceedWithClose(VideoWallDirectory))
             {
                 e.Cancel = true;
                 return;
