@@ -140,7 +140,10 @@ namespace BrightAuthor
 			BSCommand command = new BSCommand() { Name = commandName };
 			foreach (string parameterName in parameterNames)
 			{
-				command.Parameters.Add(parameterName, new BSParameter() { ParameterName = parameterName });
+				// A parameter starts as one empty text item, which the command panels read and fill.
+				BSParameter parameter = new BSParameter() { ParameterName = parameterName };
+				parameter.ParameterValue.BSParameterValueItems.Add(new BSParameterValueItemText());
+				command.Parameters.Add(parameterName, parameter);
 			}
 			FenmeTecCmd fenmeTecCmd = new FenmeTecCmd() { Name = name, Label = label, CustomUI = customUI };
 			fenmeTecCmd.Commands.Add(command);

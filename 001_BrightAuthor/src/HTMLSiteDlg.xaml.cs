@@ -48,7 +48,7 @@ namespace BrightAuthor
 
         private void okButton_Click(object sender, RoutedEventArgs e)
         {
-            if (ErrorsFound())
+            if (ErrorsFound() || HTMLSite == null)
             {
                 return;
             }
@@ -58,8 +58,9 @@ namespace BrightAuthor
 
         private bool ErrorsFound()
         {
-            // A name is required whatever the source. Only the URL source is checked for format,
-            // and a BrightPlate with no selection is caught only when HTMLSite returns null.
+            // A name is required whatever the source. Only the URL source is checked for format;
+            // a BrightPlate with no selection and a bad query string are caught when HTMLSite
+            // returns null.
             if (SiteName.Length == 0)
             {
                 MessageBox.Show(BrightAuthorUtils.GetLocalizedString("SiteNameNotBlank"),

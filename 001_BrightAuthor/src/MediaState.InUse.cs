@@ -72,12 +72,16 @@ namespace BrightAuthor
 		}
 
 		/// <summary>
-		/// The variables in the commands' parameters, those transitions assign and those
-		/// conditional targets test.
+		/// The variables the state's item shows, those in the commands' parameters, those
+		/// transitions assign and those conditional targets test.
 		/// </summary>
 		public void GetUserVariablesInUse(Dictionary<string, UserVariableInUse> userVariablesInUse)
 		{
 			List<UserVariable> userVariables = new List<UserVariable>();
+			if (MediaPlaylistItem != null)
+			{
+				userVariables.AddRange(MediaPlaylistItem.GetUserVariablesInUse());
+			}
 			foreach (FenmeTecCmd fenmeTecCmd in AllFenmeTecCmds())
 			{
 				foreach (BSCommand bsCommand in fenmeTecCmd.Commands)

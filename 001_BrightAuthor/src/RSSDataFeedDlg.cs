@@ -86,9 +86,7 @@ namespace BrightAuthor
 
         private void okButton_Click(object sender, RoutedEventArgs e)
         {
-            // Checks that the list is non-empty, not that an item is selected; with items but no
-            // selection, RSSFeedIsMRSS reads a null feed.
-            if (_liveDataFeeds.Count == 0)
+            if (cbDataFeeds.SelectedIndex < 0)
             {
                 MessageBox.Show(BrightAuthorUtils.GetLocalizedString("MustSpecifyDataFeed"), "BrightAuthor", 
                     MessageBoxButton.OK, MessageBoxImage.Error);

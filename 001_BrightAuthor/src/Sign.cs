@@ -649,15 +649,26 @@ namespace BrightAuthor
                 }
             }
 
+            // The zones' items look up feeds and variables in the current sign, so the sign read
+            // is current while they are read.
             XmlElement zones = root["zones"];
-            if (zones != null)
+            Sign currentSign = _currentSign;
+            _currentSign = sign;
+            try
             {
-                foreach (XmlNode node in zones.ChildNodes)
+                if (zones != null)
                 {
-                    XmlElement element = node as XmlElement;
-                    if (element != null && element.Name == "zone")
-                        sign._zoneList.Add(Zone.ReadXml(element, sign));
+                    foreach (XmlNode node in zones.ChildNodes)
+                    {
+                        XmlElement element = node as XmlElement;
+                        if (element != null && element.Name == "zone")
+                            sign._zoneList.Add(Zone.ReadXml(element, sign));
+                    }
                 }
+            }
+            finally
+            {
+                _currentSign = currentSign;
             }
 
             return sign;

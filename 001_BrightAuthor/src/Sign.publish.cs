@@ -7,7 +7,8 @@ namespace BrightAuthor
     {
         /// <summary>
         /// Lists what publishing the presentation takes: the media of every zone's playlist, the
-        /// additional files, the local HTML sites, and the script, video mode and parser plugins.
+        /// additional files, the local HTML sites, and the script, video mode and parser plugins
+        /// (also the parser scripts the feeds name).
         /// </summary>
         public void Publish(List<PublishFile> publishFiles, List<HTMLPublishSite> htmlSites,
             List<string> scriptPluginFiles, List<string> videoModePluginFiles, List<string> parserPluginFiles)
@@ -39,6 +40,11 @@ namespace BrightAuthor
             foreach (DraveTec.ParserPlugin parserPlugin in ParserPluginSet.ParserPlugins.Values)
             {
                 AddPluginFile(parserPluginFiles, parserPlugin.Path);
+            }
+            foreach (LiveDataFeed liveDataFeed in LiveDataFeedSet.LiveDataFeeds.Values)
+            {
+                if (!string.IsNullOrEmpty(liveDataFeed.ParserFunctionName)) AddPluginFile(parserPluginFiles, liveDataFeed.PluginFilePath);
+                if (!string.IsNullOrEmpty(liveDataFeed.UVParserFunctionName)) AddPluginFile(parserPluginFiles, liveDataFeed.UVPluginFilePath);
             }
         }
 

@@ -180,8 +180,14 @@ namespace BrightAuthor
                             if (!(itemNode is XmlElement))
                                 continue;
 
-                            XmlNodeReader reader = new XmlNodeReader(itemNode);
-                            reader.Read();
+                            // Read from an indented copy, as the items' readers step over the
+                            // white space between elements.
+                            System.IO.StringWriter sw = new System.IO.StringWriter();
+                            XmlTextWriter writer = new XmlTextWriter(sw) { Formatting = Formatting.Indented };
+                            itemNode.WriteTo(writer);
+                            writer.Close();
+                            XmlTextReader reader = new XmlTextReader(new System.IO.StringReader(sw.ToString()));
+                            reader.MoveToContent();
                             PlaylistItem playlistItem = PlaylistItem.ReadXml(reader, zone);
                             if (playlistItem != null)
                                 zonePlaylist.Items.Add(playlistItem);
