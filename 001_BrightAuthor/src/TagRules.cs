@@ -338,7 +338,7 @@ namespace BrightAuthor
 			TagRule tagRuleIsNotInTheLast = new TagRule()
 			{
 				Operator = _operatorIsNotInTheLast,
-				ALROVIKOperator = @"isnotinthelast",
+				ALROVIKOperator = @"notinthelast",
 				FriendlyOperatorName = _operatorIsNotInTheLastFriendly,
 				ValueCount = 3,
 				MaxListValues = 1,

@@ -288,6 +288,7 @@ namespace BrightAuthor
 
 				break;
 			case "boolean":
+				baMediaRule.TagRule = TagRules.TagRuleBooleanOperators[values[0].ToLower() == "false" ? 1 : 0];
 				break;
 			case "number":
 				// A multi-value operator stores its values as one comma-joined string.
@@ -1076,13 +1077,13 @@ namespace BrightAuthor
 			// The tag sits between a one-character lead and a trailing " ASC" or " DESC" plus
 			// three more characters, so tagLocation + 3 characters are cut from the end. Example:
 			// "<Date> DESC" (11 chars) gives Substring(1, 11 - 7) = "Date". The result is matched
-			// against each combo item's displayed FriendlyName, and if nothing matches the first
-			// tag is selected.
+			// against each combo item's tag name, as GetOrderTag writes it, and if nothing matches
+			// the first tag is selected.
 			string tag = contentOrderTag.Substring(1, contentOrderTag.Length - (tagLocation + 3) );
 
 			foreach(ComboBoxItem item in _mainWindow.cbContentOrderTags.Items)
 			{
-				if (tag == ((string)item.Content)) 
+				if (tag == ((BATagSpec)item.Tag).Name) 
 				{
 					indexOfTag = index;
 					break;

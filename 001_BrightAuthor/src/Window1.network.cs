@@ -204,6 +204,15 @@ namespace BrightAuthor
             get { return lvNetworkLibrary.SelectedItems.Count > 0 ? lvNetworkLibrary.SelectedItems : lbNetworkLibrary.SelectedItems; }
         }
 
+        /// <summary>
+        /// The thumbnails and the details list show the same items; a choice in one clears the
+        /// other, so the buttons act on the last choice.
+        /// </summary>
+        private void NetworkLibrary_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.AddedItems.Count > 0) (sender == lvNetworkLibrary ? lbNetworkLibrary : (ListBox)lvNetworkLibrary).UnselectAll();
+        }
+
         private void btnNetworkLibraryItemInfo_Click(object sender, RoutedEventArgs e)
         {
             BSNAPIContentData contentData = SelectedNetworkLibraryItems.Cast<BSNAPIContentData>().FirstOrDefault();

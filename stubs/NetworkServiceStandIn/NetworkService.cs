@@ -209,7 +209,8 @@ namespace NetworkServiceStandIn
             }
             if ((m = Regex.Match(name, "^Get(\\w+)ByName$")).Success)
             {
-                return Find(m.Groups[1].Value, "Name", Arg(operation, 0));
+                XElement found = Find(m.Groups[1].Value, "Name", Arg(operation, 0));
+                return found == null || Arg(operation, 1) != "true" ? found : Loaded(found);
             }
             if ((m = Regex.Match(name, "^Check(\\w+)Name$")).Success)
             {
@@ -274,6 +275,11 @@ namespace NetworkServiceStandIn
                         if (tagged != null)
                         {
                             tagged.Element(Dto + "Tags").ReplaceNodes(operation.Elements().ElementAt(1).Elements());
+                            // A key sent without a type is kept as a string tag ("string:<name>").
+                            foreach (XElement key in tagged.Element(Dto + "Tags").Elements().Elements(Arrays + "Key").Where(k => !k.Value.Contains(":")))
+                            {
+                                key.Value = "string:" + key.Value;
+                            }
                         }
                     }
                     return true;
@@ -284,7 +290,12 @@ namespace NetworkServiceStandIn
                     return owners.SelectMany(e => e.Elements(Dto + "Tags").Elements().Elements(Arrays + "Key")).Select(k => k.Value).Distinct().ToList();
                 case "GetContent":
                     var types = Regex.Match(Arg(operation, 0) ?? "", "\\[Type\\] IS IN \\(([^)]*)\\)");
+                    var fileName = Regex.Match(Arg(operation, 0) ?? "", "^\\[FileName\\] IS '(.*)'$");
                     IEnumerable<XElement> content = Kind("Content");
+                    if (fileName.Success)
+                    {
+                        content = content.Where(e => Value(e, "FileName") == fileName.Groups[1].Value.Replace("''", "'"));
+                    }
                     if (types.Success)
                     {
                         var allowed = types.Groups[1].Value.Split(',').Select(t => t.Trim(' ', '\'')).ToList();
@@ -364,7 +375,8 @@ namespace NetworkServiceStandIn
 
         /// <summary>
         /// An entity with the list its call asked to load: a BrightWall group's walls (those stored
-        /// with its id), a wall's screens as stored (none when none were sent).
+        /// with its id), a wall's screens and a tagged playlist's content as stored (none when none
+        /// were sent).
         /// </summary>
         XElement Loaded(XElement entity)
         {
@@ -375,10 +387,9 @@ namespace NetworkServiceStandIn
                 walls.ReplaceAll(Kind("BrightWall").Where(w => Value(w, "BrightWallGroupId") == Value(entity, "Id"))
                     .Select(w => new XElement(Dto + "BrightWallInfo", new XElement(Dto + "Id", Value(w, "Id")), new XElement(Dto + "Name", Value(w, "Name")))));
             }
-            XElement screens = copy.Element(Dto + "Screens");
-            if (screens != null)
+            foreach (XElement list in copy.Elements(Dto + "Screens").Concat(copy.Elements(Dto + "Content")))
             {
-                screens.Attributes(Xsi + "nil").Remove();
+                list.Attributes(Xsi + "nil").Remove();
             }
             return copy;
         }

@@ -179,6 +179,9 @@ namespace BrightAuthor.Tests
 			var parsed = new ClientRule { Tag = "Region", Operator = "ContainsAny", Values = new List<string> { "North" } };
 
 			Assert.Same(rules[1], TagUtils.GetTagRuleFromClientRule(rules, parsed));
+			TagRules.InitializeTagRules();
+			Assert.Equal("NOT IN THE LAST", TagUtils.GetTagRuleFromClientRule(TagRules.AllTagRules,
+				new ClientRule { Operator = FilterExpressionType.NotInTheLast.ToString() }).Operator);
 			Assert.Equal("Price", TagUtils.GetTagNameFromTagSpec("number:<Price>"));
 			Assert.Equal(DataType.Number, TagUtils.GetDataTagTypeFromTagSpec("number:<Price>"));
 			Assert.Equal(DataType.String, TagUtils.GetDataTagTypeFromTagSpec("colour:<Shade>"));
