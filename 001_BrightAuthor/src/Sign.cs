@@ -563,6 +563,10 @@ namespace BrightAuthor
                 writer.WriteEndElement();
             }
             WritePartialMetaXml(writer, publish);
+            if (IsMosaic)
+            {
+                WriteMosaicDecoders(writer);
+            }
             writer.WriteEndElement(); // meta
 
             writer.WriteStartElement("zones");

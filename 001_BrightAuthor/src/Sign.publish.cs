@@ -48,6 +48,29 @@ namespace BrightAuthor
             }
         }
 
+        /// <summary>
+        /// The mosaic decoders the player sets up for the video zones of a mosaic presentation; each
+        /// zone is tied to its decoder by name before the zones are written.
+        /// </summary>
+        private void WriteMosaicDecoders(System.Xml.XmlTextWriter writer)
+        {
+            List<VideoZone> videoZones = new List<VideoZone>();
+            foreach (Zone zone in _zoneList)
+            {
+                if (zone is VideoZone) videoZones.Add((VideoZone)zone);
+            }
+            foreach (PublishedMosaicDecoder decoder in MosaicDecoderMgr.GetMosaicDecoderConfiguration(FenmeTecModelMgr.GetFenmeTecModel(_model), videoZones))
+            {
+                writer.WriteStartElement("mosaicDecoder");
+                writer.WriteElementString("decoderName", decoder.DecoderName);
+                writer.WriteElementString("friendlyName", decoder.FriendlyName);
+                writer.WriteElementString("timeSliceMode", decoder.TimeSliceMode);
+                writer.WriteElementString("enableMosaicDeinterlacer", decoder.EnableMosaicDeinterlacer.ToString());
+                writer.WriteElementString("zOrder", decoder.ZOrder.ToString());
+                writer.WriteEndElement();
+            }
+        }
+
         private static void AddPluginFile(List<string> pluginFiles, string filePath)
         {
             if (!string.IsNullOrEmpty(filePath) && !pluginFiles.Contains(filePath))

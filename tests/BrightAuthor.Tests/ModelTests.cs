@@ -73,6 +73,27 @@ namespace BrightAuthor.Tests
         }
 
         [Fact]
+        public void MosaicPresentationNamesTheDecoderOfEachVideoZone()
+        {
+            Sign sign = MakeSign();
+            sign.IsMosaic = true;
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bpf");
+            try
+            {
+                sign.WriteToFile(path);
+
+                System.Xml.XmlDocument document = new System.Xml.XmlDocument();
+                document.Load(path);
+                string decoder = document.SelectSingleNode("/BrightAuthor/meta/mosaicDecoder/decoderName").InnerText;
+                Assert.Equal(decoder, document.SelectSingleNode("//zone[name='Main']//mosaicDecoderName").InnerText);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void MissingAndMalformedFilesAreReportedAndGiveNoSign()
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bpf");
