@@ -35,8 +35,9 @@ namespace BrightAuthor
 
         /// <summary>
         /// Puts one family's firmware update on the network under the file name the player looks
-        /// for. contentId is -1 with an empty path when the family gets no update. Returns false
-        /// after reporting a failed upload.
+        /// for; contentActualPath is its version, which the group keeps. contentId is -1 with an
+        /// empty version when the family gets no update. Returns false after reporting a failed
+        /// upload.
         /// </summary>
         public bool PublishFirmwareUpdateToNetwork(PublishFirmware publishFirmware, PublishFirmware.FirmwareUpdateType firmwareUpdateType,
             out int contentId, out string contentActualPath)
@@ -50,7 +51,7 @@ namespace BrightAuthor
             {
                 case "existing":
                     contentId = publishFirmware.ExistingFWContentID;
-                    contentActualPath = contentId > 0 ? targetFileName : string.Empty;
+                    contentActualPath = contentId > 0 ? publishFirmware.ExistingVersion : string.Empty;
                     return true;
                 case "specific":
                     filePath = publishFirmware.FirmwareUpdateSourceFilePath;
@@ -79,7 +80,7 @@ namespace BrightAuthor
                 ShowPublishError(filePath);
                 return false;
             }
-            contentActualPath = targetFileName;
+            GetPublishFirmwareUpdateVersion(publishFirmware, out contentActualPath);
             return true;
         }
 

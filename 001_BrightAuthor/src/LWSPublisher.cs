@@ -251,9 +251,9 @@ namespace BrightAuthor
 
             // Create the autoschedule.xml file.
             string scheduleFilePath = Path.Combine(PublishFolder, "autoschedule.xml");
-            // The schedule covers all scheduled presentations under the "LocalStorageGroup" group
-            // name.
-            if (!PublishPresentationScheduler.WriteAutoscheduleFile("LocalStorageGroup", PublishPresentationScheduler.AllScheduledPresentations, scheduleFilePath))
+            // The schedule covers the presentations published (all the scheduled ones unless given)
+            // under the "LocalStorageGroup" group name.
+            if (!PublishPresentationScheduler.WriteAutoscheduleFile("LocalStorageGroup", PublishScheduledPresentations ?? PublishPresentationScheduler.AllScheduledPresentations, scheduleFilePath))
             {
                 MessageBox.Show(BrightAuthorUtils.GetLocalizedString("ErrorCreatingAutoschedule"), BrightAuthorUtils.GetLocalizedString("PublishError"), MessageBoxButton.OK, MessageBoxImage.Error);
                 return;

@@ -242,10 +242,16 @@ namespace BrightAuthor
 
             try
             {
-                // The player starts from the autorun at the root of the card.
+                // The player starts from the autorun at the root of the card, beside the scripts it
+                // includes.
                 if (!SimpleNetworkingEnabled && !PublishUSBFWUpdate)
                 {
                     File.Copy(autorunPath, Path.Combine(PublishFolder, "autorun.brs"), true);
+                    File.Copy(autoPluginsPath, Path.Combine(PublishFolder, "autoplugins.brs"), true);
+                    foreach (KeyValuePair<string, string> kvp in PublishAutoplayFilesToCopy)
+                    {
+                        File.Copy(kvp.Value, Path.Combine(PublishFolder, kvp.Key), true);
+                    }
                 }
 
                 foreach (KeyValuePair<string, PublishFirmware> kvp in PublishFirmwareDict)
@@ -274,7 +280,8 @@ namespace BrightAuthor
             }
             else if (!PublishUSBFWUpdate)
             {
-                syncSpecWritten = WriteLocalSyncSpec(PublishFolder, "local-sync.xml", true, true);
+                // The card's autorun plays each file from the pool file its link names.
+                syncSpecWritten = WriteLocalSyncSpec(PublishFolder, "local-sync.xml", true, true, true);
             }
 
             if (!syncSpecWritten)
@@ -360,9 +367,10 @@ namespace BrightAuthor
         /// <summary>
         /// Writes the sync spec a player reads from local storage. writePassword adds the content
         /// update password as chosen; writeToTemporaryFile writes under another name first so no
-        /// half-written spec is left under the final name. Returns false after reporting an error.
+        /// half-written spec is left under the final name; writeLinks names each file's pool file.
+        /// Returns false after reporting an error.
         /// </summary>
-        protected bool WriteLocalSyncSpec(string publishFolder, string xmlFileName, bool writePassword, bool writeToTemporaryFile)
+        protected bool WriteLocalSyncSpec(string publishFolder, string xmlFileName, bool writePassword, bool writeToTemporaryFile, bool writeLinks = false)
         {
             string syncSpecFilePath = Path.Combine(publishFolder, xmlFileName);
             string filePath = writeToTemporaryFile ? Path.Combine(publishFolder, "tmp-" + xmlFileName) : syncSpecFilePath;
@@ -387,7 +395,7 @@ namespace BrightAuthor
                 writer.WriteEndElement();
                 writer.WriteEndElement();
 
-                WriteSyncSpecFilesSection(writer, false);
+                WriteSyncSpecFilesSection(writer, writeLinks);
 
                 writer.WriteEndElement();
                 writer.WriteEndDocument();

@@ -383,7 +383,7 @@ namespace BrightAuthor
             string folder = PickExportFolder();
             if (folder != null)
             {
-                ExportPresentationPublisher.GetInstance().ExportPresentation(folder, Path.GetFileNameWithoutExtension(_signFileName));
+                ExportPresentationPublisher.GetInstance().ExportPresentation(folder, Path.GetFileName(_signFileName));
             }
         }
 

@@ -744,7 +744,8 @@ namespace BrightAuthor
         {
             return new PublishFirmware
             {
-                FirmwareUpdateSource = "none",
+                // A network group keeps its firmware update; local publishes copy none.
+                FirmwareUpdateSource = "existing",
                 FirmwareUpdateStandardTargetFileName = family + "-update.bsfw",
                 FirmwareUpdateDifferentTargetFileName = family + "-update_different.bsfw",
                 FirmwareUpdateNewerTargetFileName = family + "-update_newer.bsfw",
