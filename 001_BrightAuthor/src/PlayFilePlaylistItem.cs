@@ -176,7 +176,8 @@ namespace BrightAuthor
                 switch (reader.LocalName)
                 {
                     case "name": item.FileName = reader.ReadString(); break;
-                    case "mediaType": item.MediaType = reader.ReadString(); break;
+                    // made again for its media type, which sets its icons; only the name comes before
+                    case "mediaType": item = new PlayFilePlaylistItem(reader.ReadString(), item.FileName); break;
                     case "slideTransition": item.SlideTransition = reader.ReadString(); break;
                     case "specifyLocalFiles": item.SpecifyLocalFiles = UserPreferences.ConvertStringToBool(reader.ReadString()); break;
                     case "useDefaultMedia": item.UseDefaultMedia = UserPreferences.ConvertStringToBool(reader.ReadString()); break;

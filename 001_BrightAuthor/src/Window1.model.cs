@@ -83,7 +83,8 @@ namespace BrightAuthor
                 JoinZoneEditor();
             }
             _zoneEditor.RevisitLayoutEditor();
-            _zoneEditor.zonesCanvas_Paint();
+            // sets the overscan border of the sign's overscan, and paints
+            _zoneEditor.MonitorOverscanChanged(_sign.MonitorOverscan);
             ContentEditor.BuildEventList();
             ContentEditor.SelectFirstZone();
             if (zoneId != null)
@@ -111,13 +112,13 @@ namespace BrightAuthor
             btnEditPlaylist.Click += _contentEditor.EditPlaylist_Click;
             btnEditZone.Click += _contentEditor.btnEditZone_Click;
 
-            foreach (ListBox lb in new ListBox[] { lbFileListThumbs, lbFileListDetails, lbRemoteFileListThumbs, lbRemoteFileListDetails,
-                lbBackgroundImageFileThumbs, lbBackgroundImageFiles, lbTextFileThumbs, lbTextFiles })
+            foreach (ListBox lb in new ListBox[] { lbFileListThumbs, lbFileListDetails, lbRemoteFileListThumbs, lbRemoteFileListDetails })
             {
                 lb.PreviewMouseDown += _contentEditor.lbFileListThumbs_PreviewMouseDown;
                 lb.MouseMove += _contentEditor.ZoneItems_MouseMove;
             }
-            foreach (ListBox lb in new ListBox[] { lbRSSFeedsThumbs, lbRSSFeeds, lbClocksThumbs, lbClocks, lbOtherThumbs, lbOther,
+            foreach (ListBox lb in new ListBox[] { lbBackgroundImageFileThumbs, lbBackgroundImageFiles, lbTextFileThumbs, lbTextFiles,
+                lbRSSFeedsThumbs, lbRSSFeeds, lbClocksThumbs, lbClocks, lbOtherThumbs, lbOther,
                 lbEventThumbs, lbEventItems, lbUserEventThumbs, lbUserEventItems })
             {
                 lb.PreviewMouseDown += lb_PreviewMouseDown;
@@ -135,7 +136,22 @@ namespace BrightAuthor
             }
 
             TabItem playlistTab = (TabItem)pnlContent.Parent;
-            playlistTab.AddHandler(Selector.SelectedEvent, new RoutedEventHandler((s, e) => { if (e.OriginalSource == playlistTab) _contentEditor.DisplayContentEditor(); }));
+            // a zone deleted in the layout leaves no zone chosen: the first is shown
+            playlistTab.AddHandler(Selector.SelectedEvent, new RoutedEventHandler((s, e) =>
+            {
+                if (e.OriginalSource != playlistTab) return;
+                if (cbZoneSelection.SelectedItem == null) _contentEditor.SelectFirstZone();
+                _contentEditor.DisplayContentEditor();
+            }));
+            // a double-clicked folder of the library is opened
+            foreach (ListBox lb in new ListBox[] { lbFileListThumbs, lbFileListDetails, lbBackgroundImageFileThumbs, lbBackgroundImageFiles })
+            {
+                lb.MouseDoubleClick += (s, e) =>
+                {
+                    string directory = _contentEditor.lbFileListThumbs_MouseDoubleClick(s, e);
+                    if (directory != string.Empty) _contentEditor.UpdateMediaDirectory(directory);
+                };
+            }
 
             _contentEditor.InitializeRSSList(lbRSSFeeds, lbRSSFeedsThumbs);
             _contentEditor.InitializeClockList(lbClocks, lbClocksThumbs);

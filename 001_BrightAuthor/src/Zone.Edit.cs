@@ -224,6 +224,19 @@ namespace BrightAuthor
             zone.Widget = newWidget;
             zone.TextWidget = new TextWidget(dlg.NumberOfLines, dlg.DisplayTime, dlg.Rotation, dlg.Alignment, dlg.TextAppearance);
             zone.ScrollSpeed = dlg.ScrollSpeed;
+
+            if (UserPreferences.SavePropertiesForAllFuture)
+            {
+                UserPreferences.TickerForegroundTextColor = newWidget.ForegroundTextColor;
+                UserPreferences.TickerBackgroundTextColor = newWidget.BackgroundTextColor;
+                UserPreferences.TickerFont = newWidget.Font;
+                UserPreferences.TickerNumberOfLines = dlg.NumberOfLines;
+                UserPreferences.TickerDisplayTime = dlg.DisplayTime;
+                UserPreferences.TickerRotation = dlg.Rotation;
+                UserPreferences.TickerAlignment = dlg.Alignment;
+                UserPreferences.TickerTextAppearance = dlg.TextAppearance;
+                UserPreferences.TickerScrollSpeed = dlg.ScrollSpeed;
+            }
         }
 
         private static void EditClockZone(Window1 mainWindow, ClockZone zone)
@@ -244,6 +257,14 @@ namespace BrightAuthor
             newWidget.FontSize = widget.FontSize;
             zone.Widget = newWidget;
             zone.Rotation = dlg.Rotation;
+
+            if (UserPreferences.SavePropertiesForAllFuture)
+            {
+                UserPreferences.ClockForegroundTextColor = newWidget.ForegroundTextColor;
+                UserPreferences.ClockBackgroundTextColor = newWidget.BackgroundTextColor;
+                UserPreferences.ClockFont = newWidget.Font;
+                UserPreferences.ClockRotation = zone.Rotation;
+            }
         }
     }
 }
