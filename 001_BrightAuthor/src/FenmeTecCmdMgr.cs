@@ -90,8 +90,18 @@ namespace BrightAuthor
 				Cmd("ResumeVideo", "Resume Playback", false, "resumeVideoCommand"));
 			_notOnStateEntry.Add("PauseVideo");
 			_notOnStateEntry.Add("ResumeVideo");
+			// Set Audio Outputs stands alone in the menu (its panel is given only outside a group);
+			// its second command sets the zone's audio mode.
+			FenmeTecCmd setAllAudioOutputs = Cmd("SetAllAudioOutputs", "Set Audio Outputs", true, "setAllAudioOutputs", "zoneId", "analog", "analog2", "analog3",
+				"hdmi", "spdif", "usb", "usbA", "usbB", "usbC", "usbD", "usbTypeA", "usbTypeC", "usb700_1", "usb700_2", "usb700_3", "usb700_4", "usb700_5",
+				"usb700_6", "usb700_7");
+			setAllAudioOutputs.Commands.Add(Cmd(null, null, true, "setAudioMode", "zoneId", "mode").Commands[0]);
+			FenmeTecCommandSet setAllAudioOutputsEntry = new FenmeTecCommandSet() { Name = setAllAudioOutputs.Name, Label = setAllAudioOutputs.Label, FenmeTecCmd = setAllAudioOutputs };
+			_menuEntries.Add(setAllAudioOutputsEntry);
+			_menuEntriesFromFenmeTecCmd[setAllAudioOutputs.Name] = setAllAudioOutputsEntry;
+			_commandSetList.Add(setAllAudioOutputs);
+			_requiredFeatures[setAllAudioOutputs.Name] = FenmeTecModel.ModelFeature.AudioOutputControl;
 			Group("Audio", "Audio",
-				Cmd("SetAllAudioOutputs", "Set Audio Outputs", true, "setAllAudioOutputs", "zoneId", "analog", "hdmi", "spdif", "usb"),
 				Cmd("MuteAudioOutputs", "Mute Audio Outputs", true, "muteAudioOutputs", "analog", "hdmi", "spdif", "usb"),
 				Cmd("UnmuteAudioOutputs", "Unmute Audio Outputs", true, "unmuteAudioOutputs", "analog", "hdmi", "spdif", "usb"),
 				Cmd("SetConnectorVolume", "Set Connector Volume", true, "setConnectorVolume", "connector", "volume"),
@@ -124,9 +134,12 @@ namespace BrightAuthor
 			RequireGroup("GPIO", FenmeTecModel.ModelFeature.GPIO);
 			Group("Button panels", "Button Panels",
 				Cmd("SetBPOutput", "Set Button Panel Output", false, "setBPOutput", "bp900A", "bp900B", "bp900C", "bp900D", "bp200A", "bp200B", "bp200C", "bp200D"),
-				Cmd("BLC400A", "Light Controller A", true, "blc400Output", "controllerIndex", "channels", "effect", "intensity"),
-				Cmd("BLC400B", "Light Controller B", true, "blc400Output", "controllerIndex", "channels", "effect", "intensity"),
-				Cmd("BLC400C", "Light Controller C", true, "blc400Output", "controllerIndex", "channels", "effect", "intensity"));
+				Cmd("BLC400A", "Light Controller A", true, "blc400Output", "controllerIndex", "channels", "effect", "intensity", "time", "blinkRate",
+					"minimumIntensity", "maximumIntensity", "lightOnTime", "lightOffTime", "transitionMode", "playbackMode"),
+				Cmd("BLC400B", "Light Controller B", true, "blc400Output", "controllerIndex", "channels", "effect", "intensity", "time", "blinkRate",
+					"minimumIntensity", "maximumIntensity", "lightOnTime", "lightOffTime", "transitionMode", "playbackMode"),
+				Cmd("BLC400C", "Light Controller C", true, "blc400Output", "controllerIndex", "channels", "effect", "intensity", "time", "blinkRate",
+					"minimumIntensity", "maximumIntensity", "lightOnTime", "lightOffTime", "transitionMode", "playbackMode"));
 			RequireGroup("Button panels", FenmeTecModel.ModelFeature.USB);
 			Group("Presentation", "Presentation",
 				Cmd("SwitchPresentation", "Switch Presentation", true, "switchPresentation", "presentationName", "useUserVariable"),

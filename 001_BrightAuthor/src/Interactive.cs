@@ -52,7 +52,21 @@ namespace BrightAuthor
 		public void UpdateUserDefinedEvents()
 		{
 			_contentEditor.BuildUserDefinedEventList(Sign.CurrentSign.UserDefinedEvents);
+			_listedUserDefinedEvents = Sign.CurrentSign.UserDefinedEvents.Count;
 			_interactivePlaylist.SetToolbarButtonsEnabled();
+		}
+
+		private int _listedUserDefinedEvents;
+
+		/// <summary>
+		/// A transition's dialog may save its event as a user-defined event: the list then shows it.
+		/// </summary>
+		private void ListNewUserDefinedEvents()
+		{
+			if (Sign.CurrentSign.UserDefinedEvents.Count != _listedUserDefinedEvents)
+			{
+				UpdateUserDefinedEvents();
+			}
 		}
 
 		/// <summary>
@@ -66,7 +80,7 @@ namespace BrightAuthor
 			}
 			_canvas = Window1.GetInstance().interactiveCanvas;
 			_canvas.AllowDrop = true;
-			_canvas.Drop += (sender, e) => { if (IsActive) _interactivePlaylist.ExecuteDrop(sender, e); };
+			_canvas.Drop += (sender, e) => { if (IsActive) { _interactivePlaylist.ExecuteDrop(sender, e); ListNewUserDefinedEvents(); } };
 			_canvas.MouseLeftButtonDown += (sender, e) =>
 			{
 				if (!IsActive)
@@ -77,6 +91,7 @@ namespace BrightAuthor
 				if (e.ClickCount == 2)
 				{
 					_interactivePlaylist.ExecuteDoubleClick(sender, e);
+					ListNewUserDefinedEvents();
 				}
 				else
 				{
@@ -84,7 +99,7 @@ namespace BrightAuthor
 				}
 			};
 			_canvas.MouseMove += (sender, e) => { if (IsActive) _interactivePlaylist.ExecuteMouseMove(sender, e); };
-			_canvas.MouseLeftButtonUp += (sender, e) => { if (IsActive) _interactivePlaylist.ExecuteMouseUp(e); };
+			_canvas.MouseLeftButtonUp += (sender, e) => { if (IsActive) { _interactivePlaylist.ExecuteMouseUp(e); ListNewUserDefinedEvents(); } };
 			_canvas.KeyDown += interactiveCanvas_KeyDown;
 			_canvas.MouseRightButtonDown += (sender, e) =>
 			{

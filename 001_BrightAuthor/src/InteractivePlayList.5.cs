@@ -102,6 +102,7 @@ namespace BrightAuthor
                         displayMode, gpsEventDlg.LabelLocation);
 
                     transition.TargetMediaStateIsPreviousState = targetMediaStateIsPreviousState;
+                    transition.RemainOnCurrentStateActions = remainOnCurrentStateAction;
 
                     transition.ConditionalTargets = gpsEventDlg.ConditionalTargets;
 
@@ -423,6 +424,7 @@ namespace BrightAuthor
                         displayMode, eventDlg.LabelLocation);
 
                     transition.TargetMediaStateIsPreviousState = targetMediaStateIsPreviousState;
+                    transition.RemainOnCurrentStateActions = remainOnCurrentStateAction;
 
                     transition.ConditionalTargets = eventDlg.ConditionalTargets;
 
@@ -573,6 +575,7 @@ namespace BrightAuthor
                         displayMode, eventDlg.LabelLocation);
 
                     transition.TargetMediaStateIsPreviousState = targetMediaStateIsPreviousState;
+                    transition.RemainOnCurrentStateActions = remainOnCurrentStateAction;
 
                     transition.ConditionalTargets = eventDlg.ConditionalTargets;
 

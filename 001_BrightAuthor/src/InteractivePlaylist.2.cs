@@ -1186,7 +1186,7 @@ namespace BrightAuthor
                                 mediaStates = new List<MediaState>();
                                 mediaStates.Add(mediaStateCur);
 
-                                AddTransition(ui.UserEventName, null, mediaStateCur, mediaStates);
+                                AddTransition(ui is BPUserEvent ? ui.Value : ui.UserEventName, null, mediaStateCur, mediaStates);
                             }
                         }
                     }

@@ -453,9 +453,6 @@ namespace BrightAuthor
                 }
                 break;
 
-                // These names stay "success" and "fail", while AddTransition matches
-                // "successEvent" and "failEvent", so these two reach no case there and add
-                // nothing.
                 case "successEvent":
                 {
                     userEventName = "success";
@@ -493,8 +490,8 @@ namespace BrightAuthor
                 case "synchronize":
                 case "zoneMessage":
                 case "internalSynchronize":
-                case "successEvent":
-                case "failEvent":
+                case "success":
+                case "fail":
                 {
                     // The shared template event is cloned so setting Parameter here cannot change
                     // other transitions that use it.

@@ -219,6 +219,7 @@ namespace BrightAuthor
             }
 
             newTransition.TargetMediaStateIsPreviousState = targetMediaStateIsPreviousState;
+            newTransition.RemainOnCurrentStateActions = remainOnCurrentStateActions;
             newTransition.ConditionalTargets = timeClockEventDlg.ConditionalTargets;
 
 			// if the event hasn't changed, return without updating
@@ -291,6 +292,7 @@ namespace BrightAuthor
 
             Transition newTransition = new Transition(mediaState, auxConnectDisconnectUserEvent, newTargetMediaState, auxConnectDisconnectDlg.FenmeTecCmds, displayMode, auxConnectDisconnectDlg.LabelLocation);
             newTransition.TargetMediaStateIsPreviousState = targetMediaStateIsPreviousState;
+            newTransition.RemainOnCurrentStateActions = remainOnCurrentStateActions;
             newTransition.ConditionalTargets = auxConnectDisconnectDlg.ConditionalTargets;
 
 			// if the event hasn't changed, return without updating
@@ -361,6 +363,7 @@ namespace BrightAuthor
 
 			Transition newTransition = new Transition(mediaState, pluginMessageEvent, newTargetMediaState, pluginMessageEventDlg.FenmeTecCmds, displayMode, pluginMessageEventDlg.LabelLocation);
             newTransition.TargetMediaStateIsPreviousState = targetMediaStateIsPreviousState;
+            newTransition.RemainOnCurrentStateActions = remainOnCurrentStateActions;
 			newTransition.ConditionalTargets = pluginMessageEventDlg.ConditionalTargets;
 
 			// The variable assignment settings are copied onto the new transition before IsEqual.
@@ -460,6 +463,7 @@ namespace BrightAuthor
 			}
 
 			newTransition.TargetMediaStateIsPreviousState = targetMediaStateIsPreviousState;
+			newTransition.RemainOnCurrentStateActions = remainOnCurrentStateActions;
             newTransition.ConditionalTargets = gpsDialog.ConditionalTargets;
 
 			// if the event hasn't changed, return without updating
