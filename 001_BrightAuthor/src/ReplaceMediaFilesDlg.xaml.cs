@@ -233,7 +233,8 @@ namespace BrightAuthor
             string sFileLocation;
             bool playOnHubEnabled;
 
-            if (false == BrightAuthorUtils.MediaLegal(Window1.GetInstance().GetContentEditor().CurrentZone,
+            // A replacement may be for any zone of the presentation, so it is checked for none.
+            if (false == BrightAuthorUtils.MediaLegal(null,
                            replacementFilePath,
                            out conversionOccurred,
                            out conversionMessage,

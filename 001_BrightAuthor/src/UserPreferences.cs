@@ -919,9 +919,7 @@ namespace BrightAuthor
 
             for (int i = 0; i < _gpioConfiguration.Length; i++)
             {
-                // Written as "GPIO0".."GPIO7". The reader matches lowercase "gpio0".."gpio7", so
-                // these entries do not round-trip.
-                writer.WriteElementString("GPIO" + i.ToString(), _gpioConfiguration[i]);
+                writer.WriteElementString("gpio" + i.ToString(), _gpioConfiguration[i]);
             }
 
             writer.WriteElementString("BP900AConfigureAutomatically", ConvertBoolToString(BP900AConfigureAutomatically));
@@ -1013,7 +1011,7 @@ namespace BrightAuthor
             writer.WriteElementString("InitialVideoVolume", InitialVideoVolume);
             writer.WriteElementString("InitialAudioVolume", InitialAudioVolume);
             writer.WriteElementString("AudioInSampleRate", AudioInSampleRate);
-            writer.WriteElementString("VideoDisplayMode", VideoDisplayMode);
+            writer.WriteElementString("DisplayMode", VideoDisplayMode);
             writer.WriteElementString("AudioConfiguration", AudioConfiguration.ToString());
 
             writer.WriteElementString("ImageMode", ImageMode);
@@ -1670,9 +1668,6 @@ namespace BrightAuthor
                     }
                     else if (nodeName == "gpio0")
                     {
-                        // Element names here are lowercase "gpio0".."gpio7". The writer emits
-                        // "GPIO0".."GPIO7". The comparison is ordinal, so these branches match
-                        // only files that use the lowercase spelling.
                         SetGPIOConfiguration(0, reader.ReadString());
                     }
                     else if (nodeName == "gpio1")
@@ -1944,9 +1939,6 @@ namespace BrightAuthor
                     }
                     else if (nodeName == "DisplayMode")
                     {
-                        // The file element is named "DisplayMode", but the writer emits
-                        // "VideoDisplayMode", so a value saved by WriteUserPreferences is not read
-                        // back by this branch.
                         VideoDisplayMode = reader.ReadString();
                     }
                     else if (nodeName == "AudioConfiguration")

@@ -34,7 +34,9 @@ namespace BrightAuthor
             ReplaceMediaFilesDlg dlg = new ReplaceMediaFilesDlg(publishFiles);
             dlg.Owner = this;
             if (dlg.ShowDialog() != true) return;
+            UndoMgr.SnapshotForUndo();
             Sign.CurrentSign.ReplaceMediaFiles(dlg.ReplacementFiles, dlg.PreserveStateNames, dlg.FileNameSuffix);
+            ContentEditor.UpdateCurrentMediaDirectory();
         }
     }
 }

@@ -325,6 +325,8 @@ namespace BrightAuthor
             _instance = this;
             UserPreferences.InitializeUserPreferences();
             InitializeComponent();
+            ThumbMgr.Initialize(this);
+            ThumbMgr.ReadFromDisk();
             BindCommands();
             ScheduleBackups();
             Closing += Window1_Closing;
@@ -372,6 +374,7 @@ namespace BrightAuthor
                 return;
             }
             UserPreferences.WriteUserPreferences();
+            ThumbMgr.SaveToDisk();
         }
 
         /// <summary>
