@@ -177,6 +177,7 @@ namespace BrightAuthor
                     playFilePlaylistItem.SpecifyLocalFiles = dlg.SpecifyLocalFiles;
                     playFilePlaylistItem.UseDefaultMedia = dlg.UseDefaultMedia;
                     playFilePlaylistItem.DefaultMediaFilePath = dlg.DefaultMediaFilePath;
+                    playFilePlaylistItem.DefaultMediaFileName = dlg.DefaultMediaFileName;
                     playFilePlaylistItem.UseUserVariable = dlg.UseUserVariable;
                     playFilePlaylistItem.UserVariable = dlg.UserVariable;
                     playFilePlaylistItem.LiveDataFeedName = dlg.LiveDataFeedName;

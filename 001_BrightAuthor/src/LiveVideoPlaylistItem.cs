@@ -96,7 +96,7 @@ namespace BrightAuthor
                 return false;
             }
 
-            if (Overscan != p.Overscan)
+            if (Overscan != p.Overscan || Volume != p.Volume)
             {
                 return false;
             }

@@ -115,7 +115,8 @@ namespace BrightAuthor
             {
                 FileTableEntry other;
                 if (!item.FilesTable.TryGetValue(entry.Key, out other) || other.FilePath != entry.Value.FilePath ||
-                    other.FileType != entry.Value.FileType || other.VideoDisplayMode != entry.Value.VideoDisplayMode)
+                    other.FileType != entry.Value.FileType || other.VideoDisplayMode != entry.Value.VideoDisplayMode ||
+                    (other.UDPEvent == null ? entry.Value.UDPEvent != null : !other.UDPEvent.IsEqual(entry.Value.UDPEvent)))
                 {
                     return false;
                 }
@@ -127,6 +128,22 @@ namespace BrightAuthor
         public override int GetHashCode()
         {
             return base.GetHashCode();
+        }
+
+        /// <summary>
+        /// The files of the table, and the default media when it is used.
+        /// </summary>
+        public override void Publish(List<PublishFile> publishFiles)
+        {
+            foreach (FileTableEntry fileTableEntry in FilesTable.Values)
+            {
+                string fileName = fileTableEntry.FileName ?? System.IO.Path.GetFileName(fileTableEntry.FilePath);
+                publishFiles.Add(new PublishFile { FileName = fileName, FileNameWithoutSuffix = fileName, FilePath = fileTableEntry.FilePath, FileIsLocal = true });
+            }
+            if (UseDefaultMedia && !String.IsNullOrEmpty(DefaultMediaFilePath))
+            {
+                publishFiles.Add(new PublishFile { FileName = DefaultMediaFileName, FileNameWithoutSuffix = DefaultMediaFileName, FilePath = DefaultMediaFilePath, FileIsLocal = true });
+            }
         }
 
         public override void WriteToXml(XmlTextWriter writer, bool publish, Sign sign, MediaState mediaState)

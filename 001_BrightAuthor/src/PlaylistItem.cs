@@ -164,11 +164,11 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// The base only asks for the same kind; the kinds compare their own settings first.
+        /// The base asks for the same kind and name; the kinds compare their own settings first.
         /// </summary>
         public virtual bool IsEqual(object obj)
         {
-            return obj != null && GetType() == obj.GetType();
+            return obj != null && GetType() == obj.GetType() && ((PlaylistItem)obj).FileName == FileName;
         }
 
         public override int GetHashCode()
@@ -196,8 +196,13 @@ namespace BrightAuthor
         {
         }
 
+        /// <summary>
+        /// Kinds that edit several items at once override this; one item is edited as itself.
+        /// </summary>
         public virtual void EditItems(Zone zone, List<PlaylistItem> playlistItems)
         {
+            if (playlistItems.Count == 1)
+                playlistItems[0].EditItem(zone);
         }
 
         /// <summary>

@@ -124,6 +124,32 @@ namespace BrightAuthor
             return base.IsEqual(obj);
         }
 
+        /// <summary>
+        /// The RF input dialog, filled from the item, as when it was dropped.
+        /// </summary>
+        public override void EditItem(Zone zone)
+        {
+            RFInputItemDlg dlg = new RFInputItemDlg(true, true);
+            dlg.Owner = Window1.GetInstance();
+            dlg.RFInChannel = RFInChannel;
+            dlg.RFStateReentryAction = ReentryAction;
+            dlg.ChannelUpEvent = ChannelUpEvent;
+            dlg.ChannelDownEvent = ChannelDownEvent;
+            dlg.Volume = Volume;
+            dlg.TimeOnScreen = TimeOnScreen;
+            dlg.Overscan = Overscan;
+            if (dlg.ShowDialog() == true)
+            {
+                RFInChannel = dlg.RFInChannel;
+                ReentryAction = dlg.RFStateReentryAction;
+                ChannelUpEvent = dlg.ChannelUpEvent;
+                ChannelDownEvent = dlg.ChannelDownEvent;
+                Volume = dlg.Volume;
+                TimeOnScreen = dlg.TimeOnScreen;
+                Overscan = dlg.Overscan;
+            }
+        }
+
         private static bool EventsEqual(BSEvent a, BSEvent b)
         {
             return a == null ? b == null : a.IsEqual(b);
