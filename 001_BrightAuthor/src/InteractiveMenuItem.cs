@@ -122,7 +122,8 @@ namespace BrightAuthor
 
 		public void GetImageFiles(Dictionary<string, object> imagePaths)
 		{
-			foreach (string path in new[] { SelectedImageFilePath, UnselectedImageFilePath })
+			// with the target image, which may be kept in the image buffer
+			foreach (string path in new[] { SelectedImageFilePath, UnselectedImageFilePath, TargetType == "mediaFile" ? TargetMediaFilePath : null })
 			{
 				if (!string.IsNullOrEmpty(path) && !imagePaths.ContainsKey(path))
 				{

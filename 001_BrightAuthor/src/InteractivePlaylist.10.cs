@@ -768,6 +768,22 @@ namespace BrightAuthor
 					}
 				}
 
+				// Menu items name their target states too.
+				foreach (MediaState mediaState in allMediaStates)
+				{
+					InteractiveMenuPlaylistItem menu = mediaState.MediaPlaylistItem as InteractiveMenuPlaylistItem;
+					if (menu != null && menu.InteractiveMenuItems != null)
+					{
+						foreach (InteractiveMenuItem menuItem in menu.InteractiveMenuItems)
+						{
+							if (menuItem.TargetMediaStateName != null && nameMapping.ContainsKey(menuItem.TargetMediaStateName))
+							{
+								menuItem.TargetMediaStateName = nameMapping[menuItem.TargetMediaStateName];
+							}
+						}
+					}
+				}
+
 				foreach (MediaState mediaState in pastedMediaStates)
 				{
 					mediaState.AddGraphicsToCanvas(_mainWindow.interactiveCanvas);

@@ -542,6 +542,7 @@ namespace BrightAuthor
 
                                 // swapped
                                 oldMediaState.MediaPlaylistItem = templatePlaylistItem;
+                                oldMediaState.Name = templateDlg.StateName;
                                 oldMediaState.Notes = templateDlg.Notes;
                                 oldMediaState.FenmeTecEntryCmds = templateDlg.FenmeTecEntryCmds;
                                 oldMediaState.FenmeTecExitCmds = templateDlg.FenmeTecExitCmds;

@@ -11,7 +11,7 @@ namespace BrightAuthor
 	/// the interactive canvas, the commands run on entry and exit, and the transitions in and out.
 	/// Its drawing is in MediaState.Graphics.cs.
 	/// </summary>
-	public partial class MediaState
+	public partial class MediaState : System.ComponentModel.INotifyPropertyChanged
 	{
 		private ObservableCollection<Transition> _transitionsOut = new ObservableCollection<Transition>();
 		private ObservableCollection<Transition> _transitionsIn = new ObservableCollection<Transition>();
@@ -28,7 +28,25 @@ namespace BrightAuthor
 			Notes = string.Empty;
 		}
 
-		public string Name { get; set; }
+		private string _name;
+
+		/// <summary>
+		/// The canvas shows the name through a binding, so a rename is announced.
+		/// </summary>
+		public string Name
+		{
+			get { return _name; }
+			set
+			{
+				_name = value;
+				if (PropertyChanged != null)
+				{
+					PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("Name"));
+				}
+			}
+		}
+
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
 		public int ID { get; set; }
 

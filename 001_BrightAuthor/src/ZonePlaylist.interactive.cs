@@ -358,6 +358,21 @@ namespace BrightAuthor
 			}
 		}
 
+		/// <summary>
+		/// The image files of the states too, so the image buffer keeps the states' images.
+		/// </summary>
+		public override void GetImageFiles(Dictionary<string, object> imageFiles)
+		{
+			base.GetImageFiles(imageFiles);
+			foreach (MediaState mediaState in AllMediaStates)
+			{
+				if (mediaState.MediaPlaylistItem != null)
+				{
+					mediaState.MediaPlaylistItem.GetImageFiles(imageFiles);
+				}
+			}
+		}
+
 		partial void IsEmptyInteractive(ref bool isEmpty)
 		{
 			if (IsInteractive && AllTopLevelMediaStates.Count > 0)
