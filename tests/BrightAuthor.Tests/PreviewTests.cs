@@ -61,8 +61,9 @@ namespace BrightAuthor.Tests
         private static FenmeTecCmd Command(string name, string variableName, string value)
         {
             BSCommand command = new BSCommand() { Name = name };
+            // The variable panels name it as a user variable ($$name$$).
             BSParameter parameter = new BSParameter();
-            parameter.ParameterValue.SetValue(variableName);
+            parameter.ParameterValue.BSParameterValueItems.Add(new BSParameterValueItemUserVariable { UserVariable = new UserVariable { Name = variableName } });
             command.Parameters.Add("variableName", parameter);
             if (value != null)
             {

@@ -66,6 +66,18 @@ namespace BrightAuthor.Preview
                 _playbackZone.ActivePlaybackMediaState.HandleMediaEndEvent();
         }
 
+        /// <summary>
+        /// With no transition on its end the media plays again.
+        /// </summary>
+        public override bool HandleMediaEndEvent(bool noTransitionHandler)
+        {
+            if (!noTransitionHandler || !_playing)
+                return false;
+            _mediaElement.Position = TimeSpan.Zero;
+            _mediaElement.Play();
+            return true;
+        }
+
         public override void ExitMediaState()
         {
             _playing = false;

@@ -22,11 +22,12 @@ namespace BrightAuthor.Preview
 
         /// <summary>
         /// The timer starts before the item, so a state the launch itself leaves (on a zone
-        /// message its item sends) stops it.
+        /// message its item sends) stops it. An RSS ticker item times out itself, after its last
+        /// title.
         /// </summary>
         public void Enter(string eventData, double timeoutSeconds)
         {
-            if (timeoutSeconds > 0)
+            if (timeoutSeconds > 0 && !(_playbackItem is PlaybackRSSPlaylistItem))
             {
                 _timeoutTimer = new DispatcherTimer();
                 _timeoutTimer.Interval = TimeSpan.FromSeconds(timeoutSeconds);

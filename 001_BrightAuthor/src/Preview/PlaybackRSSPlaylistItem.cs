@@ -51,6 +51,8 @@ namespace BrightAuthor.Preview
 
         private void _itemTimerTimeout(object sender, EventArgs e)
         {
+            if (_itemIndex + 1 == _itemList.Count && _playbackZone.HandleEvent("timeout", null))
+                return;
             _itemIndex = (_itemIndex + 1) % _itemList.Count;
             _textItemVisual.UpdateText(_itemList[_itemIndex].Title);
         }

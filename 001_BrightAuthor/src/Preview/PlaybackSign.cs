@@ -141,13 +141,14 @@ namespace BrightAuthor.Preview
         }
 
         /// <summary>
-        /// A click on the preview is a touch at that point in sign pixels.
+        /// A click on the preview is a touch at that point in sign pixels, given to each zone from
+        /// its own corner (touch regions are kept in the zone's pixels).
         /// </summary>
         public void HandleMouseEvent(object sender, MouseButtonEventArgs e)
         {
             System.Windows.Point point = e.GetPosition(_canvas);
             foreach (PlaybackZone playbackZone in _playbackZones.ToArray())
-                playbackZone.HandleTouch(point.X * _scaleFactor, point.Y * _scaleFactor);
+                playbackZone.HandleTouch(point.X * _scaleFactor - playbackZone.Zone.X, point.Y * _scaleFactor - playbackZone.Zone.Y);
         }
 
         /// <summary>

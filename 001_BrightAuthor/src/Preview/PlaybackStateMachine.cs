@@ -217,7 +217,9 @@ namespace BrightAuthor.Preview
             {
                 foreach (BSCommand command in fenmeTecCmd.Commands)
                 {
-                    string name = ParameterValue(command, "variableName");
+                    // the panels name the variable as $$name$$
+                    BSParameter variable;
+                    string name = command.Parameters.TryGetValue("variableName", out variable) ? variable.ParameterValue.GetValue().Replace("$$", "") : String.Empty;
                     int number;
                     switch (command.Name)
                     {

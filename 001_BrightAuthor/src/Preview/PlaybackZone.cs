@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
@@ -17,6 +18,9 @@ namespace BrightAuthor.Preview
         protected Image _image;
         protected PlaybackMediaState _activePlaybackMediaState;
         private PlaybackStateMachine _stateMachine;
+        // Each state keeps its playing item, which may go on where it stopped when the state is
+        // entered again (a media list's next file).
+        private Dictionary<MediaState, PlaybackMediaState> _playbackMediaStates = new Dictionary<MediaState, PlaybackMediaState>();
 
         public PlaybackZone(Zone zone, Canvas parentCanvas, PlaybackSign sign, double scaleFactor)
         {
@@ -81,7 +85,8 @@ namespace BrightAuthor.Preview
         private void EnterState(string eventData)
         {
             Stop();
-            _activePlaybackMediaState = new PlaybackMediaState(_stateMachine.CurrentState, this);
+            if (!_playbackMediaStates.TryGetValue(_stateMachine.CurrentState, out _activePlaybackMediaState))
+                _playbackMediaStates[_stateMachine.CurrentState] = _activePlaybackMediaState = new PlaybackMediaState(_stateMachine.CurrentState, this);
             _activePlaybackMediaState.Enter(eventData, _stateMachine.TimeoutSeconds);
         }
 

@@ -255,6 +255,9 @@ namespace BrightAuthor.Preview
             if (_itemIndex >= _mrssItemList.Count)
             {
                 _itemIndex = 0;
+                // the feed has played through: a state leaving on its end goes on
+                if (_playbackZone.HandleEvent("mediaEnd", null))
+                    return;
             }
 
             // update the image
