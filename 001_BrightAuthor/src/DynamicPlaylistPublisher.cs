@@ -181,6 +181,7 @@ namespace BrightAuthor
                         MessageBoxButton.OKCancel,
                         MessageBoxImage.Question) != MessageBoxResult.OK) 
                     {
+                        CloseDialog(false);
                         return; 
                     }
                 }

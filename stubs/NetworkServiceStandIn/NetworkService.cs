@@ -3,7 +3,8 @@
 // send: the WCF clients of MainService and ApplicationService (user "account/user" and password
 // by HTTP Basic authentication) and the SOAP client BNMServices (credentials in each request).
 // It answers sign-in, groups, presentations, walls, tagged and dynamic playlists, content, schedules
-// and devices from what earlier calls stored; lists come back in pages (see Page).
+// and devices from what earlier calls stored; lists come back in pages (see Page). A live text
+// feed's values are served as RSS at the address given to the feed (see SendFeed).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -83,6 +84,11 @@ namespace NetworkServiceStandIn
         {
             try
             {
+                if (context.Request.HttpMethod == "GET")
+                {
+                    SendFeed(context);
+                    return;
+                }
                 bool soapService = context.Request.Url.AbsolutePath.IndexOf("BNMServices", StringComparison.OrdinalIgnoreCase) >= 0;
                 if (!soapService && !BasicSignedIn(context.Request))
                 {
@@ -459,20 +465,38 @@ namespace NetworkServiceStandIn
                     value = null;
                     break;
                 case "CreateLiveTextFeed":
-                    var feed = new XElement(Dto + "LiveTextFeed", new XElement(Dto + "Id", _nextId++), new XElement(Dto + "Name", Arg(operation, "name")));
+                    int feedId = _nextId++;
+                    var feed = new XElement(Dto + "LiveTextFeed", new XElement(Dto + "Id", feedId), new XElement(Dto + "Name", Arg(operation, "name")),
+                        new XElement(Dto + "FilePath", BaseAddress + "LiveTextFeeds/" + feedId), new XElement(Dto + "FeedValues"));
                     Kind("LiveTextFeed").Add(feed);
-                    value = Soapy(ns, "LiveTextFeed", feed, "Id", "Name");
+                    SetFeedValues(feed, operation);
+                    value = Soapy(ns, "LiveTextFeed", feed, "Id", "Name", "FilePath");
                     break;
                 case "GetLiveTextFeeds":
-                    value = Kind("LiveTextFeed").Select(e => { XElement f = Soapy(ns, "LiveTextFeed", e, "Id", "Name"); f.Add(new XElement(ns + "Presentations")); return f; }).ToList();
+                    value = Kind("LiveTextFeed").Select(e => { XElement f = Soapy(ns, "LiveTextFeed", e, "Id", "Name", "FilePath"); f.Add(new XElement(ns + "Presentations")); return f; }).ToList();
                     break;
                 case "UpdateLiveTextFeed":
                     XElement stored = Find("LiveTextFeed", "Id", Arg(operation, "liveTextFeedID"));
                     if (stored != null)
                     {
                         SetChild(stored, "Name", Arg(operation, "name"));
+                        SetFeedValues(stored, operation);
                     }
                     value = stored != null;
+                    break;
+                case "CloneLiveTextFeed":
+                    // A copy, under a new id and address, of the feed at that address; none when no feed is there.
+                    XElement source = Find("LiveTextFeed", "FilePath", Arg(operation, "feedUrl"));
+                    value = null;
+                    if (source != null)
+                    {
+                        int cloneId = _nextId++;
+                        var clone = new XElement(source);
+                        SetChild(clone, "Id", cloneId);
+                        SetChild(clone, "FilePath", BaseAddress + "LiveTextFeeds/" + cloneId);
+                        Kind("LiveTextFeed").Add(clone);
+                        value = Soapy(ns, "LiveTextFeed", clone, "Id", "Name", "FilePath");
+                    }
                     break;
                 case "DeleteLiveTextFeed":
                     value = Kind("LiveTextFeed").RemoveAll(e => Value(e, "Id") == Arg(operation, "liveTextFeedID")) > 0;
@@ -573,6 +597,36 @@ namespace NetworkServiceStandIn
             XElement contents = operation.Elements().FirstOrDefault(e => e.Name.LocalName == "contents");
             SetChild(dynamicPlaylist, "LastModifiedDate", DateTime.UtcNow);
             dynamicPlaylist.Element(Dto + "Contents").ReplaceNodes(contents == null ? null : contents.Elements().Select(c => new XElement(Dto + "DynamicPlaylistContent", c.Elements().Select(m => new XElement(Dto + m.Name.LocalName, m.Value)))));
+        }
+
+        /// <summary>A live text feed keeps the title/value pairs sent with it.</summary>
+        static void SetFeedValues(XElement feed, XElement operation)
+        {
+            XElement values = operation.Elements().FirstOrDefault(e => e.Name.LocalName == "feedValues");
+            feed.Element(Dto + "FeedValues").ReplaceNodes(values == null ? null : values.Elements().Select(p => new XElement(p)));
+        }
+
+        /// <summary>A live text feed read at its FilePath, as the RSS the players and DataFeed read.</summary>
+        void SendFeed(HttpListenerContext context)
+        {
+            XElement feed;
+            lock (_lock)
+            {
+                feed = Find("LiveTextFeed", "FilePath", BaseAddress.TrimEnd('/') + context.Request.Url.AbsolutePath);
+            }
+            if (feed == null)
+            {
+                context.Response.StatusCode = 404;
+                context.Response.Close();
+                return;
+            }
+            var rss = new XElement("rss", new XAttribute("version", "2.0"), new XElement("channel", new XElement("title", Value(feed, "Name")),
+                feed.Element(Dto + "FeedValues").Elements().Select(p => new XElement("item", new XElement("title", Value(p, "Key")), new XElement("description", Value(p, "Value"))))));
+            byte[] bytes = new UTF8Encoding(false).GetBytes(rss.ToString());
+            context.Response.ContentType = "text/xml; charset=utf-8";
+            context.Response.ContentLength64 = bytes.Length;
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
         }
 
         static XElement SoapyDynamicPlaylist(XNamespace ns, XElement entity)
