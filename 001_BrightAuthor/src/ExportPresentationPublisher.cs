@@ -314,6 +314,8 @@ namespace BrightAuthor
 
         private void DisplayFileExportError(string sourceFilePath, string destinationFilePath, Exception ex)
         {
+            // a copy the user cancelled is no error
+            if (ex is OperationCanceledException) return;
             MessageBox.Show(String.Format(BrightAuthorUtils.GetLocalizedString("ErrorExportingFile"), sourceFilePath),
                                             BrightAuthorUtils.GetLocalizedString("ExportError"),
                                             MessageBoxButton.OK,

@@ -160,6 +160,10 @@ namespace BrightAuthor
             if (!RetrievePresentations(scheduledPresentations, itemsToOmit, false))
                 return;
 
+            // The progress dialog is made first, so the thread's close or completion reaches it.
+            PublishProgress = new PublishProgress();
+            PublishProgress.Owner = MainWindow;
+
             // Launch a thread to perform the publish operation.
             ContinuePublish = true;
             Thread publishThread = new Thread(new ThreadStart(PublishToLWSThread));
@@ -168,8 +172,6 @@ namespace BrightAuthor
             publishThread.Start();
 
             // Display a dialog to show the progress of the publish operation
-            PublishProgress = new PublishProgress();
-            PublishProgress.Owner = MainWindow;
             bool? returnValue = PublishProgress.ShowDialog();
 
             // If the progress dialog returns something other than true, then halt the publish thread.
@@ -240,6 +242,7 @@ namespace BrightAuthor
             h.FilePath = localHTMLSite.FilePath;
             if (!GetHTMLContent(h, false))
             {
+                CloseDialog(false);
                 return;
             }
 
@@ -256,6 +259,7 @@ namespace BrightAuthor
             if (!PublishPresentationScheduler.WriteAutoscheduleFile("LocalStorageGroup", PublishScheduledPresentations ?? PublishPresentationScheduler.AllScheduledPresentations, scheduleFilePath))
             {
                 MessageBox.Show(BrightAuthorUtils.GetLocalizedString("ErrorCreatingAutoschedule"), BrightAuthorUtils.GetLocalizedString("PublishError"), MessageBoxButton.OK, MessageBoxImage.Error);
+                CloseDialog(false);
                 return;
             }
 
@@ -591,6 +595,7 @@ namespace BrightAuthor
                         // the list are not published to.
                         default:
                             MessageBox.Show(string.Format("Cannot publish to device {0}. Model type {1} is not supported by this version of BrightAuthor.", unitName, model), BrightAuthorUtils.GetLocalizedString("PublishError"), MessageBoxButton.OK, MessageBoxImage.Error);
+                            CloseDialog(false);
                             return;
                     }
 
@@ -607,6 +612,7 @@ namespace BrightAuthor
                     if ((firmwareUpdateCompare < 0) && (compatibleFirmwareUpdateCompare < 0))
                     {
                         MessageBox.Show(string.Format("Cannot publish to device {0}. It has firmware that is below the minimum firmware revision required. To publish to this device, you must specify a firmware upgrade.", unitName), BrightAuthorUtils.GetLocalizedString("PublishError"), MessageBoxButton.OK, MessageBoxImage.Error);
+                        CloseDialog(false);
                         return;
                     }
                 }

@@ -19,8 +19,9 @@ namespace BrightAuthor
             // at 12:30 AM, so its index is one less than the half-hour slot count. For example,
             // start 540 and duration 60 give 600/30 - 1 = 19, which is "10:00 AM".
             int endIdx = (scheduledPresentation.StartTime + scheduledPresentation.Duration) / 30 - 1;
-            cbStartTime.SelectedIndex = startIdx;
+            // The end first: choosing the start reads the end box's text to narrow its times.
             cbEndTime.SelectedIndex = endIdx;
+            cbStartTime.SelectedIndex = startIdx;
 
             DateTime ourTime = DateTime.Now;
             int ourHours = scheduledPresentation.StartTime / 60;
