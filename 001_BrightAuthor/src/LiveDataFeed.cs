@@ -106,12 +106,12 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// The address the feed is read from, user variables written $$name$$.
+        /// The address the feed is read from, each user variable at its default value.
         /// </summary>
         public string GetUrlValue()
         {
             if (Url != null)
-                return Url.GetValue();
+                return Url.GetCurrentValue();
             if (LiveALROVIKDataFeed != null)
                 return LiveALROVIKDataFeed.Url;
             if (LiveALROVIKMediaFeed != null)

@@ -131,6 +131,22 @@ namespace BrightAuthor
         }
 
         /// <summary>
+        /// The feed that names the files when they are not given here.
+        /// </summary>
+        public override List<string> GetLiveDataFeedsInUse()
+        {
+            return string.IsNullOrEmpty(LiveDataFeedName) ? new List<string>() : new List<string> { LiveDataFeedName };
+        }
+
+        /// <summary>
+        /// The variable that picks the file, when one does.
+        /// </summary>
+        public override List<UserVariable> GetUserVariablesInUse()
+        {
+            return UseUserVariable && UserVariable != null ? new List<UserVariable> { UserVariable } : new List<UserVariable>();
+        }
+
+        /// <summary>
         /// The files of the table, and the default media when it is used.
         /// </summary>
         public override void Publish(List<PublishFile> publishFiles)

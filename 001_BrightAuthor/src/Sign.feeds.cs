@@ -200,7 +200,15 @@ namespace BrightAuthor
             switch (element.Name)
             {
                 case "userVariables": _userVariableSet = UserVariableSet.ReadXml(reader); break;
-                case "liveDataFeeds": _liveDataFeedSet = LiveDataFeedSet.ReadXml(reader); break;
+                case "liveDataFeeds":
+                    _liveDataFeedSet = LiveDataFeedSet.ReadXml(reader);
+                    // each network media feed's custom fields are fetched again when needed
+                    foreach (LiveDataFeed feed in _liveDataFeedSet.LiveDataFeeds.Values)
+                    {
+                        if (feed.LiveALROVIKMediaFeed != null && !_mediaFeedsCustomFields.ContainsKey(feed.LiveALROVIKMediaFeed.Id))
+                            _mediaFeedsCustomFields.Add(feed.LiveALROVIKMediaFeed.Id, new MediaFeedCustomFields());
+                    }
+                    break;
                 case "htmlSites": _htmlSiteSet = HTMLSiteSet.ReadXml(reader); break;
                 case "scriptPlugins": _scriptPluginSet = ScriptPluginSet.ReadXml(reader); break;
                 case "parserPlugins": _parserPluginSet = DraveTec.ParserPluginSet.ReadXml(reader); break;

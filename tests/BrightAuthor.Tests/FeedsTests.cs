@@ -64,8 +64,8 @@ namespace BrightAuthor.Tests
                 Assert.True(read.Copy().IsEqual(sign));
 
                 LiveDataFeed weather = read.LiveDataFeedSet.GetLiveDataFeed("Weather");
-                Assert.Equal("http://127.0.0.1/weather/$$city$$.xml", weather.GetUrlValue());
-                Assert.Equal("http://127.0.0.1/weather/Oslo.xml", weather.Url.GetCurrentValue());
+                Assert.Equal("http://127.0.0.1/weather/$$city$$.xml", weather.Url.GetValue());
+                Assert.Equal("http://127.0.0.1/weather/Oslo.xml", weather.GetUrlValue());
                 Assert.True(weather.IncludesPlugin);
                 Assert.Equal("http://127.0.0.1/page?lang=", read.HTMLSiteSet.GetHTMLSite("Remote").UriSpec);
 
@@ -287,7 +287,7 @@ namespace BrightAuthor.Tests
 
             TextItem read = WriteAndReadTextItem(textItem, false);
             Assert.True(read.IsEqual(textItem));
-            Assert.Equal("http://127.0.0.1/weather/$$city$$.xml", ((TextItemLiveTextDataEntry)read.TextItemSpec).GetLiveTextDataUrlValue());
+            Assert.Equal("http://127.0.0.1/weather/Oslo.xml", ((TextItemLiveTextDataEntry)read.TextItemSpec).GetLiveTextDataUrlValue());
 
             Assert.Equal("Big.ttf", WriteAndReadTextItem(textItem, true).Widget.Font);
             Assert.False(WriteAndReadTextItem(textItem, true).IsEqual(textItem));
