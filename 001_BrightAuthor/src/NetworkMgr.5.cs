@@ -359,6 +359,7 @@ public partial class NetworkMgr
             deviceInfo.LogsSettings.EnableEventLog = editUnitDlg.EventLoggingEnabled;
             deviceInfo.LogsSettings.EnableDiagnosticLog = editUnitDlg.DiagnosticLoggingEnabled;
             deviceInfo.LogsSettings.EnableStateLog = editUnitDlg.StateLoggingEnabled;
+            deviceInfo.LogsSettings.EnableVariableLog = editUnitDlg.VariableLoggingEnabled;
             deviceInfo.LogsSettings.UploadAtBoot = editUnitDlg.UploadLogFilesAtBoot;
             if (editUnitDlg.UploadLogFilesAtSpecificTime) {
                 deviceInfo.LogsSettings.UploadTime = new TimeSpan(0, editUnitDlg.UploadLogFilesTime, 0);

@@ -8,10 +8,12 @@ namespace BrightAuthor
     public partial class NetworkMgr
     {
         /// <summary>
-        /// Joins a proxy address ("http://proxy.example") and its port into one URI string.
+        /// Joins a proxy address ("http://proxy.example", or a bare host taken as http) and its
+        /// port into one URI string.
         /// </summary>
         public static string GetUriString(string address, string port)
         {
+            if (!string.IsNullOrEmpty(address) && !address.Contains("://")) address = "http://" + address;
             return string.IsNullOrEmpty(port) ? address : address + ":" + port;
         }
 

@@ -74,16 +74,17 @@ namespace BrightAuthor
             get { return _enableWpaEnterpriseAuthentication; }
             set { _enableWpaEnterpriseAuthentication = value; }
         }
+        // The variant and the certificate type are the radio buttons' choice.
         public WPAEnterpriseType WPAEnterpriseVariant
         {
-            get { return _wpaEnterpriseVariant; }
-            set { _wpaEnterpriseVariant = value; }
+            get { return rbPEAP.IsChecked.Value ? WPAEnterpriseType.WPAEnterprisePeap : WPAEnterpriseType.WPAEnterpriseEapTls; }
+            set { rbPEAP.IsChecked = value == WPAEnterpriseType.WPAEnterprisePeap; rbEAP_TLS.IsChecked = value != WPAEnterpriseType.WPAEnterprisePeap; }
         }
 
         public WPAEapTlsCertType EapCertificate
         {
-            get { return _wpaEapTlsCertificateType; }
-            set { _wpaEapTlsCertificateType = value; }
+            get { return rbPEM.IsChecked.Value ? WPAEapTlsCertType.WPAEapTlsPEMorDER : WPAEapTlsCertType.WPAEapTlsPKCS; }
+            set { rbPEM.IsChecked = value == WPAEapTlsCertType.WPAEapTlsPEMorDER; rbPKCS.IsChecked = value != WPAEapTlsCertType.WPAEapTlsPEMorDER; }
         }
 
         public string EapCertificateFilePath

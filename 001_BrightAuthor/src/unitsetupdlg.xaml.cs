@@ -598,6 +598,9 @@ namespace BrightAuthor
 
                 ContentDownloadRangeStartSimple = iStart;
                 ContentDownloadRangeEndSimple = iEnd;
+                // what the setup file and the preferences are written from
+                _contentDownloadStartOfRange = _contentDownloadStartOfRangeSimple = UserPreferences.NetworkingContentDownloadRangeStart;
+                _contentDownloadRangeLength = _contentDownloadRangeLengthSimple = UserPreferences.NetworkingContentDownloadRangeLength;
             }
 
             // Same wrap rule as the content range, applied to the health (heartbeat) window.
@@ -612,6 +615,8 @@ namespace BrightAuthor
 
                 UploadHealthRangeStart = iStart;
                 UploadHealthRangeEnd = iEnd;
+                _uploadHealthStartOfRange = UserPreferences.HeartbeatsRangeStart;
+                _uploadHealthRangeLength = UserPreferences.HeartbeatsRangeLength;
             }
 
             // Only these boxes bind to this window, so only they get it as DataContext.
@@ -2791,7 +2796,7 @@ namespace BrightAuthor
             writer.WriteElementString("unitName", UnitName);
             writer.WriteElementString("unitNamingMethod", UnitNamingMethod);
             writer.WriteElementString("unitDescription", UnitDescription);
-            writer.WriteElementString("timeBetweenNetConnects", TimeBetweenNetConnects);
+            writer.WriteElementString("timeBetweenNetConnects", bnmNetworking ? TimeBetweenNetConnects : TimeBetweenNetConnectsSimple);
 
             // Restriction is inferred from a non-empty start string, not from the Restricted flag.
             // Both are set together in the advanced dialog handler.
@@ -3926,9 +3931,8 @@ namespace BrightAuthor
                     _contentDownloadRangeEndSimple = dlg.ContentDownloadRangeEnd;
                     _contentDownloadStartOfRangeSimple = string.Empty;
                     _contentDownloadRangeLengthSimple = string.Empty;
-                    // In Simple mode the range is fetched even when not restricted, so a value may
-                    // be written regardless of the flag.
-                    dlg.GetContentDownloadRange(ref _contentDownloadStartOfRangeSimple, ref _contentDownloadRangeLengthSimple);
+                    if (_contentDownloadsRestrictedSimple)
+                        dlg.GetContentDownloadRange(ref _contentDownloadStartOfRangeSimple, ref _contentDownloadRangeLengthSimple);
                 }
 
                 SpecifyHostname = dlg.SpecifyHostname;
