@@ -335,6 +335,11 @@ namespace BrightAuthor
             sign.GPIOConfiguration = (string[])GPIOConfiguration.Clone();
             sign.AdditionalFilesToPublish = new List<string>(AdditionalFilesToPublish);
             sign.USBDevicesInPresentation = new Dictionary<string, USBDeviceInPresentationProperties>(USBDevicesInPresentation);
+            sign.UserDefinedEvents = new ObservableCollection<UserDefinedEvent>(UserDefinedEvents);
+            sign.BeaconSet = BeaconSet.Clone();
+            sign.PresentationIdentifierSet = new PresentationIdentifierSet();
+            foreach (KeyValuePair<string, PresentationIdentifier> entry in PresentationIdentifierSet.PresentationIdentifiers)
+                sign.PresentationIdentifierSet.PresentationIdentifiers.Add(entry.Key, new PresentationIdentifier { Name = entry.Value.Name, Path = entry.Value.Path });
             sign._zoneList = new ObservableCollection<Zone>();
             foreach (Zone zone in _zoneList)
             {
@@ -379,8 +384,22 @@ namespace BrightAuthor
                 return false;
             }
 
-            if (sign._zoneList.Count != _zoneList.Count)
+            if (sign._zoneList.Count != _zoneList.Count || sign.UserDefinedEvents.Count != UserDefinedEvents.Count || !sign.BeaconSet.IsEqual(BeaconSet) ||
+                sign.PresentationIdentifierSet.PresentationIdentifiers.Count != PresentationIdentifierSet.PresentationIdentifiers.Count)
                 return false;
+
+            for (int i = 0; i < UserDefinedEvents.Count; i++)
+            {
+                if (!UserDefinedEvents[i].IsEqual(sign.UserDefinedEvents[i]))
+                    return false;
+            }
+
+            foreach (KeyValuePair<string, PresentationIdentifier> entry in PresentationIdentifierSet.PresentationIdentifiers)
+            {
+                PresentationIdentifier other;
+                if (!sign.PresentationIdentifierSet.PresentationIdentifiers.TryGetValue(entry.Key, out other) || other.Path != entry.Value.Path)
+                    return false;
+            }
 
             for (int i = 0; i < _zoneList.Count; i++)
             {

@@ -7,7 +7,7 @@ namespace BrightAuthor
     {
         /// <summary>
         /// Lists what publishing the presentation takes: the media of every zone's playlist, the
-        /// additional files, the local HTML sites, and the script, video mode and parser plugins
+        /// additional files, the local HTML sites, the RF channel data, and the script, video mode and parser plugins
         /// (also the parser scripts the feeds name).
         /// </summary>
         public void Publish(List<PublishFile> publishFiles, List<HTMLPublishSite> htmlSites,
@@ -28,6 +28,18 @@ namespace BrightAuthor
             }
 
             GetLocalHTMLSites(htmlSites);
+
+            if (!string.IsNullOrEmpty(RFChannelDataFilePath))
+            {
+                publishFiles.Add(new PublishFile
+                {
+                    FileName = Path.GetFileName(RFChannelDataFilePath),
+                    FileNameWithoutSuffix = Path.GetFileNameWithoutExtension(RFChannelDataFilePath),
+                    FilePath = RFChannelDataFilePath,
+                    FileIsLocal = true,
+                    ForceContentTypeOther = true
+                });
+            }
 
             foreach (ScriptPlugin scriptPlugin in ScriptPluginSet.ScriptPlugins)
             {

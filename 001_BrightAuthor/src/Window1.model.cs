@@ -595,7 +595,13 @@ namespace BrightAuthor
             dlg.DolbyVision = _sign.DolbyVision;
             dlg.FullResGraphicsEnabled = _sign.FullResGraphicsEnabled;
             dlg.TenBitColorEnabled = _sign.TenBitColorEnabled;
-            dlg.IsMosaic = _sign.IsMosaic;
+            // the dialog's Loaded puts the mosaic preference on the radios: the sign's choice goes on after it
+            dlg.Loaded += (s, a) =>
+            {
+                dlg.rbClassicZones.IsChecked = !_sign.IsMosaic;
+                dlg.IsMosaic = _sign.IsMosaic;
+                dlg.cbMonitorOrientation.SelectedIndex = (int)_sign.MonitorOrientation;
+            };
             dlg.MonitorOverscan = _sign.MonitorOverscan;
             if (dlg.ShowDialog() != true) return;
 

@@ -137,6 +137,16 @@ namespace BrightAuthor.Tests
             Assert.Equal("Side", snapshot.ZoneList[1].Name);
             Assert.Equal("Main playlist", snapshot.ZoneList[0].Playlist.Name);
             Assert.True(MakeSign().IsEqual(snapshot));
+
+            // The presentation-wide sets are the snapshot's own too.
+            sign = MakeSign();
+            sign.PresentationIdentifierSet.PresentationIdentifiers.Add("Menu", new PresentationIdentifier { Name = "Menu", Path = @"C:\shows\Menu.bpf" });
+            snapshot = sign.Copy();
+            sign.PresentationIdentifierSet.PresentationIdentifiers["Menu"].Path = @"D:\Menu.bpf";
+            sign.UserDefinedEvents.Add(new UserDefinedEvent { Name = "Start" });
+            Assert.False(sign.IsEqual(snapshot));
+            Assert.Equal(@"C:\shows\Menu.bpf", snapshot.PresentationIdentifierSet.PresentationIdentifiers["Menu"].Path);
+            Assert.Empty(snapshot.UserDefinedEvents);
         }
 
         [Fact]
