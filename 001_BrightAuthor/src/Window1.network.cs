@@ -175,7 +175,10 @@ namespace BrightAuthor
         private void btnEditUnit_Click(object sender, RoutedEventArgs e)
         {
             BAUnitInfo unitInfo = lvUnitsInGroup.SelectedItem as BAUnitInfo;
-            if (unitInfo != null) NetworkMgr.EditUnit(unitInfo, null);
+            if (unitInfo == null) return;
+            NetworkMgr.EditUnit(unitInfo, null);
+            // the list shows the record's new name and settings
+            lvUnitsInGroup.Items.Refresh();
         }
 
         private void btnUnitTags_Click(object sender, RoutedEventArgs e)

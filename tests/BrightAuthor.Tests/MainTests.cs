@@ -11,7 +11,9 @@ namespace BrightAuthor.Tests
         [Fact]
         public void LocalizedStringComesFromTheShippedTableAndFallsBackToTheKey()
         {
-            Assert.Equal("Delete these {0} items?", BrightAuthorUtils.GetLocalizedString("TheseItems"));
+            // The delete prompts join two strings: "these N items?" or a name with its "?".
+            Assert.Equal("Are you sure you want to delete these 2 items?", string.Format(BrightAuthorUtils.GetLocalizedString("ConfirmDeleteFile"),
+                string.Format(BrightAuthorUtils.GetLocalizedString("TheseItems"), 2)));
             Assert.Equal("NoSuchKeyAnywhere", BrightAuthorUtils.GetLocalizedString("NoSuchKeyAnywhere"));
             // ZoneTemplate keeps a template name whose text is empty (not found)
             Assert.Equal(string.Empty, BrightAuthorUtils.TryGetLocalizedString("NoSuchKeyAnywhere"));
