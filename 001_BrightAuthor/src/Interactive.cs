@@ -39,6 +39,8 @@ namespace BrightAuthor
 				_interactivePlaylist.SetAllTBVisibility();
 			}
 			HookCanvas();
+			// a selection is of the states shown before
+			_interactivePlaylist.DeselectAll();
 			_interactivePlaylist.Playlist = playlist;
 			_interactivePlaylist.DisplayPlaylist_ResetToTop();
 			Window1.GetInstance().ShowSuperStatePath();

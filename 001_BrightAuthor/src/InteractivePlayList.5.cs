@@ -1041,15 +1041,14 @@ namespace BrightAuthor
                     {
                         MediaPlaylistItem mpli = targetMediaState.MediaPlaylistItem;
 
-                        // The first sync event with an allowed target exits the loop, so any
-                        // events after it are not checked by IsEventLegal. This list also leaves
-                        // out PlayFilePlaylistItem, but such targets have already been rejected
-                        // above.
+                        // A sync event with an allowed target is legal; the events after it are
+                        // checked too. This list leaves out PlayFilePlaylistItem, but such targets
+                        // have already been rejected above.
                         if (mpli is ImagePlaylistItem ||
                             mpli is VideoPlaylistItem ||
                             mpli is MediaListPlaylistItem)
                         {
-                            break;
+                            continue;
                         }
                         else
                         {

@@ -80,10 +80,9 @@ namespace BrightAuthor
                     else if (userEvent.UserEventName == "bpUserEvent")
                     {
                         BPUserEvent bpUserEvent = userEvent as BPUserEvent;
-                        // The BP check passes null in place of the transition being edited. The BP
-                        // index is cast to int and turned into a string, so it can be compared as
-                        // the second parameter.
-                        if (IsDuplicateEvent(mediaState, null, bpUserEvent.UserEventName, bpUserEvent.ButtonNumber, ((int)bpUserEvent.BPIndex).ToString()))
+                        // The BP index is cast to int and turned into a string, so it can be compared
+                        // as the second parameter.
+                        if (IsDuplicateEvent(mediaState, transition, bpUserEvent.UserEventName, bpUserEvent.ButtonNumber, ((int)bpUserEvent.BPIndex).ToString()))
                         {
                             return;
                         }

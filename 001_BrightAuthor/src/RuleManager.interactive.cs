@@ -46,7 +46,7 @@ namespace BrightAuthor
 
 		/// <summary>
 		/// The state's entry and exit commands, and those of the states inside it, must be legal on
-		/// the sign.
+		/// the sign; a live video or RF input state may not join one in another zone.
 		/// </summary>
 		public static bool IsMediaStatePasteLegal(MediaState mediaState, FenmeTecModel fenmeTecModel, Sign sign, Zone zone, ZonePlaylist playlist)
 		{
@@ -54,6 +54,11 @@ namespace BrightAuthor
 			playlist.GetMediaStates(mediaState, mediaStates);
 			foreach (MediaState state in mediaStates)
 			{
+				if ((state.MediaPlaylistItem is LiveVideoPlaylistItem && LiveVideoInOtherZone(sign, zone)) ||
+					((state.MediaPlaylistItem is RFInputPlaylistItem || state.MediaPlaylistItem is RFScanPlaylistItem) && RFItemInOtherZone(sign, zone)))
+				{
+					return false;
+				}
 				if (!AreCmdsLegal(state.FenmeTecEntryCmds, sign) || !AreCmdsLegal(state.FenmeTecExitCmds, sign))
 				{
 					return false;

@@ -157,6 +157,10 @@ namespace BrightAuthor
 			{
 				eventParameter = (userEvent as UDPEvent).Parameter;
 			}
+			else if (userEvent is AuxConnectDisconnectUserEvent)
+			{
+				eventParameter = (userEvent as AuxConnectDisconnectUserEvent).AudioConnector.ToString();
+			}
 
 			return SameValue(eventParameter, parameter) && SameValue(eventParameter2, parameter2);
 		}

@@ -28,8 +28,12 @@ namespace BrightAuthor
 				Add(new SimpleUserEvent(), "synchronize", "SynchronizeEvent", "SynchronizeEventPrompt", false, 0);
 				Add(new SimpleUserEvent(), "internalSynchronize", "InternalSynchronizeEvent", "SynchronizeEventPrompt", false, 0);
 				Add(new SimpleUserEvent(), "zoneMessage", "ZoneMessageEvent", "ZoneMessageEventPrompt", false, 0);
-				Add(new SimpleUserEvent(), "success", "SuccessEvent", null, false, 0);
-				Add(new SimpleUserEvent(), "fail", "FailEvent", null, false, 0);
+				// the partner build's XModem events; elsewhere a saved one reads as a plain event
+				if (NorvivexMgr.IsNorvivexBuild)
+				{
+					Add(new SimpleUserEvent(), "success", "SuccessEvent", null, false, 0);
+					Add(new SimpleUserEvent(), "fail", "FailEvent", null, false, 0);
+				}
 				Add(new SimpleUserEvent(), "quietUserEvent", "QuietEvent", null, false, 0);
 				Add(new SimpleUserEvent(), "loudUserEvent", "LoudEvent", null, false, 0);
 			}

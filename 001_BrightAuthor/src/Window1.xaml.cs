@@ -715,7 +715,8 @@ namespace BrightAuthor
             {
                 if (CurrentSelectedEvent != "userEvent") return null;
                 ListBox list = lbUserEventThumbs.Visibility == Visibility.Visible ? lbUserEventThumbs : lbUserEventItems;
-                InteractiveEvent interactiveEvent = list.SelectedItem as InteractiveEvent;
+                // with none chosen, the first of the list
+                InteractiveEvent interactiveEvent = (list.SelectedItem ?? (list.Items.Count > 0 ? list.Items[0] : null)) as InteractiveEvent;
                 return interactiveEvent == null ? null : interactiveEvent.BSEvent as UserDefinedEvent;
             }
         }

@@ -208,6 +208,10 @@ namespace BrightAuthor.Tests
             // Each event of a user-defined event counts.
             Assert.True(info.TransitionsOut[1].IsDuplicateEvent("remote", "PLAY", string.Empty));
             Assert.False(info.TransitionsOut[1].IsDuplicateEvent("keyboard", "b", string.Empty));
+            // An aux event is told by its connector.
+            Transition aux = new Transition(home, new AuxConnectUserEvent { AudioConnector = AuxConnectDisconnectUserEvent.AudioConnectorType.Aux300Audio1 }, video, null, "displayLabel", "right");
+            Assert.True(aux.IsDuplicateEvent("auxConnectUserEvent", "Aux300Audio1", null));
+            Assert.False(aux.IsDuplicateEvent("auxConnectUserEvent", "Aux300Audio2", null));
         }
 
         [Fact]
