@@ -35,6 +35,26 @@ namespace BrightAuthor
             cbMonitorOrientation.ItemsSource = Enum.GetValues(typeof(MonitorOrientation));
             cbMonitorOverscan.ItemsSource = new string[] { "noOverscan", "overscanActionSafe", "overscanTitleSafe" };
             ConfigurationFilePath = string.Empty;
+
+            // A new configuration starts from the last one made here; the attributes dialog sets none of these.
+            if (!editExisting)
+            {
+                FenmeTecModel = UserPreferences.FenmeTecModel;
+                VideoConnector = UserPreferences.VideoConnector;
+                VideoMode = UserPreferences.VideoMode;
+                MonitorOrientation = VideoWallConfiguration.GetMonitorOrientation(UserPreferences.MonitorOrientation);
+                MonitorOverscan = UserPreferences.MonitorOverscan;
+                PTPDomain = "0";
+                VideoWallRows = UserPreferences.VideoWallNumRows;
+                VideoWallColumns = UserPreferences.VideoWallNumColumns;
+                MeasureBezelByPercent = UserPreferences.MeasureBezelByPercent;
+                BezelWidthPercentage = UserPreferences.BezelWidthPercentage;
+                BezelHeightPercentage = UserPreferences.BezelHeightPercentage;
+                BezelWidthMeasurement = UserPreferences.BezelWidthMeasurement;
+                BezelHeightMeasurement = UserPreferences.BezelHeightMeasurement;
+                ScreenWidthMeasurement = UserPreferences.ScreenWidthMeasurement;
+                ScreenHeightMeasurement = UserPreferences.ScreenHeightMeasurement;
+            }
         }
 
         public string ConfigurationFilePath { get; set; }

@@ -282,6 +282,9 @@ namespace BrightAuthor
 
                 _mainWindow.cbVideoWallScreenSelection.ItemsSource = _videoWallPresentation.Screens;
                 SelectScreen(0);
+                // the library's split sets are those of the first screen, of this wall and type
+                LookForChoppedVideosInMediaLibrary(0);
+                UpdateFileListItemsSource();
             }
         }
 
@@ -1393,7 +1396,8 @@ namespace BrightAuthor
                     {
 						string rootFileName = String.Empty;
 
-						if (DropVideosInOtherScreens(playlistItem, ref rootFileName))
+						// an item moved within the screen has its set on the other screens already
+						if (dragSourcePlaylist == null && DropVideosInOtherScreens(playlistItem, ref rootFileName))
 						{
 							if (!GetRootFiles(rootFileName, ref targetPlaylistItems))
 							{

@@ -115,8 +115,11 @@ namespace BrightAuthor
                 presentation.SPDIFOutput = dlg.SPDIFOutput;
                 presentation.USBOutput = dlg.USBOutput;
                 presentation.AudioMixMode = dlg.AudioMixMode;
-                presentation.VideoWallConfigurationFilePath = dlg.ConfigurationPath;
-                presentation.VideoWallConfiguration = VideoWallConfiguration.ReadVideoWallConfigurationFile(dlg.ConfigurationPath) ?? presentation.VideoWallConfiguration;
+                if (presentation.VideoWallConfigurationFilePath != dlg.ConfigurationPath)
+                {
+                    presentation.VideoWallConfigurationFilePath = dlg.ConfigurationPath;
+                    presentation.VideoWallConfiguration = VideoWallConfiguration.ReadVideoWallConfigurationFile(dlg.ConfigurationPath) ?? presentation.VideoWallConfiguration;
+                }
 
                 VideoWallEditor.UpdateWindowTitle();
                 VideoWallEditor.UpdateFeaturesBasedOnModel();

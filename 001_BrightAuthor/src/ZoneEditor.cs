@@ -2342,9 +2342,9 @@ namespace BrightAuthor
 					MosaicDecoderMgr.GetMaxAvailableResolution(
 						FenmeTecModelMgr.GetFenmeTecModel(_mainWindow.Sign.Model),
 						videoZones);
-				// When only QCIF resolution is still available for the mosaic, no more video zones
-				// can be added.
-				if (maxResolution == MosaicDecoder.MaxContentResolution._QCIF) {
+				// When only QCIF resolution is still available for the mosaic, or none is (the
+				// decoders are full), no more video zones can be added.
+				if (maxResolution == MosaicDecoder.MaxContentResolution._QCIF || maxResolution == MosaicDecoder.MaxContentResolution._NotApplicable) {
 					enableVideoOrImagesZoneType = false;
 					enableVideoOnlyZoneType = false;
 				}
