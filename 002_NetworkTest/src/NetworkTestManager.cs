@@ -27,6 +27,7 @@ namespace NetworkTest
         }
 
         private static WebProxy _baWebProxy = null;
+        private static readonly IWebProxy _startWebProxy = WebRequest.DefaultWebProxy;
 
         public delegate void CompleteTestDelegate(Test test);
         public delegate void OutputLineDelegate(string output);
@@ -58,10 +59,9 @@ namespace NetworkTest
 
         public void RunLocalNetworkTests(string localUnitAddress)
         {
-            // The address is stored even when a run is already in progress.
-            this.LocalNetworkUnitAddress = localUnitAddress;
             if (!Busy)
             {
+                this.LocalNetworkUnitAddress = localUnitAddress;
                 Busy = true;
                 worker.DoWork += new DoWorkEventHandler(DoRunLocalNetworkTests);
                 worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(LocalNetworkTestsCompleted);
@@ -182,7 +182,8 @@ namespace NetworkTest
             try
             {
                 var endPoints = Dns.GetHostAddresses(address);
-                var endPoint = new IPEndPoint(endPoints[0], 123);
+                // the socket is IPv4
+                var endPoint = new IPEndPoint(Array.Find(endPoints, a => a.AddressFamily == AddressFamily.InterNetwork) ?? endPoints[0], 123);
 
                 socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 socket.Connect(endPoint);
@@ -454,6 +455,8 @@ namespace NetworkTest
         public static void ResetWebProxy()
         {
             _baWebProxy = null;
+            // until a proxy is built again, requests go as they did at the start
+            WebRequest.DefaultWebProxy = _startWebProxy;
         }
 
         public static WebProxy GetWebProxyTest(ref Test test)
