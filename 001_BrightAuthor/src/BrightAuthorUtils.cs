@@ -365,10 +365,8 @@ namespace BrightAuthor
         #region Media checks
 
         /// <summary>
-        /// Largest image the players decode, and largest the graphics plane shows without the video
-        /// player.
+        /// Largest image the graphics plane shows without the video player.
         /// </summary>
-        private const int MaxImagePixels = 3840 * 2160;
         private const int MaxGraphicsWidth = 1920;
         private const int MaxGraphicsHeight = 1080;
 
@@ -433,9 +431,9 @@ namespace BrightAuthor
                 return false;
             }
 
-            if ((long)width * height > MaxImagePixels)
+            if ((long)width * height > FenmeTecModelMgr.CurrentFenmeTecModel.MaximumImageSize)
             {
-                if (!ResizeImageIfWanted(filePath, width, height, out fileBestAlternative))
+                if (!ResizeImageIfWanted(filePath, width, height, videoPlayerAllowed, out fileBestAlternative))
                 {
                     errorFound = true;
                     errorMessage = string.Format(GetLocalizedString("FileTooLarge"), Path.GetFileName(filePath), width, height, MaxGraphicsWidth, MaxGraphicsHeight);

@@ -14,7 +14,7 @@ namespace BrightAuthor
         /// the model's maximum size instead; the copy is written beside the file, with "_resized"
         /// added to its name. False when no copy is to be used or it could not be written.
         /// </summary>
-        private static bool ResizeImageIfWanted(string filePath, int width, int height, out string resizedFilePath)
+        private static bool ResizeImageIfWanted(string filePath, int width, int height, bool videoPlayerAllowed, out string resizedFilePath)
         {
             resizedFilePath = filePath;
 
@@ -33,7 +33,7 @@ namespace BrightAuthor
             }
             if (!resize) return false;
 
-            System.Drawing.Size maxSize = FenmeTecModelMgr.CurrentFenmeTecModel.MaximumImageDimensions;
+            System.Drawing.Size maxSize = videoPlayerAllowed ? FenmeTecModelMgr.CurrentFenmeTecModel.MaximumImageDimensions : new System.Drawing.Size(MaxGraphicsWidth, MaxGraphicsHeight);
             double scale = Math.Min((double)maxSize.Width / width, (double)maxSize.Height / height);
             string outputPath = Path.Combine(Path.GetDirectoryName(filePath),
                 Path.GetFileNameWithoutExtension(filePath) + "_resized" + Path.GetExtension(filePath));

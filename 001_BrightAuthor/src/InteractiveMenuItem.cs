@@ -149,9 +149,19 @@ namespace BrightAuthor
 			{
 				if (!File.Exists(file.Value))
 				{
-					brokenLinks.Add(this);
-					return;
+					brokenLinks.Add(new MenuItemBrokenLink { MenuItem = this, FilePath = file.Value });
 				}
+			}
+		}
+
+		private class MenuItemBrokenLink : IBrokenLinkFixer
+		{
+			public InteractiveMenuItem MenuItem;
+			public string FilePath;
+			public string ItemFilePath
+			{
+				get { return FilePath; }
+				set { MenuItem.ReplaceMediaFiles(new Dictionary<string, string> { { FilePath, value } }, true, string.Empty); }
 			}
 		}
 

@@ -142,7 +142,10 @@ namespace BrightAuthor
 		{
 			_nameText.SetBinding(TextBlock.TextProperty, new Binding("Name") { Source = _mediaState, Mode = BindingMode.OneWay });
 			IDText.Text = _mediaState.ID.ToString();
-			_image.Source = _mediaState.MediaPlaylistItem != null ? _mediaState.MediaPlaylistItem.Thumbnail : null;
+			if (_mediaState.MediaPlaylistItem != null)
+				_image.SetBinding(Image.SourceProperty, new Binding("Thumbnail") { Source = _mediaState.MediaPlaylistItem, Mode = BindingMode.OneWay });
+			else
+				_image.Source = null;
 		}
 
 		public void AddTo(Canvas canvas, Point position)

@@ -114,7 +114,7 @@ namespace BrightAuthor
             }
         }
 
-        public void RegenerateThumbs()
+        public virtual void RegenerateThumbs()
         {
             foreach (PlaylistItem playlistItem in Items)
             {

@@ -57,6 +57,16 @@ namespace BrightAuthor
             {
                 if (IsBroken(presentationIdentifier.Path)) brokenLinks.Add(new SwitchToPresentationTargetBrokenLink { FilePath = presentationIdentifier.Path });
             }
+            foreach (MediaState mediaState in GetInteractiveMediaStates())
+            {
+                foreach (Transition transition in mediaState.TransitionsOut)
+                {
+                    RectangularTouchUserEvent touch = transition.BSEvent as RectangularTouchUserEvent;
+                    if (touch == null) continue;
+                    if (IsBroken(touch.OnBitmap)) brokenLinks.Add(new TouchRegionBrokenLink { RectangularTouchUserEvent = touch, FilePath = touch.OnBitmap, OnBitmap = true });
+                    if (IsBroken(touch.OffBitmap)) brokenLinks.Add(new TouchRegionBrokenLink { RectangularTouchUserEvent = touch, FilePath = touch.OffBitmap, OnBitmap = false });
+                }
+            }
         }
 
         /// <summary>

@@ -244,6 +244,10 @@ namespace BrightAuthor
         /// </summary>
         public void RebuildForUndo(Sign mementoSign)
         {
+            foreach (Zone zone in mementoSign.ZoneList)
+            {
+                if (zone.Playlist != null) zone.Playlist.RegenerateThumbs();
+            }
             Sign = mementoSign;
         }
 

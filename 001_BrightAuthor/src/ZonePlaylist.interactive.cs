@@ -14,6 +14,18 @@ namespace BrightAuthor
 		private ObservableCollection<MediaState> _allTopLevelMediaStates = new ObservableCollection<MediaState>();
 
 		/// <summary>
+		/// The thumbnails of the states' items too.
+		/// </summary>
+		public override void RegenerateThumbs()
+		{
+			base.RegenerateThumbs();
+			foreach (MediaState mediaState in AllMediaStates)
+			{
+				if (mediaState.MediaPlaylistItem != null) mediaState.MediaPlaylistItem.CreateThumbnail();
+			}
+		}
+
+		/// <summary>
 		/// The states at the top level; those inside super states are in their super state.
 		/// </summary>
 		public ObservableCollection<MediaState> AllTopLevelMediaStates
