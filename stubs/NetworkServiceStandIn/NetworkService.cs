@@ -302,6 +302,14 @@ namespace NetworkServiceStandIn
                     {
                         content = content.Where(e => Value(e, "FileName") == fileName.Groups[1].Value.Replace("''", "'"));
                     }
+                    var rules = Regex.Matches(Arg(operation, 0) ?? "", "<([^>]+)> IS '((?:[^']|'')*)'");
+                    if (rules.Count > 0)
+                    {
+                        // A tagged playlist's rule: content whose tag of that name has the value, all rules or any.
+                        Func<XElement, Match, bool> holds = (e, r) => e.Elements(Dto + "Tags").Elements().Any(t => t.Element(Arrays + "Key").Value.EndsWith("<" + r.Groups[1].Value + ">") && t.Element(Arrays + "Value").Value == r.Groups[2].Value.Replace("''", "'"));
+                        bool all = Arg(operation, 0).Contains(" AND ");
+                        content = content.Where(e => all ? rules.Cast<Match>().All(r => holds(e, r)) : rules.Cast<Match>().Any(r => holds(e, r)));
+                    }
                     if (types.Success)
                     {
                         var allowed = types.Groups[1].Value.Split(',').Select(t => t.Trim(' ', '\'')).ToList();
@@ -502,7 +510,8 @@ namespace NetworkServiceStandIn
                     value = Kind("LiveTextFeed").RemoveAll(e => Value(e, "Id") == Arg(operation, "liveTextFeedID")) > 0;
                     break;
                 case "CreateDynamicPlaylist3":
-                    var dynamicPlaylist = new XElement(Dto + "DynamicPlaylist", new XElement(Dto + "Id", _nextId++), new XElement(Dto + "Name", Arg(operation, "name")), new XElement(Dto + "LastModifiedDate"), new XElement(Dto + "Contents"));
+                    int playlistId = _nextId++;
+                    var dynamicPlaylist = new XElement(Dto + "DynamicPlaylist", new XElement(Dto + "Id", playlistId), new XElement(Dto + "Name", Arg(operation, "name")), new XElement(Dto + "FilePath", BaseAddress + "DynamicPlaylists/" + playlistId), new XElement(Dto + "LastModifiedDate"), new XElement(Dto + "Contents"));
                     Kind("DynamicPlaylist").Add(dynamicPlaylist);
                     SetDynamicPlaylistContents(dynamicPlaylist, operation);
                     value = SoapyDynamicPlaylist(ns, dynamicPlaylist);
@@ -631,7 +640,7 @@ namespace NetworkServiceStandIn
 
         static XElement SoapyDynamicPlaylist(XNamespace ns, XElement entity)
         {
-            return new XElement(ns + "DynamicPlaylist", new XElement(ns + "Id", Value(entity, "Id")), new XElement(ns + "Name", Value(entity, "Name")), new XElement(ns + "LastModifiedDate", Value(entity, "LastModifiedDate")),
+            return new XElement(ns + "DynamicPlaylist", new XElement(ns + "Id", Value(entity, "Id")), new XElement(ns + "Name", Value(entity, "Name")), new XElement(ns + "FilePath", Value(entity, "FilePath")), new XElement(ns + "LastModifiedDate", Value(entity, "LastModifiedDate")),
                 new XElement(ns + "Contents", entity.Element(Dto + "Contents").Elements().Select(c => new XElement(ns + "DynamicPlaylistContent", c.Elements().Select(m => new XElement(ns + m.Name.LocalName, m.Value))))),
                 new XElement(ns + "SyncListsUsingContent"));
         }
