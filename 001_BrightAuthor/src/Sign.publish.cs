@@ -7,15 +7,20 @@ namespace BrightAuthor
     {
         /// <summary>
         /// Lists what publishing the presentation takes: the media of every zone's playlist, the
-        /// additional files, the local HTML sites, the RF channel data, and the script, video mode and parser plugins
-        /// (also the parser scripts the feeds name).
+        /// additional files and the RF channel data, the local HTML sites, and the script, video mode
+        /// and parser plugins (also the parser scripts the feeds name).
         /// </summary>
         public void Publish(List<PublishFile> publishFiles, List<HTMLPublishSite> htmlSites,
             List<string> scriptPluginFiles, List<string> videoModePluginFiles, List<string> parserPluginFiles)
         {
             GetMediaFiles(publishFiles);
 
-            foreach (string filePath in AdditionalFilesToPublish)
+            List<string> otherFiles = new List<string>(AdditionalFilesToPublish);
+            if (!string.IsNullOrEmpty(RFChannelDataFilePath))
+            {
+                otherFiles.Add(RFChannelDataFilePath);
+            }
+            foreach (string filePath in otherFiles)
             {
                 publishFiles.Add(new PublishFile
                 {
@@ -28,18 +33,6 @@ namespace BrightAuthor
             }
 
             GetLocalHTMLSites(htmlSites);
-
-            if (!string.IsNullOrEmpty(RFChannelDataFilePath))
-            {
-                publishFiles.Add(new PublishFile
-                {
-                    FileName = Path.GetFileName(RFChannelDataFilePath),
-                    FileNameWithoutSuffix = Path.GetFileNameWithoutExtension(RFChannelDataFilePath),
-                    FilePath = RFChannelDataFilePath,
-                    FileIsLocal = true,
-                    ForceContentTypeOther = true
-                });
-            }
 
             foreach (ScriptPlugin scriptPlugin in ScriptPluginSet.ScriptPlugins)
             {
