@@ -727,7 +727,7 @@ namespace BrightAuthor
 				case "success":
 				case "fail":
 					eventDlg.Title = BrightAuthorUtils.GetLocalizedString(simpleUserEvent.DialogTitleI18NResource);
-					newSimpleUserEvent = (SimpleUserEvent)TransitionEventMgr.GetSimpleUserEvent(simpleUserEvent.UserEventName).Clone();
+					newSimpleUserEvent = (SimpleUserEvent)(TransitionEventMgr.GetSimpleUserEvent(simpleUserEvent.UserEventName) ?? simpleUserEvent).Clone();
 					break;
 
 				default:

@@ -112,7 +112,7 @@ namespace BrightAuthor
                 {
                     string strFiles = "";
                     if (deleteBrightWallGroupsList.Count > 1)
-                    { strFiles = "These BrightWalls"; }
+                    { strFiles = "these BrightWalls?"; }
                     else
                     { strFiles = deleteBrightWallGroupsList[0].Name + "?"; }
                     // Only Yes goes ahead. No and Cancel both leave everything untouched.
@@ -167,7 +167,7 @@ namespace BrightAuthor
                 {
                     string strFiles = "";
                     if (deleteBrightWallList.Count > 1)
-                    { strFiles = "These BrightWalls"; }
+                    { strFiles = "these BrightWalls?"; }
                     else
                     { strFiles = deleteBrightWallList[0].Name + "?"; }
                     if (MessageBox.Show(string.Format(BrightAuthorUtils.GetLocalizedString("ConfirmDeleteFile"), strFiles), BrightAuthorUtils.GetLocalizedString("Delete"),

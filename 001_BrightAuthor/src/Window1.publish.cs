@@ -135,11 +135,24 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// Publishes the shown network group's schedule, with the chosen firmware updates.
+        /// Publishes the shown network group's schedule, with the chosen firmware updates; a family
+        /// given none keeps the group's own update.
         /// </summary>
         private void btnSaveSchedule_Click(object sender, RoutedEventArgs e)
         {
-            if (NetworkScheduleShown) NetworkPresentationScheduler.btnSaveSchedule_Click(sender, e);
+            if (!NetworkScheduleShown) return;
+            List<PublishFirmware> kept = new List<PublishFirmware> { RaptorPublishFirmware, CobraPublishFirmware, PumaPublishFirmware, PaganiPublishFirmware,
+                PanteraPublishFirmware, ImpalaPublishFirmware, MalibuPublishFirmware, PantherPublishFirmware, CheetahPublishFirmware, TigerPublishFirmware,
+                BobcatPublishFirmware, LynxPublishFirmware }.FindAll(firmware => firmware.FirmwareUpdateSource == "none");
+            kept.ForEach(firmware => firmware.FirmwareUpdateSource = "existing");
+            try
+            {
+                NetworkPresentationScheduler.btnSaveSchedule_Click(sender, e);
+            }
+            finally
+            {
+                kept.ForEach(firmware => firmware.FirmwareUpdateSource = "none");
+            }
         }
 
         // A presentation is dragged from either list onto a day of the shown schedule.

@@ -748,8 +748,7 @@ namespace BrightAuthor
         {
             return new PublishFirmware
             {
-                // A network group keeps its firmware update; local publishes copy none.
-                FirmwareUpdateSource = "existing",
+                FirmwareUpdateSource = "none",
                 FirmwareUpdateStandardTargetFileName = family + "-update.bsfw",
                 FirmwareUpdateDifferentTargetFileName = family + "-update_different.bsfw",
                 FirmwareUpdateNewerTargetFileName = family + "-update_newer.bsfw",

@@ -2905,7 +2905,9 @@ namespace BrightAuthor
 			double oldOverscanBorderHeight = (_mainWindow.Sign.VideoHeight - oldVideoHeight) / 2.0;
 
 			foreach (Zone zone in _mainWindow.Sign.ZoneList) {
-				
+				// the same overscan again only sets the border (a presentation shown)
+				if (newMonitorOverscan == _mainWindow.Sign.MonitorOverscan) break;
+
 				double xPercent = (zone.X - oldOverscanBorderWidth) / oldVideoWidth * 100.0;
 				double yPercent = (zone.Y - oldOverscanBorderHeight) / oldVideoHeight * 100.0;
 				double widthPercent = (double)zone.Width / oldVideoWidth * 100.0;

@@ -27,7 +27,8 @@ namespace BrightAuthor.Preview
         /// </summary>
         public void Enter(string eventData, double timeoutSeconds)
         {
-            if (timeoutSeconds > 0 && !(_playbackItem is PlaybackRSSPlaylistItem))
+            PlaybackRSSPlaylistItem rssItem = _playbackItem as PlaybackRSSPlaylistItem;
+            if (timeoutSeconds > 0 && (rssItem == null || !rssItem.TimesItself))
             {
                 _timeoutTimer = new DispatcherTimer();
                 _timeoutTimer.Interval = TimeSpan.FromSeconds(timeoutSeconds);

@@ -25,6 +25,19 @@ namespace BrightAuthor.Preview
         }
 
         /// <summary>
+        /// True when the item shows titles one after another and leaves its state after the last.
+        /// </summary>
+        public bool TimesItself
+        {
+            get
+            {
+                List<LiveDataFeedItem> itemList = _playbackZone.PlaybackSign.GetLiveDataFeedItemList(_rssPlaylistItem.LiveDataFeedName);
+                double delay;
+                return itemList != null && itemList.Count > 0 && Double.TryParse(((TickerZone)_playbackZone.Zone).TextWidget.Delay, out delay) && delay > 0;
+            }
+        }
+
+        /// <summary>
         /// A feed with no items (or one that failed to load) shows nothing.
         /// </summary>
         public override void LaunchPlayback(string eventData)
