@@ -12,13 +12,16 @@ Sub Main()
     videoPlayer.SetPort(port)
     imagePlayer = CreateObject("roImagePlayer")
     while true
+        played = false
         for each file in files
             name = LCase(file.name)
             extension = Right(name, 4)
             if extension = ".jpg" or extension = ".png" or extension = ".bmp" or Right(name, 5) = ".jpeg" then
+                played = true
                 imagePlayer.DisplayFile(file.link)
                 sleep(5000)
             else if extension = ".mp4" or extension = ".mov" or extension = ".mpg" or extension = ".wmv" or Right(name, 3) = ".ts" then
+                played = true
                 if videoPlayer.PlayFile(file.link) then
                     ' 8: the video ended
                     while true
@@ -28,6 +31,8 @@ Sub Main()
                 end if
             end if
         next
+        ' nothing to show (a setup card lists only its own files)
+        if not played then return
     end while
 End Sub
 
@@ -40,7 +45,10 @@ Function ReadSyncSpecFiles() as Object
     end if
     for each download in xml.GetNamedElements("files").GetNamedElements("download")
         if download.GetNamedElements("group").Count() = 0 then
-            files.Push({ name: download.GetNamedElements("name").GetText(), link: download.GetNamedElements("link").GetText() })
+            link = download.GetNamedElements("link").GetText()
+            ' a local network publish names no link: the player keeps each file as pool/sha1-<hash>
+            if download.GetNamedElements("link").Count() = 0 then link = "pool/sha1-" + download.GetNamedElements("hash").GetText()
+            files.Push({ name: download.GetNamedElements("name").GetText(), link: link })
         end if
     next
     return files

@@ -1,6 +1,6 @@
 ' Shared by the setup scripts: keeps the entries of the setup file's meta/client section (as the
 ' setup dialog writes them: setup.xml for a local setup, current-sync.xml for a networked one) in
-' the player's registry, where the presentation's autorun reads them.
+' the player's registry, and returns them.
 Function ApplySetup(fileName as String) as Object
     xml = CreateObject("roXMLElement")
     if not xml.Parse(ReadAsciiFile(fileName)) then
