@@ -234,6 +234,7 @@ namespace BrightAuthor
         {
             UndoMgr.ClearUndoList();
             _presentationFilePath = filePath;
+            _openedFromBackup = false;
             _savedSign = filePath == null || sign == null ? null : sign.Copy();
             Sign = sign;
             ActiveBAItem = BsDevice.Sign;

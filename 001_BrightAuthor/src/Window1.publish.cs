@@ -389,7 +389,8 @@ namespace BrightAuthor
         /// </summary>
         private void ExportPresentationCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            if (string.IsNullOrEmpty(_signFileName))
+            // the presentation as edited: a new or changed one is saved first
+            if (string.IsNullOrEmpty(_signFileName) || ((!File.Exists(_signFileName) || IsModified) && !SavePresentation(false)))
             {
                 return;
             }

@@ -331,6 +331,13 @@ namespace BrightAuthor
             ScheduleBackups();
             Closing += Window1_Closing;
             Loaded += Window1_Loaded;
+            // Save and Save As act on what the shown tab edits: the BrightWall tab's wall, else the presentation
+            tabControlMain.SelectionChanged += (s, e) =>
+            {
+                if (e.OriginalSource != tabControlMain) return;
+                bool wallShown = tabControlMain.SelectedItem == ((FrameworkElement)pnlCreateVideoWall.Parent).Parent;
+                ActiveBAItem = wallShown && VideoWallEditor.VideoWallPresentation != null ? BsDevice.VideoWall : BsDevice.Sign;
+            };
         }
 
         /// <summary>
@@ -363,12 +370,14 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// A changed presentation or BrightWall may be saved first; the preferences are kept for
-        /// the next start.
+        /// A changed presentation, BrightWall, live data feed or tagged playlist may be saved first;
+        /// the preferences are kept for the next start.
         /// </summary>
         private void Window1_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            if (!SaveChangesIfWanted() || !VideoWallEditor.ProceedWithClose(VideoWallDirectory))
+            if (!SaveChangesIfWanted() || !VideoWallEditor.ProceedWithClose(VideoWallDirectory)
+                || (DataFeedEditor.DataFeed != null && !DataFeedEditor.ProceedWithClose(LiveDataFeedDirectory))
+                || (TaggedPlaylistEditor.GetInstance().TaggedPlaylist != null && !TaggedPlaylistEditor.GetInstance().ProceedWithClose()))
             {
                 e.Cancel = true;
                 return;
