@@ -213,7 +213,7 @@ namespace BrightAuthor
             bool hasVideoZone = (_sign.IsMosaic && rbVideoOrImages.IsEnabled && rbVideoOnly.IsEnabled);
             bMaxResolutions.Visibility = hasVideoZone ? Visibility.Visible : Visibility.Collapsed;
             rbVideoOrImages.IsChecked = hasVideoZone;
-            rbImages.IsChecked = !hasVideoZone;
+            rbImages.IsChecked = !hasVideoZone && rbImages.IsEnabled;
 
             if (_sign.IsMosaic)
             {

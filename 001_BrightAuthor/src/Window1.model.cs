@@ -307,7 +307,9 @@ namespace BrightAuthor
                 landscape ? ZoneTemplateData.UserZoneLandscapeTemplates : ZoneTemplateData.UserZonePortraitTemplates,
                 ZoneTemplateData.SystemMosaicZoneLandscapeTemplates, ZoneTemplateData.UserMosaicZoneLandscapeTemplates, sign.MonitorOrientation);
             templatePickerDlg.Owner = this;
-            ZoneTemplate zoneTemplate = templatePickerDlg.ShowDialog() == true ? templatePickerDlg.SelectedZoneTemplate : templatePickerDlg.DefaultZoneTemplate;
+            // closed without a choice: the first built-in template of the sign's kind
+            ZoneTemplate zoneTemplate = templatePickerDlg.ShowDialog() == true ? templatePickerDlg.SelectedZoneTemplate :
+                sign.IsMosaic ? ZoneTemplateData.SystemMosaicZoneLandscapeTemplates[0] : templatePickerDlg.DefaultZoneTemplate;
 
             foreach (ZoneTemplateItem item in zoneTemplate.ZoneTemplateItems)
             {

@@ -246,7 +246,8 @@ namespace BrightAuthor
 
 			zonesCanvas.Children.Add(_monitorOverlay);
 			
-			SelectZone(0);
+			// a sign may have no zones left
+			if (_displayedZones.Count > 0) SelectZone(0); else DeselectAllZones();
 			SetMonitorScanRadioButtons();
 
 		}
@@ -1068,9 +1069,10 @@ namespace BrightAuthor
 		{
 			if (x < 0) {
 				if (mouseX >= 0) {
+					anchorWidth += anchorX;
 					anchorX = 0;
-					anchorWidth = zoneWidth;
-					anchorPt.X = mouseX;					
+					anchorPt.X = mouseX;
+					deltaX = x;
 				}
 				deltaX = deltaX - x;
 				x = 0;
@@ -1082,9 +1084,10 @@ namespace BrightAuthor
 		{
 			if (y < 0) {
 				if (mouseY >= 0) {
+					anchorHeight += anchorY;
 					anchorY = 0;
-					anchorHeight = zoneHeight;
-					anchorPt.Y = mouseY;					
+					anchorPt.Y = mouseY;
+					deltaY = y;
 				}
 				deltaY = deltaY - y;
 				y = 0;
