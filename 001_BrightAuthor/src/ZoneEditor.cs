@@ -1061,9 +1061,9 @@ namespace BrightAuthor
 
 		/// <summary>
 		/// Keeps a left-edge resize from going past X 0 while holding the right edge fixed.
-		/// Example: anchorX 10 and deltaX -30 give x -20. deltaX then becomes -10 and x becomes 0,
-		/// so the caller's width = anchorWidth - deltaX grows by exactly 10. The anchors are
-		/// rebased only when the cursor is inside the canvas.
+		/// Example: anchorX 10, width 100 and deltaX -30 give x -20; x becomes 0 and the caller's
+		/// width = anchorWidth - deltaX becomes 110, reaching the same right edge. With the cursor
+		/// inside the canvas the anchors are rebased to the screen's edge (anchorWidth 110, deltaX 0).
 		/// </summary>
 		private void BoundLowerX(ref int x, ref int deltaX, int mouseX, int zoneWidth)
 		{

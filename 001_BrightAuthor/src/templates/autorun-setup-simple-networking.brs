@@ -21,6 +21,13 @@ Function DownloadPublishedContent(settings as Object) as Boolean
     nextPath = "/current-sync.xml"
     if settings["next"] <> invalid then nextPath = settings["next"]
     transfer = CreateObject("roUrlTransfer")
+    ' the folder's credentials are in the setup file's meta/server section
+    setup = CreateObject("roXMLElement")
+    if setup.Parse(ReadAsciiFile("current-sync.xml")) then
+        server = setup.GetNamedElements("meta").GetNamedElements("server")
+        if server.GetNamedElements("user").GetText() <> "" then transfer.SetUserAndPassword(server.GetNamedElements("user").GetText(), server.GetNamedElements("password").GetText())
+        if LCase(server.GetNamedElements("enableUnsafeAuthentication").GetText()) = "true" then transfer.EnableUnsafeAuthentication(true)
+    end if
     transfer.SetUrl(settings.base + nextPath)
     spec = transfer.GetToString()
     xml = CreateObject("roXMLElement")
