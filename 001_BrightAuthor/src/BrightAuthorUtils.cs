@@ -431,7 +431,8 @@ namespace BrightAuthor
                 return false;
             }
 
-            if ((long)width * height > FenmeTecModelMgr.CurrentFenmeTecModel.MaximumImageSize)
+            // with no presentation (a dynamic playlist) no player model limits the size
+            if (FenmeTecModelMgr.CurrentFenmeTecModel != null && (long)width * height > FenmeTecModelMgr.CurrentFenmeTecModel.MaximumImageSize)
             {
                 if (!ResizeImageIfWanted(filePath, width, height, videoPlayerAllowed, out fileBestAlternative))
                 {

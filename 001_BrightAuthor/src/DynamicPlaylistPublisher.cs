@@ -84,6 +84,7 @@ namespace BrightAuthor
                                 MessageBoxImage.Hand);
                 Trace.WriteLine("Exception in UploadDynamicPlaylistToNetwork");
                 Trace.WriteLine("Exception is: " + ex.ToString());
+                return;
             }
             _publishDynamicPlaylist = dynamicPlaylist;
             PublishProgress         = new PublishProgress();

@@ -64,6 +64,9 @@ namespace BrightAuthor
 
 		public bool TaggedPlaylistIsDirty()
 		{
+			// a rule value still being typed counts too
+			TextBox textBox = FocusManager.GetFocusedElement(_mainWindow) as TextBox;
+			if (textBox != null && textBox.DataContext is BAMediaRule) textBox.GetBindingExpression(TextBox.TextProperty)?.UpdateSource();
 			return !_taggedPlaylist.IsEqual(_baseTaggedPlaylist);
 		}
 	
@@ -126,6 +129,7 @@ namespace BrightAuthor
 				// stays bound to this same collection from Initialize.
 				_taggedPlaylist.BAMediaRules.Clear();
 				_contentDataList.Clear();
+				_mainWindow.btnApproveChangesToTPL.Visibility = Visibility.Collapsed;
 				SetTPLPreviewButtonEnabled(false);
 				_baseTaggedPlaylist = _taggedPlaylist.Copy();
 			}
@@ -204,7 +208,7 @@ namespace BrightAuthor
 
 					// The stored order tag sets both the sort direction and the tag combo, so
 					// PopulateContentOrderTags must already have filled the combo.
-					SetContentOrderTag(_openTaggedPlaylist.OrderTag);
+					if (!String.IsNullOrEmpty(_openTaggedPlaylist.OrderTag)) SetContentOrderTag(_openTaggedPlaylist.OrderTag);
 
 					// get content
 					List<int> contentIds = new List<int>();
