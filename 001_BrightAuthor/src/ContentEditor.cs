@@ -1415,6 +1415,7 @@ namespace BrightAuthor
 						return;
 					}
 				}
+				UndoMgr.SnapshotForUndo();
 				_interactive.Erase();
 				_currentPlaylist.ConvertToNonInteractive();
 				SetPlaylistVisibility();

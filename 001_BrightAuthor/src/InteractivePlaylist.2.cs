@@ -291,6 +291,8 @@ namespace BrightAuthor
             else if (e.Data.GetDataPresent(typeof(PlaylistItem)))
             {
                 PlaylistItem playlistItem = (PlaylistItem)e.Data.GetData(typeof(PlaylistItem));
+                // the dialogs below may make the new state initial before the snapshot is taken
+                MediaState initialMediaStateBeforeDrop = InitialMediaState;
 
                 // These are tool items that create a state. Any other single item, such as an
                 // event, is handled by the transition branch below.
@@ -1116,7 +1118,10 @@ namespace BrightAuthor
                     }
 
                     // The snapshot is taken before the state is added, so undo removes it.
+                    MediaState initialMediaStateAfterDialog = InitialMediaState;
+                    InitialMediaState = initialMediaStateBeforeDrop;
                     UndoMgr.SnapshotForUndo();
+                    InitialMediaState = initialMediaStateAfterDialog;
 
                     // Only the audio-in path creates msDlg. Its image buffer is finalized once the
                     // state is about to be committed, not on cancel.

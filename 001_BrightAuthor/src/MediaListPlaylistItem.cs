@@ -326,7 +326,9 @@ namespace BrightAuthor
                 compare.StartIndex != this.StartIndex ||
                 compare.LiveDataFeedName != this.LiveDataFeedName ||
                 compare.MediaListStateInactivityTime != this.MediaListStateInactivityTime ||
-                compare.MediaListStateInactivityTimeout != this.MediaListStateInactivityTimeout)
+                compare.MediaListStateInactivityTimeout != this.MediaListStateInactivityTimeout ||
+                !FenmeTecCmd.AreEqual(compare.FenmeTecCmdsTransitionNextItem, FenmeTecCmdsTransitionNextItem) ||
+                !FenmeTecCmd.AreEqual(compare.FenmeTecCmdsTransitionPrevItem, FenmeTecCmdsTransitionPrevItem))
             {
                 return false;
             }

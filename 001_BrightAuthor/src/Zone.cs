@@ -368,8 +368,9 @@ namespace BrightAuthor
                 return false;
             }
 
+            // the content editor gives a zone an empty playlist when it is first shown
             if (zone._playlist == null || _playlist == null)
-                return zone._playlist == _playlist;
+                return (zone._playlist ?? _playlist) == null || (zone._playlist ?? _playlist).IsEmpty();
 
             return _playlist.IsEqual(zone._playlist);
         }

@@ -147,6 +147,11 @@ namespace BrightAuthor.Tests
             Assert.False(sign.IsEqual(snapshot));
             Assert.Equal(@"C:\shows\Menu.bpf", snapshot.PresentationIdentifierSet.PresentationIdentifiers["Menu"].Path);
             Assert.Empty(snapshot.UserDefinedEvents);
+
+            // Showing a zone gives it an empty playlist, which is no change.
+            sign = MakeSign();
+            sign.ZoneList[3].AddNewPlaylist("Back playlist");
+            Assert.True(sign.IsEqual(MakeSign()));
         }
 
         [Fact]
