@@ -88,13 +88,6 @@ namespace BrightAuthor
             return Copy(item);
         }
 
-        public override object CloneWithNewUniqueID()
-        {
-            PlayFilePlaylistItem item = (PlayFilePlaylistItem)Clone();
-            item._uniqueID = new Random().Next();
-            return item;
-        }
-
         public override bool IsEqual(object obj)
         {
             if (obj == null || GetType() != obj.GetType())

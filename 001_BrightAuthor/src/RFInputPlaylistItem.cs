@@ -100,13 +100,6 @@ namespace BrightAuthor
                 _volume, _timeOnScreen, Overscan));
         }
 
-        public override object CloneWithNewUniqueID()
-        {
-            RFInputPlaylistItem item = (RFInputPlaylistItem)Clone();
-            item._uniqueID = new Random().Next();
-            return item;
-        }
-
         public override bool IsEqual(object obj)
         {
             if (obj == null || GetType() != obj.GetType())

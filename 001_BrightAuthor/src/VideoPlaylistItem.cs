@@ -70,13 +70,6 @@ namespace BrightAuthor
             return Copy(newItem);
         }
 
-        public override object CloneWithNewUniqueID()
-        {
-            VideoPlaylistItem newItem = (VideoPlaylistItem)Clone();
-            newItem._uniqueID = new Random().Next();
-            return newItem;
-        }
-
         public override bool IsEqual(object obj)
         {
             if (obj == null || GetType() != obj.GetType())

@@ -180,15 +180,7 @@ namespace BrightAuthor
                             if (!(itemNode is XmlElement))
                                 continue;
 
-                            // Read from an indented copy, as the items' readers step over the
-                            // white space between elements.
-                            System.IO.StringWriter sw = new System.IO.StringWriter();
-                            XmlTextWriter writer = new XmlTextWriter(sw) { Formatting = Formatting.Indented };
-                            itemNode.WriteTo(writer);
-                            writer.Close();
-                            XmlTextReader reader = new XmlTextReader(new System.IO.StringReader(sw.ToString()));
-                            reader.MoveToContent();
-                            PlaylistItem playlistItem = PlaylistItem.ReadXml(reader, zone);
+                            PlaylistItem playlistItem = PlaylistItem.ReadXml(IndentedReader(itemNode), zone);
                             if (playlistItem != null)
                                 zonePlaylist.Items.Add(playlistItem);
                         }
@@ -200,6 +192,21 @@ namespace BrightAuthor
             }
 
             return zonePlaylist;
+        }
+
+        /// <summary>
+        /// A reader on an indented copy of the node, standing on its element: the items' readers
+        /// step over the white space between elements, which a loaded document leaves out.
+        /// </summary>
+        private static XmlReader IndentedReader(XmlNode node)
+        {
+            System.IO.StringWriter sw = new System.IO.StringWriter();
+            XmlTextWriter writer = new XmlTextWriter(sw) { Formatting = Formatting.Indented };
+            node.WriteTo(writer);
+            writer.Close();
+            XmlTextReader reader = new XmlTextReader(new System.IO.StringReader(sw.ToString()));
+            reader.MoveToContent();
+            return reader;
         }
 
         #endregion

@@ -266,15 +266,7 @@ namespace BrightAuthor
 			{
 				return;
 			}
-			System.IO.StringWriter sw = new System.IO.StringWriter();
-			XmlTextWriter writer = new XmlTextWriter(sw);
-			writer.Formatting = Formatting.Indented;
-			element.WriteTo(writer);
-			writer.Close();
-
-			XmlTextReader reader = new XmlTextReader(new System.IO.StringReader(sw.ToString()));
-			reader.MoveToContent();
-			ReadInteractiveXml(reader, sign);
+			ReadInteractiveXml(IndentedReader(element), sign);
 		}
 
 		/// <summary>
