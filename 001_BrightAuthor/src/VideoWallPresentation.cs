@@ -144,6 +144,37 @@ namespace BrightAuthor
         }
 
         /// <summary>
+        /// What a screen's player plays when the wall is published: a presentation on the
+        /// configuration's display with one full-screen video or images zone that plays the
+        /// screen's items in the wall's view mode and to its audio outputs.
+        /// </summary>
+        public Sign CreateScreenPresentation(VideoWallScreen screen)
+        {
+            VideoWallConfiguration configuration = VideoWallConfiguration;
+            Sign sign = new Sign(Name + " - " + screen.Name, configuration.Model, configuration.VideoMode, configuration.VideoConnector,
+                configuration.MonitorOrientation, configuration.MonitorOverscan);
+
+            AudioZone.AudioOutputSelection audioOutput;
+            AudioZone.AudioModeSelection audioMode;
+            AudioZone.AudioMappingSelection audioMapping;
+            Sign.GetAudioSettings(configuration.Model, UserPreferences.AudioOutput, UserPreferences.AudioMode, UserPreferences.AudioMapping,
+                out audioOutput, out audioMode, out audioMapping);
+            AudioZone.AudioOutputType none = AudioZone.AudioOutputType.None;
+
+            VideoOrImagesZone zone = new VideoOrImagesZone(screen.Name, 0, 0, sign.VideoWidth, sign.VideoHeight, "VideoOrImages", "1",
+                BrightAuthorUtils.GetViewModeValue(ViewMode), audioOutput, audioMode, audioMapping,
+                AnalogOutput, Analog2Output, Analog3Output, HDMIOutput, SPDIFOutput, USBOutput,
+                none, none, none, none, none, none, none, none, none, none, none, none, none,
+                AudioMixMode, BrightAuthorUtils.GetImageModeValue(UserPreferences.ImageMode), UserPreferences.InitialVideoVolume,
+                UserPreferences.InitialAudioVolume, "0", "100", UserPreferences.LiveVideoInput, UserPreferences.LiveVideoStandard,
+                UserPreferences.Brightness, UserPreferences.Contrast, UserPreferences.Saturation, UserPreferences.Hue,
+                true, false, MosaicDecoder.MaxContentResolution._NotApplicable);
+            zone.AddNewPlaylist(screen.Name).InsertPlaylistItems(screen.Items, 0);
+            sign.ZoneList.Add(zone);
+            return sign;
+        }
+
+        /// <summary>
         /// Writes the .bvw. A presentation without a configuration file (one downloaded from the
         /// network) gets its configuration written beside it as &lt;configuration name&gt;.bwc.
         /// </summary>

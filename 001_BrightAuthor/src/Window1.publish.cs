@@ -247,18 +247,44 @@ namespace BrightAuthor
                 }
             }
 
-            PresentationScheduler scheduler = PresentationScheduler;
             List<ScheduledPresentation> scheduledPresentations = ScheduledPresentationsToPublish();
             if (scheduledPresentations == null || !AskPublishPassword())
             {
                 return;
             }
 
-            LocalPublisher.GetInstance().PublishToLocalStorage(scheduler, scheduledPresentations, publishFolder, true, false, false, false, false,
-                _publishPasswordType, _publishPassword, PublishObfuscatedPassphrase, PublishFirmwareType,
-                RaptorPublishFirmware, CobraPublishFirmware, PumaPublishFirmware, PaganiPublishFirmware, PanteraPublishFirmware,
-                ImpalaPublishFirmware, MalibuPublishFirmware, PantherPublishFirmware, CheetahPublishFirmware, TigerPublishFirmware,
-                BobcatPublishFirmware, LynxPublishFirmware, true);
+            Publish("localStorage", scheduledPresentations, publishFolder, null);
+        }
+
+        /// <summary>
+        /// Publishes the presentations scheduled, with the chosen firmware, to a local storage
+        /// ("localStorage") or simple file networking ("simpleFile") folder, or else to the
+        /// players given, through their local web servers.
+        /// </summary>
+        private void Publish(string publishType, List<ScheduledPresentation> scheduledPresentations, string publishFolder, List<LocalFenmeTec> players)
+        {
+            if (publishType == "localStorage")
+            {
+                LocalPublisher.GetInstance().PublishToLocalStorage(PresentationScheduler, scheduledPresentations, publishFolder, true, false, false, false, false,
+                    _publishPasswordType, _publishPassword, PublishObfuscatedPassphrase, PublishFirmwareType,
+                    RaptorPublishFirmware, CobraPublishFirmware, PumaPublishFirmware, PaganiPublishFirmware, PanteraPublishFirmware,
+                    ImpalaPublishFirmware, MalibuPublishFirmware, PantherPublishFirmware, CheetahPublishFirmware, TigerPublishFirmware,
+                    BobcatPublishFirmware, LynxPublishFirmware, true);
+            }
+            else if (publishType == "simpleFile")
+            {
+                SFNPublisher.GetInstance().PublishToSimpleFileNetworking(PresentationScheduler, scheduledPresentations, publishFolder, PublishFirmwareType,
+                    RaptorPublishFirmware, CobraPublishFirmware, PumaPublishFirmware, PaganiPublishFirmware, PanteraPublishFirmware,
+                    ImpalaPublishFirmware, MalibuPublishFirmware, PantherPublishFirmware, CheetahPublishFirmware, TigerPublishFirmware,
+                    BobcatPublishFirmware, LynxPublishFirmware, true);
+            }
+            else
+            {
+                LWSPublisher.GetInstance().PublishToLocalWebServer(PresentationScheduler, scheduledPresentations, players, PublishObfuscatedPassphrase, PublishFirmwareType,
+                    RaptorPublishFirmware, CobraPublishFirmware, PumaPublishFirmware, PaganiPublishFirmware, PanteraPublishFirmware,
+                    ImpalaPublishFirmware, MalibuPublishFirmware, PantherPublishFirmware, CheetahPublishFirmware, TigerPublishFirmware,
+                    BobcatPublishFirmware, LynxPublishFirmware, true);
+            }
         }
 
         private PublishPasswordType _publishPasswordType = PublishPasswordType.KeepPassword;
@@ -307,10 +333,7 @@ namespace BrightAuthor
                 return;
             }
 
-            LWSPublisher.GetInstance().PublishToLocalWebServer(PresentationScheduler, scheduledPresentations, players, PublishObfuscatedPassphrase, PublishFirmwareType,
-                RaptorPublishFirmware, CobraPublishFirmware, PumaPublishFirmware, PaganiPublishFirmware, PanteraPublishFirmware,
-                ImpalaPublishFirmware, MalibuPublishFirmware, PantherPublishFirmware, CheetahPublishFirmware, TigerPublishFirmware,
-                BobcatPublishFirmware, LynxPublishFirmware, true);
+            Publish("lws", scheduledPresentations, null, players);
         }
 
         /// <summary>
@@ -359,10 +382,7 @@ namespace BrightAuthor
                 return;
             }
 
-            SFNPublisher.GetInstance().PublishToSimpleFileNetworking(PresentationScheduler, scheduledPresentations, publishFolder, PublishFirmwareType,
-                RaptorPublishFirmware, CobraPublishFirmware, PumaPublishFirmware, PaganiPublishFirmware, PanteraPublishFirmware,
-                ImpalaPublishFirmware, MalibuPublishFirmware, PantherPublishFirmware, CheetahPublishFirmware, TigerPublishFirmware,
-                BobcatPublishFirmware, LynxPublishFirmware, true);
+            Publish("simpleFile", scheduledPresentations, publishFolder, null);
         }
 
         public void btnBrowseForSimpleNetworkingTarget_Click(object sender, RoutedEventArgs e)
@@ -438,6 +458,76 @@ namespace BrightAuthor
             if (folder != null)
             {
                 ExportPresentationPublisher.GetInstance().ExportVideoWallPresentation(folder, presentation, VideoWallEditor.VideoWallPresentationFilePath);
+            }
+        }
+    
+
+        /// <summary>
+        /// Publishes the open BrightWall (the button's Tag names how): each screen's player gets the
+        /// screen's own presentation, all day every day. Local storage and simple file networking
+        /// write a folder per screen, all under one parent folder or screen by screen as the user
+        /// chooses in PublishVideoWallDlg; PublishVideoWallToLWSDlg gives each screen its player.
+        /// </summary>
+        private void btnPublishVideoWall_Click(object sender, RoutedEventArgs e)
+        {
+            VideoWallPresentation wall = VideoWallEditor.VideoWallPresentation;
+            string publishType = (string)((FrameworkElement)sender).Tag;
+            if (wall == null || (publishType == "localStorage" && !AskPublishPassword()))
+            {
+                return;
+            }
+
+            string presentationsFolder = BrightAuthorUtils.CreateTmpFolder();
+            List<List<ScheduledPresentation>> screenSchedules = wall.Screens.Select(screen =>
+            {
+                string filePath = Path.Combine(presentationsFolder, wall.Name + " - " + screen.Name + ".bpf");
+                wall.CreateScreenPresentation(screen).WriteToFile(filePath);
+                PresentationToSchedule presentation = new PresentationToSchedule
+                {
+                    Name = Path.GetFileNameWithoutExtension(filePath), FileName = Path.GetFileName(filePath), FilePath = filePath
+                };
+                return new List<ScheduledPresentation> { new ScheduledPresentation(presentation, System.DateTime.Today, 0, 24 * 60) { AllDayEveryDay = true } };
+            }).ToList();
+
+            if (publishType == "lws")
+            {
+                PublishVideoWallToLWSDlg playersDlg = new PublishVideoWallToLWSDlg(wall.Screens.Count) { Owner = this };
+                if (playersDlg.ShowDialog() == true)
+                {
+                    foreach (ScreenUnitData screen in playersDlg.ScreenUnitData)
+                    {
+                        LocalFenmeTec player = LocalFenmeTecMgr.ContentLocalFenmeTecs[screen.SelectedFenmeTecIndex];
+                        Publish(publishType, screenSchedules[screen.ScreenIndex], null, new List<LocalFenmeTec> { player });
+                    }
+                }
+                return;
+            }
+
+            for (int i = 0; i < wall.Screens.Count; i++)
+            {
+                PublishVideoWallDlg dlg = new PublishVideoWallDlg(publishType) { Owner = this };
+                dlg.tbPublishVideoWallScreenNumber.Text = wall.Screens[i].Name;
+                if (dlg.ShowDialog() != true)
+                {
+                    return;
+                }
+                bool allScreens = dlg.rbPublishVideoWallParentFolder.IsChecked == true;
+                string folder = (allScreens ? dlg.txtBoxPublishVideoWallParentFolder : dlg.txtBoxPublishVideoWallIndividualScreens).Text.Trim();
+                if (folder.Length == 0)
+                {
+                    return;
+                }
+                // the parent folder takes this screen and every one after it, each in its own folder
+                foreach (int screen in allScreens ? Enumerable.Range(i, wall.Screens.Count - i) : new[] { i })
+                {
+                    string screenFolder = allScreens ? Path.Combine(folder, wall.Screens[screen].Name) : folder;
+                    Directory.CreateDirectory(screenFolder);
+                    Publish(publishType, screenSchedules[screen], screenFolder, null);
+                }
+                if (allScreens)
+                {
+                    return;
+                }
             }
         }
     }

@@ -147,5 +147,34 @@ namespace BrightAuthor.Tests
                 Directory.Delete(folder, true);
             }
         }
+    
+
+        [Fact]
+        public void EachScreenIsPublishedAsAFullScreenPresentationWithTheWallsSound()
+        {
+            VideoWallConfiguration configuration = new VideoWallConfiguration(0, "Lobby", "XT1144", "HDMI", "1920x1080x60p", MonitorOrientation.Landscape,
+                "noOverscan", "0", 1, 2, true, 5, 5, 0, 0, 0, 0);
+            VideoWallPresentation wall = new VideoWallPresentation("Lobby wall", string.Empty, configuration, VideoWallType.Regular, false, "Letterboxed and Centered",
+                AudioZone.AudioOutputType.PCM, AudioZone.AudioOutputType.None, AudioZone.AudioOutputType.None, AudioZone.AudioOutputType.PassThrough,
+                AudioZone.AudioOutputType.None, AudioZone.AudioOutputType.None, AudioZone.AudioMixMode.Stereo, true);
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".bpf");
+            try
+            {
+                wall.CreateScreenPresentation(wall.Screens[1]).WriteToFile(path);
+                PresentationOpenResult result = new PresentationOpenResult();
+                Sign read = BrightAuthorUtils.ReadBSPFile(path, ref result);
+
+                Assert.Equal(BrightAuthorUtils.PresentationOpenStatus.NoError, result.PresentationOpenStatus);
+                Assert.Equal(new[] { "XT1144", "1920x1080x60p", "Lobby wall - " + wall.Screens[1].Name }, new[] { read.Model, read.VideoMode, read.Name });
+                VideoOrImagesZone zone = Assert.IsType<VideoOrImagesZone>(Assert.Single(read.ZoneList));
+                Assert.Equal(new[] { 0, 0, 1920, 1080, 1 }, new[] { zone.X, zone.Y, zone.Width, zone.Height, zone.ViewMode });
+                Assert.Equal(new[] { AudioZone.AudioOutputType.PCM, AudioZone.AudioOutputType.PassThrough }, new[] { zone.AnalogOutput, zone.HDMIOutput });
+                Assert.False(zone.Playlist.IsInteractive);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }
