@@ -75,7 +75,7 @@ namespace PlayerStandIn
 
         private string PoolFolder { get { return Path.Combine(DataFolder, "pool"); } }
         private string SnapshotFolder { get { return Path.Combine(DataFolder, "snapshots"); } }
-        private string SyncSpecPath { get { return Path.Combine(DataFolder, "current-sync.xml"); } }
+        private string SyncSpecPath { get { return Path.Combine(DataFolder, "local-sync.xml"); } }
         private string LimitsPath { get { return Path.Combine(DataFolder, "card-limits.txt"); } }
 
         public void Start()
