@@ -90,7 +90,9 @@ namespace BrightAuthor
                 return;
             }
 
-            VideoWallPresentationPropertiesDlg dlg = new VideoWallPresentationPropertiesDlg(true, presentation) { Owner = this };
+            // the configuration tab reshapes the screens as it goes, so it works on a copy, kept on OK
+            VideoWallPresentation edited = presentation.Copy();
+            VideoWallPresentationPropertiesDlg dlg = new VideoWallPresentationPropertiesDlg(true, edited) { Owner = this };
             dlg.Type = presentation.Type;
             dlg.ShowLayoutScreens = presentation.ShowLayoutScreens;
             dlg.ViewMode = presentation.ViewMode;
@@ -115,6 +117,9 @@ namespace BrightAuthor
                 presentation.SPDIFOutput = dlg.SPDIFOutput;
                 presentation.USBOutput = dlg.USBOutput;
                 presentation.AudioMixMode = dlg.AudioMixMode;
+                presentation.VideoWallConfiguration = edited.VideoWallConfiguration;
+                presentation.Screens.Clear();
+                foreach (VideoWallScreen screen in edited.Screens) presentation.Screens.Add(screen);
                 if (presentation.VideoWallConfigurationFilePath != dlg.ConfigurationPath)
                 {
                     presentation.VideoWallConfigurationFilePath = dlg.ConfigurationPath;
