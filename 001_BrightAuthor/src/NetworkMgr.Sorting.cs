@@ -144,7 +144,7 @@ namespace BrightAuthor
 
 			protected override IComparable Key(object item)
 			{
-				if (item is BSNAPIContentData content) return content.Content.LastModifiedDate;
+				if (item is BSNAPIContentData content) return content.Content.FileLastModifiedDate;
 				if (item is ALROVIKServices.DynamicPlaylistInfo playlist) return playlist.DynamicPlaylist.LastModifiedDate;
 				if (item is BAHTMLSite site) return site.LastModifiedDate;
 				if (item is ALROVIKServices.LiveTextFeed feed) return feed.LastModifiedDate;

@@ -326,7 +326,7 @@ namespace NetworkServiceStandIn
                 {
                     items = items.Where(e => ConfigurationOf(e) == configuration.Value);
                 }
-                return Page(items.Select(e => Item(kind, e)).ToList(), operation);
+                return Page(items.Select(e => InUse(Item(kind, e))).ToList(), operation);
             }
             throw new NotSupportedException("The stand-in does not answer " + name + ".");
         }
@@ -385,6 +385,43 @@ namespace NetworkServiceStandIn
                 return new XElement(entity);
             }
             return new XElement(Dto + "LibraryItem", new XAttribute(Xsi + "type", "a:Content"), entity.Elements());
+        }
+
+        /// <summary>
+        /// A listed entity with what uses it, as the service tells: a BrightWall group's scheduled
+        /// presentations and its walls' count, a configuration's groups and presentations.
+        /// </summary>
+        XElement InUse(XElement item)
+        {
+            string id = Value(item, "Id");
+            if (item.Name == Dto + "BrightWallGroup")
+            {
+                List<XElement> schedule;
+                _schedules.TryGetValue(int.Parse(id), out schedule);
+                SetChild(item, "BrightWallsCount", Kind("BrightWall").Count(w => Value(w, "BrightWallGroupId") == id));
+                SetList(item, "Presentations", (schedule ?? new List<XElement>()).Select(s => Info("BrightWallPresentationInfo", Value(s, "PresentationId"), Value(s, "PresentationName"))));
+            }
+            else if (item.Name == Dto + "BrightWallConfiguration")
+            {
+                SetList(item, "BrightWallGroups", Kind("BrightWallGroup").Where(g => ConfigurationOf(g) == id).Select(g => Info("BrightWallGroupInfo", Value(g, "Id"), Value(g, "Name"))));
+                SetList(item, "BrightWallPresentations", Kind("BrightWallPresentation").Where(p => ConfigurationOf(p) == id).Select(p => Info("BrightWallPresentationInfo", Value(p, "Id"), Value(p, "Name"))));
+            }
+            return item;
+        }
+
+        static XElement Info(string name, string id, string text)
+        {
+            return new XElement(Dto + name, new XElement(Dto + "Id", id), new XElement(Dto + "Name", text));
+        }
+
+        static void SetList(XElement parent, string child, IEnumerable<XElement> items)
+        {
+            XElement list = parent.Element(Dto + child);
+            if (list != null)
+            {
+                list.Attributes(Xsi + "nil").Remove();
+                list.ReplaceNodes(items);
+            }
         }
 
         /// <summary>
