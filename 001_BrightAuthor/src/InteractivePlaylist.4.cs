@@ -894,9 +894,8 @@ namespace BrightAuthor
                                                   zoneEventType, 
                                                   dlg.LabelLocation);
 
-                    // Unlike the BP path, the remain-on-current-state actions from the dialog are
-                    // not copied to GPIO transitions.
                     t.TargetMediaStateIsPreviousState = previousState;
+                    t.RemainOnCurrentStateActions = remainOnCurrentStateActions;
 
                     t.ConditionalTargets = dlg.ConditionalTargets;
                     ms.AddTransitionOut(t);
@@ -1121,6 +1120,7 @@ namespace BrightAuthor
                                                   dlg.LabelLocation);
 
                     t.TargetMediaStateIsPreviousState = previousState;
+                    t.RemainOnCurrentStateActions = remainOnCurrentStateActions;
 
                     t.ConditionalTargets = dlg.ConditionalTargets;
                     ms.AddTransitionOut(t);
@@ -1217,6 +1217,7 @@ namespace BrightAuthor
                                                   dlg.LabelLocation);
 
                     t.TargetMediaStateIsPreviousState = previousState;
+                    t.RemainOnCurrentStateActions = remainOnCurrentStateActions;
 
                     t.ConditionalTargets = dlg.ConditionalTargets;
                     ms.AddTransitionOut(t);
@@ -1291,6 +1292,7 @@ namespace BrightAuthor
                                                   dlg.LabelLocation);
 
                     t.TargetMediaStateIsPreviousState = previousState;
+                    t.RemainOnCurrentStateActions = remainOnCurrentStateActions;
                     t.ConditionalTargets = dlg.ConditionalTargets;
                     // Plugin-message transitions can also write the input, or a wildcard match,
                     // into user variables. These settings are copied to every source's transition.

@@ -147,9 +147,9 @@ namespace BrightAuthor
                     bool? dialogResult = udeDlg.ShowDialog();
                     if ((dialogResult != null) && ((bool)dialogResult == true))
                     {
-                        // The name is captured before replacement so the edited event can still be
-                        // matched to its entry in the used-events map after a rename.
-                        string oldUDEventName = udEvent.Name;
+                        // The name it had when this dialog opened is kept, so the edited event can
+                        // still be matched to its entry in the used-events map after renames.
+                        string oldUDEventName = udEvent.OriginalName ?? udEvent.Name;
 
                         udEvent = udeDlg.UserDefinedEvent;
                         // Assigning by index raises a Replace notification, so the ListBox
@@ -312,7 +312,7 @@ namespace BrightAuthor
             UserDefinedEvent udEvent = hlDelete.Tag as UserDefinedEvent;
 
             // cannot delete used user defined events
-            hlDelete.IsEnabled = !_usedUserDefinedEvents.ContainsKey(udEvent.Name);
+            hlDelete.IsEnabled = !_usedUserDefinedEvents.ContainsKey(udEvent.OriginalName ?? udEvent.Name);
         }
 
         private void btnDeleteAll_Click(object sender, RoutedEventArgs e)
@@ -327,7 +327,7 @@ namespace BrightAuthor
                 List<UserDefinedEvent> udEvents = new List<UserDefinedEvent>();
                 foreach (UserDefinedEvent udEvent in _userDefinedEvents)
                 {
-                    if (!_usedUserDefinedEvents.ContainsKey(udEvent.Name))
+                    if (!_usedUserDefinedEvents.ContainsKey(udEvent.OriginalName ?? udEvent.Name))
                     {
                         udEvents.Add(udEvent);
                     }

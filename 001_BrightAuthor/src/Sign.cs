@@ -711,7 +711,7 @@ namespace BrightAuthor
 
             try
             {
-                XmlDocument document = new XmlDocument();
+                XmlDocument document = new XmlDocument() { PreserveWhitespace = true };
                 document.Load(filePath);
                 Sign sign = ReadXml(document.DocumentElement);
                 openStatus = BrightAuthorUtils.PresentationOpenStatus.NoError;

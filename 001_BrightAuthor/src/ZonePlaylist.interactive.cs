@@ -409,8 +409,14 @@ namespace BrightAuthor
 
 			for (int i = 0; i < mediaStates.Count; i++)
 			{
+				// an item that stays on screen (no default event) gets no transition
+				SimpleUserEvent defaultEvent = mediaStates[i].MediaPlaylistItem.CreateDefaultTransitionEvent();
+				if (defaultEvent == null)
+				{
+					continue;
+				}
 				MediaState target = mediaStates[(i + 1) % mediaStates.Count];
-				Transition transition = new Transition(mediaStates[i], mediaStates[i].MediaPlaylistItem.CreateDefaultTransitionEvent(), target, null,
+				Transition transition = new Transition(mediaStates[i], defaultEvent, target, null,
 					"displayLabel", "right");
 				mediaStates[i].AddTransitionOut(transition);
 				target.AddTransitionIn(transition);

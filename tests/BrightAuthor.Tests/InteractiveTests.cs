@@ -95,6 +95,7 @@ namespace BrightAuthor.Tests
             clock.TimeClockEventSpec = new TimeClockDailyPeriodic() { DaysOfWeek = 62, StartTime = 480, EndTime = 1020, IntervalTime = 30 };
             Join(info, clock, home);
             Join(info, either, home).DisplayMode = "displayConnectingLine";
+            Join(info, Simple("keyboard", " "), video);
             return sign;
         }
 
@@ -331,6 +332,46 @@ namespace BrightAuthor.Tests
 
             Assert.NotEqual(string.Empty, beaconSet.BeaconIsValid(new Beacon() { Name = "Door", BeaconId = "not a guid", Data1 = "1", Data2 = "2" }, true));
             Assert.NotEqual(string.Empty, beaconSet.BeaconIsValid(new Beacon() { Name = "Door", BeaconId = lobby.BeaconId, Data1 = "1", Data2 = "65536" }, true));
+        }
+    
+
+        /// <summary>
+        /// An item that leaves after the given time on screen, or stays when it is "0".
+        /// </summary>
+        private class ShownItem : MediaPlaylistItem
+        {
+            private string _seconds;
+
+            public ShownItem(string name, string seconds)
+            {
+                FileName = name;
+                _seconds = seconds;
+            }
+
+            public override SimpleUserEvent CreateDefaultTransitionEvent()
+            {
+                return _seconds == "0" ? null : Simple("timeout", _seconds);
+            }
+        }
+
+        [Fact]
+        public void PlainPlaylistSwitchedToInteractiveJoinsItsItemsInALoop()
+        {
+            ZonePlaylist playlist = new ZonePlaylist("Lobby");
+            playlist.Items.Add(new ShownItem("a.jpg", "5"));
+            playlist.Items.Add(new ShownItem("live", "0"));
+            playlist.Items.Add(new ShownItem("c.jpg", "8"));
+
+            playlist.ConvertToInteractive();
+
+            List<MediaState> states = new List<MediaState>(playlist.AllTopLevelMediaStates);
+            Assert.Equal(3, states.Count);
+            Assert.Empty(playlist.Items);
+            Assert.Same(states[0], playlist.InitialMediaState);
+            Assert.Same(states[1], states[0].TransitionsOut[0].TargetMediaState);
+            Assert.Equal("5", ((SimpleUserEvent)states[0].TransitionsOut[0].BSEvent).Parameter);
+            Assert.Empty(states[1].TransitionsOut);
+            Assert.Same(states[0], states[2].TransitionsOut[0].TargetMediaState);
         }
     }
 }

@@ -131,7 +131,10 @@ namespace BrightAuthor.Tests
             playlist.AllTopLevelMediaStates.Add(info);
             playlist.AllTopLevelMediaStates.Add(video);
             playlist.InitialMediaState = info;
-            Join(info, Simple("keyboard", "a"), home);
+            UserDefinedEvent either = new UserDefinedEvent() { Name = "Either" };
+            either.UserEvents.Add(Simple("remote", "PLAY"));
+            either.UserEvents.Add(Simple("keyboard", "a"));
+            Join(info, either, home);
             Join(home, new RectangularTouchUserEvent() { X = 100, Y = 100, Width = 50, Height = 50 }, video);
             Join(video, Simple("keyboard", ""), null).TargetMediaStateIsPreviousState = true;
             Join(home, Simple("zoneMessage", "stay"), null);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace BrightAuthor.Preview
 {
@@ -89,7 +90,7 @@ namespace BrightAuthor.Preview
             {
                 Transition timeout = FindTransition("timeout", null);
                 double seconds;
-                return timeout != null && Double.TryParse(((SimpleUserEvent)timeout.BSEvent).Parameter, out seconds) ? seconds : 0;
+                return timeout != null && Double.TryParse(EventsOf(timeout).OfType<SimpleUserEvent>().First(e => e.UserEventName == "timeout").Parameter, out seconds) ? seconds : 0;
             }
         }
 
@@ -99,7 +100,7 @@ namespace BrightAuthor.Preview
         }
 
         /// <summary>
-        /// Follows the current state's first transition on a simple event of that name whose value
+        /// Follows the current state's first transition on a simple event of that name, alone or in a user-defined event, whose value
         /// is empty or equals eventData (ignoring case). Returns true when a state is entered.
         /// </summary>
         public bool HandleEvent(string eventType, string eventData)
@@ -117,9 +118,9 @@ namespace BrightAuthor.Preview
                 return false;
             foreach (Transition transition in TransitionsOut())
             {
-                RectangularTouchUserEvent touch = transition.BSEvent as RectangularTouchUserEvent;
-                if (touch != null && x >= touch.X && x < touch.X + touch.Width && y >= touch.Y && y < touch.Y + touch.Height)
-                    return Follow(transition, null);
+                foreach (RectangularTouchUserEvent touch in EventsOf(transition).OfType<RectangularTouchUserEvent>())
+                    if (x >= touch.X && x < touch.X + touch.Width && y >= touch.Y && y < touch.Y + touch.Height)
+                        return Follow(transition, null);
             }
             return false;
         }
@@ -130,14 +131,25 @@ namespace BrightAuthor.Preview
                 return null;
             foreach (Transition transition in TransitionsOut())
             {
-                SimpleUserEvent userEvent = transition.BSEvent as SimpleUserEvent;
-                if (userEvent == null || userEvent.UserEventName != eventType)
-                    continue;
-                if (eventData == null || String.IsNullOrEmpty(userEvent.Parameter) ||
-                    String.Compare(userEvent.Parameter, eventData, true) == 0)
-                    return transition;
+                foreach (SimpleUserEvent userEvent in EventsOf(transition).OfType<SimpleUserEvent>())
+                {
+                    if (userEvent.UserEventName != eventType)
+                        continue;
+                    if (eventData == null || String.IsNullOrEmpty(userEvent.Parameter) ||
+                        String.Compare(userEvent.Parameter, eventData, true) == 0)
+                        return transition;
+                }
             }
             return null;
+        }
+
+        /// <summary>
+        /// The transition's event, or each event of its user-defined event.
+        /// </summary>
+        private static IEnumerable<BSEvent> EventsOf(Transition transition)
+        {
+            UserDefinedEvent userDefinedEvent = transition.BSEvent as UserDefinedEvent;
+            return userDefinedEvent != null ? userDefinedEvent.UserEvents.Cast<BSEvent>() : new[] { transition.BSEvent };
         }
 
         /// <summary>
