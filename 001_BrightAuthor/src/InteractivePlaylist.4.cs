@@ -995,8 +995,6 @@ namespace BrightAuthor
                                                   dlg.LabelLocation);
 
                     t.TargetMediaStateIsPreviousState = previousState;
-                    // Only the BP path keeps the remain-on-current-state actions chosen in the
-                    // dialog.
                     t.RemainOnCurrentStateActions = remainOnCurrentStateActions;
 
                     t.ConditionalTargets = dlg.ConditionalTargets;

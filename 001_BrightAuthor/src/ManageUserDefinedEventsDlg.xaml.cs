@@ -25,8 +25,8 @@ namespace BrightAuthor
         /// </summary>
         private ObservableCollection<UserDefinedEvent> _startingUserDefinedEvents = new ObservableCollection<UserDefinedEvent>();
         /// <summary>
-        /// Keyed by event name; a Delete link is disabled, and Delete All skips an event, when its
-        /// name is a key here.
+        /// Keyed by event name; a Delete link is disabled, and Delete All skips an event, when the
+        /// name it had when the dialog opened is a key here.
         /// </summary>
         private Dictionary<string, UserDefinedEvent> _usedUserDefinedEvents;
         /// <summary>

@@ -196,7 +196,7 @@ namespace BrightAuthor
 
         /// <summary>
         /// A reader on an indented copy of the node, standing on its element: the items' readers
-        /// step over the white space between elements, which a loaded document leaves out.
+        /// step over the white space between elements.
         /// </summary>
         private static XmlReader IndentedReader(XmlNode node)
         {

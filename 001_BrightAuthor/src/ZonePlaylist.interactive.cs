@@ -387,7 +387,8 @@ namespace BrightAuthor
 
 		/// <summary>
 		/// Makes a state of each media item, in a row, each going on to the next on the event the
-		/// item ends with and the last back to the first; the first is the initial state.
+		/// item ends with (none for one that stays on screen) and the last back to the first; the
+		/// first is the initial state.
 		/// </summary>
 		partial void ConvertItemsToStates()
 		{

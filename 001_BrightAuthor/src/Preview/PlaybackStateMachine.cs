@@ -7,7 +7,7 @@ namespace BrightAuthor.Preview
     /// <summary>
     /// Which state of a zone's playlist the preview is in and where each event takes it. A
     /// non-interactive playlist plays as the states ConvertToInteractive makes of a copy: its items
-    /// in order, each leaving on its default event (its duration), the last back to the first.
+    /// in order, each leaving on its default event (its duration; none stays), the last back to the first.
     /// The user variables are the sign's, shared by its zones.
     /// </summary>
     public class PlaybackStateMachine
