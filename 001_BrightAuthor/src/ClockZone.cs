@@ -59,7 +59,7 @@ namespace BrightAuthor
             writer.WriteElementString("displayTime", DisplayTime.ToString());
             writer.WriteElementString("rotation", Rotation);
             if (Widget != null)
-                Widget.WriteToXml(writer, false);
+                Widget.WriteToXml(writer, Publishing);
         }
 
         protected override void ReadZoneSpecificParameters(XmlElement parametersElement, Dictionary<string, string> parameters)

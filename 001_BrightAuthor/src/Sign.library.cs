@@ -7,7 +7,7 @@ namespace BrightAuthor
     {
         /// <summary>
         /// Adds an IBrokenLinkFixer for each file the presentation names that is not where it
-        /// says: the media of every zone's playlist, and the sign's own files (custom autorun,
+        /// says: the media of every zone's playlist, the ticker and clock zones' fonts, and the sign's own files (custom autorun,
         /// device web page, RF channel file, additional files, plug-ins, feed parsers, local
         /// HTML sites and linked presentations).
         /// </summary>
@@ -18,6 +18,10 @@ namespace BrightAuthor
                 playlistItem.FindBrokenMediaLinks(brokenLinks);
             }
 
+            foreach (Widget widget in ZoneWidgets())
+            {
+                widget.FindBrokenMediaLinks(brokenLinks);
+            }
             if (IsBroken(CustomAutorun)) brokenLinks.Add(new SignCustomAutorunBrokenLink { FilePath = CustomAutorun });
             if (IsBroken(CustomDeviceWebPage)) brokenLinks.Add(new SignCustomDeviceWebPageBrokenLink { FilePath = CustomDeviceWebPage });
             if (IsBroken(RFChannelDataFilePath)) brokenLinks.Add(new SignRFChannelDataFileBrokenLink { FilePath = RFChannelDataFilePath });
@@ -65,6 +69,21 @@ namespace BrightAuthor
                     if (touch == null) continue;
                     if (IsBroken(touch.OnBitmap)) brokenLinks.Add(new TouchRegionBrokenLink { RectangularTouchUserEvent = touch, FilePath = touch.OnBitmap, OnBitmap = true });
                     if (IsBroken(touch.OffBitmap)) brokenLinks.Add(new TouchRegionBrokenLink { RectangularTouchUserEvent = touch, FilePath = touch.OffBitmap, OnBitmap = false });
+                }
+            }
+        }
+
+        /// <summary>
+        /// The text widgets of the ticker and clock zones.
+        /// </summary>
+        private IEnumerable<Widget> ZoneWidgets()
+        {
+            foreach (Zone zone in ZoneList)
+            {
+                Widget widget = zone is TickerZone ? ((TickerZone)zone).Widget : zone is ClockZone ? ((ClockZone)zone).Widget : null;
+                if (widget != null)
+                {
+                    yield return widget;
                 }
             }
         }

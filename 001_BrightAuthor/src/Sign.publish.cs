@@ -7,13 +7,17 @@ namespace BrightAuthor
     {
         /// <summary>
         /// Lists what publishing the presentation takes: the media of every zone's playlist, the
-        /// additional files and the RF channel data, the local HTML sites, and the script, video mode
+        /// font and background bitmap of the ticker and clock zones, the additional files and the RF channel data, the local HTML sites, and the script, video mode
         /// and parser plugins (also the parser scripts the feeds name).
         /// </summary>
         public void Publish(List<PublishFile> publishFiles, List<HTMLPublishSite> htmlSites,
             List<string> scriptPluginFiles, List<string> videoModePluginFiles, List<string> parserPluginFiles)
         {
             GetMediaFiles(publishFiles);
+            foreach (Widget widget in ZoneWidgets())
+            {
+                widget.Publish(publishFiles);
+            }
 
             List<string> otherFiles = new List<string>(AdditionalFilesToPublish);
             if (!string.IsNullOrEmpty(RFChannelDataFilePath))

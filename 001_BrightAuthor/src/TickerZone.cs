@@ -56,7 +56,7 @@ namespace BrightAuthor
         protected override void WriteZoneSpecificParameters(XmlTextWriter writer)
         {
             if (Widget != null)
-                Widget.WriteToXml(writer, false);
+                Widget.WriteToXml(writer, Publishing);
             if (TextWidget != null)
                 TextWidget.WriteToXml(writer, false, "textWidget");
             writer.WriteElementString("scrollSpeed", ScrollSpeed.ToString(CultureInfo.InvariantCulture));

@@ -49,6 +49,18 @@ namespace BrightAuthor
         public int FontSize { get; set; }
 
         /// <summary>
+        /// A ticker or clock zone's background bitmap ("" for none, else a file published with the
+        /// presentation), whether it is stretched (1 yes, 0 no, -1 not chosen) and the region of it
+        /// the text keeps to.
+        /// </summary>
+        public string BackgroundBitmapFile { get; set; } = "";
+        public int StretchBackgroundBitmap { get; set; } = -1;
+        public string SafeTextRegionX { get; set; } = "";
+        public string SafeTextRegionY { get; set; } = "";
+        public string SafeTextRegionWidth { get; set; } = "";
+        public string SafeTextRegionHeight { get; set; } = "";
+
+        /// <summary>
         /// True when Font names a font file rather than the system font.
         /// </summary>
         public bool FontIsFile
@@ -65,7 +77,10 @@ namespace BrightAuthor
         {
             Widget widget = obj as Widget;
             return widget != null && widget._foregroundTextColor == _foregroundTextColor &&
-                widget._backgroundTextColor == _backgroundTextColor && widget._font == _font && widget.FontSize == FontSize;
+                widget._backgroundTextColor == _backgroundTextColor && widget._font == _font && widget.FontSize == FontSize &&
+                widget.BackgroundBitmapFile == BackgroundBitmapFile && widget.StretchBackgroundBitmap == StretchBackgroundBitmap &&
+                widget.SafeTextRegionX == SafeTextRegionX && widget.SafeTextRegionY == SafeTextRegionY &&
+                widget.SafeTextRegionWidth == SafeTextRegionWidth && widget.SafeTextRegionHeight == SafeTextRegionHeight;
         }
 
         public override int GetHashCode()
@@ -83,6 +98,9 @@ namespace BrightAuthor
             writer.WriteElementString("backgroundTextColor", _backgroundTextColor);
             writer.WriteElementString("font", publish && FontIsFile ? Path.GetFileName(_font) : _font);
             writer.WriteElementString("fontSize", FontSize.ToString(CultureInfo.InvariantCulture));
+            writer.WriteElementString("backgroundBitmapFile", publish ? Path.GetFileName(BackgroundBitmapFile) : BackgroundBitmapFile);
+            writer.WriteElementString("stretchBackgroundBitmap", StretchBackgroundBitmap.ToString(CultureInfo.InvariantCulture));
+            writer.WriteElementString("safeTextRegion", String.Join(",", SafeTextRegionX, SafeTextRegionY, SafeTextRegionWidth, SafeTextRegionHeight));
             writer.WriteFullEndElement();
         }
 
@@ -103,6 +121,15 @@ namespace BrightAuthor
                     case "backgroundTextColor": widget._backgroundTextColor = reader.ReadString(); break;
                     case "font": widget._font = reader.ReadString(); break;
                     case "fontSize": widget.FontSize = Int32.Parse(reader.ReadString(), CultureInfo.InvariantCulture); break;
+                    case "backgroundBitmapFile": widget.BackgroundBitmapFile = reader.ReadString(); break;
+                    case "stretchBackgroundBitmap": widget.StretchBackgroundBitmap = Int32.Parse(reader.ReadString(), CultureInfo.InvariantCulture); break;
+                    case "safeTextRegion":
+                        string[] region = reader.ReadString().Split(',');
+                        widget.SafeTextRegionX = region[0];
+                        widget.SafeTextRegionY = region[1];
+                        widget.SafeTextRegionWidth = region[2];
+                        widget.SafeTextRegionHeight = region[3];
+                        break;
                 }
             }
             return widget;

@@ -4,22 +4,25 @@ using System.IO;
 namespace BrightAuthor
 {
     /// <summary>
-    /// Widget's part in publishing: a font file goes with the presentation.
+    /// Widget's part in publishing: a font file and a background bitmap go with the presentation.
     /// </summary>
     public partial class Widget
     {
         public void Publish(List<PublishFile> publishFiles)
         {
-            if (!FontIsFile)
-                return;
-
-            publishFiles.Add(new PublishFile
+            foreach (string filePath in new[] { FontIsFile ? _font : "", BackgroundBitmapFile })
             {
-                FileName = Path.GetFileName(_font),
-                FileNameWithoutSuffix = Path.GetFileName(_font),
-                FilePath = _font,
-                FileIsLocal = true
-            });
+                if (filePath == "")
+                    continue;
+
+                publishFiles.Add(new PublishFile
+                {
+                    FileName = Path.GetFileName(filePath),
+                    FileNameWithoutSuffix = Path.GetFileName(filePath),
+                    FilePath = filePath,
+                    FileIsLocal = true
+                });
+            }
         }
 
         public void FindDuplicateMediaFiles(Dictionary<string, string> fileSpecs, DuplicateFileList duplicateFileList)

@@ -215,12 +215,24 @@ namespace BrightAuthor
             dlg.Alignment = textWidget.Alignment;
             dlg.TextAppearance = textWidget.ScrollingMethod;
             dlg.ScrollSpeed = zone.ScrollSpeed;
+            dlg.BackgroundBitmapFile = widget.BackgroundBitmapFile;
+            dlg.StretchBackgroundBitmap = widget.StretchBackgroundBitmap;
+            dlg.SafeTextRegionX = widget.SafeTextRegionX;
+            dlg.SafeTextRegionY = widget.SafeTextRegionY;
+            dlg.SafeTextRegionWidth = widget.SafeTextRegionWidth;
+            dlg.SafeTextRegionHeight = widget.SafeTextRegionHeight;
             if (dlg.ShowDialog() != true)
                 return;
 
             UndoMgr.SnapshotForUndo();
             Widget newWidget = new Widget(dlg.ForegroundTextColor, dlg.BackgroundTextColor, dlg.FontPath == "" ? Widget.SystemFont : dlg.FontPath);
             newWidget.FontSize = dlg.FontSize;
+            newWidget.BackgroundBitmapFile = dlg.BackgroundBitmapFile;
+            newWidget.StretchBackgroundBitmap = dlg.StretchBackgroundBitmap;
+            newWidget.SafeTextRegionX = dlg.SafeTextRegionX;
+            newWidget.SafeTextRegionY = dlg.SafeTextRegionY;
+            newWidget.SafeTextRegionWidth = dlg.SafeTextRegionWidth;
+            newWidget.SafeTextRegionHeight = dlg.SafeTextRegionHeight;
             zone.Widget = newWidget;
             zone.TextWidget = new TextWidget(dlg.NumberOfLines, dlg.DisplayTime, dlg.Rotation, dlg.Alignment, dlg.TextAppearance);
             zone.ScrollSpeed = dlg.ScrollSpeed;
@@ -249,12 +261,24 @@ namespace BrightAuthor
             dlg.BackgroundTextColor = widget.BackgroundTextColor;
             dlg.FontPath = widget.FontIsFile ? widget.Font : "";
             dlg.Rotation = zone.Rotation;
+            dlg.BackgroundBitmapFile = widget.BackgroundBitmapFile;
+            dlg.StretchBackgroundBitmap = widget.StretchBackgroundBitmap;
+            dlg.SafeTextRegionX = widget.SafeTextRegionX;
+            dlg.SafeTextRegionY = widget.SafeTextRegionY;
+            dlg.SafeTextRegionWidth = widget.SafeTextRegionWidth;
+            dlg.SafeTextRegionHeight = widget.SafeTextRegionHeight;
             if (dlg.ShowDialog() != true)
                 return;
 
             UndoMgr.SnapshotForUndo();
             Widget newWidget = new Widget(dlg.ForegroundTextColor, dlg.BackgroundTextColor, dlg.FontPath == "" ? Widget.SystemFont : dlg.FontPath);
             newWidget.FontSize = widget.FontSize;
+            newWidget.BackgroundBitmapFile = dlg.BackgroundBitmapFile;
+            newWidget.StretchBackgroundBitmap = dlg.StretchBackgroundBitmap;
+            newWidget.SafeTextRegionX = dlg.SafeTextRegionX;
+            newWidget.SafeTextRegionY = dlg.SafeTextRegionY;
+            newWidget.SafeTextRegionWidth = dlg.SafeTextRegionWidth;
+            newWidget.SafeTextRegionHeight = dlg.SafeTextRegionHeight;
             zone.Widget = newWidget;
             zone.Rotation = dlg.Rotation;
 

@@ -192,6 +192,7 @@ namespace BrightAuthor
             }
 
             writer.WriteStartElement("zoneSpecificParameters");
+            Publishing = publish;
             WriteZoneSpecificParameters(writer);
             writer.WriteEndElement();
 
@@ -202,6 +203,11 @@ namespace BrightAuthor
 
             writer.WriteEndElement(); // zone
         }
+
+        /// <summary>
+        /// True while the zone is written for the player.
+        /// </summary>
+        protected bool Publishing { get; private set; }
 
         /// <summary>
         /// Writes the kind's own settings, one element each, named as ReadZoneSpecificParameters

@@ -36,7 +36,10 @@ namespace BrightAuthor.Tests
                 AudioZone.AudioMixMode.Stereo, "60", "0", "100", 4));
             sign.ZoneList.Add(new BackgroundImageZone("Back", 0, 0, 1920, 1080, "BackgroundImage", "4"));
 
-            TickerZone ticker = new TickerZone("News", 0, 980, 1920, 100, "Ticker", "5", new Widget("FFFFFF00", "FF000080", "System"));
+            TickerZone ticker = new TickerZone("News", 0, 980, 1920, 100, "Ticker", "5", new Widget("FFFFFF00", "FF000080", "System")
+            {
+                BackgroundBitmapFile = @"C:\art\band.png", StretchBackgroundBitmap = 1, SafeTextRegionX = "10", SafeTextRegionHeight = "80"
+            });
             ticker.TextWidget = new TextWidget("2", "4", "0", "center", "3");
             ticker.ScrollSpeed = 30000;
             sign.ZoneList.Add(ticker);

@@ -163,7 +163,7 @@ namespace BrightAuthor.Tests
         }
 
         [Fact]
-        public void APresentationListsItsAdditionalFilesLocalSitesAndEachPluginOnce()
+        public void APresentationListsItsTickerFilesAdditionalFilesLocalSitesAndEachPluginOnce()
         {
             Sign sign = new Sign("Lobby", "XT1144", "1920x1080x60p", "HDMI", MonitorOrientation.Landscape, "noOverscan");
             sign.AdditionalFilesToPublish.Add(Path.Combine("extra", "data.txt"));
@@ -171,14 +171,17 @@ namespace BrightAuthor.Tests
             sign.HTMLSiteSet.AddHTMLSite(new RemoteHTMLSite { Name = "news" });
             sign.ScriptPluginSet.ScriptPlugins.Add(new ScriptPlugin { Name = "clock", Path = Path.Combine("plugins", "clock.brs") });
             sign.ScriptPluginSet.ScriptPlugins.Add(new ScriptPlugin { Name = "clock2", Path = Path.Combine("plugins", "clock.brs") });
+            Widget widget = new Widget("FFFFFFFF", "FF000000", Path.Combine("fonts", "big.ttf")) { BackgroundBitmapFile = Path.Combine("art", "band.png") };
+            sign.ZoneList.Add(new TickerZone("News", 0, 980, 1920, 100, "Ticker", "1", widget));
 
             var files = new List<PublishFile>();
             var sites = new List<HTMLPublishSite> { new HTMLPublishSite { SiteName = "menu", FilePath = Path.Combine("menu", "index.html") } };
             var scriptPlugins = new List<string>();
             sign.Publish(files, sites, scriptPlugins, new List<string>(), new List<string>());
 
-            PublishFile extra = Assert.Single(files);
-            Assert.Equal("data.txt", extra.FileName);
+            // a ticker's font file and background bitmap go with the presentation
+            Assert.Equal(new[] { "big.ttf", "band.png", "data.txt" }, files.Select(f => f.FileName));
+            PublishFile extra = files[2];
             Assert.True(extra.FileIsLocal && extra.ForceContentTypeOther);
             // The remote site is read by the player; a local one named by an earlier presentation is published once.
             Assert.Single(sites);
