@@ -107,6 +107,8 @@ namespace BrightAuthor
                     return false;
                 }
                 ImagePlaylistItem imagePlaylistItem = playlistItem as ImagePlaylistItem;
+                if (imagePlaylistItem == null && replacedWithReconciledItem)
+                    playlistItem = new BackgroundImagePlaylistItem(Path.GetFileName(fileBestAlternative), fileBestAlternative, true);
                 if (imagePlaylistItem != null)
                 {
                     if (replacedWithReconciledItem)

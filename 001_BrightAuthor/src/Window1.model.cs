@@ -136,11 +136,13 @@ namespace BrightAuthor
             }
 
             TabItem playlistTab = (TabItem)pnlContent.Parent;
-            // a zone deleted in the layout leaves no zone chosen: the first is shown
+            // a zone deleted in the layout leaves no zone chosen: the first is shown, and with none
+            // left the playlist can't be edited
             playlistTab.AddHandler(Selector.SelectedEvent, new RoutedEventHandler((s, e) =>
             {
                 if (e.OriginalSource != playlistTab) return;
                 if (cbZoneSelection.SelectedItem == null) _contentEditor.SelectFirstZone();
+                pnlContent.IsEnabled = cbZoneSelection.SelectedItem != null;
                 _contentEditor.DisplayContentEditor();
             }));
             // a double-clicked folder of the library is opened
@@ -613,6 +615,7 @@ namespace BrightAuthor
             if (dlg.ShowDialog() != true) return;
 
             UndoMgr.SnapshotForUndo();
+            int oldWidth = _sign.VideoWidth, oldHeight = _sign.VideoHeight;
             _sign.Model = dlg.FenmeTecModel;
             _sign.VideoMode = dlg.VideoMode;
             _sign.ConnectorType = dlg.VideoConnector;
@@ -622,6 +625,14 @@ namespace BrightAuthor
             _sign.FullResGraphicsEnabled = dlg.FullResGraphicsEnabled;
             _sign.TenBitColorEnabled = dlg.TenBitColorEnabled;
             _sign.IsMosaic = dlg.IsMosaic;
+            // a new resolution or orientation: the zones keep their share of the screen
+            foreach (Zone zone in _sign.ZoneList)
+            {
+                zone.X = zone.X * _sign.VideoWidth / oldWidth;
+                zone.Y = zone.Y * _sign.VideoHeight / oldHeight;
+                zone.Width = zone.Width * _sign.VideoWidth / oldWidth;
+                zone.Height = zone.Height * _sign.VideoHeight / oldHeight;
+            }
             _zoneEditor.MonitorOverscanChanged(dlg.MonitorOverscan);
             ShowPresentation();
             // the same zone stays selected, so the event toolbar is set here for the new model
