@@ -250,7 +250,7 @@ namespace BrightAuthor
                 case "rfScanItem":
                     return RFScanPlaylistItem.ReadXml(reader);
                 case "rssItem":
-                    return RSSPlaylistItem.ReadXml(reader);
+                    return RSSDataFeedPlaylistItem.ReadRSSPlaylistItemXml(reader);
                 case "clockItem":
                     return ClockPlaylistItem.ReadXml(reader, zone as ClockZone);
                 case "xModemItem":
@@ -262,7 +262,7 @@ namespace BrightAuthor
                 case "localPlaylistItem":
                     return LocalizedPlaylistItem.ReadXml(reader);
                 case "liveTextItem":
-                    return LiveTextPlaylistItem.ReadXml(reader);
+                    return TemplatePlaylistItem.ReadLiveTextXml(reader);
                 case "twitterItem":
                     return TwitterPlaylistItem.ReadXml(reader);
                 case "textFileItem":

@@ -415,9 +415,9 @@ namespace BrightAuthor
                                         MessageBox.Show(
                                             "Unable to retrieve Live Media Feed " + mrssFeed.LiveALROVIKMediaFeed.Name + ". Removing it from the Live Text list of feeds.",
                                             "BrightAuthor", MessageBoxButton.OK, MessageBoxImage.Hand);
-                                        if (MRSSLiveDataFeedNames.Contains(mrssFeed.LiveALROVIKMediaFeed.Name))
+                                        if (MRSSLiveDataFeedNames.Contains(mrssLiveDataFeedName))
                                         {
-                                            mrssLiveDataFeedNamesToRemove.Add(mrssFeed.LiveALROVIKMediaFeed.Name);
+                                            mrssLiveDataFeedNamesToRemove.Add(mrssLiveDataFeedName);
                                         }
                                     }
                                 }

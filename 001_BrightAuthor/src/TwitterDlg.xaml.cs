@@ -173,6 +173,8 @@ namespace BrightAuthor
             set
             {
                 _numberOfTweetsToShow = value;
+                // the box read the property when its DataContext was set, before this value came
+                txtBoxNumberOfTweetsToShow.Text = value;
             }
         }
 

@@ -60,7 +60,7 @@ namespace BrightAuthor.Preview
                 {
                     WebClient webClient = new WebClient();
                     webClient.Proxy = NetworkMgr.GetBAWebProxy();
-                    _liveDataFeedItems[feed.Name] = ParseFeed(webClient.DownloadString(feed.Url.GetCurrentValue()));
+                    _liveDataFeedItems[feed.Name] = ParseFeed(webClient.DownloadString(feed.GetUrlValue()));
                 }
                 catch (Exception)
                 {

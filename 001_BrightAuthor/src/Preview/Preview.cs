@@ -204,6 +204,11 @@ namespace BrightAuthor.Preview
             {
                 return;
             }
+            // entered again after its last item (or with a shorter feed): from the first item
+            if (_itemIndex >= _mrssItemList.Count)
+            {
+                _itemIndex = 0;
+            }
 
             _playbackZone.ZoneCanvas.Children.Add(_image);
 
