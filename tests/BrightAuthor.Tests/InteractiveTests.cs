@@ -335,32 +335,13 @@ namespace BrightAuthor.Tests
         }
     
 
-        /// <summary>
-        /// An item that leaves after the given time on screen, or stays when it is "0".
-        /// </summary>
-        private class ShownItem : MediaPlaylistItem
-        {
-            private string _seconds;
-
-            public ShownItem(string name, string seconds)
-            {
-                FileName = name;
-                _seconds = seconds;
-            }
-
-            public override SimpleUserEvent CreateDefaultTransitionEvent()
-            {
-                return _seconds == "0" ? null : Simple("timeout", _seconds);
-            }
-        }
-
         [Fact]
         public void PlainPlaylistSwitchedToInteractiveJoinsItsItemsInALoop()
         {
             ZonePlaylist playlist = new ZonePlaylist("Lobby");
-            playlist.Items.Add(new ShownItem("a.jpg", "5"));
-            playlist.Items.Add(new ShownItem("live", "0"));
-            playlist.Items.Add(new ShownItem("c.jpg", "8"));
+            playlist.Items.Add(new PreviewTests.TimedItem("a.jpg", "5"));
+            playlist.Items.Add(new PreviewTests.TimedItem("live", "0"));
+            playlist.Items.Add(new PreviewTests.TimedItem("c.jpg", "8"));
 
             playlist.ConvertToInteractive();
 

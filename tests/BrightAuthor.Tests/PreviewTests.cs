@@ -11,9 +11,10 @@ namespace BrightAuthor.Tests
     public class PreviewTests
     {
         /// <summary>
-        /// An item that leaves on a timeout of the given seconds, or on its media end when none.
+        /// An item that leaves on a timeout of the given seconds, or on its media end when none;
+        /// "0" stays on screen.
         /// </summary>
-        private class TimedItem : MediaPlaylistItem
+        internal class TimedItem : MediaPlaylistItem
         {
             private string _seconds;
 
@@ -25,6 +26,8 @@ namespace BrightAuthor.Tests
 
             public override SimpleUserEvent CreateDefaultTransitionEvent()
             {
+                if (_seconds == "0")
+                    return null;
                 SimpleUserEvent userEvent = (SimpleUserEvent)TransitionEventMgr.GetSimpleUserEvent(_seconds == null ? "mediaEnd" : "timeout").Clone();
                 userEvent.Parameter = _seconds ?? string.Empty;
                 return userEvent;
