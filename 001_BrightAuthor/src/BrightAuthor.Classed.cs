@@ -257,6 +257,7 @@ namespace BrightAuthor
 				{
 					XmlDocument xmlDoc = new XmlDocument();
 					xmlDoc.Load(streamReader);
+					streamReader.Close();
 
 					// Data feed XML should have this structure
 

@@ -121,7 +121,9 @@ namespace BrightAuthor
             List<PublishFile> publishFiles = new List<PublishFile>();
             bool encryptedContent = false;
 
-            _publishDynamicPlaylist.Publish(publishFiles, out encryptedContent);
+            // the playlist's files go unencrypted; Publish tells only whether one of them is audio
+            bool supportsAudio;
+            _publishDynamicPlaylist.Publish(publishFiles, out supportsAudio);
 
             _publishAllDynamicPlaylistFilesToCopy.Clear();
 
@@ -333,8 +335,6 @@ namespace BrightAuthor
                 }
                 else
                 {
-                    // One flag is encryptedContent and the next two are its inverse, so encrypted
-                    // and unencrypted playlists are created with opposite settings.
                     if (_networkMgr.BNMService.CreateDynamicPlaylist3(_networkMgr.BNMCredentials, _publishDynamicPlaylist.Name, encryptedContent, !encryptedContent, !encryptedContent,
                                                       dynamicPlaylistContentArray) == null)
                     {

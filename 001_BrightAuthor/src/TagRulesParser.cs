@@ -114,9 +114,8 @@ namespace BrightAuthor
 								Operator = expressionType.ToString(),
 								Values = newValues
 							});
-							// i points just past ")", and the loop's i++ then skips one more
-							// token, which is the joining AND/OR if one follows.
-							i = endIndex;
+							// the loop's i++ goes on at the token past ")", the joining AND/OR if one follows
+							i = endIndex - 1;
 							break;
 						case FilterExpressionType.Contains:
 							// The offset picks the value token out of the tag and operator words,
@@ -214,7 +213,7 @@ namespace BrightAuthor
 								Operator = expressionType.ToString(),
 								Values = newValues
 							});
-							i = endIndex;
+							i = endIndex - 1;
 							break;
 						case FilterExpressionType.IsNot:
 							newValues.Add(FormatValueForClient(PlusThree, dataType));
@@ -332,13 +331,13 @@ namespace BrightAuthor
 			{
 				if (tagName.IndexOf(TagUtils.GetTagNameFromTagSpec(_allTagNames[i])) >= 0)
 				{
-					switch (TagUtils.GetTagTypeFromTagSpec(_allTagNames[i]))
+					switch (TagUtils.GetTagTypeFromTagSpec(_allTagNames[i]).ToLower())
 					{
-						case @"DateTime":
+						case @"datetime":
 							return DataType.DateTime;
-						case @"Number":
+						case @"number":
 							return DataType.Number;
-						case @"Boolean":
+						case @"boolean":
 							return DataType.Boolean;
 						default:
 							return DataType.String;

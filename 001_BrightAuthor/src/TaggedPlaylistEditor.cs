@@ -122,6 +122,8 @@ namespace BrightAuthor
 			dlg.Owner = _mainWindow;
 
 			if (dlg.ShowDialog() == true) {			
+				// the network's tags as they are now, for the rules and the content order
+				Display();
 				_taggedPlaylist.Name = dlg.TaggedPlaylistName;
 				UpdateWindowTitle();
 
@@ -145,6 +147,7 @@ namespace BrightAuthor
 			dlg.Owner = _mainWindow;
 
 			if (dlg.ShowDialog() == true) {
+				Display();
 				string taggedPlaylistName = dlg.TaggedPlaylistName;
 
 				try {
@@ -298,7 +301,10 @@ namespace BrightAuthor
 				// A multi-value operator stores its values as one comma-joined string.
 				// BuildMediaRule later splits it again in ConvertValues. A value that itself
 				// contains a comma is split into two parts on the way back.
-				if (baMediaRule.TagRule.MaxListValues > 1) {
+				if (baMediaRule.TagRule.SPTagValueName == "spRangeValue") {
+					baMediaRule.RangeStartValue = values[0];
+					baMediaRule.RangeEndValue = values[1];
+				} else if (baMediaRule.TagRule.MaxListValues > 1) {
 					int i = 0;
 
 					foreach (string val in values)
@@ -347,15 +353,16 @@ namespace BrightAuthor
 
 		/// <summary>
 		/// Turns a comma-separated string into a literal for the rule. Example: "a, b" with quote '
-		/// gives ('a','b'); a single "a" gives 'a' with no parentheses. Each part is trimmed.
+		/// gives ('a','b'); a single "a" gives 'a' with no parentheses unless the operator takes a
+		/// list, as the rule parser reads it. Each part is trimmed.
 		/// </summary>
-		private string ConvertValues(string inputValues, string quoteChar)
+		private string ConvertValues(string inputValues, string quoteChar, bool list)
 		{
 			String convertedValues = string.Empty;
 
 			string[] parts = inputValues.Split(',');
 
-			if (parts.Length > 1)
+			if (parts.Length > 1 || list)
 			{
 				convertedValues += "(";
 
@@ -417,7 +424,7 @@ namespace BrightAuthor
                     case DataType.String:
                         if (tagRule_.MaxListValues > 1)
                         {
-                            tagRule += ConvertValues(baMediaRule.SingleValue, "'");
+                            tagRule += ConvertValues(baMediaRule.SingleValue, "'", tagRule_.ALROVIKOperator != "contains");
                         }
                         else
                         {
@@ -426,9 +433,13 @@ namespace BrightAuthor
 
                         break;
                     case DataType.Number:
-                        if (tagRule_.MaxListValues > 1)
+                        if (tagRule_.SPTagValueName == "spRangeValue")
                         {
-                            tagRule += ConvertValues(baMediaRule.SingleValue, "");
+                            tagRule += baMediaRule.RangeStartValue + " AND " + baMediaRule.RangeEndValue;
+                        }
+                        else if (tagRule_.MaxListValues > 1)
+                        {
+                            tagRule += ConvertValues(baMediaRule.SingleValue, "", true);
                         }
                         else
                         {
