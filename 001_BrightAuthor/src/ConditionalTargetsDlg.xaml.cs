@@ -100,10 +100,9 @@ namespace BrightAuthor
                     VariableValue2 = paramValue2,
                     TargetMediaState = targetMediaState,
                     TargetMediaStateIsPreviousState = targetMediaStateIsPreviousState,
+                    RemainOnCurrentStateActions = remainOnCurrentStateActions,
                 };
 
-                // RemainOnCurrentStateActions from the dialog is read but not stored on the new
-                // target.
                 ct.FenmeTecCmds = dlg.FenmeTecCmds;
                 this._conditionalTargets.Add(ct);
             }
@@ -201,6 +200,7 @@ namespace BrightAuthor
 
                     ct.TargetMediaState = targetMediaState;
                     ct.TargetMediaStateIsPreviousState = targetMediaStateIsPreviousState;
+                    ct.RemainOnCurrentStateActions = remainOnCurrentStateActions;
                     ct.FenmeTecCmds = dlg.FenmeTecCmds;
                 }
             }
@@ -421,6 +421,7 @@ namespace BrightAuthor
                 VariableValue2 = paramValue2,
                 TargetMediaState = targetMediaState,
                 TargetMediaStateIsPreviousState = targetMediaStateIsPreviousState,
+                RemainOnCurrentStateActions = remainOnCurrentStateActions,
                 FenmeTecCmds = conditionalTargetDlg.FenmeTecCmds
             };
         }

@@ -86,14 +86,15 @@ namespace BrightAuthor
 		}
 
 		/// <summary>
-		/// The value of the "zone" parameter of the first command that has one; empty when none.
+		/// The value of the "zoneId" parameter (the zone volume and audio output commands') of the
+		/// first command that has one; empty when none.
 		/// </summary>
 		public string GetZoneId()
 		{
 			foreach (BSCommand command in Commands)
 			{
 				BSParameter parameter;
-				if (command.Parameters.TryGetValue("zone", out parameter) && parameter.ParameterValue != null)
+				if (command.Parameters.TryGetValue("zoneId", out parameter) && parameter.ParameterValue != null)
 				{
 					return parameter.ParameterValue.GetValue();
 				}

@@ -222,10 +222,10 @@ namespace BrightAuthor
             TextBox txtBox = null;
             string timeout = string.Empty;
 
-            // The timeout box is missing when the timeout column has been removed. In that case
-            // txtBox stays null and the result is not wrapped as a timed command.
+            // Only a time code host's rows are timed commands (the others' rows have no timeout),
+            // and the timeout box is missing when the timeout column has been removed.
             FrameworkElement fe = BrightAuthorUtils.FindFrameworkElement(lvi, "TextBox", "txtBoxTimeout");
-            if (fe != null)
+            if (fe != null && DisplayTimeCode)
             {
                 txtBox = fe as TextBox;
                 timeout = txtBox.Text;

@@ -183,6 +183,7 @@ namespace BrightAuthor
                     basicTransition.FenmeTecCmds, displayMode, basicTransition.LabelLocation);
 
                 transition.TargetMediaStateIsPreviousState = targetMediaStateIsPreviousState;
+                transition.RemainOnCurrentStateActions = basicTransition.RemainOnCurrentStateActions;
 
                 mediaState.AddTransitionOut(transition);
 
@@ -236,6 +237,7 @@ namespace BrightAuthor
                 Transition transition = new Transition(mediaState, rectangularTouchUserEvent, basicTransition.TargetMediaState,
                     basicTransition.FenmeTecCmds, displayMode, basicTransition.LabelLocation);
                 transition.TargetMediaStateIsPreviousState = targetMediaStateIsPreviousState;
+                transition.RemainOnCurrentStateActions = basicTransition.RemainOnCurrentStateActions;
 
                 transition.ConditionalTargets = basicTransition.ConditionalTargets;
 

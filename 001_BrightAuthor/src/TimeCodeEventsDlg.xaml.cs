@@ -22,6 +22,7 @@ namespace BrightAuthor
             commands.tbCommandsHeader.Text = BrightAuthorUtils.GetLocalizedString("VideoTimeCodeEventsTimeCodeEvents");
             commands.tbCommandsHeader.FontSize = 16.0;
             commands.lblAddCommand.Content = BrightAuthorUtils.GetLocalizedString("VideoTimeCodeEventsAddTimeCode");
+            commands.DisplayTimeCode = true;
 
             if (audio)
                 Title = BrightAuthorUtils.GetLocalizedString("AddAudioTimeCodeTitle");

@@ -287,11 +287,11 @@ namespace BrightAuthor
                 MediaState targetMediaState;
                 bool targetMediaStateIsPreviousState;
                 TransitionRemainOnCurrentStateActions remainOnCurrentActions = TransitionRemainOnCurrentStateActions.None;
-                // remainOnCurrentActions is read but not stored on the transition here.
                 this.GetNextMediaState(out targetMediaState, out targetMediaStateIsPreviousState, out remainOnCurrentActions);
 
                 activeTransition.TargetMediaState = targetMediaState;
                 activeTransition.TargetMediaStateIsPreviousState = targetMediaStateIsPreviousState;
+                activeTransition.RemainOnCurrentStateActions = remainOnCurrentActions;
 
                 activeTransition.FenmeTecCmds = cmds; 
 

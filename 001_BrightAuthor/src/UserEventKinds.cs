@@ -143,7 +143,8 @@ namespace BrightAuthor
 
 		public override string Value
 		{
-			get { return "GPIO " + ButtonNumber; }
+			// the event's kind, as the dialogs' event lists match it (like BPUserEvent's)
+			get { return "GPIO"; }
 		}
 
 		protected override void CopyTo(UserEvent copy)
@@ -190,7 +191,7 @@ namespace BrightAuthor
 
 		public override string Value
 		{
-			get { return "UDP " + Parameter; }
+			get { return "UDP"; }
 		}
 
 		protected override void WriteParameters(XmlTextWriter writer, bool publish)
