@@ -21,6 +21,11 @@ namespace BrightAuthor
         public BrightWallGroup CurrentBrightWallGroup { get { return _selectedBrightWallGroup;  } }
 
         /// <summary>
+        /// True when the shown group's schedule was changed since it was read or published.
+        /// </summary>
+        public bool ScheduleModified { get { return _presentationScheduler.ScheduleModified; } }
+
+        /// <summary>
         /// True means player groups are being scheduled, and false means BrightWall groups.
         /// Changing the mode clears the current calendar entries before the other mode's schedules
         /// are loaded, so entries from one mode never get published to the other.
@@ -446,7 +451,7 @@ namespace BrightAuthor
                         break;
                     default:
                         pleaseWaitDlg.Close();
-                        MessageBox.Show(string.Format((BrightAuthorUtils.GetLocalizedString("CannotPublishToGroupObsoleteModel")), _selectedGroup.Name, model), (BrightAuthorUtils.GetLocalizedString("PublishError")), MessageBoxButton.OK, MessageBoxImage.Hand);
+                        MessageBox.Show(string.Format((BrightAuthorUtils.GetLocalizedString("CannotPublishToGroupObsoleteModel")), SchedulingPresentations ? _selectedGroup.Name : _selectedBrightWallGroup.Name, model), (BrightAuthorUtils.GetLocalizedString("PublishError")), MessageBoxButton.OK, MessageBoxImage.Hand);
                         return;
                 }
 

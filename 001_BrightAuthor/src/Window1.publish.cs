@@ -106,6 +106,7 @@ namespace BrightAuthor
             }
             else if (NetworkPresentationScheduler.SchedulingPresentations != (rbGroupSchedule.IsChecked == true))
             {
+                AskToSaveNetworkSchedule();
                 NetworkPresentationScheduler.SchedulingPresentations = rbGroupSchedule.IsChecked == true;
             }
             else
@@ -126,12 +127,29 @@ namespace BrightAuthor
 
         private void cbGroupScheduleSelection_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            if (rbGroupSchedule.IsChecked == true) NetworkPresentationScheduler.cbGroupScheduleSelection_SelectionChanged(sender, e);
+            if (rbGroupSchedule.IsChecked != true) return;
+            if (e.RemovedItems.Count > 0) AskToSaveNetworkSchedule();
+            NetworkPresentationScheduler.cbGroupScheduleSelection_SelectionChanged(sender, e);
         }
 
         private void cbBrightWallGroups_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            if (rbBrightWallGroupSchedule.IsChecked == true) NetworkPresentationScheduler.cbBrightWallGroups_SelectionChanged(sender, e);
+            if (rbBrightWallGroupSchedule.IsChecked != true) return;
+            if (e.RemovedItems.Count > 0) AskToSaveNetworkSchedule();
+            NetworkPresentationScheduler.cbBrightWallGroups_SelectionChanged(sender, e);
+        }
+
+        /// <summary>
+        /// Before another group's schedule replaces the shown one: a changed schedule is published
+        /// if the user wants (SaveScheduleDlg, unless told not to ask again).
+        /// </summary>
+        private void AskToSaveNetworkSchedule()
+        {
+            if (_networkPresentationScheduler == null || UserPreferences.SaveScheduleDontAskAgain || !_networkPresentationScheduler.ScheduleModified) return;
+            SaveScheduleDlg dlg = new SaveScheduleDlg { Owner = this };
+            bool save = dlg.ShowDialog() == true;
+            UserPreferences.SaveScheduleDontAskAgain = dlg.DontAskAgain;
+            if (save) btnSaveSchedule_Click(this, null);
         }
 
         /// <summary>
