@@ -239,7 +239,13 @@ namespace BrightAuthor
             _openedFromBackup = false;
             _savedSign = filePath == null || sign == null ? null : sign.Copy();
             Sign = sign;
-            ActiveBAItem = BsDevice.Sign;
+            // a presentation made or opened is shown, and Save acts on it; a closed one leaves
+            // Save to the shown tab's item
+            if (sign != null)
+            {
+                tabControlMain.SelectedIndex = 0;
+                ActiveBAItem = BsDevice.Sign;
+            }
         }
 
         /// <summary>
@@ -280,7 +286,9 @@ namespace BrightAuthor
         {
             if (!SaveChangesIfWanted()) return;
 
-            SignAttributesDlg signAttributesDlg = new SignAttributesDlg(BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.Presentations));
+            // the preferences choose where a new presentation starts: the last folder used or My Documents
+            SignAttributesDlg signAttributesDlg = new SignAttributesDlg(UserPreferences.ExecuteNewSignInitialFolder == "LastFolderUsed" ?
+                BrightAuthorUtils.RetrieveDirectory(BrightAuthorUtils.DirectoryCategories.Presentations) : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
             signAttributesDlg.Owner = this;
             if (signAttributesDlg.ShowDialog() != true) return;
 
@@ -457,14 +465,20 @@ namespace BrightAuthor
             _backupTimer.Start();
         }
 
-        private static string BackupFolder
+        /// <summary>
+        /// A folder for each folder of presentations, so that presentations of one name in two
+        /// folders keep their backups apart.
+        /// </summary>
+        private static string BackupFolder(string presentationPath)
         {
-            get { return Path.Combine(System.Windows.Forms.Application.LocalUserAppDataPath, "Backups"); }
+            string folder = string.Join("_", Path.GetDirectoryName(Path.GetFullPath(presentationPath)).Split(Path.GetInvalidFileNameChars()));
+            return Path.Combine(System.Windows.Forms.Application.LocalUserAppDataPath, "Backups", folder);
         }
 
+        // the name and the time's 14 digits, so that "Lobby" takes no backup of "Lobby.Summer"
         private static string BackupPattern(string presentationPath)
         {
-            return Path.GetFileNameWithoutExtension(presentationPath) + ".*.bpf";
+            return Path.GetFileNameWithoutExtension(presentationPath) + ".??????????????.bpf";
         }
 
         private void WriteBackup()
@@ -472,13 +486,13 @@ namespace BrightAuthor
             if (_sign == null || _presentationFilePath == null || !IsModified) return;
             try
             {
-                Directory.CreateDirectory(BackupFolder);
+                Directory.CreateDirectory(BackupFolder(_presentationFilePath));
                 string name = Path.GetFileNameWithoutExtension(_presentationFilePath) + "." + DateTime.Now.ToString("yyyyMMddHHmmss") + ".bpf";
-                _sign.Copy().WriteToFile(Path.Combine(BackupFolder, name));
+                _sign.Copy().WriteToFile(Path.Combine(BackupFolder(_presentationFilePath), name));
 
                 int maximum;
                 if (!int.TryParse(UserPreferences.BackupMaximumNumberOfFiles, out maximum) || maximum < 1) maximum = 1;
-                List<string> backups = new List<string>(Directory.GetFiles(BackupFolder, BackupPattern(_presentationFilePath)));
+                List<string> backups = new List<string>(Directory.GetFiles(BackupFolder(_presentationFilePath), BackupPattern(_presentationFilePath)));
                 backups.Sort(StringComparer.Ordinal);
                 for (int i = 0; i < backups.Count - maximum; i++) File.Delete(backups[i]);
             }
@@ -493,9 +507,9 @@ namespace BrightAuthor
         /// </summary>
         private static string GetNewestBackup(string presentationPath)
         {
-            if (!Directory.Exists(BackupFolder)) return null;
+            if (!Directory.Exists(BackupFolder(presentationPath))) return null;
             string newest = null;
-            foreach (string backup in Directory.GetFiles(BackupFolder, BackupPattern(presentationPath)))
+            foreach (string backup in Directory.GetFiles(BackupFolder(presentationPath), BackupPattern(presentationPath)))
             {
                 if (File.GetLastWriteTime(backup) > File.GetLastWriteTime(presentationPath) &&
                     (newest == null || File.GetLastWriteTime(backup) > File.GetLastWriteTime(newest)))
@@ -508,8 +522,8 @@ namespace BrightAuthor
 
         private static void DeleteBackups(string presentationPath)
         {
-            if (!Directory.Exists(BackupFolder)) return;
-            foreach (string backup in Directory.GetFiles(BackupFolder, BackupPattern(presentationPath)))
+            if (!Directory.Exists(BackupFolder(presentationPath))) return;
+            foreach (string backup in Directory.GetFiles(BackupFolder(presentationPath), BackupPattern(presentationPath)))
             {
                 try
                 {

@@ -331,12 +331,16 @@ namespace BrightAuthor
             ScheduleBackups();
             Closing += Window1_Closing;
             Loaded += Window1_Loaded;
-            // Save and Save As act on what the shown tab edits: the BrightWall tab's wall, else the presentation
+            // Save and Save As act on what the shown tab edits, and its player model is the current
+            // one: the BrightWall tab's wall, else the presentation
             tabControlMain.SelectionChanged += (s, e) =>
             {
                 if (e.OriginalSource != tabControlMain) return;
                 bool wallShown = tabControlMain.SelectedItem == ((FrameworkElement)pnlCreateVideoWall.Parent).Parent;
                 ActiveBAItem = wallShown && VideoWallEditor.VideoWallPresentation != null ? BsDevice.VideoWall : BsDevice.Sign;
+                // the player model the rules and dialogs read is the shown item's
+                FenmeTecModelMgr.SetCurrentFenmeTecModel(ActiveBAItem == BsDevice.VideoWall ? VideoWallEditor.VideoWallPresentation.VideoWallConfiguration.Model
+                    : Sign == null ? null : Sign.Model);
             };
         }
 
