@@ -55,8 +55,18 @@ namespace BrightAuthor
 
             Dictionary<string, string> publishPresentationFilesToCopy = new Dictionary<string, string>();
             
-            if (!CalculatePresentationUploadDependencies(presentationName, publishPresentationFilesToCopy))
+            try
+            {
+                if (!CalculatePresentationUploadDependencies(presentationName, publishPresentationFilesToCopy))
+                    return;
+            }
+            catch (ArgumentException e)
+            {
+                // a linked presentation that isn't there
+                MessageBox.Show(string.Format(BrightAuthorUtils.GetLocalizedString("FileNotFound"), e.Message),
+                    BrightAuthorUtils.GetLocalizedString("ExportError"), MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
+            }
                        
 
             if (!VerifyHTMLSites(publishPresentationFilesToCopy))
@@ -104,6 +114,14 @@ namespace BrightAuthor
                         FilePath = publishSign.CustomAutorun,
                         FileIsLocal = true
                     });
+                }
+            }
+            // the plug-ins the presentations name, their feeds' parser scripts among them
+            foreach (List<string> pluginFiles in new[] { ScriptPluginFiles, VideoModePluginFiles, ParserPluginFiles })
+            {
+                foreach (string pluginFile in pluginFiles)
+                {
+                    _publishFiles.Add(new PublishFile { FileName = Path.GetFileName(pluginFile), FileNameWithoutSuffix = Path.GetFileName(pluginFile), FilePath = pluginFile, FileIsLocal = true });
                 }
             }
 

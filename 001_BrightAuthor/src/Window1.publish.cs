@@ -321,6 +321,13 @@ namespace BrightAuthor
             }
             _publishPasswordType = dlg.PresentationPublishPassword;
             _publishPassword = dlg.PresentationPassword;
+            // the preferences ask to be told when the players' password is cleared
+            if (_publishPasswordType == PublishPasswordType.ClearPassword && UserPreferences.DisplayContentUpdatePasswordClearedWarning)
+            {
+                ContentUpdatePasswordClearedDlg clearedDlg = new ContentUpdatePasswordClearedDlg { Owner = this };
+                clearedDlg.ShowDialog();
+                UserPreferences.DisplayContentUpdatePasswordClearedWarning = clearedDlg.AlwaysShowMessage;
+            }
             return true;
         }
 
@@ -360,6 +367,11 @@ namespace BrightAuthor
         /// </summary>
         private List<ScheduledPresentation> ScheduledPresentationsToPublish()
         {
+            // the open presentation as edited: a new or changed one is saved first
+            if (!string.IsNullOrEmpty(_signFileName) && (!File.Exists(_signFileName) || IsModified) && !SavePresentation(false))
+            {
+                return null;
+            }
             PresentationScheduler scheduler = PresentationScheduler;
             List<ScheduledPresentation> scheduledPresentations = scheduler.AllScheduledPresentations;
             if (scheduledPresentations.Count == 0)
