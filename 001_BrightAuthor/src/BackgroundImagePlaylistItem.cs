@@ -87,6 +87,11 @@ namespace BrightAuthor
             return "BackgroundImage";
         }
 
+        public override PlaybackMediaPlaylistItem GetPlaybackMediaPlaylistItem(PlaybackZone playbackZone)
+        {
+            return new PlaybackImagePlaylistItem(this, playbackZone);
+        }
+
         /// <summary>
         /// Setting the path always regenerates the thumbnail, even when the path is unchanged.
         /// </summary>

@@ -381,8 +381,7 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// Builds a target from an accepted dialog, in the same way as the Add handler. As there,
-        /// RemainOnCurrentStateActions is not stored.
+        /// Builds a target from an accepted dialog, in the same way as the Add handler.
         /// </summary>
         ConditionalTarget GetNewConditionalTarget(ConditionalTargetDlg conditionalTargetDlg)
         {

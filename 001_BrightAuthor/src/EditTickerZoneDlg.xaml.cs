@@ -233,13 +233,14 @@ namespace BrightAuthor
         public string NumberOfLines
         {
             get { return _numberOfLines; }
-            set { _numberOfLines = value; }
+            // the box read the property when the DataContext was set, before this value came
+            set { _numberOfLines = value; textBoxNumberOfLines.Text = value; }
         }
 
         public string DisplayTime
         {
             get { return _displayTime; }
-            set { _displayTime = value; }
+            set { _displayTime = value; textBoxDisplayTime.Text = value; }
         }
 
         public string Rotation
@@ -438,13 +439,13 @@ namespace BrightAuthor
         public string SafeTextRegionWidth
         {
             get { return _safeTextRegionWidth; }
-            set { _safeTextRegionWidth = value; }
+            set { _safeTextRegionWidth = value; tickerTextBoxSafeTextRegionWidth.Text = value; }
         }
 
         public string SafeTextRegionHeight
         {
             get { return _safeTextRegionHeight; }
-            set { _safeTextRegionHeight = value; }
+            set { _safeTextRegionHeight = value; tickerTextBoxSafeTextRegionHeight.Text = value; }
         }
 
         private void tickerBtnBrowseBackgroundBitmapFile_Click(object sender, EventArgs e)

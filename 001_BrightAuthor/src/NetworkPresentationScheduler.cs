@@ -44,6 +44,8 @@ namespace BrightAuthor
                     // The calendar must be emptied here because both modes share one
                     // PresentationScheduler.
                     _presentationScheduler.AllScheduledPresentations.Clear();
+                    // nothing of the other kind is left to save
+                    _presentationScheduler.SaveScheduledPresentations();
                     if (_schedulingPresentations)
                     {
                         DisplayNetworkPresentationSchedules();

@@ -1226,7 +1226,8 @@ namespace BrightAuthor
                     // ContainerFromIndex returns null for an item that has no generated container.
                     // The catch below then only traces the error and the drop is lost.
                     ListBoxItem lvdp = (ListBoxItem)(_mainWindow.lbTPLContents.ItemContainerGenerator.ContainerFromIndex(i1));
-                    System.Windows.Vector point1 = VisualTreeHelper.GetOffset(lvdp);
+                    // where the item shows in the list, as scrolled
+                    System.Windows.Point point1 = lvdp.TranslatePoint(new System.Windows.Point(0, 0), _mainWindow.lbTPLContents);
                     System.Windows.Rect bounds = VisualTreeHelper.GetDescendantBounds(lvdp);
 
                     int pt1X = Convert.ToInt32(point1.X + (bounds.Width / 2));

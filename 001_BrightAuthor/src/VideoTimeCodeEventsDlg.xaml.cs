@@ -13,6 +13,7 @@ namespace BrightAuthor
         public VideoTimeCodeEventsDlg()
         {
             InitializeComponent();
+            commands.DisplayTimeCode = true;
 
             // Relabels the shared commands control so it reads as time code events.
             commands.tbCommandsHeader.Text = BrightAuthorUtils.GetLocalizedString("VideoTimeCodeEventsTimeCodeEvents");

@@ -639,9 +639,11 @@ namespace BrightAuthor
             _sign.FullResGraphicsEnabled = dlg.FullResGraphicsEnabled;
             _sign.TenBitColorEnabled = dlg.TenBitColorEnabled;
             _sign.IsMosaic = dlg.IsMosaic;
-            // a new resolution or orientation: the zones keep their share of the screen
+            // a new resolution or orientation: the zones keep their share of the screen (a player
+            // with no screen, as the AU320 and LS322, has no size, and its zones stay as they are)
             foreach (Zone zone in _sign.ZoneList)
             {
+                if (oldWidth == 0 || oldHeight == 0 || _sign.VideoWidth == 0 || _sign.VideoHeight == 0) break;
                 zone.X = zone.X * _sign.VideoWidth / oldWidth;
                 zone.Y = zone.Y * _sign.VideoHeight / oldHeight;
                 zone.Width = zone.Width * _sign.VideoWidth / oldWidth;

@@ -7,14 +7,15 @@ using System.Windows.Media.Imaging;
 namespace BrightAuthor.Preview
 {
     /// <summary>
-    /// Shows an image item in the zone's image; how long it stays is the state's timeout.
+    /// Shows an image item (or a background image) in the zone's image; how long it stays is the
+    /// state's timeout.
     /// </summary>
     class PlaybackImagePlaylistItem : PlaybackMediaPlaylistItem
     {
-        private ImagePlaylistItem _imagePlaylistItem;
+        private FilePlaylistItem _imagePlaylistItem;
         private Image _image;
 
-        public PlaybackImagePlaylistItem(ImagePlaylistItem imagePlaylistItem, PlaybackZone playbackZone)
+        public PlaybackImagePlaylistItem(FilePlaylistItem imagePlaylistItem, PlaybackZone playbackZone)
             : base(playbackZone)
         {
             _imagePlaylistItem = imagePlaylistItem;

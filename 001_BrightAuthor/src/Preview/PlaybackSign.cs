@@ -60,6 +60,8 @@ namespace BrightAuthor.Preview
                 {
                     WebClient webClient = new WebClient();
                     webClient.Proxy = NetworkMgr.GetBAWebProxy();
+                    // a feed that names no character set is read as UTF-8, XML's own default
+                    webClient.Encoding = System.Text.Encoding.UTF8;
                     _liveDataFeedItems[feed.Name] = ParseFeed(webClient.DownloadString(feed.GetUrlValue()));
                 }
                 catch (Exception)

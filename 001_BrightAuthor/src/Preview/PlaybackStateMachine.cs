@@ -202,7 +202,7 @@ namespace BrightAuthor.Preview
         private bool ConditionHolds(ConditionalTarget conditionalTarget)
         {
             string value = _userVariables[conditionalTarget.VariableName];
-            string operand = conditionalTarget.VariableValue == null ? String.Empty : conditionalTarget.VariableValue.GetCurrentValue();
+            string operand = conditionalTarget.VariableValue == null ? String.Empty : CurrentValue(conditionalTarget.VariableValue);
             if (conditionalTarget.Operator == "EQ")
                 return String.Compare(value, operand, true) == 0;
 
@@ -214,7 +214,7 @@ namespace BrightAuthor.Preview
                 case "LT": return number < first;
                 case "GT": return number > first;
                 case "B":
-                    return conditionalTarget.VariableValue2 != null && Int32.TryParse(conditionalTarget.VariableValue2.GetCurrentValue(), out second) &&
+                    return conditionalTarget.VariableValue2 != null && Int32.TryParse(CurrentValue(conditionalTarget.VariableValue2), out second) &&
                         number >= first && number <= second;
             }
             return false;
@@ -254,10 +254,24 @@ namespace BrightAuthor.Preview
             }
         }
 
-        private static string ParameterValue(BSCommand command, string parameterName)
+        private string ParameterValue(BSCommand command, string parameterName)
         {
             BSParameter parameter;
-            return command.Parameters.TryGetValue(parameterName, out parameter) ? parameter.ParameterValue.GetCurrentValue() : String.Empty;
+            return command.Parameters.TryGetValue(parameterName, out parameter) ? CurrentValue(parameter.ParameterValue) : String.Empty;
+        }
+
+        /// <summary>
+        /// The value with each user variable at its value in the preview.
+        /// </summary>
+        private string CurrentValue(BSParameterValue parameterValue)
+        {
+            string value = String.Empty;
+            foreach (BSParameterValueItem item in parameterValue.BSParameterValueItems)
+            {
+                BSParameterValueItemUserVariable variableItem = item as BSParameterValueItemUserVariable;
+                value += variableItem != null ? _userVariables[variableItem.UserVariable.Name] : item.ToString();
+            }
+            return value;
         }
     }
 

@@ -46,12 +46,22 @@ namespace BrightAuthor.Preview
                     _playbackZone.ZoneCanvas.Children.Add(_playbackZone.Image);
                     _playbackZone.Image.Source = _playbackZone.PrepareImageForSizeAndMode(new BitmapImage(new Uri(backgroundPath)));
                 }
-                foreach (PlaybackTemplateItem playbackTemplateItem in _playbackTemplateItems)
-                    playbackTemplateItem.LaunchPlayback();
             }
             catch (Exception e)
             {
                 Trace.WriteLine("Exception when executing LaunchPlayback: " + e.Message);
+            }
+            // one item that fails (a moved image, an empty feed) leaves the others shown
+            foreach (PlaybackTemplateItem playbackTemplateItem in _playbackTemplateItems)
+            {
+                try
+                {
+                    playbackTemplateItem.LaunchPlayback();
+                }
+                catch (Exception e)
+                {
+                    Trace.WriteLine("Exception when executing LaunchPlayback: " + e.Message);
+                }
             }
         }
 

@@ -236,11 +236,20 @@ namespace BrightAuthor.Preview
             }
 
             // The download is synchronous on the dispatcher thread, so a slow feed URL blocks the
-            // preview UI until the data arrives or the request throws.
+            // preview UI until the data arrives or the request fails.
             WebClient webClient = new WebClient();
             webClient.Proxy = NetworkMgr.GetBAWebProxy();
             webClient.CachePolicy = new RequestCachePolicy(RequestCacheLevel.CacheIfAvailable);
-            byte[] data = webClient.DownloadData(new Uri(itemList[_itemIndex].ContentUrl));
+            byte[] data;
+            try
+            {
+                data = webClient.DownloadData(new Uri(itemList[_itemIndex].ContentUrl));
+            }
+            catch (WebException)
+            {
+                // an image that can't be fetched leaves the slot empty
+                return (null);
+            }
             // The MemoryStream is kept as the bitmap's source and is never disposed, because the
             // bitmap decodes from it after EndInit.
             var ms = new MemoryStream(data);
@@ -532,6 +541,11 @@ namespace BrightAuthor.Preview
                 // load up the new list
                 itemsList = _playbackZone.PlaybackSign.GetLiveDataFeedItemList(_templateItem.RSSLiveDataFeedNames[_feedIndex]);
             }
+            // a feed that couldn't be fetched has no items: the next tick goes on to the next feed
+            if (itemsList.Count == 0)
+            {
+                return;
+            }
 
             _textItemVisual.UpdateText(NextTextValue(itemsList));
         }
@@ -610,7 +624,16 @@ namespace BrightAuthor.Preview
             WebClient webClient = new WebClient();
             webClient.Proxy = NetworkMgr.GetBAWebProxy();
             webClient.CachePolicy = new RequestCachePolicy(RequestCacheLevel.CacheIfAvailable);
-            byte[] data = webClient.DownloadData(new Uri(itemList[_itemIndex].ContentUrl));
+            byte[] data;
+            try
+            {
+                data = webClient.DownloadData(new Uri(itemList[_itemIndex].ContentUrl));
+            }
+            catch (WebException)
+            {
+                // an image that can't be fetched leaves the slot empty
+                return (null);
+            }
             var ms = new MemoryStream(data);
             var bitmapImage = new BitmapImage();
             bitmapImage.BeginInit();
@@ -702,6 +725,12 @@ namespace BrightAuthor.Preview
             // The list is fetched again on every tick, so the indices that NextItem prepared
             // assume the feed contents have not changed in the meantime.
             List<LiveDataFeedItem> titleItemList = _playbackZone.PlaybackSign.GetLiveDataFeedItemList(_mrssLiveDataFeedNames[_feedIndex]);
+            // a feed that couldn't be fetched has no items: on to the next feed
+            if (_itemIndex >= titleItemList.Count)
+            {
+                NextItem();
+                return;
+            }
 
             if (_image != null)
             {
