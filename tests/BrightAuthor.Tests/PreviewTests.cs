@@ -176,6 +176,12 @@ namespace BrightAuthor.Tests
             Join(low, Simple("timeout", "5"), question).FenmeTecCmds.Add(Command("resetVariable", "count", null));
             Join(high, Simple("keyboard", "s"), question).FenmeTecCmds.Add(Command("setVariable", "count", "2"));
             high.FenmeTecEntryCmds.Add(Command("setVariable", "seen", "high"));
+            // a value naming another variable takes that variable's value as the preview has it
+            FenmeTecCmd copy = Command("setVariable", "reached", null);
+            BSParameter copied = new BSParameter();
+            copied.ParameterValue.BSParameterValueItems.Add(new BSParameterValueItemUserVariable { UserVariable = userVariableSet.UserVariables["count"] });
+            copy.Commands[0].Parameters.Add("variableValue", copied);
+            high.FenmeTecEntryCmds.Add(copy);
             Transition typed = Join(question, Simple("keyboard", ""), null);
             typed.AssignInputToVariable = true;
             typed.VariableToAssign = "last";
@@ -198,6 +204,7 @@ namespace BrightAuthor.Tests
             machine.HandleEvent("keyboard", "=");
             Assert.Same(high, machine.CurrentState);
             Assert.Equal("high", userVariables["seen"]);
+            Assert.Equal("3", userVariables["reached"]);
             machine.HandleEvent("keyboard", "s");
             machine.HandleEvent("keyboard", "=");
             Assert.Same(low, machine.CurrentState);
