@@ -27,12 +27,12 @@ namespace BrightAuthor
 
             this.tiWireless.IsEnabled = wirelessEnabled;
 
-            // The limits 2000 and 10000 must match the text in ethernetRangeString and
-            // wirelessRangeString.
+            // The limits must match the text in ethernetRangeString and wirelessRangeString; a
+            // rate is kept in an int as rate * 1048576, so 2000 is the most either can hold.
             if (displayRateLimiting)
             {
                 this.wiredNetworkSettings.SetThrottlingRange(2000, this.ethernetRangeString);
-                this.wirelessNetworkSettings.SetThrottlingRange(10000, this.wirelessRangeString);
+                this.wirelessNetworkSettings.SetThrottlingRange(2000, this.wirelessRangeString);
             }
             this.wiredNetworkSettings.DisplayRateLimiting(displayRateLimiting);
             this.wirelessNetworkSettings.DisplayRateLimiting(displayRateLimiting);
@@ -55,7 +55,7 @@ namespace BrightAuthor
         }
 
         private string ethernetRangeString = "(1 - 2000)";
-        private string wirelessRangeString = "(1 - 10000)";
+        private string wirelessRangeString = "(1 - 2000)";
         private bool _wirelessEnabled;
 
         public bool ContentDataTypeEnabledWired

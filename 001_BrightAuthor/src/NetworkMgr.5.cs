@@ -77,17 +77,17 @@ public partial class NetworkMgr
         editUnitDlg.ContentDownloadsRestricted = unitInfo.ContentDownloadsRestricted;
         editUnitDlg.ContentDownloadRangeStart = unitInfo.ContentDownloadRangeStart;
         // The end of the window is start plus length, wrapped past midnight. For example, a start
-        // of 1380 (23:00) with a length of 120 gives 1500, which becomes 60 (01:00). A sum of
-        // exactly 1440 is kept as it is.
+        // of 1380 (23:00) with a length of 120 gives 1500, which becomes 60 (01:00), and one
+        // ending at midnight ends at 0, as in the unit setup.
         int mins = unitInfo.ContentDownloadRangeStart + unitInfo.ContentDownloadRangeLength;
-        if (mins > 1440) mins -= 1440;
+        if (mins >= 1440) mins -= 1440;
         editUnitDlg.ContentDownloadRangeEnd = mins;
 
         editUnitDlg.TimeBetweenHeartbeats = unitInfo.TimeBetweenHeartbeats;
         editUnitDlg.HeartbeatsRestricted = unitInfo.HeartbeatsRestricted;
         editUnitDlg.HeartbeatsRangeStart = unitInfo.HeartbeatsRangeStart;
         mins = unitInfo.HeartbeatsRangeStart + unitInfo.HeartbeatsRangeLength;
-        if (mins > 1440) mins -= 1440;
+        if (mins >= 1440) mins -= 1440;
         editUnitDlg.HeartbeatsRangeEnd = mins;
 
         int rateLimitRateOutsideWindow = unitInfo.RateLimitRateOutsideWindow;

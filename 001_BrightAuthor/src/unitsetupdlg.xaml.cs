@@ -3213,7 +3213,9 @@ namespace BrightAuthor
             DateTime bsLocalTimeMinus1 = DateTime.Now.AddDays(-1);
             List<ScheduledSyncList> includedScheduledSyncLists = new List<ScheduledSyncList>();
 
-            // If no group matches GroupName, scheduledSyncLists stays null and this loop throws.
+            // A BrightWall group is not among the groups and has no scheduled lists here.
+            if (scheduledSyncLists == null)
+                return includedScheduledSyncLists;
             foreach (ScheduledSyncList scheduledSyncList in scheduledSyncLists)
             {
                 if (ScheduledSyncListIsActive(bsLocalTimeMinus1, scheduledSyncList))
