@@ -135,7 +135,8 @@ namespace BrightAuthor
         protected void WriteAudioItemParameters(XmlTextWriter writer, bool publish)
         {
             writer.WriteStartElement("file");
-            writer.WriteAttributeString("name", _fileName);
+            // published under the name Publish copies it to, with any suffix from Replace Media Files
+            writer.WriteAttributeString("name", publish ? BrightAuthorUtils.AppendSuffixToFileName(_fileName, FileNameSuffix) : _fileName);
             // The local path is only useful to the authoring tool, so published output omits it.
             if (! publish)
                 writer.WriteAttributeString("path", _filePath);

@@ -124,6 +124,27 @@ namespace BrightAuthor
         }
 
         /// <summary>
+        /// The table's files and the default file, as Replace Media Files lists them (from Publish).
+        /// </summary>
+        public override void ReplaceMediaFiles(Dictionary<string, string> replacementFiles, bool preserveStateNames, string fileNameSuffix)
+        {
+            string newFilePath;
+            foreach (FileTableEntry fileTableEntry in FilesTable.Values)
+            {
+                if (fileTableEntry.FilePath != null && replacementFiles.TryGetValue(fileTableEntry.FilePath, out newFilePath) && newFilePath != String.Empty)
+                {
+                    fileTableEntry.FilePath = newFilePath;
+                    fileTableEntry.FileName = System.IO.Path.GetFileName(newFilePath);
+                }
+            }
+            if (!String.IsNullOrEmpty(DefaultMediaFilePath) && replacementFiles.TryGetValue(DefaultMediaFilePath, out newFilePath) && newFilePath != String.Empty)
+            {
+                DefaultMediaFilePath = newFilePath;
+                DefaultMediaFileName = System.IO.Path.GetFileName(newFilePath);
+            }
+        }
+
+        /// <summary>
         /// The feed that names the files when they are not given here.
         /// </summary>
         public override List<string> GetLiveDataFeedsInUse()

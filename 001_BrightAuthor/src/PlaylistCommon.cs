@@ -577,6 +577,7 @@ namespace BrightAuthor
 							if (replacedWithReconciledItem)
 							{
 								playlistItem = new ImagePlaylistItem(System.IO.Path.GetFileName(fileBestAlternative), fileBestAlternative, UserPreferences.SlideDelayInterval, UserPreferences.SlideTransition, UserPreferences.TransitionDuration, true);						
+								(playlistItem as ImagePlaylistItem).VideoPlayerRequired = videoPlayerRequired;
 							
 								if (updateMediaLibraryDisplay != null)
 									updateMediaLibraryDisplay();

@@ -151,7 +151,14 @@ namespace BrightAuthor
                 lb.MouseDoubleClick += (s, e) =>
                 {
                     string directory = _contentEditor.lbFileListThumbs_MouseDoubleClick(s, e);
-                    if (directory != string.Empty) _contentEditor.UpdateMediaDirectory(directory);
+                    if (directory == string.Empty) return;
+                    // kept as the zone kind's library folder, which the zone's library opens in
+                    string zoneType = _contentEditor.CurrentZone.ZoneType;
+                    BrightAuthorUtils.SetDirectory(zoneType == "VideoOrImages" ? BrightAuthorUtils.DirectoryCategories.Media
+                        : zoneType == "VideoOnly" ? BrightAuthorUtils.DirectoryCategories.Video
+                        : zoneType == "AudioOnly" || zoneType == "EnhancedAudio" ? BrightAuthorUtils.DirectoryCategories.Audio
+                        : BrightAuthorUtils.DirectoryCategories.Image, directory);
+                    _contentEditor.UpdateMediaDirectory(directory);
                 };
             }
 
