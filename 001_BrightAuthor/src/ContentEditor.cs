@@ -1418,6 +1418,8 @@ namespace BrightAuthor
 				UndoMgr.SnapshotForUndo();
 				_interactive.Erase();
 				_currentPlaylist.ConvertToNonInteractive();
+				// no selection or open super state is left from the states
+				_interactive.SetPlaylist(_currentZone, _currentPlaylist);
 				SetPlaylistVisibility();
 			}
 		}

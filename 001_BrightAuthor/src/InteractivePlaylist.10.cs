@@ -766,6 +766,14 @@ namespace BrightAuthor
 					{
 						transition.TargetMediaStateName = nameMapping[transition.TargetMediaStateName];
 					}
+
+					foreach (ConditionalTarget conditionalTarget in transition.ConditionalTargets)
+					{
+						if (conditionalTarget.TargetMediaStateName != null && nameMapping.ContainsKey(conditionalTarget.TargetMediaStateName))
+						{
+							conditionalTarget.TargetMediaStateName = nameMapping[conditionalTarget.TargetMediaStateName];
+						}
+					}
 				}
 
 				// Menu items name their target states too.

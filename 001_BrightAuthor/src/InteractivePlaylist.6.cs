@@ -585,6 +585,7 @@ namespace BrightAuthor
                     return;
                 }
                 ExecuteDeleteTransition(transition);
+                DeselectTransition();
             }
         }
 

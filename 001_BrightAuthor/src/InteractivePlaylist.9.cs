@@ -513,6 +513,8 @@ namespace BrightAuthor
             var disabledImage = (Image)Application.Current.TryFindResource(disabledIconResourceName);
             rbImage.Source = disabledImage.Source;
 
+            // a disabled event can't stay the one chosen: Timeout, chosen at start, takes its place
+            if (rb.IsChecked == true) _mainWindow.rbTimeoutEvent.IsChecked = true;
             rb.IsEnabled = false;
         }
 

@@ -328,6 +328,9 @@ namespace BrightAuthor
             ZoneTemplate zoneTemplate = templatePickerDlg.ShowDialog() == true ? templatePickerDlg.SelectedZoneTemplate :
                 sign.IsMosaic ? ZoneTemplateData.SystemMosaicZoneLandscapeTemplates[0] : templatePickerDlg.DefaultZoneTemplate;
 
+            // the zones are placed as on a screen of the template's overscan, then fitted to the sign's
+            string monitorOverscan = sign.MonitorOverscan;
+            sign.MonitorOverscan = zoneTemplate.ZoneTemplateMonitorOverscan;
             foreach (ZoneTemplateItem item in zoneTemplate.ZoneTemplateItems)
             {
                 int audioDecoders = 0;
@@ -340,6 +343,7 @@ namespace BrightAuthor
                 newZone.Width = item.Width * sign.VideoWidth / 100;
                 newZone.Height = item.Height * sign.VideoHeight / 100;
             }
+            _zoneEditor.MonitorOverscanChanged(monitorOverscan);
             ShowPresentation();
         }
 

@@ -346,7 +346,7 @@ namespace BrightAuthor
 			UpdateMouseUse(clickX, clickY);
 
 			// initialize for dragging
-			if (zonesCanvas.Cursor != Cursors.Arrow) {
+			if (zonesCanvas.Cursor != Cursors.Arrow && emphasizedZone != null) {
 				bUsingMouse = true;
 				_savedZoneChangedCommand = false;
 				ptLast.X = (int)e.GetPosition(zonesCanvas).X;
