@@ -168,17 +168,17 @@ namespace BrightAuthor
 		public void ReplaceMediaFiles(Dictionary<string, string> replacementFiles, bool preserveStateNames, string fileNameSuffix)
 		{
 			string path;
-			if (SelectedImageFilePath != null && replacementFiles.TryGetValue(SelectedImageFilePath, out path))
+			if (SelectedImageFilePath != null && replacementFiles.TryGetValue(SelectedImageFilePath, out path) && path != string.Empty)
 			{
 				SelectedImageFilePath = path;
 				SelectedImageFileName = Path.GetFileName(path);
 			}
-			if (UnselectedImageFilePath != null && replacementFiles.TryGetValue(UnselectedImageFilePath, out path))
+			if (UnselectedImageFilePath != null && replacementFiles.TryGetValue(UnselectedImageFilePath, out path) && path != string.Empty)
 			{
 				UnselectedImageFilePath = path;
 				UnselectedImageFileName = Path.GetFileName(path);
 			}
-			if (TargetMediaFilePath != null && replacementFiles.TryGetValue(TargetMediaFilePath, out path))
+			if (TargetMediaFilePath != null && replacementFiles.TryGetValue(TargetMediaFilePath, out path) && path != string.Empty)
 			{
 				TargetMediaFilePath = path;
 				TargetMediaFileName = Path.GetFileName(path);

@@ -734,11 +734,11 @@ namespace BrightAuthor
         {
             foreach (FilePlaylistItem filePlaylistItem in FilePlaylistItems)
             {
-                // One entry per file, with duplicates kept. Both name fields are set to the item's
-                // FileName.
+                // One entry per file, with duplicates kept, under the name its item's file element
+                // gives it (with any suffix from Replace Media Files).
                 publishFiles.Add(new PublishFile()
                 {
-                    FileName = filePlaylistItem.FileName,
+                    FileName = BrightAuthorUtils.AppendSuffixToFileName(filePlaylistItem.FileName, filePlaylistItem.FileNameSuffix),
                     FileNameWithoutSuffix = filePlaylistItem.FileName,
                     FilePath = filePlaylistItem.FilePath,
                     FileIsLocal = filePlaylistItem.FileIsLocal
@@ -750,9 +750,9 @@ namespace BrightAuthor
         {
             foreach (FilePlaylistItem filePlaylistItem in FilePlaylistItems)
             {
-                // Keys are full file paths, not file names. Items whose path is absent stay
-                // untouched.
-                if (replacementFiles.ContainsKey(filePlaylistItem.FilePath))
+                // Keys are full file paths, not file names. Items whose path is absent, or given no
+                // replacement (""), stay untouched.
+                if (replacementFiles.ContainsKey(filePlaylistItem.FilePath) && replacementFiles[filePlaylistItem.FilePath] != String.Empty)
                 {
                     string replacementFile = replacementFiles[filePlaylistItem.FilePath];
 

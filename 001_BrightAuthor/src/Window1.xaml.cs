@@ -684,14 +684,15 @@ namespace BrightAuthor
 
         #endregion
 
-        /// <summary>
-        /// Shows the interactive canvas at a zone's zoom and scroll position.
-        /// </summary>
         // the shown zone keeps where its canvas is scrolled to, which SetZoomPanSettings restores
         private void interactiveScrollViewer_ScrollChanged(object sender, System.Windows.Controls.ScrollChangedEventArgs e)
         {
             if (_contentEditor != null) _contentEditor.UpdateZonePanSettings(e.HorizontalOffset, e.VerticalOffset);
         }
+
+        /// <summary>
+        /// Shows the interactive canvas at a zone's zoom and scroll position.
+        /// </summary>
 
         public void SetZoomPanSettings(double zoomValue, double horizontalOffset, double verticalOffset)
         {
