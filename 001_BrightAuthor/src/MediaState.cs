@@ -123,6 +123,12 @@ namespace BrightAuthor
 		{
 			_transitionsOut.Remove(transition);
 			_transitionsIn.Remove(transition);
+			// a menu's item that leads along the transition goes with it
+			InteractiveMenuPlaylistItem menu = MediaPlaylistItem as InteractiveMenuPlaylistItem;
+			if (menu != null && transition.BSEvent is InteractiveMenuEnterEvent && transition.TargetMediaState != null)
+			{
+				menu.RemoveInternalTransition(transition);
+			}
 		}
 
 		/// <summary>

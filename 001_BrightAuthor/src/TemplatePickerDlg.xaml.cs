@@ -71,7 +71,8 @@ namespace BrightAuthor
 
             foreach (ZoneTemplate zoneTemplate in sourceZoneTemplates)
             {
-                if (zoneTemplate.IsZoneSupported(fenmeTecModel))
+                // its zone kinds and, for a mosaic, the decoders its video zones take
+                if (zoneTemplate.IsZoneSupported(fenmeTecModel) && zoneTemplate.IsSupported(fenmeTecModel))
                     destinationZoneTemplates.Add(zoneTemplate);
             }
 

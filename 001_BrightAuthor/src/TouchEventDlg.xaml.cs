@@ -88,6 +88,7 @@ namespace BrightAuthor
             _dialogTargetLocation.InitializeDialogPositionAndSize(this);
             
             eventNavigation.DisplayCompactMode();
+            eventNavigation.SetDelegates(NextStateSelectionChanged, null);
             
             if (System.Windows.SystemParameters.PrimaryScreenHeight < 800)
             {

@@ -621,16 +621,20 @@ namespace BrightAuthor
                     {
                         VideoWallPresentation videoWallPresentation = new VideoWallPresentation(videoWallPresentationName, configurationFilePath, config, videoWallPresentationPropertiesDlg.Type, videoWallPresentationPropertiesDlg.ShowLayoutScreens, videoWallPresentationPropertiesDlg.ViewMode, videoWallPresentationPropertiesDlg.AnalogOutput, videoWallPresentationPropertiesDlg.Analog2Output, videoWallPresentationPropertiesDlg.Analog3Output, videoWallPresentationPropertiesDlg.HDMIOutput, videoWallPresentationPropertiesDlg.SPDIFOutput, videoWallPresentationPropertiesDlg.USBOutput, videoWallPresentationPropertiesDlg.AudioMixMode, true);
                     
-						UserPreferences.VideoWallType = videoWallPresentationPropertiesDlg.Type;
-						UserPreferences.VideoWallShowLayoutScreens = videoWallPresentationPropertiesDlg.ShowLayoutScreens;
-						UserPreferences.ViewMode = videoWallPresentationPropertiesDlg.ViewMode;
-						UserPreferences.AnalogOutput = videoWallPresentationPropertiesDlg.AnalogOutput;
-						UserPreferences.Analog2Output = videoWallPresentationPropertiesDlg.Analog2Output;
-						UserPreferences.Analog3Output = videoWallPresentationPropertiesDlg.Analog3Output;
-						UserPreferences.HDMIOutput = videoWallPresentationPropertiesDlg.HDMIOutput;
-						UserPreferences.SPDIFOutput = videoWallPresentationPropertiesDlg.SPDIFOutput;
-						UserPreferences.USBOutput = videoWallPresentationPropertiesDlg.USBOutput;
-						UserPreferences.AudioMixMode = videoWallPresentationPropertiesDlg.AudioMixMode;
+						// the defaults for future walls, when the user chose "This and future video walls"
+						if (UserPreferences.SavePropertiesForAllFuture)
+						{
+							UserPreferences.VideoWallType = videoWallPresentationPropertiesDlg.Type;
+							UserPreferences.VideoWallShowLayoutScreens = videoWallPresentationPropertiesDlg.ShowLayoutScreens;
+							UserPreferences.ViewMode = videoWallPresentationPropertiesDlg.ViewMode;
+							UserPreferences.AnalogOutput = videoWallPresentationPropertiesDlg.AnalogOutput;
+							UserPreferences.Analog2Output = videoWallPresentationPropertiesDlg.Analog2Output;
+							UserPreferences.Analog3Output = videoWallPresentationPropertiesDlg.Analog3Output;
+							UserPreferences.HDMIOutput = videoWallPresentationPropertiesDlg.HDMIOutput;
+							UserPreferences.SPDIFOutput = videoWallPresentationPropertiesDlg.SPDIFOutput;
+							UserPreferences.USBOutput = videoWallPresentationPropertiesDlg.USBOutput;
+							UserPreferences.AudioMixMode = videoWallPresentationPropertiesDlg.AudioMixMode;
+						}
 
                         _videoWallPresentation = videoWallPresentation;
                         // The copy is the clean baseline. VideoWallPresentationIsDirty compares

@@ -306,6 +306,13 @@ namespace BrightAuthor
             sign.FullResGraphicsEnabled = signAttributesDlg.FullResGraphicsEnabled;
             sign.TenBitColorEnabled = signAttributesDlg.TenBitColorEnabled;
             sign.IsMosaic = signAttributesDlg.IsMosaic;
+            sign.GraphicsZOrder = UserPreferences.GraphicsZOrder;
+            // the next new presentation's dialog starts from this one's choices
+            UserPreferences.FenmeTecModel = signAttributesDlg.FenmeTecModel;
+            UserPreferences.VideoConnector = signAttributesDlg.VideoConnector;
+            UserPreferences.VideoMode = signAttributesDlg.VideoMode;
+            UserPreferences.MonitorOrientation = signAttributesDlg.MonitorOrientation.ToString();
+            UserPreferences.UseMosaicMode = signAttributesDlg.IsMosaic;
             SetPresentation(sign, null);
             AddTemplateZones(sign);
             _presentationFilePath = Path.Combine(signAttributesDlg.WorkingDirectory, signAttributesDlg.SignName + ".bpf");
