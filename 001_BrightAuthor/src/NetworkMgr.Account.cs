@@ -367,9 +367,30 @@ namespace BrightAuthor
 			using (WebClient webClient = new WebClient())
 			{
 				webClient.Proxy = GetBAWebProxy();
-				foreach (Content content in _contentsToDownload)
+				// a file already in the folder is replaced only if the user says so (FileExistsDlg)
+				bool? replaceAll = null;
+				for (int i = 0; i < _contentsToDownload.Count; i++)
 				{
+					Content content = _contentsToDownload[i];
 					string filePath = Path.Combine(folder, content.FileName);
+					if (File.Exists(filePath))
+					{
+						bool replace = replaceAll ?? false;
+						if (replaceAll == null)
+						{
+							DraveTec.FileExistsDlg dlg = new DraveTec.FileExistsDlg
+							{
+								Owner = _mainWindow, FileName = content.FileName,
+								NetworkFileLength = content.FileLength / 1024, NetworkLastModifiedDate = content.LastModifiedDate ?? DateTime.Now,
+								ExistingFileLength = new FileInfo(filePath).Length / 1024, ExistingFileLastModifiedDate = File.GetLastWriteTime(filePath),
+								NumRemainingFiles = _contentsToDownload.Count - i - 1
+							};
+							if (dlg.ShowDialog() != true) return;
+							replace = dlg.CopyAndReplace;
+							if (dlg.SameActionForRemainingConflicts) replaceAll = replace;
+						}
+						if (!replace) continue;
+					}
 					webClient.DownloadFile(content.FilePath, filePath);
 					if (content.LastModifiedDate.HasValue)
 					{
