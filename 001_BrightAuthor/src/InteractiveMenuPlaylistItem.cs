@@ -683,7 +683,7 @@ namespace BrightAuthor
             {
                 foreach (var item in InteractiveMenuItems)
                 {
-                    if (item.TargetType == "mediaState" && item.TargetMediaStateName == transition.TargetMediaState.Name)
+                    if (item.TargetType == "mediaState" && (item.TargetMediaState == transition.TargetMediaState || item.TargetMediaStateName == transition.TargetMediaState.Name))
                     {
                         UpdateNavigationReferencesAfterDelete(InteractiveMenuItems, item.Index);
                         InteractiveMenuItems.Remove(item);

@@ -36,7 +36,8 @@ namespace BrightAuthor
             cbMonitorOverscan.ItemsSource = new string[] { "noOverscan", "overscanActionSafe", "overscanTitleSafe" };
             ConfigurationFilePath = string.Empty;
 
-            // A new configuration starts from the last one made here; the attributes dialog sets none of these.
+            // A new configuration starts from the last model, connector, mode and orientation chosen
+            // here or for a new presentation.
             if (!editExisting)
             {
                 FenmeTecModel = UserPreferences.FenmeTecModel;
