@@ -374,6 +374,7 @@ namespace BrightAuthor
                             }
 
                             newMediaState.Name = msDlg.MediaStateName;
+                            newMediaState.Notes = msDlg.Notes;
                             String imageFileName = msDlg.MediaStateFileName;
 
                             if (newMediaState.MediaPlaylistItem is AudioInPlaylistItem)
@@ -499,6 +500,7 @@ namespace BrightAuthor
                             templateDlg.Notes = oldMediaState.Notes;
                             templateDlg.FenmeTecEntryCmds = oldMediaState.FenmeTecEntryCmds;
                             templateDlg.FenmeTecExitCmds = oldMediaState.FenmeTecExitCmds;
+                            templateDlg.InitialState = oldMediaState == InitialMediaState;
                         }
 
                         var result = templateDlg.ShowDialog();
@@ -548,6 +550,7 @@ namespace BrightAuthor
                                 oldMediaState.Notes = templateDlg.Notes;
                                 oldMediaState.FenmeTecEntryCmds = templateDlg.FenmeTecEntryCmds;
                                 oldMediaState.FenmeTecExitCmds = templateDlg.FenmeTecExitCmds;
+                                if (templateDlg.InitialState) InitialMediaState = oldMediaState;
 
                                 // set bindings after changing media state properties
                                 oldMediaState.SetMediaStateGraphicsBinding();

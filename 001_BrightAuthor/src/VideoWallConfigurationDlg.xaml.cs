@@ -233,6 +233,7 @@ namespace BrightAuthor
                 UserPreferences.FenmeTecModel = FenmeTecModel;
                 UserPreferences.VideoConnector = VideoConnector;
                 UserPreferences.VideoMode = VideoMode;
+                UserPreferences.MonitorOrientation = MonitorOrientation.ToString();
                 UserPreferences.MonitorOverscan = MonitorOverscan;
                 UserPreferences.VideoWallNumRows = VideoWallRows;
                 UserPreferences.VideoWallNumColumns = VideoWallColumns;

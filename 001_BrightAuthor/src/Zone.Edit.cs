@@ -119,6 +119,7 @@ namespace BrightAuthor
                 UserPreferences.Contrast = zone.Contrast;
                 UserPreferences.Saturation = zone.Saturation;
                 UserPreferences.Hue = zone.Hue;
+                UserPreferences.AudioMixMode = zone.MixMode;
             }
         }
 
@@ -178,6 +179,7 @@ namespace BrightAuthor
             if (UserPreferences.SavePropertiesForAllFuture)
             {
                 UserPreferences.InitialAudioVolume = zone.InitialAudioVolume;
+                UserPreferences.AudioMixMode = zone.MixMode;
                 if (enhancedAudioZone != null)
                     UserPreferences.FadeLength = enhancedAudioZone.FadeLength;
             }
