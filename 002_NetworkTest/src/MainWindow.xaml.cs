@@ -51,6 +51,9 @@ namespace NetworkTest
         /// </summary>
         private void SaveProxySettings()
         {
+            // a run going on keeps its proxy (the click is dropped, and the next one saves)
+            if (_testManager.Busy)
+                return;
             if (Settings.Default.UseProxyServer != (cbUseProxyServer.IsChecked == true)
                 || Settings.Default.ProxyServerAddress != txtProxyServerAddress.Text.Trim()
                 || Settings.Default.ProxyServerPort != txtProxyServerPort.Text.Trim())

@@ -16,7 +16,7 @@ namespace NetworkTest
     {
         private readonly BackgroundWorker worker;
         private static string BrightAuthorCompatibilityURL = Settings.Default.CompatibilityURL;
-        private bool Busy;
+        internal bool Busy;
         
         protected MainWindow TestWindow
         {
@@ -363,11 +363,12 @@ namespace NetworkTest
                 if (lineTrim.StartsWith("Reply"))
                 {
                     trials ++; //EXP: "Reply from 10.30.11.100: bytes=32 time=1ms TTL=128" 
-                    var lineElements = lineTrim.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
-                    // Only replies carrying the 32-byte echo after the colon count as passes; the
-                    // first other reply (such as an unreachable message) is kept to explain a
-                    // total failure.
-                    if (lineElements.Length > 1 && lineElements[1].TrimStart().StartsWith("bytes=32")) // Replys will report 0ms to XXXms
+                    // split after the address, whose IPv6 form has colons of its own ("Reply from ::1: time<1ms")
+                    var lineElements = lineTrim.Split(new[] { ": " }, StringSplitOptions.RemoveEmptyEntries);
+                    // Only replies carrying the 32-byte echo (IPv6 replies give only the time) count as
+                    // passes; the first other reply (such as an unreachable message) is kept to explain
+                    // a total failure.
+                    if (lineElements.Length > 1 && (lineElements[1].TrimStart().StartsWith("bytes=32") || lineElements[1].TrimStart().StartsWith("time"))) // Replys will report 0ms to XXXms
                     {
                         passes++;
                     }
