@@ -179,7 +179,13 @@ namespace BrightAuthor
                     remote.Name = this.SiteName;
 
                     BSParameterValue value = new BSParameterValue();
-                    value.SetValue(txtBoxUrl.Text);
+                    // an address naming a user variable the presentation doesn't have is refused
+                    string urlError = value.SetValue(txtBoxUrl.Text);
+                    if (urlError != string.Empty)
+                    {
+                        MessageBox.Show(urlError, "BrightAuthor", MessageBoxButton.OK, MessageBoxImage.Hand);
+                        return null;
+                    }
                     remote.Url = value;
 
                     remote.QueryString = this.QueryString;

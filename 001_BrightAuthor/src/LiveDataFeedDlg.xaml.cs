@@ -579,7 +579,7 @@ namespace BrightAuthor
 
         private bool UrlValid()
         {
-            // Only an exactly empty URL fails here. Whitespace alone gets through.
+            // An exactly empty URL fails here; whitespace alone gets through.
             if (FeedSpecIsUrl && Url == string.Empty)
             {
                 MessageBox.Show(BrightAuthorUtils.GetLocalizedString("LiveDataFeedUrlRequired"), 
@@ -587,8 +587,14 @@ namespace BrightAuthor
                     MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
-            else
-                return true;
+            // an address naming a user variable the presentation doesn't have is refused
+            string urlError = FeedSpecIsUrl ? new BSParameterValue().SetValue(Url) : string.Empty;
+            if (urlError != string.Empty)
+            {
+                MessageBox.Show(urlError, BrightAuthorUtils.GetLocalizedString("Error"), MessageBoxButton.OK, MessageBoxImage.Error);
+                return false;
+            }
+            return true;
         }
 
         private void btnValidate_Click(object sender, RoutedEventArgs e)
