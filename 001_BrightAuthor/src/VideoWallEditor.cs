@@ -1180,6 +1180,8 @@ namespace BrightAuthor
                 if (e.Data.GetDataPresent(DataFormats.FileDrop))
                 {
                     itemsToAdd = BrightAuthorUtils.GetPlaylistItemsFromFileDrop(null, "VideoOnly", e.Data, true);
+                    // files from outside come from no screen
+                    dragSourcePlaylist = null;
                 }
                 else if (e.Data.GetDataPresent(typeof(ObservableCollection<PlaylistItem>)))
                 {

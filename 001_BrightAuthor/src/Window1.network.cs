@@ -139,9 +139,16 @@ namespace BrightAuthor
             if (SignInToBNM()) NetworkMgr.groupsExpanded();
         }
 
+        // the expander's state is kept, as the network lists read it when they are rebuilt
         private void brightWallGroupsExpander_Expanded(object sender, RoutedEventArgs e)
         {
+            UserPreferences.DisplayBrightWallGroups = true;
             if (SignInToBNM()) NetworkMgr.brightWallGroupsExpanded();
+        }
+
+        private void brightWallGroupsExpander_Collapsed(object sender, RoutedEventArgs e)
+        {
+            UserPreferences.DisplayBrightWallGroups = false;
         }
 
         private void brightWallPresentationsExpander_Expanded(object sender, RoutedEventArgs e)

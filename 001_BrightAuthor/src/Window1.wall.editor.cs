@@ -37,6 +37,12 @@ namespace BrightAuthor
                 {
                     lb.PreviewMouseDown += VideoWallEditor.lbFileList_PreviewMouseDown;
                     lb.MouseMove += VideoWallEditor.VideoWallItems_MouseMove;
+                    // a double-clicked folder of the library is opened
+                    lb.MouseDoubleClick += (s, e) =>
+                    {
+                        string directory = PlaylistCommon.lbFileListThumbs_MouseDoubleClick(s, e);
+                        if (directory != string.Empty) VideoWallEditor.UpdateMediaDirectory(directory);
+                    };
                 }
                 foreach (ListBox lb in new ListBox[] { lbOtherVideoWallThumbs, lbOtherVideoWall })
                 {
