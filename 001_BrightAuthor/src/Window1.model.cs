@@ -331,8 +331,8 @@ namespace BrightAuthor
                 landscape ? ZoneTemplateData.UserZoneLandscapeTemplates : ZoneTemplateData.UserZonePortraitTemplates,
                 ZoneTemplateData.SystemMosaicZoneLandscapeTemplates, ZoneTemplateData.UserMosaicZoneLandscapeTemplates, sign.MonitorOrientation);
             templatePickerDlg.Owner = this;
-            // closed without a choice: the first built-in template of the sign's kind
-            ZoneTemplate zoneTemplate = templatePickerDlg.ShowDialog() == true ? templatePickerDlg.SelectedZoneTemplate :
+            // closed, or chosen with no template selected: the first built-in template of the sign's kind
+            ZoneTemplate zoneTemplate = templatePickerDlg.ShowDialog() == true && templatePickerDlg.lbTemplates.SelectedIndex >= 0 ? templatePickerDlg.SelectedZoneTemplate :
                 sign.IsMosaic ? ZoneTemplateData.SystemMosaicZoneLandscapeTemplates[0] : templatePickerDlg.DefaultZoneTemplate;
 
             // the zones are placed as on a screen of the template's overscan, then fitted to the sign's
