@@ -59,8 +59,8 @@ namespace BrightAuthor
         private bool ErrorsFound()
         {
             // A name is required whatever the source. Only the URL source is checked for format;
-            // a BrightPlate with no selection and a bad query string are caught when HTMLSite
-            // returns null.
+            // a BrightPlate with no selection, a bad query string and an address naming an unknown
+            // user variable are caught when HTMLSite returns null.
             if (SiteName.Length == 0)
             {
                 MessageBox.Show(BrightAuthorUtils.GetLocalizedString("SiteNameNotBlank"),
@@ -146,7 +146,8 @@ namespace BrightAuthor
 
         /// <summary>
         /// Each read builds a new site object from the current controls. Null means a query string
-        /// error that has already been shown, no BrightPlate selected, or no source chosen.
+        /// or address error that has already been shown, no BrightPlate selected, or no source
+        /// chosen.
         /// </summary>
         public HTMLSite HTMLSite
         {
