@@ -342,8 +342,8 @@ namespace BrightAuthor
                     if (name != string.Empty)
                     {
                         // Names are written back wrapped in angle brackets, for example name
-                        // "volume" becomes key "<volume>"; a duplicate name makes Add throw.
-                        tags.Add("<" + name + ">", value);
+                        // "volume" becomes key "<volume>"; of two rows of one name the later wins.
+                        tags["<" + name + ">"] = value;
                     }
                 }
             }
@@ -356,7 +356,7 @@ namespace BrightAuthor
                 string value = tag.Value;
                 if (name != string.Empty)
                 {
-                    tags.Add("<" + name + ">", value);
+                    tags["<" + name + ">"] = value;
                 }
             }
 

@@ -295,6 +295,8 @@ namespace BrightAuthor
 
         public static void VideoWallItems_MouseMove(object sender, MouseEventArgs e)
         {
+            // the tab is shown before a wall is made or opened (and stays after a cancel)
+            if (_videoWallPresentation == null) return;
             ObservableCollection<PlaylistItem> items = null;
 
             ListBox lb = (ListBox)sender;
@@ -348,6 +350,7 @@ namespace BrightAuthor
 
         public static void VideoWallItems_PreviewKeyDown(object sender, KeyEventArgs e)
         {
+            if (_videoWallPresentation == null) return;
             ListBox parent = (ListBox)sender;
             ObservableCollection<PlaylistItem> activePlaylistItems = _currentScreen.Items;
 
@@ -502,6 +505,7 @@ namespace BrightAuthor
 
         public static void VideoWallScreensThumbs_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
+            if (_videoWallPresentation == null) return;
             // A stretched wall has no per-screen choice, so clicks on the thumbnail are ignored.
             if (_videoWallPresentation.Type == VideoWallType.Stretched)
             {

@@ -293,6 +293,12 @@ namespace BrightAuthor
 
             if (openFileDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
+                // a file that isn't a configuration is refused
+                if (VideoWallConfiguration.ReadVideoWallConfigurationFile(openFileDlg.FileName) == null)
+                {
+                    MessageBox.Show(BrightAuthorUtils.GetLocalizedString("VideoWallConfigurationFileRequired"), "BrightAuthor", MessageBoxButton.OK, MessageBoxImage.Stop);
+                    return;
+                }
                 // The current file must be read before ConfigurationPath is overwritten; reversing
                 // the order would compare the new file with itself and no layout change would be
                 // detected.

@@ -365,6 +365,13 @@ namespace BrightAuthor
                 return;
             }
 
+            // a wall is made on a configuration: none chosen, or a file that isn't one, keeps the dialog open
+            if (VideoWallConfiguration.ReadVideoWallConfigurationFile(_videoWallConfigurationFilePath) == null)
+            {
+                MessageBox.Show(BrightAuthorUtils.GetLocalizedString("VideoWallConfigurationFileRequired"), "BrightAuthor", MessageBoxButton.OK, MessageBoxImage.Stop);
+                return;
+            }
+
             string presentationToSaveFullPath = System.IO.Path.Combine(
                 _workingDirectory,
                 txtBoxVideoWallPresentationName.Text + ".bvw");
