@@ -347,7 +347,7 @@ namespace BrightAuthor
 
             try
             {
-                fsOpened = new FileStream(xmlFileName, FileMode.Open);
+                fsOpened = new FileStream(xmlFileName, FileMode.Open, FileAccess.Read);
 
                 XmlTextReader textReader = new XmlTextReader(fsOpened);
                 // DTDs are prohibited and external references are not resolved, so the file cannot
