@@ -214,8 +214,9 @@ namespace BrightAuthor
                         item.Visibility = System.Windows.Visibility.Visible;
                         isPassedStartTime = true;
 
-                        // DateTime.Parse throws if the end box holds unparseable typed text.
-                        DateTime selectedEndTime = DateTime.Parse(cbEndTime.Text);
+                        // Unparseable typed text reads as midnight, which is left alone; OK reports it.
+                        DateTime selectedEndTime;
+                        DateTime.TryParse(cbEndTime.Text, out selectedEndTime);
                         bool endTimeIsMidnight = IsMidnight(selectedEndTime);
                         if (!endTimeIsMidnight && selectedEndTime <= startTime)
                         {
@@ -545,8 +546,9 @@ namespace BrightAuthor
         {
             DateTime? selectedDate = this.calendarStartRange.SelectedDate;
             this.popupCalendarStartRange.IsOpen = false;
-            // SelectedDate can be null when a date is deselected, and then .Value throws.
-            this.txtBoxRecurrenceStart.Text = selectedDate.Value.ToShortDateString();                
+            // SelectedDate is null when a date is deselected: the box keeps its date.
+            if (selectedDate.HasValue)
+                this.txtBoxRecurrenceStart.Text = selectedDate.Value.ToShortDateString();
         }
 
         private void btnCalendarEndRange_Click(object sender, RoutedEventArgs e)
@@ -558,7 +560,8 @@ namespace BrightAuthor
         {
             DateTime? selectedDate = this.calendarEndRange.SelectedDate;
             this.popupCalendarEndRange.IsOpen = false;
-            this.txtBoxRecurrenceEnd.Text = selectedDate.Value.ToShortDateString();
+            if (selectedDate.HasValue)
+                this.txtBoxRecurrenceEnd.Text = selectedDate.Value.ToShortDateString();
         }
 
         /// <summary>

@@ -167,11 +167,13 @@ namespace BrightAuthor.Preview
         }
 
         /// <summary>
-        /// Shows the file at the chosen index, then works out the following indexes. An empty list
-        /// throws on the indexer here.
+        /// Shows the file at the chosen index, then works out the following indexes; an empty list
+        /// shows nothing.
         /// </summary>
         private bool DisplayNextFile(bool backward)
         {
+            if (_mediaListPlaylistItem.FilePlaylistItems.Count == 0)
+                return false;
             int displayIndex = backward ? _prevFileIndex : _nextFileIndex;
             FilePlaylistItem item = _mediaListPlaylistItem.FilePlaylistItems[displayIndex];
             if (item == null)

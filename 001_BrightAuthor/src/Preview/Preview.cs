@@ -254,9 +254,17 @@ namespace BrightAuthor.Preview
             // bitmap decodes from it after EndInit.
             var ms = new MemoryStream(data);
             var bitmapImage = new BitmapImage();
-            bitmapImage.BeginInit();
-            bitmapImage.StreamSource = ms;
-            bitmapImage.EndInit();
+            try
+            {
+                bitmapImage.BeginInit();
+                bitmapImage.StreamSource = ms;
+                bitmapImage.EndInit();
+            }
+            catch (Exception e) when (e is NotSupportedException || e is FileFormatException)
+            {
+                // data the preview can't decode leaves the slot empty
+                return (null);
+            }
 
             return (bitmapImage);
         }
@@ -636,9 +644,17 @@ namespace BrightAuthor.Preview
             }
             var ms = new MemoryStream(data);
             var bitmapImage = new BitmapImage();
-            bitmapImage.BeginInit();
-            bitmapImage.StreamSource = ms;
-            bitmapImage.EndInit();
+            try
+            {
+                bitmapImage.BeginInit();
+                bitmapImage.StreamSource = ms;
+                bitmapImage.EndInit();
+            }
+            catch (Exception e) when (e is NotSupportedException || e is FileFormatException)
+            {
+                // data the preview can't decode leaves the slot empty
+                return (null);
+            }
 
             return (bitmapImage);
         }
