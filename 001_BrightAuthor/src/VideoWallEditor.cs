@@ -115,6 +115,28 @@ namespace BrightAuthor
 			}
 		}
 
+		/// <summary>
+		/// The wall properties the dialog chose become the defaults for future walls, when the user
+		/// chose "This and future video walls".
+		/// </summary>
+		public static void SavePropertiesForFutureWalls(VideoWallPresentationPropertiesDlg videoWallPresentationPropertiesDlg)
+		{
+			if (!UserPreferences.SavePropertiesForAllFuture)
+			{
+				return;
+			}
+			UserPreferences.VideoWallType = videoWallPresentationPropertiesDlg.Type;
+			UserPreferences.VideoWallShowLayoutScreens = videoWallPresentationPropertiesDlg.ShowLayoutScreens;
+			UserPreferences.ViewMode = videoWallPresentationPropertiesDlg.ViewMode;
+			UserPreferences.AnalogOutput = videoWallPresentationPropertiesDlg.AnalogOutput;
+			UserPreferences.Analog2Output = videoWallPresentationPropertiesDlg.Analog2Output;
+			UserPreferences.Analog3Output = videoWallPresentationPropertiesDlg.Analog3Output;
+			UserPreferences.HDMIOutput = videoWallPresentationPropertiesDlg.HDMIOutput;
+			UserPreferences.SPDIFOutput = videoWallPresentationPropertiesDlg.SPDIFOutput;
+			UserPreferences.USBOutput = videoWallPresentationPropertiesDlg.USBOutput;
+			UserPreferences.AudioMixMode = videoWallPresentationPropertiesDlg.AudioMixMode;
+		}
+
 		public static void UpdateFeaturesBasedOnType()
 		{
 			_mainWindow.tabItemVideoWallOther.Visibility = Visibility.Visible;
@@ -625,20 +647,7 @@ namespace BrightAuthor
                     {
                         VideoWallPresentation videoWallPresentation = new VideoWallPresentation(videoWallPresentationName, configurationFilePath, config, videoWallPresentationPropertiesDlg.Type, videoWallPresentationPropertiesDlg.ShowLayoutScreens, videoWallPresentationPropertiesDlg.ViewMode, videoWallPresentationPropertiesDlg.AnalogOutput, videoWallPresentationPropertiesDlg.Analog2Output, videoWallPresentationPropertiesDlg.Analog3Output, videoWallPresentationPropertiesDlg.HDMIOutput, videoWallPresentationPropertiesDlg.SPDIFOutput, videoWallPresentationPropertiesDlg.USBOutput, videoWallPresentationPropertiesDlg.AudioMixMode, true);
                     
-						// the defaults for future walls, when the user chose "This and future video walls"
-						if (UserPreferences.SavePropertiesForAllFuture)
-						{
-							UserPreferences.VideoWallType = videoWallPresentationPropertiesDlg.Type;
-							UserPreferences.VideoWallShowLayoutScreens = videoWallPresentationPropertiesDlg.ShowLayoutScreens;
-							UserPreferences.ViewMode = videoWallPresentationPropertiesDlg.ViewMode;
-							UserPreferences.AnalogOutput = videoWallPresentationPropertiesDlg.AnalogOutput;
-							UserPreferences.Analog2Output = videoWallPresentationPropertiesDlg.Analog2Output;
-							UserPreferences.Analog3Output = videoWallPresentationPropertiesDlg.Analog3Output;
-							UserPreferences.HDMIOutput = videoWallPresentationPropertiesDlg.HDMIOutput;
-							UserPreferences.SPDIFOutput = videoWallPresentationPropertiesDlg.SPDIFOutput;
-							UserPreferences.USBOutput = videoWallPresentationPropertiesDlg.USBOutput;
-							UserPreferences.AudioMixMode = videoWallPresentationPropertiesDlg.AudioMixMode;
-						}
+						SavePropertiesForFutureWalls(videoWallPresentationPropertiesDlg);
 
                         _videoWallPresentation = videoWallPresentation;
                         // The copy is the clean baseline. VideoWallPresentationIsDirty compares

@@ -123,20 +123,7 @@ namespace BrightAuthor
                 presentation.SPDIFOutput = dlg.SPDIFOutput;
                 presentation.USBOutput = dlg.USBOutput;
                 presentation.AudioMixMode = dlg.AudioMixMode;
-                // the defaults for future walls, when the user chose "This and future video walls"
-                if (UserPreferences.SavePropertiesForAllFuture)
-                {
-                    UserPreferences.VideoWallType = dlg.Type;
-                    UserPreferences.VideoWallShowLayoutScreens = dlg.ShowLayoutScreens;
-                    UserPreferences.ViewMode = dlg.ViewMode;
-                    UserPreferences.AnalogOutput = dlg.AnalogOutput;
-                    UserPreferences.Analog2Output = dlg.Analog2Output;
-                    UserPreferences.Analog3Output = dlg.Analog3Output;
-                    UserPreferences.HDMIOutput = dlg.HDMIOutput;
-                    UserPreferences.SPDIFOutput = dlg.SPDIFOutput;
-                    UserPreferences.USBOutput = dlg.USBOutput;
-                    UserPreferences.AudioMixMode = dlg.AudioMixMode;
-                }
+                VideoWallEditor.SavePropertiesForFutureWalls(dlg);
                 presentation.VideoWallConfiguration = edited.VideoWallConfiguration;
                 presentation.Screens.Clear();
                 foreach (VideoWallScreen screen in edited.Screens) presentation.Screens.Add(screen);

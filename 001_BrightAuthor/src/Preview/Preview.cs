@@ -215,7 +215,7 @@ namespace BrightAuthor.Preview
             // update the image
             if (_image != null)
             {
-                BitmapImage image = GetImage(_mrssItemList);
+                BitmapImage image = GetImage(_mrssItemList[_itemIndex]);
                 _image.Source = (ImageSource)_playbackZone.PrepareImageForSizeAndMode(image);
             }
 
@@ -226,11 +226,15 @@ namespace BrightAuthor.Preview
             _itemIndex += 1;
         }
 
-        private BitmapImage GetImage(List<LiveDataFeedItem> itemList)
+        /// <summary>
+        /// The feed item's image; null for an item that is no image, or one that can't be fetched
+        /// or decoded. The live text's MRSS items read their images here too.
+        /// </summary>
+        internal static BitmapImage GetImage(LiveDataFeedItem item)
         {
             // Only items whose medium is "image" and that carry a URL are downloaded; any other
             // item yields null, which leaves the zone image without a source for that slot.
-            if (itemList[_itemIndex].ContentMedium != "image" || String.IsNullOrEmpty(itemList[_itemIndex].ContentUrl))
+            if (item.ContentMedium != "image" || String.IsNullOrEmpty(item.ContentUrl))
             {
                 return (null);
             }
@@ -243,7 +247,7 @@ namespace BrightAuthor.Preview
             byte[] data;
             try
             {
-                data = webClient.DownloadData(new Uri(itemList[_itemIndex].ContentUrl));
+                data = webClient.DownloadData(new Uri(item.ContentUrl));
             }
             catch (WebException)
             {
@@ -285,7 +289,7 @@ namespace BrightAuthor.Preview
             // update the image
             if (_image != null)
             {
-                BitmapImage image = GetImage(_mrssItemList);
+                BitmapImage image = GetImage(_mrssItemList[_itemIndex]);
                 _image.Source = (ImageSource)_playbackZone.PrepareImageForSizeAndMode(image);
             }
 
@@ -622,42 +626,6 @@ namespace BrightAuthor.Preview
             _timeoutTimer.Tick += new EventHandler(_feedItemTimerTimeout);
         }
 
-        private BitmapImage GetImage(List<LiveDataFeedItem> itemList)
-        {
-            if (itemList[_itemIndex].ContentMedium != "image" || String.IsNullOrEmpty(itemList[_itemIndex].ContentUrl))
-            {
-                return (null);
-            }
-
-            WebClient webClient = new WebClient();
-            webClient.Proxy = NetworkMgr.GetBAWebProxy();
-            webClient.CachePolicy = new RequestCachePolicy(RequestCacheLevel.CacheIfAvailable);
-            byte[] data;
-            try
-            {
-                data = webClient.DownloadData(new Uri(itemList[_itemIndex].ContentUrl));
-            }
-            catch (WebException)
-            {
-                // an image that can't be fetched leaves the slot empty
-                return (null);
-            }
-            var ms = new MemoryStream(data);
-            var bitmapImage = new BitmapImage();
-            try
-            {
-                bitmapImage.BeginInit();
-                bitmapImage.StreamSource = ms;
-                bitmapImage.EndInit();
-            }
-            catch (Exception e) when (e is NotSupportedException || e is FileFormatException)
-            {
-                // data the preview can't decode leaves the slot empty
-                return (null);
-            }
-
-            return (bitmapImage);
-        }
         public override void LaunchPlayback()
         {
             if (_mrssLiveDataFeedNames == null || _mrssLiveDataFeedNames.Count == 0)
@@ -685,7 +653,7 @@ namespace BrightAuthor.Preview
                 _playbackZone.ZoneCanvas.Children.Add(_image);
                 Canvas.SetLeft(_image, (double)_imageTemplateItem.X / _playbackZone.ScaleFactor);
                 Canvas.SetTop(_image, (double)_imageTemplateItem.Y / _playbackZone.ScaleFactor);
-                BitmapImage image = GetImage(itemList);
+                BitmapImage image = PlaybackMRSSDataFeedPlaylistItem.GetImage(itemList[_itemIndex]);
                 _image.Source = image;
             }
 
@@ -750,7 +718,7 @@ namespace BrightAuthor.Preview
 
             if (_image != null)
             {
-                BitmapImage image = GetImage(titleItemList);
+                BitmapImage image = PlaybackMRSSDataFeedPlaylistItem.GetImage(titleItemList[_itemIndex]);
                 _image.Source = image;
             }
 
