@@ -802,6 +802,9 @@ namespace BrightAuthor
 			}
 		}
 		
+		// The folder the library lists, as its three folder boxes show it.
+		public string MediaDirectory { get { return _mediaDirectory; } }
+
 		public void UpdateMediaDirectory(string mediaDirectory)
 		{
 			

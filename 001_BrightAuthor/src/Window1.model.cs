@@ -153,11 +153,7 @@ namespace BrightAuthor
                     string directory = _contentEditor.lbFileListThumbs_MouseDoubleClick(s, e);
                     if (directory == string.Empty) return;
                     // kept as the zone kind's library folder, which the zone's library opens in
-                    string zoneType = _contentEditor.CurrentZone.ZoneType;
-                    BrightAuthorUtils.SetDirectory(zoneType == "VideoOrImages" ? BrightAuthorUtils.DirectoryCategories.Media
-                        : zoneType == "VideoOnly" ? BrightAuthorUtils.DirectoryCategories.Video
-                        : zoneType == "AudioOnly" || zoneType == "EnhancedAudio" ? BrightAuthorUtils.DirectoryCategories.Audio
-                        : BrightAuthorUtils.DirectoryCategories.Image, directory);
+                    BrightAuthorUtils.SetDirectory(MediaLibraryCategory(), directory);
                     _contentEditor.UpdateMediaDirectory(directory);
                 };
             }
@@ -165,6 +161,38 @@ namespace BrightAuthor
             _contentEditor.InitializeRSSList(lbRSSFeeds, lbRSSFeedsThumbs);
             _contentEditor.InitializeClockList(lbClocks, lbClocksThumbs);
             _contentEditor.InitializeOtherList(lbOther, lbOtherThumbs);
+        }
+
+        /// <summary>
+        /// The category of the library folder the current zone's kind opens in (ContentEditor
+        /// reads it when a zone is selected).
+        /// </summary>
+        private BrightAuthorUtils.DirectoryCategories MediaLibraryCategory()
+        {
+            string zoneType = _contentEditor.CurrentZone?.ZoneType;
+            return zoneType == "VideoOrImages" ? BrightAuthorUtils.DirectoryCategories.Media
+                : zoneType == "VideoOnly" ? BrightAuthorUtils.DirectoryCategories.Video
+                : zoneType == "AudioOnly" || zoneType == "EnhancedAudio" ? BrightAuthorUtils.DirectoryCategories.Audio
+                : BrightAuthorUtils.DirectoryCategories.Image;
+        }
+
+        /// <summary>
+        /// The Browse beside each of the library's folder boxes: the library lists the folder
+        /// picked, which is kept as the current zone kind's library folder.
+        /// </summary>
+        private void btnBrowseMediaLibraryFolder_Click(object sender, RoutedEventArgs e)
+        {
+            using (System.Windows.Forms.FolderBrowserDialog dlg = new System.Windows.Forms.FolderBrowserDialog())
+            {
+                dlg.Description = BrightAuthorUtils.GetLocalizedString("SelectMediaFilesFolder");
+                dlg.SelectedPath = ContentEditor.MediaDirectory;
+                if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                {
+                    return;
+                }
+                BrightAuthorUtils.SetDirectory(MediaLibraryCategory(), dlg.SelectedPath);
+                ContentEditor.UpdateMediaDirectory(dlg.SelectedPath);
+            }
         }
 
         /// <summary>

@@ -173,6 +173,38 @@ namespace BrightAuthor
             }
         }
 
+        /// <summary>
+        /// The tab's firmware choice, which every publish of the tab sends: the dialog shows the
+        /// choice kept and, in a network schedule, the shown group's own firmware; OK keeps the
+        /// update type and the twelve families' updates.
+        /// </summary>
+        private void btnSpecifyFirmwareUpdate_Click(object sender, RoutedEventArgs e)
+        {
+            ALROVIKServices.Group group = rbGroupSchedule.IsChecked == true ? NetworkPresentationScheduler.CurrentGroup : null;
+            CalveTor.BrightWallGroup brightWallGroup = rbBrightWallGroupSchedule.IsChecked == true ? NetworkPresentationScheduler.CurrentBrightWallGroup : null;
+            SpecifyFirmwareUpdateDlg dlg = new SpecifyFirmwareUpdateDlg(true, group != null || brightWallGroup != null, false, PublishFirmwareType,
+                RaptorPublishFirmware, CobraPublishFirmware, PumaPublishFirmware, PaganiPublishFirmware, PanteraPublishFirmware, ImpalaPublishFirmware,
+                MalibuPublishFirmware, PantherPublishFirmware, CheetahPublishFirmware, TigerPublishFirmware, BobcatPublishFirmware, LynxPublishFirmware,
+                group, brightWallGroup) { Owner = this };
+            if (dlg.ShowDialog() != true)
+            {
+                return;
+            }
+            PublishFirmwareType = dlg.FirmwareUpdateType;
+            RaptorPublishFirmware = dlg.RaptorPublishFirmware;
+            CobraPublishFirmware = dlg.CobraPublishFirmware;
+            PumaPublishFirmware = dlg.PumaPublishFirmware;
+            PaganiPublishFirmware = dlg.PaganiPublishFirmware;
+            PanteraPublishFirmware = dlg.PanteraPublishFirmware;
+            ImpalaPublishFirmware = dlg.ImpalaPublishFirmware;
+            MalibuPublishFirmware = dlg.MalibuPublishFirmware;
+            PantherPublishFirmware = dlg.PantherPublishFirmware;
+            CheetahPublishFirmware = dlg.CheetahPublishFirmware;
+            TigerPublishFirmware = dlg.TigerPublishFirmware;
+            BobcatPublishFirmware = dlg.BobcatPublishFirmware;
+            LynxPublishFirmware = dlg.LynxPublishFirmware;
+        }
+
         // A presentation is dragged from either list onto a day of the shown schedule.
         private void lbSchedulePresentationDetails_MouseMove(object sender, MouseEventArgs e)
         {
