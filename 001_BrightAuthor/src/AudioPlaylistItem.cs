@@ -137,9 +137,12 @@ namespace BrightAuthor
             writer.WriteStartElement("file");
             // published under the name Publish copies it to, with any suffix from Replace Media Files
             writer.WriteAttributeString("name", publish ? BrightAuthorUtils.AppendSuffixToFileName(_fileName, FileNameSuffix) : _fileName);
-            // The local path is only useful to the authoring tool, so published output omits it.
+            // The suffix and local path are only useful to the authoring tool, so published output omits them.
             if (! publish)
+            {
+                writer.WriteAttributeString("suffix", FileNameSuffix);
                 writer.WriteAttributeString("path", _filePath);
+            }
             writer.WriteEndElement();
 
             writer.WriteElementString("fileIsLocal", UserPreferences.ConvertBoolToString(_fileIsLocal));
@@ -167,6 +170,7 @@ namespace BrightAuthor
         {
             bool fileIsLocal = true;
             string fileName = "";
+            string fileNameSuffix = "";
             string filePath = "";
             string volume = "";
 
@@ -176,6 +180,7 @@ namespace BrightAuthor
                 {
                     case "file":
                         fileName = reader.GetAttribute("name");
+                        fileNameSuffix = reader.GetAttribute("suffix") ?? "";
                         filePath = reader.GetAttribute("path");
                         break;
                     case "fileIsLocal":
@@ -192,7 +197,7 @@ namespace BrightAuthor
             if (fileName == "" || filePath == "")
                 return null;
 
-            return (new AudioPlaylistItem(fileName, filePath, fileIsLocal, volume, true));
+            return (new AudioPlaylistItem(fileName, filePath, fileIsLocal, volume, true) { FileNameSuffix = fileNameSuffix });
         }
 
         public override void EditItem(Zone zone)

@@ -9,11 +9,14 @@ namespace BrightAuthor
 	{
 		private Sign _sign = null;
 		private string _playlistName = "";
+		// the name the dialog opened with: the playlist's own
+		private string _openingPlaylistName = "";
 		public EditPlaylistDlg(Sign sign)
 		{
 			InitializeComponent();
 			this._sign = sign;
 			txtBoxPlaylistName.DataContext = this;
+			Loaded += delegate { _openingPlaylistName = _playlistName; };
 		}
 
 		private void okButton_Click(object sender, RoutedEventArgs e)
@@ -29,8 +32,8 @@ namespace BrightAuthor
 			}
 
 			// Checked after binding validation so the name is known to convert; a duplicate name
-			// keeps the dialog open with focus on the box.
-			if (BrightAuthorUtils.IsPlaylistNameInUse(_sign, txtBoxPlaylistName.Text))
+			// keeps the dialog open with focus on the box. An unchanged name is the playlist's own.
+			if (txtBoxPlaylistName.Text != _openingPlaylistName && BrightAuthorUtils.IsPlaylistNameInUse(_sign, txtBoxPlaylistName.Text))
 			{
 				MessageBox.Show(BrightAuthorUtils.GetLocalizedString("PlaylistExists"), "BrightAuthor", MessageBoxButton.OK, MessageBoxImage.Error);
 				txtBoxPlaylistName.Focus();

@@ -63,7 +63,7 @@ namespace BrightAuthor
             }
             catch (ArgumentException e)
             {
-                MessageBox.Show(BrightAuthorUtils.GetLocalizedString("FileNotFound") + " " + e.Message,
+                MessageBox.Show(string.Format(BrightAuthorUtils.GetLocalizedString("FileNotFound"), e.Message),
                     BrightAuthorUtils.GetLocalizedString("PublishError"), MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }

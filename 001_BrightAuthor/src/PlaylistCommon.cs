@@ -532,6 +532,9 @@ namespace BrightAuthor
 					// passed as the zone type.
 					string zoneType = (zone == null) ? "DynamicPlaylist" : zone.ZoneType;
 					playlistItemsToInsert = BrightAuthorUtils.GetPlaylistItemsFromFileDrop(zone, zoneType, e.Data, true);
+					// files from outside come from no playlist
+					playlistItemsToDelete.Clear();
+					dragSourcePlaylist = null;
 				}
 				else if (e.Data.GetDataPresent(typeof(ObservableCollection<PlaylistItem>)))
 				{

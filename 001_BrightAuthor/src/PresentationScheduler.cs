@@ -351,9 +351,12 @@ namespace BrightAuthor
             scheduledPresentation.RecurrencePattern = dlg.RecurrencePattern;
             scheduledPresentation.RecurrencePatternDaily = dlg.RecurrencePatternDaily;
             scheduledPresentation.RecurrencePatternDaysOfWeek = dlg.RecurrencePatternDaysOfWeek;
-            scheduledPresentation.RecurrenceStartDate = dlg.RecurrenceStartDate;
+            // a date is read only where the dialog uses it, as only there has OK checked its text
+            if (dlg.Recurrence)
+                scheduledPresentation.RecurrenceStartDate = dlg.RecurrenceStartDate;
             scheduledPresentation.RecurrenceGoesForever = dlg.RecurrenceGoesForever;
-            scheduledPresentation.RecurrenceEndDate = dlg.RecurrenceEndDate;
+            if (dlg.Recurrence && !dlg.RecurrenceGoesForever)
+                scheduledPresentation.RecurrenceEndDate = dlg.RecurrenceEndDate;
         }
 
         public void gridSchedulePresentationsDisplay_SizeChanged(object sender, SizeChangedEventArgs e)

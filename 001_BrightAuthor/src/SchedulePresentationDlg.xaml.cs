@@ -119,18 +119,18 @@ namespace BrightAuthor
 
             if (this.Recurrence)
             {
-                // With "No end date" chosen, neither date text box is checked, so unparseable text
-                // there does not block OK.
+                // Every recurrence uses its start date. The end date is used, and so checked, only
+                // without "No end date": unparseable text there does not block OK then.
+                DateTime recurrenceStartToCheck;
+                DateTime recurrenceEndToCheck;
+                if (!DateTime.TryParse(txtBoxRecurrenceStart.Text, out recurrenceStartToCheck) || (!this.RecurrenceGoesForever && !DateTime.TryParse(txtBoxRecurrenceEnd.Text, out recurrenceEndToCheck)))
+                {
+                    System.Windows.MessageBox.Show(BrightAuthorUtils.GetLocalizedString("DateSpecifiedIncorrectly"), BrightAuthorUtils.GetLocalizedString("ScheduleEntryError"), MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
+
                 if (!this.RecurrenceGoesForever)
                 {
-                    DateTime recurrenceStartToCheck;
-                    DateTime recurrenceEndToCheck;
-                    if (!DateTime.TryParse(txtBoxRecurrenceStart.Text, out recurrenceStartToCheck) || !DateTime.TryParse(txtBoxRecurrenceEnd.Text, out recurrenceEndToCheck))
-                    {
-                        System.Windows.MessageBox.Show(BrightAuthorUtils.GetLocalizedString("DateSpecifiedIncorrectly"), BrightAuthorUtils.GetLocalizedString("ScheduleEntryError"), MessageBoxButton.OK, MessageBoxImage.Error);
-                        return;
-                    }
-
                     // These properties parse the text boxes again, which is only safe after the
                     // TryParse check above has passed. Equal dates are rejected as well as
                     // reversed ones.
