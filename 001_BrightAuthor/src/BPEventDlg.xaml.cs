@@ -455,35 +455,18 @@ namespace BrightAuthor
             get
             {
                 // Reads the Tag, not the visible text, of the selected item. For GPIO, tags 0..7
-                // are 0-based input numbers and the result is shifted up by one, so input 0 comes
-                // back as "1". For GPIO, "Any" is collapsed, so only the input tags reach this
-                // path. For button panels the tag is returned unchanged, and "Any" and button 0
-                // both carry tag "0".
+                // are the 0-based input numbers the events store, and "Any" is collapsed, so only
+                // the input tags reach this path. For button panels "Any" and button 0 both carry
+                // tag "0".
                 string strButtonNumber = (string)(cbButtonNumber.Items[cbButtonNumber.SelectedIndex] as ComboBoxItem).Tag;
-
-                // Add 1 to GPIO as 0 Based numbers
-                if (_bpType ==  BPType.GPIO)
-                {
-                    int buttonNumber = Convert.ToInt16(strButtonNumber);
-                    buttonNumber++;
-                    strButtonNumber = buttonNumber.ToString();
-                }
                 return strButtonNumber;
             }
 
             set
             {
+                // GPIO values are 0-based like the combo tags. 0 matches both "Any" (index 0, tag 0)
+                // and cbiBtn0 (index 1, tag 0).
                 string buttonNumber = value;
-                // Sub 1 to GPIO as 0 Based numbers
-                if (_bpType == BPType.GPIO)
-                {
-                    // GPIO values arrive 1-based and the combo tags are 0-based. "1" therefore
-                    // becomes 0, which matches both "Any" (index 0, tag 0) and cbiBtn0 (index 1,
-                    // tag 0).
-                    int temp = Convert.ToInt16(buttonNumber);
-                    temp--;
-                    buttonNumber = temp.ToString();
-                }
 
 
 

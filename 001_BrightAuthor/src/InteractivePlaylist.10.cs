@@ -623,7 +623,7 @@ namespace BrightAuthor
 
 			try
 			{
-				fileStream = new FileStream(xmlFileName, FileMode.Open);
+				fileStream = new FileStream(xmlFileName, FileMode.Open, FileAccess.Read);
 				XmlTextReader reader = new XmlTextReader(fileStream);
 				reader.XmlResolver = null;
 

@@ -29,17 +29,16 @@ namespace BrightAuthor
         // all parser plugins
         private ParserPluginSet _parserPluginSet;
 
-        public LiveDataFeedDlg(List<LiveALROVIKFeed> liveALROVIKDataFeeds, List<LiveALROVIKFeed> liveALROVIKMediaFeeds, List<LiveDynamicPlaylistFeed> liveDynamicPlaylists, List<LiveTaggedPlaylistFeed> liveALROVIKTaggedPlaylists, ParserPluginSet parserPlugins, bool editMode, bool useSeparateUVPlugin)
+        public LiveDataFeedDlg(List<LiveALROVIKFeed> liveALROVIKDataFeeds, List<LiveALROVIKFeed> liveALROVIKMediaFeeds, List<LiveDynamicPlaylistFeed> liveDynamicPlaylists, List<LiveTaggedPlaylistFeed> liveALROVIKTaggedPlaylists, ParserPluginSet parserPlugins, bool editMode, bool useSeparateUVPlugin, IEnumerable<LiveDataFeed> liveDataFeeds = null)
         {
             _editMode = editMode;
             _useSeparateUVPlugin = useSeparateUVPlugin;
 
-            // Names of feeds already in the current sign, kept for the duplicate check in
-            // NameValid. Name is used as both key and value, so two existing feeds with the same
-            // name would throw here.
-            foreach(var liveDataFeedKeyValuePair in Sign.CurrentSign.LiveDataFeedSet.LiveDataFeeds)
+            // Names of the feeds the new one joins (those given, else the current sign's), kept
+            // for the duplicate check in NameValid. Name is used as both key and value, so two
+            // existing feeds with the same name would throw here.
+            foreach(LiveDataFeed liveDataFeed in liveDataFeeds ?? Sign.CurrentSign.LiveDataFeedSet.LiveDataFeeds.Values)
             {
-                LiveDataFeed liveDataFeed = liveDataFeedKeyValuePair.Value;
                 _liveDataFeedNames.Add(liveDataFeed.Name, liveDataFeed.Name);
             }
 
@@ -1070,11 +1069,14 @@ namespace BrightAuthor
 
             // get the active plugin
             var parser = _parserPluginSet.GetParserPlugin(this.ParserPluginName);
+            // the name the feeds know it by until they are stored (Sign.LiveDataFeedSet)
+            string feedsName = parser.OriginalName;
 
             // remember the name! the user can change it and we need to know
+            parser = parser.Clone();
             parser.OriginalName = parser.Name;
 
-            var dlg = new LiveDataFeedParserDlg(parser.Clone(), _parserPluginSet, false) { Owner = this };
+            var dlg = new LiveDataFeedParserDlg(parser, _parserPluginSet, false) { Owner = this };
             if (dlg.ShowDialog().Value)
             {
                 parser = dlg.Plugin;
@@ -1088,8 +1090,8 @@ namespace BrightAuthor
                     // The entry under the old name is removed before storing, so a renamed plugin
                     // does not leave a duplicate behind.
                     _parserPluginSet.RemoveParserPlugin(parser.OriginalName);
-                    parser.OriginalName = parser.Name; // replace so we don't delete next time we edit and save a real name change
                 }
+                parser.OriginalName = feedsName; // so the other feeds follow the rename when stored
 
                 _parserPluginSet.SetParserPlugin(parser);
 

@@ -343,7 +343,7 @@ namespace BrightAuthor
             BrightAuthorUtils.GetALROVIKFeeds(this, out existingDataFeeds, out existingDataFeeds4K, out existingDynamicPlaylistFeeds, out existingTaggedPlaylistFeeds);
 
             // invoke the liveDataFeedDlg
-            LiveDataFeedDlg liveDataFeedDlg = new LiveDataFeedDlg(existingDataFeeds, existingDataFeeds4K, existingDynamicPlaylistFeeds, existingTaggedPlaylistFeeds, Sign.CurrentSign.ParserPluginSet, false, false);
+            LiveDataFeedDlg liveDataFeedDlg = new LiveDataFeedDlg(existingDataFeeds, existingDataFeeds4K, existingDynamicPlaylistFeeds, existingTaggedPlaylistFeeds, Sign.CurrentSign.ParserPluginSet, false, false, this._existingLiveDataFeeds);
             liveDataFeedDlg.Owner = this;
 
             // The true value is passed to LiveDataFeedDlg through UseHeadRequest; this class does
@@ -375,8 +375,8 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// Builds a new set from every available feed, not only the listed ones. Dictionary.Add
-        /// throws if two feeds have the same name.
+        /// Builds a new set from every available feed, not only the listed ones. Their names differ,
+        /// since a feed added here was checked against all of them.
         /// </summary>
         public LiveDataFeedSet LiveDataFeedSet
         {

@@ -20,7 +20,20 @@ namespace BrightAuthor
         public LiveDataFeedSet LiveDataFeedSet
         {
             get { return _liveDataFeedSet; }
-            set { _liveDataFeedSet = value; }
+            set
+            {
+                _liveDataFeedSet = value;
+                // the feeds follow their parser plug-ins' renames, which are then carried out
+                foreach (LiveDataFeed liveDataFeed in value.LiveDataFeeds.Values)
+                {
+                    liveDataFeed.ParserPluginName = _parserPluginSet.UpdateParserPluginName(liveDataFeed.ParserPluginName);
+                    liveDataFeed.UVParserPluginName = _parserPluginSet.UpdateParserPluginName(liveDataFeed.UVParserPluginName);
+                }
+                foreach (DraveTec.ParserPlugin parserPlugin in _parserPluginSet.ParserPlugins.Values)
+                {
+                    parserPlugin.OriginalName = parserPlugin.Name;
+                }
+            }
         }
 
         public UserVariableSet UserVariableSet

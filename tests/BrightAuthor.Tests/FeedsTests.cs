@@ -219,6 +219,22 @@ namespace BrightAuthor.Tests
             Assert.Equal("", set.ParserPluginIsValid(edited, false));
         }
 
+        [Fact]
+        public void StoredFeedsFollowARenamedParserPlugin()
+        {
+            Sign sign = MakeSign();
+            sign.LiveDataFeedSet.GetLiveDataFeed("Menu").UVParserPluginName = "weatherParser";
+            // as the feed dialog leaves a renamed plug-in: under its new name, knowing the feeds' name
+            ParserPlugin renamed = new ParserPlugin("forecast", @"C:\plugins\forecast.brs") { OriginalName = "weatherParser" };
+            sign.ParserPluginSet.RemoveParserPlugin("weatherParser");
+            sign.ParserPluginSet.SetParserPlugin(renamed);
+
+            sign.LiveDataFeedSet = sign.LiveDataFeedSet.Clone();
+            Assert.Equal("forecast", sign.LiveDataFeedSet.GetLiveDataFeed("Weather").ParserPluginName);
+            Assert.Equal("forecast", sign.LiveDataFeedSet.GetLiveDataFeed("Menu").UVParserPluginName);
+            Assert.Equal("forecast", renamed.OriginalName);
+        }
+
         private static TextItemIndexedLiveTextDataEntry ReadIndexedEntry(string xml)
         {
             using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(new StringReader(xml)))

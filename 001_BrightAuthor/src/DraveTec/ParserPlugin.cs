@@ -5,8 +5,8 @@ namespace DraveTec
 {
     /// <summary>
     /// One live data feed parser plugin. ParserPluginSet keys plugins by the lowercased Name.
-    /// OriginalName keeps the name the plugin had when created or loaded, so later renames can be
-    /// traced back.
+    /// OriginalName keeps the name the feeds knew it by when loaded or last stored, so later
+    /// renames can be traced back.
     /// </summary>
     public class ParserPlugin : INotifyPropertyChanged
     {

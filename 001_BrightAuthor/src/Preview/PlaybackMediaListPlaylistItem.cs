@@ -89,8 +89,9 @@ namespace BrightAuthor.Preview
                 // Then set the media file and start playback
                 DisplayNextFile(false);
 
-                // If this is an image and we advance on timeout, start the timer
-                if (_imageTimer != null)
+                // If this is an image and we advance on timeout, start the timer (not for a list
+                // with no files)
+                if (_imageTimer != null && _mediaListPlaylistItem.FilePlaylistItems.Count > 0)
                 {
                     _imageTimer.Start();
                 }
@@ -109,10 +110,13 @@ namespace BrightAuthor.Preview
 
         /// <summary>
         /// Each time as many files have played as the list holds, the list raises its media list
-        /// end; when the state leaves on it, no further file is shown.
+        /// end; when the state leaves on it, no further file is shown. A list with no files does
+        /// not advance.
         /// </summary>
         private void PlayNextFile()
         {
+            if (_mediaListPlaylistItem.FilePlaylistItems.Count == 0)
+                return;
             if (++_filesPlayed % _mediaListPlaylistItem.FilePlaylistItems.Count == 0 && _playbackZone.HandleEvent("mediaListEnd", null))
                 return;
             DisplayNextFile(false);
