@@ -62,8 +62,8 @@ namespace BrightAuthor
         }
 
 		/// <summary>
-		/// Keeps the original's thumbnail but skips base.Copy, so other base-class state is not
-		/// carried over.
+		/// Keeps the original's thumbnail and file name suffix but skips base.Copy, so other
+		/// base-class state is not carried over.
 		/// </summary>
 		public override object CloneWithNewUniqueID() 
 		{
@@ -71,6 +71,7 @@ namespace BrightAuthor
 			Random rand = new Random();
 			newItem._uniqueID = rand.Next();
 			newItem._thumbnailImage = this._thumbnailImage;
+			newItem.FileNameSuffix = FileNameSuffix;
 			return newItem;
 		}
 
