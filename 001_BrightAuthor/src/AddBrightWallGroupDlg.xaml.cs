@@ -21,8 +21,16 @@ namespace BrightAuthor
             this.InitializeComponent();
         }
 
+        /// <summary>
+        /// A group is made on a configuration: OK with none chosen keeps the dialog open.
+        /// </summary>
         private void okButton_Click(object sender, RoutedEventArgs e)
         {
+            if (BrightWallConfiguration == null)
+            {
+                MessageBox.Show(BrightAuthorUtils.GetLocalizedString("BrightWallConfigurationRequired"), "BrightAuthor", MessageBoxButton.OK, MessageBoxImage.Stop);
+                return;
+            }
             this.DialogResult = true;
         }
 
@@ -62,8 +70,7 @@ namespace BrightAuthor
         {
             get
             {
-                // Returns null when nothing is selected. OK does not require a selection, so
-                // callers must handle null.
+                // Returns null when nothing is selected; OK then keeps the dialog open.
                 if (cbConfigurations.SelectedIndex < 0)
                     return null;
 

@@ -188,12 +188,16 @@ namespace BrightAuthor
 		/// <summary>
 		/// The proxy set in the preferences, with its bypass list and the proxy credentials once
 		/// given, made the default proxy so that local players can be added to its bypass list; the
-		/// system's proxy when none is set.
+		/// system's proxy, with those credentials, when none is set.
 		/// </summary>
 		public static IWebProxy GetBAWebProxy()
 		{
 			if (!UserPreferences.UseBAProxyServer || string.IsNullOrEmpty(UserPreferences.BAProxyServerAddress))
+			{
+				if (_proxyCredentials != null && WebRequest.DefaultWebProxy != null)
+					WebRequest.DefaultWebProxy.Credentials = _proxyCredentials;
 				return WebRequest.DefaultWebProxy;
+			}
 
 			Uri address = new Uri(GetUriString(UserPreferences.BAProxyServerAddress, UserPreferences.BAProxyServerPort));
 			if (_baWebProxy == null || _baWebProxy.Address != address)

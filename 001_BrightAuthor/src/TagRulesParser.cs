@@ -17,17 +17,17 @@ namespace BrightAuthor
 		private List<string> _allTagNames = new List<string>();
 
 		/// <summary>
-		/// Fetches all tag names and author tag names once and merges them into one list for
-		/// GetTagType.
+		/// Fetches all tag names and author tag names once and merges them into a new list for
+		/// GetTagType, leaving the cached content tag names as they are.
 		/// </summary>
 		private TagRulesParser()
 		{
-			_allTagNames = null;
+			List<string> contentTags = null;
 			List <string> authorTags = null;
 
-			BSNAPIInterface.GetAllTagNames(out _allTagNames, out authorTags);
+			BSNAPIInterface.GetAllTagNames(out contentTags, out authorTags);
 
-			_allTagNames.AddRange(authorTags);
+			_allTagNames = contentTags.Concat(authorTags).ToList();
 		}
 
 		/// <summary>

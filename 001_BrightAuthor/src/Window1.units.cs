@@ -98,7 +98,7 @@ namespace BrightAuthor
         {
             AddFenmeTecUnitDlg dlg = new AddFenmeTecUnitDlg();
             dlg.Owner = this;
-            if (dlg.ShowDialog() == true && !string.IsNullOrEmpty(dlg.IPAddress))
+            if (dlg.ShowDialog() == true && !string.IsNullOrWhiteSpace(dlg.IPAddress))
             {
                 LocalFenmeTec lbs = LocalFenmeTecMgr.AddLocalFenmeTec(dlg.IPAddress.Trim());
                 if (selectInList && lvLocalUnits != null)

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.ServiceModel;
 using System.Text;
 using BrightAuthor;
@@ -185,6 +186,21 @@ namespace BrightAuthor.Tests
 			Assert.Equal("Price", TagUtils.GetTagNameFromTagSpec("number:<Price>"));
 			Assert.Equal(DataType.Number, TagUtils.GetDataTagTypeFromTagSpec("number:<Price>"));
 			Assert.Equal(DataType.String, TagUtils.GetDataTagTypeFromTagSpec("colour:<Shade>"));
+		}
+
+		[Fact]
+		public void TagRulesParserLeavesTheCachedContentTagNamesWithoutTheDeviceTagNames()
+		{
+			const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
+			typeof(BSNAPIInterface).GetField("_contentTagNames", statics).SetValue(null, new List<string> { "string:<Region>" });
+			typeof(BSNAPIInterface).GetField("_deviceTagNames", statics).SetValue(null, new List<string> { "string:<Floor>" });
+			typeof(BSNAPIInterface).GetField("_contentTagNamesRequireLoad", statics).SetValue(null, false);
+			typeof(BSNAPIInterface).GetField("_deviceTagNamesRequireLoad", statics).SetValue(null, false);
+			typeof(TagRulesParser).GetField("_instance", statics).SetValue(null, null);
+
+			TagRulesParser.GetInstance();
+
+			Assert.Equal(new[] { "string:<Region>" }, BSNAPIInterface.GetAllContentTagNames());
 		}
 
 		[Fact]
