@@ -54,7 +54,7 @@ namespace BrightAuthor
                     dataFeeds.Add(new LiveALROVIKFeed { Id = feed.Id, Name = feed.Name, Url = feed.FilePath ?? string.Empty });
 
                 foreach (ALROVIKServices.DynamicPlaylist playlist in networkMgr.BNMService.GetDynamicPlaylists(networkMgr.BNMCredentials) ?? new ALROVIKServices.DynamicPlaylist[0])
-                    dynamicPlaylists.Add(new LiveDynamicPlaylistFeed { Id = playlist.Id, Name = playlist.Name, Url = playlist.FilePath ?? string.Empty });
+                    dynamicPlaylists.Add(new LiveDynamicPlaylistFeed { Id = playlist.Id, Name = playlist.Name, Url = playlist.FilePath ?? string.Empty, SupportsAudio = playlist.SupportsAudio });
 
                 PagedLiveMediaFeedList liveMediaFeeds = BSNAPIInterface.GetLiveMediaFeeds();
                 if (liveMediaFeeds != null && liveMediaFeeds.Items != null)

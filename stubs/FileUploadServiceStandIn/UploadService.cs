@@ -1,6 +1,6 @@
 // Stand-in for the file upload service: keeps uploads, sessions and the content they become in
 // memory. A file arrives in chunks at their offsets, is verified against its SHA1 when one was
-// given, and becomes content (numbered from 1) when completed, or with its session.
+// given, and becomes content (numbered from 1, or by NewContentId) when completed, or with its session.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +19,12 @@ namespace FileUploadServiceStandIn
 		private readonly Dictionary<string, FileUploadSessionStatus> _sessions = new Dictionary<string, FileUploadSessionStatus>();
 		private int _lastContentId;
 		private readonly Dictionary<int, FileUploadStatus> _contentStatus = new Dictionary<int, FileUploadStatus>();
+
+		/// <summary>
+		/// Gives new content its id when set: run with the network service's stand-in, the content
+		/// is numbered and listed in that service's library.
+		/// </summary>
+		public Func<FileUploadStatus, int> NewContentId { get; set; }
 
 		/// <summary>
 		/// The content made so far, by content id.
@@ -188,11 +194,11 @@ namespace FileUploadServiceStandIn
 		/// </summary>
 		private void Store(FileUploadStatus status)
 		{
+			status.FileHash = Sha1(_received[status.UploadToken]);
 			if (status.ContentId <= 0)
-				status.ContentId = ++_lastContentId;
+				status.ContentId = (NewContentId == null) ? ++_lastContentId : NewContentId(status);
 			status.State = UploadState.Completed;
 			status.EndTime = DateTimeOffset.UtcNow;
-			status.FileHash = Sha1(_received[status.UploadToken]);
 			Contents[status.ContentId] = _received[status.UploadToken];
 			_contentStatus[status.ContentId] = status;
 		}

@@ -4,7 +4,9 @@
 // by HTTP Basic authentication) and the SOAP client BNMServices (credentials in each request).
 // It answers sign-in, groups, presentations, walls, tagged and dynamic playlists, content, schedules
 // and devices from what earlier calls stored; lists come back in pages (see Page). A live text
-// feed's values are served as RSS at the address given to the feed (see SendFeed).
+// feed's values are served as RSS at the address given to the feed (see SendFeed). The account's
+// presentations (sync lists) and players come from earlier publishes and from the players, not from
+// the program: they are given when the stand-in starts (AddPresentation, AddPlayer).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,12 +45,60 @@ namespace NetworkServiceStandIn
             _listener.Prefixes.Add(BaseAddress);
         }
 
-        /// <summary>Opens an account user; the clients sign in as account/user with this password.</summary>
+        /// <summary>
+        /// Opens an account user; the clients sign in as account/user with this password. The
+        /// account (the stand-in keeps one store) starts with one group, as every account has.
+        /// </summary>
         public void AddAccount(string accountName, string userName, string password)
         {
             lock (_lock)
             {
                 _passwords[accountName + "/" + userName] = password;
+                GroupNamed("Default");
+            }
+        }
+
+        /// <summary>A presentation (sync list) the account holds from an earlier publish.</summary>
+        public void AddPresentation(string name)
+        {
+            lock (_lock)
+            {
+                Kind("Presentation").Add(new XElement(Dto + "Presentation", new XElement(Dto + "Id", _nextId++), new XElement(Dto + "Name", name),
+                    new XElement(Dto + "LastModifiedDate", XmlConvert.ToString(DateTime.UtcNow, XmlDateTimeSerializationMode.Utc))));
+            }
+        }
+
+        /// <summary>
+        /// A player that reported itself to the account: its serial, name, model and family (as the
+        /// data contract names them) and its group, added when the account has none of that name.
+        /// It is kept as the device the MainService clients read and update, members in name order.
+        /// </summary>
+        public void AddPlayer(string serial, string name, string model, string family, string groupName)
+        {
+            lock (_lock)
+            {
+                XElement group = GroupNamed(groupName);
+                Kind("Device").Add(new XElement(Dto + "Device", new XAttribute(XNamespace.Xmlns + "b", Arrays),
+                    new XElement(Dto + "Family", family),
+                    new XElement(Dto + "Id", _nextId++),
+                    new XElement(Dto + "LogsSettings"),
+                    new XElement(Dto + "Model", model),
+                    new XElement(Dto + "Name", name),
+                    new XElement(Dto + "NetworkSettings", new XElement(Dto + "ProxyBypass"), new XElement(Dto + "Wired")),
+                    new XElement(Dto + "RemoteSnapshotSettings"),
+                    new XElement(Dto + "ReportedGroup", group.Element(Dto + "Id"), group.Element(Dto + "Name")),
+                    new XElement(Dto + "Serial", serial),
+                    new XElement(Dto + "Tags"),
+                    new XElement(Dto + "TargetGroup", group.Element(Dto + "Id"), group.Element(Dto + "Name"))));
+            }
+        }
+
+        /// <summary>Stores a file the file upload stand-in received as library content and returns its id.</summary>
+        public int AddUploadedContent(string fileName, string hash, long length)
+        {
+            lock (_lock)
+            {
+                return AddContent(fileName, null, hash, length.ToString());
             }
         }
 
@@ -473,6 +523,20 @@ namespace NetworkServiceStandIn
                     Kind("Group").Add(group);
                     value = int.Parse(Value(group, "Id"));
                     break;
+                case "GetSyncLists":
+                case "GetActiveSyncLists":
+                    // The account's presentations; none expires here.
+                    value = Kind("Presentation").Select(p => new XElement(ns + "SyncListInfo", new XElement(ns + "SyncListID", Value(p, "Id")), new XElement(ns + "SyncListName", Value(p, "Name")),
+                        new XElement(ns + "SyncListUnpublished", false), new XElement(ns + "LastModifiedDate", Value(p, "LastModifiedDate")))).ToList();
+                    break;
+                case "GetDevices":
+                    value = Kind("Device").Select(d => UnitInfo(ns, d)).ToList();
+                    break;
+                case "GetDeviceList":
+                    value = Kind("Device").Where(d => TargetGroupId(d) == Arg(operation, "groupID")).Select(d => new XElement(ns + "Device",
+                        new XElement(ns + "DeviceId", Value(d, "Id")), new XElement(ns + "UnitName", Value(d, "Name")), new XElement(ns + "TargetGroupId", TargetGroupId(d)),
+                        new XElement(ns + "Label", Value(d, "Serial")), new XElement(ns + "FirmwareVersion", Value(d, "FirmwareVersion")), new XElement(ns + "Model", Value(d, "Model")), new XElement(ns + "Family", Value(d, "Family")))).ToList();
+                    break;
                 case "GetAllGroups":
                     // Each group with the settings and schedule it was last published with (none before).
                     value = Kind("Group").Select(e => new XElement(ns + "Group",
@@ -499,7 +563,12 @@ namespace NetworkServiceStandIn
                     value = Kind("Group").RemoveAll(e => Value(e, "Id") == Arg(operation, "groupID")) > 0;
                     break;
                 case "GetActiveGroupUnitStatus":
-                    value = Kind("Group").Select(e => new XElement(ns + "GroupInfo", new XElement(ns + "GroupID", Value(e, "Id")), new XElement(ns + "GroupName", Value(e, "Name")), new XElement(ns + "DeviceCount", 0), new XElement(ns + "UnitList"))).ToList();
+                    // Each group with the players it is their target group of.
+                    value = Kind("Group").Select(e =>
+                    {
+                        var units = Kind("Device").Where(d => TargetGroupId(d) == Value(e, "Id")).Select(d => UnitInfo(ns, d)).ToList();
+                        return new XElement(ns + "GroupInfo", new XElement(ns + "GroupID", Value(e, "Id")), new XElement(ns + "GroupName", Value(e, "Name")), new XElement(ns + "DeviceCount", units.Count), new XElement(ns + "UnitList", units));
+                    }).ToList();
                     break;
                 case "AddRemoteFile":
                     value = AddContent(Arg(operation, "fileName"), Arg(operation, "url"), Arg(operation, "sha1"), Arg(operation, "fileLength"));
@@ -548,7 +617,7 @@ namespace NetworkServiceStandIn
                     break;
                 case "CreateDynamicPlaylist3":
                     int playlistId = _nextId++;
-                    var dynamicPlaylist = new XElement(Dto + "DynamicPlaylist", new XElement(Dto + "Id", playlistId), new XElement(Dto + "Name", Arg(operation, "name")), new XElement(Dto + "FilePath", BaseAddress + "DynamicPlaylists/" + playlistId), new XElement(Dto + "LastModifiedDate"), new XElement(Dto + "Contents"));
+                    var dynamicPlaylist = new XElement(Dto + "DynamicPlaylist", new XElement(Dto + "Id", playlistId), new XElement(Dto + "Name", Arg(operation, "name")), new XElement(Dto + "FilePath", BaseAddress + "DynamicPlaylists/" + playlistId), new XElement(Dto + "LastModifiedDate"), new XElement(Dto + "Contents"), new XElement(Dto + "SupportsAudio", Arg(operation, "supportsAudio")));
                     Kind("DynamicPlaylist").Add(dynamicPlaylist);
                     SetDynamicPlaylistContents(dynamicPlaylist, operation);
                     value = SoapyDynamicPlaylist(ns, dynamicPlaylist);
@@ -575,11 +644,11 @@ namespace NetworkServiceStandIn
                     value = Kind("DynamicPlaylist").RemoveAll(e => Value(e, "Id") == deletedId) > 0;
                     break;
                 case "GetUnitInfo":
-                    // Players report themselves to the service; none has here.
-                    value = null;
+                    XElement device = Find("Device", "Id", Arg(operation, "deviceID"));
+                    value = device == null ? null : UnitInfo(ns, device);
                     break;
                 default:
-                    // Lists of what no call here stores (sync lists, devices, web pages...) are empty.
+                    // Lists of what no call here stores (web pages, device errors...) are empty.
                     if (!name.StartsWith("Get") || !(name.EndsWith("s") || name.EndsWith("List")))
                     {
                         throw new NotSupportedException("The stand-in does not answer " + name + ".");
@@ -637,6 +706,47 @@ namespace NetworkServiceStandIn
             return id;
         }
 
+        /// <summary>
+        /// A player as BNMServices lists it, from its stored device as given at the start and
+        /// changed by UpdateDevice; its target group's name is the group's of that id. It has not
+        /// connected (the service's year 1000).
+        /// </summary>
+        XElement UnitInfo(XNamespace ns, XElement device)
+        {
+            XElement reported = device.Element(Dto + "ReportedGroup");
+            return new XElement(ns + "UnitInfo",
+                new XElement(ns + "DeviceID", Value(device, "Id")),
+                new XElement(ns + "UnitName", Value(device, "Name")),
+                new XElement(ns + "Label", Value(device, "Serial")),
+                new XElement(ns + "TargetGroupID", TargetGroupId(device)),
+                new XElement(ns + "TargetGroupName", Find("Group", "Id", TargetGroupId(device))?.Element(Dto + "Name")?.Value),
+                new XElement(ns + "ReportedGroupID", Value(reported, "Id")),
+                new XElement(ns + "ReportedGroupName", Value(reported, "Name")),
+                new XElement(ns + "LastConnectTime", "1000-01-01T00:00:00"),
+                new XElement(ns + "TargetTimeZone", Value(device, "TargetTimeZone")),
+                new XElement(ns + "UnitDescription", Value(device, "Description")),
+                new XElement(ns + "FirmwareVersion", Value(device, "FirmwareVersion")),
+                new XElement(ns + "Model", Value(device, "Model")),
+                new XElement(ns + "Family", Value(device, "Family")));
+        }
+
+        static string TargetGroupId(XElement device)
+        {
+            return Value(device.Element(Dto + "TargetGroup"), "Id");
+        }
+
+        /// <summary>The group of that name, added when there is none.</summary>
+        XElement GroupNamed(string name)
+        {
+            XElement group = Find("Group", "Name", name);
+            if (group == null)
+            {
+                group = new XElement(Dto + "Group", new XElement(Dto + "Id", _nextId++), new XElement(Dto + "Name", name));
+                Kind("Group").Add(group);
+            }
+            return group;
+        }
+
         /// <summary>A dynamic playlist takes the content sent with it; no presentation uses one here.</summary>
         static void SetDynamicPlaylistContents(XElement dynamicPlaylist, XElement operation)
         {
@@ -679,7 +789,7 @@ namespace NetworkServiceStandIn
         {
             return new XElement(ns + "DynamicPlaylist", new XElement(ns + "Id", Value(entity, "Id")), new XElement(ns + "Name", Value(entity, "Name")), new XElement(ns + "FilePath", Value(entity, "FilePath")), new XElement(ns + "LastModifiedDate", Value(entity, "LastModifiedDate")),
                 new XElement(ns + "Contents", entity.Element(Dto + "Contents").Elements().Select(c => new XElement(ns + "DynamicPlaylistContent", c.Elements().Select(m => new XElement(ns + m.Name.LocalName, m.Value))))),
-                new XElement(ns + "SyncListsUsingContent"));
+                new XElement(ns + "SyncListsUsingContent"), new XElement(ns + "SupportsAudio", Value(entity, "SupportsAudio")));
         }
 
         static XElement Soapy(XNamespace ns, string name, XElement entity, params string[] members)

@@ -64,8 +64,18 @@ namespace BrightAuthor.Tests
 
             ALROVIKServices.Group[] groups = soap.GetAllGroups(Credentials("secret"));
 
-            Assert.Equal(new[] { "Lobby" }, groups.Select(g => g.Name));
-            Assert.Equal(id, groups[0].Id);
+            Assert.Equal(new[] { "Default", "Lobby" }, groups.Select(g => g.Name));
+            Assert.Equal(id, groups[1].Id);
+        }
+
+        [Fact]
+        public void DynamicPlaylistIsReadWithTheAudioSupportItWasCreatedWith()
+        {
+            BNMServices soap = SoapClient();
+            soap.CreateDynamicPlaylist3(Credentials("secret"), "Music", false, true, true, new DynamicPlaylistContent[0]);
+            soap.CreateDynamicPlaylist3(Credentials("secret"), "Clips", false, false, true, new DynamicPlaylistContent[0]);
+
+            Assert.Equal(new[] { true, false }, soap.GetDynamicPlaylists(Credentials("secret")).Select(p => p.SupportsAudio));
         }
 
         [Fact]

@@ -158,6 +158,7 @@ namespace BrightAuthor.ALROVIKServices {
         public System.Nullable<System.DateTime> LastModifiedDate { get; set; }
         public DynamicPlaylistContent[] Contents { get; set; }
         public string[] SyncListsUsingContent { get; set; }
+        public bool SupportsAudio { get; set; }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.9032.0")]
