@@ -21,9 +21,11 @@ namespace BrightAuthor
 		public const string BSConsumerKey = "YOUR_CONSUMER_KEY";
 		private const string BSConsumerSecret = "YOUR_CONSUMER_SECRET";
 
-		private const string UrlRequestToken = "https://api.twitter.com/oauth/request_token";
-		private const string UrlAuthorize = "https://api.twitter.com/oauth/authorize";
-		private const string UrlAccessToken = "https://api.twitter.com/oauth/access_token";
+		// App.config's TwitterOAuthBaseAddress, where present, replaces the service's address.
+		private static readonly string UrlBase = System.Configuration.ConfigurationManager.AppSettings["TwitterOAuthBaseAddress"] ?? "https://api.twitter.com/oauth/";
+		private static readonly string UrlRequestToken = UrlBase + "request_token";
+		private static readonly string UrlAuthorize = UrlBase + "authorize";
+		private static readonly string UrlAccessToken = UrlBase + "access_token";
 
 		/// <summary>
 		/// Shared by every instance; it supplies timestamps, nonces and HMAC-SHA1 signatures.

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Text.RegularExpressions;
 using BrightAuthor;
 using DraveTec;
 using Xunit;
@@ -291,6 +293,30 @@ namespace BrightAuthor.Tests
 
             Assert.Equal("Big.ttf", WriteAndReadTextItem(textItem, true).Widget.Font);
             Assert.False(WriteAndReadTextItem(textItem, true).IsEqual(textItem));
+        }
+
+        [Fact]
+        public void TwitterSignInGivesAnAccessTokenForTheItem()
+        {
+            // TwitterAuth's address is this assembly's App.config setting (see TestRunSettings.cs).
+            TwitterAuth auth = new TwitterAuth();
+            using (var service = new TwitterSignInStandIn.SignInService(new Uri(auth.GetAuthorizationUrl(null, false)).Port))
+            {
+                service.Start();
+                // As TwitterDlg: the request token, then TwitterAuthentication's browser, whose
+                // authorize page sends it on to the callback that is parsed, then the access token.
+                Assert.True(auth.GetRequestToken());
+                string requestToken = auth.AuthToken;
+                string page = new WebClient().DownloadString(auth.GetAuthorizationUrl("signage", true));
+                Uri callback = new Uri(WebUtility.HtmlDecode(Regex.Match(page, "url=([^\"]*)").Groups[1].Value));
+                Assert.Equal("http://localhost/TwitterAuth", callback.GetLeftPart(UriPartial.Path));
+                Assert.True(auth.ParseAuthorizationParameters(callback.Query));
+
+                Assert.True(auth.GetAccessToken());
+                // TwitterDlg gives the item AuthToken and keeps the secret (encrypted) beside it.
+                Assert.NotEqual(requestToken, auth.AuthToken);
+                Assert.NotEmpty(auth.AuthTokenSecret);
+            }
         }
 
         private static T WriteAndReadItem<T>(PlaylistItem item, bool publish, Func<System.Xml.XmlReader, T> read)
