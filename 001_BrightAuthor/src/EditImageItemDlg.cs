@@ -80,11 +80,11 @@ namespace BrightAuthor
 		private string GetCBValue(System.Windows.Controls.ComboBox cb)
 		{
 			int index = cb.SelectedIndex;
-			// With no selection the first item's tag is returned, so callers always receive a
-			// value.
+			// With no selection (several items of different values) the result is empty, so
+			// EditItems keeps each item's own value.
 			if (index < 0)
 			{
-				index = 0;
+				return "";
 			}
 			return ((string)((System.Windows.Controls.ComboBoxItem)cb.Items[index]).Tag);
 		}

@@ -334,13 +334,21 @@ namespace BrightAuthor
                 LiveDynamicPlaylist = liveDynamicPlaylist,
                 LiveALROVIKTaggedPlaylist = liveTaggedPlaylist,
                 DataFeedUse = dfu,
-                ParserPluginName = this.ParserPluginName,
+                ParserPluginName = FeedsName(this.ParserPluginName),
                 UpdateInterval = this.UpdateInterval,
                 UseHeadRequest = this.UseHeadRequest,
                 AutoGenerateUserVariables = this.AutoGenerateUserVariables,
                 UserVariableAccess = this.UserVariableAccess,
-                UVParserPluginName = this.UVParserPluginName,
+                UVParserPluginName = FeedsName(this.UVParserPluginName),
             };
+        }
+
+        // The name the stored feeds know a plug-in by until they are stored again (Sign.LiveDataFeedSet
+        // then gives each feed its plug-in's current name), so a new feed follows a later rename too.
+        private string FeedsName(string parserPluginName)
+        {
+            DraveTec.ParserPlugin parser = parserPluginName == string.Empty ? null : _parserPluginSet.GetParserPlugin(parserPluginName);
+            return parser == null ? parserPluginName : parser.OriginalName;
         }
 
         public string UpdateInterval 
