@@ -21,8 +21,8 @@ namespace FileUploadServiceStandIn
 		private readonly Dictionary<int, FileUploadStatus> _contentStatus = new Dictionary<int, FileUploadStatus>();
 
 		/// <summary>
-		/// Gives new content its id when set: run with the network service's stand-in, the content
-		/// is numbered and listed in that service's library.
+		/// Gives new content its id, and is told of replaced content, when set: run with the network
+		/// service's stand-in, the content is numbered and listed in that service's library.
 		/// </summary>
 		public Func<FileUploadStatus, int> NewContentId { get; set; }
 
@@ -195,7 +195,7 @@ namespace FileUploadServiceStandIn
 		private void Store(FileUploadStatus status)
 		{
 			status.FileHash = Sha1(_received[status.UploadToken]);
-			if (status.ContentId <= 0)
+			if (status.ContentId <= 0 || NewContentId != null)
 				status.ContentId = (NewContentId == null) ? ++_lastContentId : NewContentId(status);
 			status.State = UploadState.Completed;
 			status.EndTime = DateTimeOffset.UtcNow;

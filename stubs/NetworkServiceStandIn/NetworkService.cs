@@ -93,12 +93,24 @@ namespace NetworkServiceStandIn
             }
         }
 
-        /// <summary>Stores a file the file upload stand-in received as library content and returns its id.</summary>
-        public int AddUploadedContent(string fileName, string hash, long length)
+        /// <summary>
+        /// Stores a file the file upload stand-in received as library content and returns its id;
+        /// a file replacing content (its id given) gives that content its hash, size and date.
+        /// </summary>
+        public int AddUploadedContent(int contentId, string fileName, string hash, long length)
         {
             lock (_lock)
             {
-                return AddContent(fileName, null, hash, length.ToString());
+                XElement replaced = Find("Content", "Id", contentId.ToString());
+                if (replaced == null)
+                {
+                    return AddContent(fileName, null, hash, length.ToString());
+                }
+                SetChild(replaced, "FileHash", hash);
+                SetChild(replaced, "FileSize", length);
+                SetChild(replaced, "LastModifiedDate", DateTime.UtcNow);
+                SetChild(replaced, "FileLastModifiedDate", DateTime.UtcNow);
+                return contentId;
             }
         }
 
@@ -560,7 +572,16 @@ namespace NetworkServiceStandIn
                     value = int.Parse(Value(scheduled, "ScheduleId"));
                     break;
                 case "DeleteGroupV2":
+                    // The group's players move to the first group left, as the program tells the user.
                     value = Kind("Group").RemoveAll(e => Value(e, "Id") == Arg(operation, "groupID")) > 0;
+                    XElement remaining = Kind("Group").FirstOrDefault();
+                    foreach (XElement moved in Kind("Device").Where(d => remaining != null && TargetGroupId(d) == Arg(operation, "groupID")))
+                    {
+                        moved.Element(Dto + "TargetGroup").ReplaceNodes(remaining.Element(Dto + "Id"), remaining.Element(Dto + "Name"));
+                    }
+                    break;
+                case "DeleteDevice":
+                    value = Kind("Device").RemoveAll(e => Value(e, "Id") == Arg(operation, "deviceID")) > 0;
                     break;
                 case "GetActiveGroupUnitStatus":
                     // Each group with the players it is their target group of.
@@ -709,11 +730,16 @@ namespace NetworkServiceStandIn
         /// <summary>
         /// A player as BNMServices lists it, from its stored device as given at the start and
         /// changed by UpdateDevice; its target group's name is the group's of that id. It has not
-        /// connected (the service's year 1000).
+        /// connected (the service's year 1000). The settings Edit Unit shows and writes back come
+        /// from the device as the program maps them: periods and the snapshot interval in seconds,
+        /// windows and the log upload time in minutes, the wireless interface first when enabled.
         /// </summary>
         XElement UnitInfo(XNamespace ns, XElement device)
         {
             XElement reported = device.Element(Dto + "ReportedGroup");
+            XElement network = device.Element(Dto + "NetworkSettings"), logs = device.Element(Dto + "LogsSettings"), snapshots = device.Element(Dto + "RemoteSnapshotSettings"), dws = device.Element(Dto + "DiagnosticWebServerSettings");
+            XElement wired = network.Element(Dto + "Wired"), wireless = network.Element(Dto + "Wireless");
+            bool useWireless = Value(wireless, "Enabled") == "true";
             return new XElement(ns + "UnitInfo",
                 new XElement(ns + "DeviceID", Value(device, "Id")),
                 new XElement(ns + "UnitName", Value(device, "Name")),
@@ -725,9 +751,80 @@ namespace NetworkServiceStandIn
                 new XElement(ns + "LastConnectTime", "1000-01-01T00:00:00"),
                 new XElement(ns + "TargetTimeZone", Value(device, "TargetTimeZone")),
                 new XElement(ns + "UnitDescription", Value(device, "Description")),
+                new XElement(ns + "UnitNamingMethod", Value(device, "ConcatUnitNameAndSerial") == "true" ? "appendUnitIDToUnitName" : "unitNameOnly"),
+                new XElement(ns + "TimeBetweenNetConnects", PeriodSeconds(Value(device, "ContentCheckPeriod"))),
+                Window(ns, device, "ContentDownloads", "ContentDownloadsRestricted", "ContentDownloadRange"),
+                new XElement(ns + "TimeBetweenHeartbeats", PeriodSeconds(Value(device, "HealthReportingPeriod"))),
+                Window(ns, device, "HealthReporting", "HeartbeatsRestricted", "HeartbeatsRange"),
+                new XElement(ns + "UseWireless", useWireless),
+                new XElement(ns + "SSID", Value(wireless, "SSID")),
+                new XElement(ns + "Passphrase", Value(wireless, "Passphrase")),
+                new XElement(ns + "TimeServer", Value(network, "TimeServer")),
                 new XElement(ns + "FirmwareVersion", Value(device, "FirmwareVersion")),
                 new XElement(ns + "Model", Value(device, "Model")),
-                new XElement(ns + "Family", Value(device, "Family")));
+                new XElement(ns + "Family", Value(device, "Family")),
+                new[] { "Playback", "Event", "Diagnostic", "Variable", "State" }.Select(log => new XElement(ns + (log + "LoggingEnabled"), Value(logs, "Enable" + log + "Log") == "true")),
+                new XElement(ns + "UploadLogFilesAtBoot", Value(logs, "UploadAtBoot") == "true"),
+                new XElement(ns + "UploadLogFilesAtSpecificTime", !string.IsNullOrEmpty(Value(logs, "UploadTime"))),
+                new XElement(ns + "UploadLogFilesTime", Minutes(Value(logs, "UploadTime"))),
+                new XElement(ns + "DWSEnabled", Value(dws, "Enabled") == "true"),
+                new XElement(ns + "DWSPassword", Value(dws, "Password")),
+                Interface(ns, network, "Wired", useWireless ? wireless : wired, ""),
+                Interface(ns, network, "Wireless", useWireless ? wired : wireless, "_2"),
+                new XElement(ns + "RemoteSnapshotEnabled", Value(snapshots, "Enabled") == "true"),
+                new XElement(ns + "RemoteSnapshotInterval", Minutes(Value(snapshots, "CaptureInterval")) * 60),
+                new XElement(ns + "RemoteSnapshotCountLimit", Value(snapshots, "ScreenShotsCountLimit") ?? "0"),
+                new XElement(ns + "RemoteSnapshotQuality", Value(snapshots, "ImageQuality") ?? "0"),
+                new XElement(ns + "RemoteSnapshotDisplayPortrait", Value(snapshots, "ScreenOrientation") == "Portrait"));
+        }
+
+        /// <summary>
+        /// A DeviceConnectionsPeriod in seconds, as BSNAPIInterface converts it; a device read
+        /// without one has the contract's first, thirty seconds.
+        /// </summary>
+        static int PeriodSeconds(string period)
+        {
+            int index = Array.IndexOf(new[] { "ThirtySeconds", "OneMinute", "FiveMinutes", "FifteenMinutes", "ThirtyMinutes", "OneHour", "SixHours", "TwelveHours", "OneDay" }, period);
+            return new[] { 30, 60, 300, 900, 1800, 3600, 21600, 43200, 86400 }[Math.Max(index, 0)];
+        }
+
+        /// <summary>A duration as the data contract sends it, in whole minutes; none (nil) is 0.</summary>
+        static int Minutes(string duration)
+        {
+            return string.IsNullOrEmpty(duration) ? 0 : (int)XmlConvert.ToTimeSpan(duration).TotalMinutes;
+        }
+
+        /// <summary>A device's daily window (a start and end time, none when unrestricted) as a start and length in minutes.</summary>
+        static IEnumerable<XElement> Window(XNamespace ns, XElement device, string times, string restricted, string range)
+        {
+            string start = Value(device, times + "StartTime");
+            int length = Minutes(Value(device, times + "EndTime")) - Minutes(start);
+            return new[] { new XElement(ns + restricted, !string.IsNullOrEmpty(start)), new XElement(ns + (range + "Start"), Minutes(start)), new XElement(ns + (range + "Length"), length < 0 ? length + 1440 : length) };
+        }
+
+        /// <summary>
+        /// An interface's priority and the data it carries (kind Wired or Wireless), with the
+        /// addressing and rate limits of the primary interface (suffix "") or the secondary ("_2").
+        /// A rate limit of none is unlimited, of 0 the default, else the rate specified.
+        /// </summary>
+        static IEnumerable<XElement> Interface(XNamespace ns, XElement network, string kind, XElement addressing, string suffix)
+        {
+            yield return new XElement(ns + ("NetworkConnectionPriority" + kind), Value(network, kind + "ConnectionPriority") ?? "0");
+            yield return new XElement(ns + ("UseDHCP" + suffix), Value(addressing, "UseDHCP") == "true");
+            foreach (string[] member in new[] { new[] { "StaticIPAddress", "IpAddress" }, new[] { "SubnetMask", "SubnetMask" }, new[] { "Gateway", "DefaultGateway" }, new[] { "DNS1", "DNS1" }, new[] { "DNS2", "DNS2" }, new[] { "DNS3", "DNS3" } })
+            {
+                yield return new XElement(ns + (member[0] + suffix), Value(addressing, member[1]));
+            }
+            foreach (string window in new[] { "Outside", "In" })
+            {
+                string rate = Value(addressing, "RateLimit" + (window == "In" ? "Inside" : window) + "ContentDownloadWindow");
+                yield return new XElement(ns + ("RateLimitMode" + window + "Window" + suffix), string.IsNullOrEmpty(rate) ? "unlimited" : rate == "0" ? "default" : "specified");
+                yield return new XElement(ns + ("RateLimitRate" + window + "Window" + suffix), string.IsNullOrEmpty(rate) ? "0" : rate);
+            }
+            foreach (string[] member in new[] { new[] { "Content", "ContentDownloadEnabled" }, new[] { "TextFeeds", "TextFeedsDownloadEnabled" }, new[] { "Health", "HealthReportingEnabled" }, new[] { "MediaFeeds", "MediaFeedsDownloadEnabled" }, new[] { "LogUploads", "LogsUploadEnabled" } })
+            {
+                yield return new XElement(ns + (member[0] + "XfersEnabled" + kind), Value(network.Element(Dto + kind), member[1]) == "true");
+            }
         }
 
         static string TargetGroupId(XElement device)
@@ -801,7 +898,7 @@ namespace NetworkServiceStandIn
 
         static string Value(XElement parent, string child)
         {
-            XElement element = parent.Elements().FirstOrDefault(e => e.Name.LocalName == child);
+            XElement element = parent?.Elements().FirstOrDefault(e => e.Name.LocalName == child);
             return element == null ? null : element.Value;
         }
 

@@ -34,7 +34,7 @@ namespace NetworkServiceStandIn
                     service.AddAccount(args[i].Substring(0, slash), args[i].Substring(slash + 1, colon - slash - 1), args[i].Substring(colon + 1));
                 }
                 service.Start();
-                ServiceHost uploads = FileUploadServiceStandIn.Program.Host(new UploadService { NewContentId = file => service.AddUploadedContent(file.FileName, file.FileHash, file.FileLength) }, port + 1);
+                ServiceHost uploads = FileUploadServiceStandIn.Program.Host(new UploadService { NewContentId = file => service.AddUploadedContent(file.ContentId, file.FileName, file.FileHash, file.FileLength) }, port + 1);
                 Console.WriteLine("Network service stand-in at " + service.BaseAddress + ", file uploads at " + uploads.BaseAddresses[0] + "; Enter stops it.");
                 Console.ReadLine();
                 uploads.Close();
