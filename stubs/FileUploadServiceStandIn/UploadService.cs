@@ -195,8 +195,10 @@ namespace FileUploadServiceStandIn
 		private void Store(FileUploadStatus status)
 		{
 			status.FileHash = Sha1(_received[status.UploadToken]);
-			if (status.ContentId <= 0 || NewContentId != null)
-				status.ContentId = (NewContentId == null) ? ++_lastContentId : NewContentId(status);
+			if (NewContentId != null)
+				status.ContentId = NewContentId(status);
+			else if (status.ContentId <= 0)
+				status.ContentId = ++_lastContentId;
 			status.State = UploadState.Completed;
 			status.EndTime = DateTimeOffset.UtcNow;
 			Contents[status.ContentId] = _received[status.UploadToken];
