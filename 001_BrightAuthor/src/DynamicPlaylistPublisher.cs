@@ -121,7 +121,7 @@ namespace BrightAuthor
             List<PublishFile> publishFiles = new List<PublishFile>();
             bool encryptedContent = false;
 
-            // the playlist's files go unencrypted; Publish tells only whether one of them is audio
+            // the playlist's files go unencrypted; it supports audio when one of them is audio
             bool supportsAudio;
             _publishDynamicPlaylist.Publish(publishFiles, out supportsAudio);
 
@@ -335,7 +335,7 @@ namespace BrightAuthor
                 }
                 else
                 {
-                    if (_networkMgr.BNMService.CreateDynamicPlaylist3(_networkMgr.BNMCredentials, _publishDynamicPlaylist.Name, encryptedContent, !encryptedContent, !encryptedContent,
+                    if (_networkMgr.BNMService.CreateDynamicPlaylist3(_networkMgr.BNMCredentials, _publishDynamicPlaylist.Name, encryptedContent, supportsAudio, !encryptedContent,
                                                       dynamicPlaylistContentArray) == null)
                     {
                         MessageBox.Show(BrightAuthorUtils.GetLocalizedString("ErrorCreatingMediaRSS"), BrightAuthorUtils.GetLocalizedString("PublishError"), MessageBoxButton.OK, MessageBoxImage.Hand);
