@@ -84,6 +84,7 @@ namespace BrightAuthor
             AudioPlaylistItem video = (AudioPlaylistItem)obj;
 
             if (video.FileName != this.FileName ||
+                video.FileNameSuffix != this.FileNameSuffix ||
                 video._filePath != this._filePath ||
                 video._fileIsLocal != this._fileIsLocal ||
                 video._volume != this._volume)

@@ -121,8 +121,8 @@ namespace BrightAuthor
 		}
 
 		/// <summary>
-		/// Clears the selection, e.g. when the edited items differ; the getter then still reports
-		/// the first item.
+		/// Clears the selection, e.g. when the edited items differ; the getter then returns "", so
+		/// EditItems keeps each item's own transition.
 		/// </summary>
 		public void SetNullSlideTransition()
 		{

@@ -46,6 +46,14 @@ namespace BrightAuthor
         public string ExistingVersion { get; set; }
         public int ExistingFWContentID { get; set; }
 
+        /// <summary>
+        /// A copy that the firmware dialog changes, so that its caller's objects change only on OK.
+        /// </summary>
+        public PublishFirmware Clone()
+        {
+            return (PublishFirmware)MemberwiseClone();
+        }
+
         public string GetFirmwareUpdateTargetFileName(FirmwareUpdateType firmwareUpdateType)
         {
             switch (firmwareUpdateType)

@@ -126,18 +126,18 @@ namespace BrightAuthor
             // The update type is set after InitializeComponent because the setter walks
             // cbUpdateType's items.
             FirmwareUpdateType = firmwareUpdateType;
-            _cobraPublishFirmware = cobraPublishFirmware;
-            _raptorPublishFirmware = raptorPublishFirmware;
-            _pumaPublishFirmware = pumaPublishFirmware;
-            _paganiPublishFirmware = paganiPublishFirmware;
-            _panteraPublishFirmware = panteraPublishFirmware;
-            _impalaPublishFirmware = impalaPublishFirmware;
-            _malibuPublishFirmware = malibuPublishFirmware;
-            _pantherPublishFirmware = pantherPublishFirmware;
-            _cheetahPublishFirmware = cheetahPublishFirmware;
-            _tigerPublishFirmware = tigerPublishFirmware;
-            _bobcatPublishFirmware = bobcatPublishFirmware;
-            _lynxPublishFirmware = lynxPublishFirmware;
+            _cobraPublishFirmware = cobraPublishFirmware.Clone();
+            _raptorPublishFirmware = raptorPublishFirmware.Clone();
+            _pumaPublishFirmware = pumaPublishFirmware.Clone();
+            _paganiPublishFirmware = paganiPublishFirmware.Clone();
+            _panteraPublishFirmware = panteraPublishFirmware.Clone();
+            _impalaPublishFirmware = impalaPublishFirmware.Clone();
+            _malibuPublishFirmware = malibuPublishFirmware.Clone();
+            _pantherPublishFirmware = pantherPublishFirmware.Clone();
+            _cheetahPublishFirmware = cheetahPublishFirmware.Clone();
+            _tigerPublishFirmware = tigerPublishFirmware.Clone();
+            _bobcatPublishFirmware = bobcatPublishFirmware.Clone();
+            _lynxPublishFirmware = lynxPublishFirmware.Clone();
             // Cloud versions must be copied into each PublishFirmware before display, because
             // DisplayAllFWUpdateInfo compares and labels them. If this ran later, the radio
             // buttons would show stale or empty versions.

@@ -152,9 +152,7 @@ namespace BrightAuthor
                 {
                     string directory = _contentEditor.lbFileListThumbs_MouseDoubleClick(s, e);
                     if (directory == string.Empty) return;
-                    // kept as the zone kind's library folder, which the zone's library opens in
-                    BrightAuthorUtils.SetDirectory(MediaLibraryCategory(), directory);
-                    _contentEditor.UpdateMediaDirectory(directory);
+                    ShowMediaLibraryFolder(directory);
                 };
             }
 
@@ -164,21 +162,28 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// The category of the library folder the current zone's kind opens in (ContentEditor
-        /// reads it when a zone is selected).
+        /// The library lists the folder, which is kept as the library folder of the current
+        /// zone's kind where that kind opens in one (ContentEditor reads it when a zone is
+        /// selected); a Ticker or Clock zone, or no zone, keeps none.
         /// </summary>
-        private BrightAuthorUtils.DirectoryCategories MediaLibraryCategory()
+        private void ShowMediaLibraryFolder(string directory)
         {
             string zoneType = _contentEditor.CurrentZone?.ZoneType;
-            return zoneType == "VideoOrImages" ? BrightAuthorUtils.DirectoryCategories.Media
+            BrightAuthorUtils.DirectoryCategories? category = zoneType == "VideoOrImages" ? BrightAuthorUtils.DirectoryCategories.Media
                 : zoneType == "VideoOnly" ? BrightAuthorUtils.DirectoryCategories.Video
                 : zoneType == "AudioOnly" || zoneType == "EnhancedAudio" ? BrightAuthorUtils.DirectoryCategories.Audio
-                : BrightAuthorUtils.DirectoryCategories.Image;
+                : zoneType == "Images" || zoneType == "BackgroundImage" ? BrightAuthorUtils.DirectoryCategories.Image
+                : (BrightAuthorUtils.DirectoryCategories?)null;
+            if (category != null)
+            {
+                BrightAuthorUtils.SetDirectory(category.Value, directory);
+            }
+            _contentEditor.UpdateMediaDirectory(directory);
         }
 
         /// <summary>
         /// The Browse beside each of the library's folder boxes: the library lists the folder
-        /// picked, which is kept as the current zone kind's library folder.
+        /// picked.
         /// </summary>
         private void btnBrowseMediaLibraryFolder_Click(object sender, RoutedEventArgs e)
         {
@@ -190,8 +195,7 @@ namespace BrightAuthor
                 {
                     return;
                 }
-                BrightAuthorUtils.SetDirectory(MediaLibraryCategory(), dlg.SelectedPath);
-                ContentEditor.UpdateMediaDirectory(dlg.SelectedPath);
+                ShowMediaLibraryFolder(dlg.SelectedPath);
             }
         }
 
