@@ -693,7 +693,6 @@ namespace BrightAuthor
         /// <summary>
         /// Shows the interactive canvas at a zone's zoom and scroll position.
         /// </summary>
-
         public void SetZoomPanSettings(double zoomValue, double horizontalOffset, double verticalOffset)
         {
             double zoom = zoomValue > 0 ? zoomValue : 1.0;
