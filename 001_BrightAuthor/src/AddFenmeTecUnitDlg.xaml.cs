@@ -17,6 +17,10 @@ namespace BrightAuthor
             }
             set
             {
+                System.Net.IPAddress parsedAddress;
+                // An empty box adds nothing and padding is trimmed by the caller, so both pass.
+                if (!string.IsNullOrWhiteSpace(value) && !System.Net.IPAddress.TryParse(value.Trim(), out parsedAddress))
+                    throw new ArgumentException("Invalid IP address.");
                 _ipAddress = value;
             }
         }
