@@ -750,6 +750,21 @@ namespace BrightAuthor
                 height = this._allTextItems[this._allTextItems.Count - 1].Height;
             }
 
+            if (cbOffsetNext.IsChecked.Value && (previouslyActiveTextItemIndex >= 0))
+            {
+                int parsedOffset;
+                if (txtBoxMenuItemXOffset.Text.Length > 0 && !Int32.TryParse(txtBoxMenuItemXOffset.Text, out parsedOffset))
+                {
+                    ValidateOffset(txtBoxMenuItemXOffset);
+                    return;
+                }
+                if (txtBoxMenuItemYOffset.Text.Length > 0 && !Int32.TryParse(txtBoxMenuItemYOffset.Text, out parsedOffset))
+                {
+                    ValidateOffset(txtBoxMenuItemYOffset);
+                    return;
+                }
+            }
+
             // Runs after the size is read from the container and before the controls are reset
             // below. It saves the previous item's edits.
             bool captureSucceeded = CaptureActiveTextItemData();
@@ -768,8 +783,8 @@ namespace BrightAuthor
                 int xOffset = 0;
                 if (txtBoxMenuItemXOffset.Text.Length > 0)
                 {
-                    // An empty offset box counts as 0. Non-numeric text makes Convert.ToInt32
-                    // throw.
+                    // An empty offset box counts as 0. Non-numeric text is rejected before the
+                    // item is added.
                     xOffset = System.Convert.ToInt32(txtBoxMenuItemXOffset.Text);
                 }
 
