@@ -147,7 +147,7 @@ namespace BrightAuthor
 
                 // this function checks for various image problems that would cause failures on the player
                 // and provides the oportunity to fix them by reformatting the image to a legal format and saving the combined results
-                if (BrightAuthorUtils.ImageLegal(browserForFile.FileName, out messageResult, out message, out importResized, out importFilePath, false, out showWarning) != true || showWarning == true)
+                if (BrightAuthorUtils.ImageLegal(browserForFile.FileName, out messageResult, out message, out importResized, out importFilePath, false, out showWarning) != true)
                 {
                     // if the image is not legal, message contains a message describing issue (not all paths where ImageLegal returns false are messages to user)
                     if (messageResult)
