@@ -21,15 +21,15 @@ namespace BrightAuthor
         private string _imageFileName = String.Empty;
         private string _imageFileNameSuffix = String.Empty;
         private string _imageFilePath = String.Empty;
+        private static readonly Random _idRandom = new Random();
 
         public AudioInPlaylistItem()
         {
             FileName = BrightAuthorUtils.GetLocalizedString("AudioIn");
 			FileNameSuffix = "";
 
-            // Each new item gets a random ID; two Random instances created in quick succession can
-            // share a seed, so IDs are not guaranteed unique.
-            Random rand = new Random();
+            // Each new item gets a random ID drawn from one shared generator.
+            Random rand = _idRandom;
             _uniqueID = rand.Next();
 
             // TryFindResource returns null rather than throwing when a key is missing, so a
@@ -61,8 +61,7 @@ namespace BrightAuthor
         }
 
 		/// <summary>
-		/// Unlike Clone, this skips base.Copy, so base-class state other than the fields set here
-		/// stays at constructor defaults.
+		/// Like Clone, this uses base.Copy, then assigns a new unique ID.
 		/// </summary>
 		public override object CloneWithNewUniqueID() 
 		{
@@ -71,8 +70,9 @@ namespace BrightAuthor
 			newItem._imageFileName = this._imageFileName;
 			newItem._imageFileNameSuffix = this._imageFileNameSuffix;
 			newItem._imageFilePath = this._imageFilePath;
+			base.Copy(newItem);
 
-			Random rand = new Random();
+			Random rand = _idRandom;
 			newItem._uniqueID = rand.Next();
 			return newItem;
 		}
