@@ -16,6 +16,7 @@ namespace BrightAuthor
     {
         private string _volume;
         protected Image _thumbnailImage;
+        private static readonly Random _rand = new Random();
 
         public AudioPlaylistItem(string fileName, string filePath, 
             string volume, bool createThumbnail)
@@ -39,8 +40,7 @@ namespace BrightAuthor
             _fileIsLocal = fileIsLocal;
             _volume = volume;
 
-            Random rand = new Random();
-            _uniqueID = rand.Next();
+            _uniqueID = _rand.Next();
 
             _iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_audio");
 
@@ -68,8 +68,7 @@ namespace BrightAuthor
 		public override object CloneWithNewUniqueID() 
 		{
 			AudioPlaylistItem newItem = new AudioPlaylistItem(FileName, _filePath, _fileIsLocal, _volume, false);
-			Random rand = new Random();
-			newItem._uniqueID = rand.Next();
+			newItem._uniqueID = _rand.Next();
 			newItem._thumbnailImage = this._thumbnailImage;
 			newItem.FileNameSuffix = FileNameSuffix;
 			return newItem;
