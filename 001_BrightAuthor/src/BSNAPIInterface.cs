@@ -1968,8 +1968,7 @@ namespace BrightAuthor
         public static CalveTor.VideoMode GetALROVIKVideoModeFromVideoMode(string videoMode)
         {
             // The match is exact and case-sensitive. Unknown strings become 1920x1080x60p. The
-            // "3840x600x60p" mode is written out by the reverse mapping but has no case here, so
-            // it comes back as 1920x1080x60p.
+            // "3840x600x60p" mode written out by the reverse mapping has its own case here.
             switch (videoMode)
             {
                 case "4096x2160x60p":
@@ -2012,6 +2011,8 @@ namespace BrightAuthor
                     return VideoMode._3840x1080x30p;
                 case "3840x1080x25p":
                     return VideoMode._3840x1080x25p;
+                case "3840x600x60p":
+                    return VideoMode._3840x600x60p;
                 case "3440x1440x60p":
                     return VideoMode._3440x1440x60p;
                 case "3440x1440x50p":
