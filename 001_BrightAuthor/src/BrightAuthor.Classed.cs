@@ -251,7 +251,7 @@ namespace BrightAuthor
 			DataFeed feed = new DataFeed();
 			try
 			{
-				StreamReader streamReader = new StreamReader(xmlFileName);
+				using (StreamReader streamReader = new StreamReader(xmlFileName))
 
 				try
 				{
