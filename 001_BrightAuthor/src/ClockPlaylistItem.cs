@@ -194,6 +194,8 @@ namespace BrightAuthor
             set
             {
                 _displayTime = value;
+                if (_zone != null)
+                    _zone.DisplayTime = value;
 
                 OnPropertyChanged("Thumbnail");
                 OnPropertyChanged("ClockLabel");
