@@ -21,6 +21,7 @@ namespace BrightAuthor
         private DNSSDService service;   // Created once, just shared around
         private DNSSDService browser;   // Created once, just shared around
         private DNSSDService resolver;  // Created for each resolve
+        private DNSSDService addrLookup; // Created for each address lookup
 
         private DiscoveredUnit _du;
         private Dictionary<BrowseData, DiscoveredUnit> _discoveredUnits;
@@ -132,6 +133,18 @@ namespace BrightAuthor
             Trace.WriteLine("### DiscoverUnits");
             // Clearing drops all earlier units, so every unit is browsed and resolved again.
             _discoveredUnits.Clear();
+            // A resolve or look-up still running was for a dropped unit; it is stopped so the new
+            // browse starts its own resolve chain.
+            if (resolver != null)
+            {
+                resolver.Stop();
+                resolver = null;
+            }
+            if (addrLookup != null)
+            {
+                addrLookup.Stop();
+                addrLookup = null;
+            }
 
             DNSSDFlags flags = 0;
             // Index 0 browses all interfaces, and a null domain uses the default domain.
@@ -168,6 +181,11 @@ namespace BrightAuthor
         {
             // _du is the unit whose resolve produced this address. It must be set before each
             // Resolve call, or the address would be written onto the wrong unit.
+            if (addrLookup != null)
+            {
+                addrLookup.Stop();
+                addrLookup = null;
+            }
             LocalFenmeTec du = _du.LocalFenmeTec;
             du.IPAddress = address;
             // Marking the unit resolved before choosing the next one keeps GetServiceToResolve
@@ -242,7 +260,7 @@ namespace BrightAuthor
             }
 
             // if there are more services, just wait to resolve. otherwise, if there are any unresolved services, use the next one
-            if (!moreComing)
+            if (!moreComing && resolver == null && addrLookup == null)
             {
                 BrowseData unResolvedData = GetServiceToResolve();
                 if (unResolvedData != null)
@@ -403,7 +421,7 @@ namespace BrightAuthor
 
             // Only IPv4 is requested. Its result arrives in AddressFound, which finishes this unit
             // and starts the next resolve.
-            service.GetAddrInfo(0, data.InterfaceIndex, DNSSDAddressFamily.kDNSSDAddressFamily_IPv4, hostName, eventManager);
+            addrLookup = service.GetAddrInfo(0, data.InterfaceIndex, DNSSDAddressFamily.kDNSSDAddressFamily_IPv4, hostName, eventManager);
         }
 
         public void OperationFailed(DNSSDService sref, DNSSDError error)
