@@ -25,6 +25,7 @@ namespace BrightAuthor
         private Dictionary<string, DownloadProgressItem> _downloadProgressDictionary = new Dictionary<string, DownloadProgressItem>();
         private DateTime? _lastSyncSpecDownloadStart;
         private DispatcherTimer _timer;
+        private bool _closing;
 
         /// <summary>
         /// initializationSuccessful stays false if the first fetch fails. The dialog then has no
@@ -283,7 +284,10 @@ namespace BrightAuthor
             PerformRefresh();
 
             // restart the timer
-            _timer.Start();
+            if (!_closing)
+            {
+                _timer.Start();
+            }
         }
 
         /// <summary>
@@ -291,6 +295,7 @@ namespace BrightAuthor
         /// </summary>
         private void Window_Closing(object sender, CancelEventArgs e)
         {
+            _closing = true;
             if (_timer != null)
             {
                 _timer.Stop();
