@@ -146,6 +146,8 @@ namespace DraveTec
             {
                 this.Rectangle.Stroke = new SolidColorBrush(Colors.Black);
                 this.RectangleDashed.Stroke = new SolidColorBrush(Colors.White);
+                this.Rectangle.Visibility = Visibility.Visible;
+                this.RectangleDashed.Visibility = Visibility.Visible;
             }
             else
             {
