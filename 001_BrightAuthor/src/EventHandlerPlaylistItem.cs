@@ -15,6 +15,8 @@ namespace BrightAuthor
 	{
         private Image _thumbnail;
 
+        private static readonly Random _rand = new Random();
+
         public bool StopPlayback { get; set; }
 
         public EventHandlerPlaylistItem (string stateName, bool stopPlayback)
@@ -23,8 +25,7 @@ namespace BrightAuthor
 
             this.FileName = stateName;
 
-            Random rand = new Random();
-            _uniqueID = rand.Next();
+            _uniqueID = _rand.Next();
 
             _iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_eventHandler");
             _thumbnail = (Image)Application.Current.TryFindResource("icon_mediaLarge_eventHandler");
@@ -39,8 +40,7 @@ namespace BrightAuthor
         public override object CloneWithNewUniqueID() 
         {
             EventHandlerPlaylistItem newItem = new EventHandlerPlaylistItem(_fileName, this.StopPlayback);
-            Random rand = new Random();
-            newItem._uniqueID = rand.Next();
+            newItem._uniqueID = _rand.Next();
             return newItem;
         }
 
