@@ -365,6 +365,8 @@ namespace BrightAuthor
 				                                                       new InvalidOperationException("Initialization failed: can not connect to any of the provided endpoints."),
 				                                                       "Initialization failed: can not connect to any of the provided endpoints.",
 				                                                       true));
+
+				return;
 			}
 
 			STPStartInfo startInfo = new STPStartInfo();
@@ -412,6 +414,10 @@ namespace BrightAuthor
 				String message = String.Format("File '{0}' was not found.", args.LocalPath);
 				
 				OnFileUploadError(new FileUploadErrorEventArgs(args, -1, new FileNotFoundException(message), message, false));
+
+				State = ClientState.Idle;
+
+				return null;
 			}
 
 			chunksLeft = (Int32)Math.Ceiling((Double)file.Length / ChunkSize);
