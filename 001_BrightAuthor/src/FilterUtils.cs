@@ -91,12 +91,15 @@ namespace BrightAuthor
                             sb.Clear();
                         }
                     }
-                    // N followed by a quote opens a prefixed literal such as N'text'. Unlike a
-                    // plain quote, the token before it is added even when it is empty.
+                    // N followed by a quote opens a prefixed literal such as N'text'. As with a
+                    // plain quote, pending text before it becomes its own token.
                     if (current == charN && after == charQuote && plurals == false)
                     {
                         plurals = true;
-                        parts.Add(sb.ToString());
+                        if (sb.Length > 0)
+                        {
+                            parts.Add(sb.ToString());
+                        }
                         sb.Clear();
                         sb.Append(current);
                         sb.Append(after);
