@@ -81,11 +81,14 @@ namespace BrightAuthor
 
                     if (parameter.ParameterName == "zone")
                     {
-                        // Unlike the other editors there is no empty-list check: with no zones,
-                        // SelectedIndex is -1 and this throws.
-                        ComboBoxItem cbi = (ComboBoxItem)cbZones.Items[cbZones.SelectedIndex];
-                        // Uses SetTextValue, so its result is never checked for errors.
-                        newParameter.ParameterValue.SetTextValue((String)cbi.Tag);
+                        // With no zones or nothing selected, SelectedIndex is -1
+                        // and the value is left unset.
+                        if (cbZones.SelectedIndex >= 0)
+                        {
+                            ComboBoxItem cbi = (ComboBoxItem)cbZones.Items[cbZones.SelectedIndex];
+                            // Uses SetTextValue, so its result is never checked for errors.
+                            newParameter.ParameterValue.SetTextValue((String)cbi.Tag);
+                        }
                     }
 
                     newCommand.Parameters.Add(newParameter.ParameterName, newParameter);
