@@ -54,10 +54,11 @@ namespace BrightAuthor
 				int newHeight = (int)Math.Truncate(factor);
 
 				// Load the bitmap 
-				System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(path);
+				using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(path))
 
 				// Resize the Bitmap 
-				System.Drawing.Image img = new System.Drawing.Bitmap(newWidth, newHeight);
+				using (System.Drawing.Image img = new System.Drawing.Bitmap(newWidth, newHeight))
+				{
 
 				using (System.Drawing.Graphics graphicsWrapper = System.Drawing.Graphics.FromImage(img))
 				{
@@ -79,6 +80,7 @@ namespace BrightAuthor
 					{ img.Save(resizedPath, System.Drawing.Imaging.ImageFormat.Png); }
 				else if (bmp.RawFormat.Equals(System.Drawing.Imaging.ImageFormat.Bmp))
 					{ img.Save(resizedPath, System.Drawing.Imaging.ImageFormat.Bmp); }
+				}
 			}
 			catch (System.Exception e)
 			{
