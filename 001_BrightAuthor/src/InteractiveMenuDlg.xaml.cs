@@ -690,11 +690,17 @@ namespace BrightAuthor
                 if (cbOffsetNext.IsChecked == true)
                 {
                     int xOffset = 0;
-                    if (txtBoxMenuItemXOffset.Text.Length > 0)
-                        xOffset = Convert.ToInt32(txtBoxMenuItemXOffset.Text);
+                    if (txtBoxMenuItemXOffset.Text.Length > 0 && !int.TryParse(txtBoxMenuItemXOffset.Text, out xOffset))
+                    {
+                        ValidateOffset(txtBoxMenuItemXOffset);
+                        return;
+                    }
                     int yOffset = 0;
-                    if (txtBoxMenuItemYOffset.Text.Length > 0)
-                        yOffset = Convert.ToInt32(txtBoxMenuItemYOffset.Text);
+                    if (txtBoxMenuItemYOffset.Text.Length > 0 && !int.TryParse(txtBoxMenuItemYOffset.Text, out yOffset))
+                    {
+                        ValidateOffset(txtBoxMenuItemYOffset);
+                        return;
+                    }
 
                     // the new item will be X,Y offset from the prior item
                     newMenuItem.X = _menuItems[_menuItems.Count - 1].X + xOffset;
@@ -1108,6 +1114,7 @@ namespace BrightAuthor
                 {
                     _menuItemGraphics.SetImage(_menuItemForegroundImageFilePath);
 					menuItemGraphics_Paint();
+					SaveCurrentMenuItem();
 					UpdateMenuItemUIElements();
 				}
 			}
