@@ -16,6 +16,7 @@ namespace BrightAuthor
     public class InteractiveMenuPlaylistItem : MediaPlaylistItem, IBrokenLinkFixer
     {
         private Image _thumbnail;
+        private static readonly Random _uniqueIDRandom = new Random();
 
         public string BackgroundImageFileName { get; set; }
         public string BackgroundImageFileNameSuffix { get; set; }
@@ -43,10 +44,9 @@ namespace BrightAuthor
             FileName = stateName;
             NavigateToLastSelectedOnEntry = false;
 
-            // A new Random seeded from the clock per call can produce the same ID for items
-            // created in quick succession; uniqueness is not guaranteed by this code.
-            Random r = new Random();
-            _uniqueID = r.Next();
+            // IDs come from one shared Random, so items created in quick succession draw
+            // different values; uniqueness is still not guaranteed by this code.
+            _uniqueID = _uniqueIDRandom.Next();
 
             // The direct casts assume both resources exist and are Image elements; unlike the live
             // video constructor, nothing here catches a failed lookup.
@@ -81,8 +81,7 @@ namespace BrightAuthor
             InteractiveMenuPlaylistItem clonedInteractiveMenuPlaylistItem =
                 new InteractiveMenuPlaylistItem(_fileName);
 
-            Random r = new Random();
-            clonedInteractiveMenuPlaylistItem._uniqueID = r.Next();
+            clonedInteractiveMenuPlaylistItem._uniqueID = _uniqueIDRandom.Next();
 
             CopyMembers(this, clonedInteractiveMenuPlaylistItem);
 
@@ -574,8 +573,8 @@ namespace BrightAuthor
         /// </summary>
         public override void Publish(List<PublishFile> publishFiles)
         {
-            // A null file name passes this check and is published; only an empty string skips it.
-            if (BackgroundImageFileName != String.Empty)
+            // A null or empty file name means no background image, and nothing is published for it.
+            if (!String.IsNullOrEmpty(BackgroundImageFileName))
             {
                 string fileNameWithSuffix = BrightAuthorUtils.AppendSuffixToFileName(BackgroundImageFileName, BackgroundImageFileNameSuffix);
                 publishFiles.Add(new PublishFile() { FileName = fileNameWithSuffix, FileNameWithoutSuffix = BackgroundImageFileName, FilePath = BackgroundImageFilePath, FileIsLocal = true });
@@ -613,7 +612,7 @@ namespace BrightAuthor
         /// </summary>
         public override void ReplaceMediaFiles(Dictionary<string, string> replacementFiles, bool preserveStateNames, string fileNameSuffix)
         {
-            if (BackgroundImageFileName != String.Empty && replacementFiles.ContainsKey(BackgroundImageFilePath))
+            if (!String.IsNullOrEmpty(BackgroundImageFileName) && replacementFiles.ContainsKey(BackgroundImageFilePath))
             {
                 string replacementFilePath = replacementFiles[BackgroundImageFilePath];
 
