@@ -191,6 +191,7 @@ namespace BrightAuthor
                                         // user canceled, bail out of entire drag
                                         return;
                                     }
+                                    UndoMgr.SnapshotForUndo();
                                     undoNeeded = true;
                                     oldMediaState.MediaPlaylistItem = newPlaylistItem;
 
