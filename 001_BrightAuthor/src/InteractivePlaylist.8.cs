@@ -811,6 +811,9 @@ namespace BrightAuthor
 
                 eventDlg.GetNextMediaState(out newTargetMediaState, out targetMediaStateIsPreviousState, out remainOnCurrentStateActions);
 
+				if (!IsUserDefinedEventLegal(mediaState, newTargetMediaState, userDefinedEvent) || IllegalSyncCommands(null, newTargetMediaState, eventDlg.FenmeTecCmds))
+					return;
+
 				// The existing user defined event object is reused as is. The dialog edits only
 				// target, commands, conditional targets and label settings, so the event itself is
 				// not rebuilt.
