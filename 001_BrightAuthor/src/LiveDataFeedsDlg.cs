@@ -87,7 +87,9 @@ namespace BrightAuthor
             // The new row always starts with the first available feed; the button is disabled
             // while that list is empty.
             LiveDataFeed liveDataFeed = this._existingLiveDataFeeds[0];
+            this._ignoreSelectionChanged = true;
             this._liveDataFeeds.Add(liveDataFeed);
+            this.UpdateSelectedComboBoxItems();
             this.UpdateMoveIconsEnabled();
         }
 
@@ -139,7 +141,9 @@ namespace BrightAuthor
                 // container is the row's position in _liveDataFeeds.
                 UIElement element = BrightAuthorUtils.GetParentElementFromChildElement(comboBox, "ContentPresenter");
                 int index = icLiveDataFeeds.ItemContainerGenerator.IndexFromContainer(element);
+                this._ignoreSelectionChanged = true;
                 this._liveDataFeeds[index] = liveDataFeed;
+                this.UpdateSelectedComboBoxItems();
             }
         }
 
