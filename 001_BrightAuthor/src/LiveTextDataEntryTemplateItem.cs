@@ -89,9 +89,9 @@ namespace BrightAuthor
         {
             if (liveDataFeed.Name == LiveDataFeedName)
             {
-                return dataFeedUsage != LiveDataFeed.DataFeedUsage.Text ||
-                    dataFeedUsage != LiveDataFeed.DataFeedUsage.MRSS ||
-                    dataFeedUsage != LiveDataFeed.DataFeedUsage.MRSSWith4K;
+                return dataFeedUsage == LiveDataFeed.DataFeedUsage.Text ||
+                    dataFeedUsage == LiveDataFeed.DataFeedUsage.MRSS ||
+                    dataFeedUsage == LiveDataFeed.DataFeedUsage.MRSSWith4K;
             }
             // Feeds that this item does not name place no limit on usage.
             return true;
