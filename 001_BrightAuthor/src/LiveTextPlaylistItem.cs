@@ -24,6 +24,8 @@ namespace BrightAuthor
 
         private List<TextItem> _textItems = null;
 
+        private static readonly Random _idRandom = new Random();
+
         /// <summary>
         /// This form leaves the background name, path and text item list unset (null) and the size
         /// at zero.
@@ -33,7 +35,7 @@ namespace BrightAuthor
         {
             FileName = stateName;
 
-            Random r = new Random();
+            Random r = _idRandom;
             _uniqueID = r.Next();
 
             _iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_text");
@@ -55,7 +57,7 @@ namespace BrightAuthor
 
             _textItems = textItems;
 
-            Random r = new Random();
+            Random r = _idRandom;
             _uniqueID = r.Next();
 
             _iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_text");
@@ -69,6 +71,7 @@ namespace BrightAuthor
         {
             List<TextItem> textItems = new List<TextItem>();
 
+            if (_textItems != null)
             foreach (TextItem textItem in _textItems)
             {
                 TextItem clonedTextItem = textItem.Copy();
@@ -94,7 +97,7 @@ namespace BrightAuthor
                                                                          _backgroundImageFilePath, 
                                                                          _backgroundImageSize,
                                                                          _textItems);
-            Random r = new Random();
+            Random r = _idRandom;
             newStateZone._uniqueID = r.Next();
             newStateZone._thumbnailImage = _thumbnailImage;
             return newStateZone;
@@ -189,7 +192,7 @@ namespace BrightAuthor
             
 
             // The backgroundImage element is written only when a background path is set.
-            if (_backgroundImageFilePath != string.Empty)
+            if (publish ? !string.IsNullOrEmpty(_backgroundImageFilePath) : _backgroundImageFilePath != string.Empty)
             {
                 writer.WriteStartElement("backgroundImage");
 
@@ -219,6 +222,7 @@ namespace BrightAuthor
                 writer.WriteEndElement();
             }
 
+            if (_textItems != null)
             foreach (TextItem textItem in _textItems)
             {
                 textItem.WriteToXml(writer, publish);
@@ -232,7 +236,7 @@ namespace BrightAuthor
         /// </summary>
         public override void Publish(List<PublishFile> publishFiles)
         {
-            if (_backgroundImageFilePath != string.Empty)
+            if (!string.IsNullOrEmpty(_backgroundImageFilePath))
             {
                 FileInfo backgroundImageFileInfo = new FileInfo(_backgroundImageFilePath);
                 
@@ -273,7 +277,7 @@ namespace BrightAuthor
 
         public override void ReplaceMediaFiles(Dictionary<string, string> replacementFiles)
         {
-            if (_backgroundImageFilePath != string.Empty)
+            if (!string.IsNullOrEmpty(_backgroundImageFilePath))
             {
 
                 // Only a path listed in replacementFiles changes. The name is recomputed from the
@@ -404,6 +408,7 @@ namespace BrightAuthor
         {
             List<string> liveDataFeedNames = new List<string>();
 
+            if (_textItems != null)
             foreach (TextItem textItem in _textItems)
             {
                 if (textItem.TextItemSpec is TextItemLiveTextDataEntry)
@@ -424,6 +429,7 @@ namespace BrightAuthor
         {
             List<UserVariable> userVariables = new List<UserVariable>();
             Dictionary<string, UserVariable> sup = Sign.CurrentSign.UserVariableSet.UserVariables;
+            if (_textItems != null)
             foreach (TextItem textItem in _textItems)
             {
                 if (textItem.TextItemSpec is TextItemUserVariable)
