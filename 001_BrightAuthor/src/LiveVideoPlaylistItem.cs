@@ -18,6 +18,7 @@ namespace BrightAuthor
         private string _timeOnScreen;
         private bool _overscan;
         private Image _thumbnail;
+        private static readonly Random _random = new Random();
 
         public LiveVideoPlaylistItem(string volume, string timeOnScreen,
             bool overscan)
@@ -29,8 +30,7 @@ namespace BrightAuthor
             _timeOnScreen = timeOnScreen;
             _overscan = overscan;
 
-            Random r = new Random();
-            _uniqueID = r.Next();
+            _uniqueID = _random.Next();
 
             // A missing resource is reported and traced rather than thrown, which leaves
             // _thumbnail null and makes the Thumbnail getter throw later.
@@ -66,8 +66,7 @@ namespace BrightAuthor
             LiveVideoPlaylistItem clonedLiveVideoPlaylistItem =
                 new LiveVideoPlaylistItem(_volume, _timeOnScreen, _overscan);
 
-            Random r = new Random();
-            clonedLiveVideoPlaylistItem._uniqueID = r.Next();
+            clonedLiveVideoPlaylistItem._uniqueID = _random.Next();
 
             return clonedLiveVideoPlaylistItem;
         }
