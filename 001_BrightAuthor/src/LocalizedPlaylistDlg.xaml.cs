@@ -249,7 +249,13 @@ namespace BrightAuthor
 
             try
             {
+                ComboBox previousCB = null;
+                _deviceDynamicPlaylistCB.TryGetValue(deviceName, out previousCB);
                 _deviceDynamicPlaylistCB[deviceName] = cbDynamicPlaylist;
+
+                // A combo box that loads again keeps its items and selection.
+                if (cbDynamicPlaylist.Items.Count > 0)
+                    return;
 
                 ComboBoxItem item = new ComboBoxItem();
                 item.Content = BrightAuthorUtils.GetLocalizedString("UseDefaultPlaylist");
@@ -257,7 +263,12 @@ namespace BrightAuthor
                 cbDynamicPlaylist.Items.Add(item);
 
                 string dynamicPlaylistDataFeedName = string.Empty;
-                if (_mapDeviceNameToDevicePlaylist.ContainsKey(deviceName))
+                if (previousCB != null && previousCB != cbDynamicPlaylist)
+                {
+                    if (previousCB.SelectedIndex > 0)
+                        dynamicPlaylistDataFeedName = ((LiveDataFeed)((ComboBoxItem)previousCB.Items[previousCB.SelectedIndex]).Tag).Name;
+                }
+                else if (_mapDeviceNameToDevicePlaylist.ContainsKey(deviceName))
                 {
                     dynamicPlaylistDataFeedName = _mapDeviceNameToDevicePlaylist[deviceName].DynamicPlaylistDataFeedName;
                 }
