@@ -16,6 +16,8 @@ namespace BrightAuthor
 
         string _defaultPlaylistDataFeedName = string.Empty;
 
+        static readonly Random _random = new Random();
+
         Image _thumbnail;
 
         List<DevicePlaylist> _devicePlaylists = new List<DevicePlaylist>();
@@ -28,8 +30,7 @@ namespace BrightAuthor
         {
             FileName = stateName;
 
-            Random rand = new Random();
-            this._uniqueID = rand.Next();
+            this._uniqueID = _random.Next();
 
             this._iconImage = (Image)Application.Current.FindResource("icon_mediaSmall_localPlaylist");
             this._thumbnail = (Image)Application.Current.FindResource("icon_mediaLarge_localPlaylist");
@@ -81,10 +82,9 @@ namespace BrightAuthor
                 newItem._devicePlaylists.Add(devicePlaylist.Clone());
             }
 
-            // A new Random is seeded from the clock, so two instances created within the same tick
-            // can produce the same ID.
-            Random rand = new Random();
-            newItem._uniqueID = rand.Next();
+            // A single shared Random is used so instances created within the same tick get
+            // different IDs.
+            newItem._uniqueID = _random.Next();
 
             return newItem;
         }
@@ -391,7 +391,7 @@ namespace BrightAuthor
             // Same upgrade path as the default feed: a device entry without a feed name gets one
             // from its older "dynamicPlaylist" spec. If neither element was present the spec is
             // null.
-            if(string.IsNullOrEmpty(bestDynamicPlaylistName))
+            if(string.IsNullOrEmpty(bestDynamicPlaylistName) && dynamicPlaylist != null)
             {
                 bestDynamicPlaylistName = LocalizedPlaylistItem.GetLiveDataFeedName(dynamicPlaylist);
             }
