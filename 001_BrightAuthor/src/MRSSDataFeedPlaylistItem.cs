@@ -211,7 +211,7 @@ namespace BrightAuthor
                 {
                     case "rssSpec":
                         rssUrl = reader.GetAttribute("url");
-                        rssTitle = reader.GetAttribute("title");
+                        rssTitle = reader.GetAttribute("title") ?? string.Empty;
                         usesALROVIKDynamicPlaylist = UserPreferences.ConvertStringToBool(reader.GetAttribute("usesALROVIKDynamicPlaylist"));
                         break;
 
