@@ -1087,7 +1087,7 @@ namespace BrightAuthor
         
             // The existing entries come first and the whole library follows. Library items already
             // in the list are added again as further rows.
-            foreach (var existingMediaListItem in Files)
+            foreach (var existingMediaListItem in GetFilesFromUI())
             {
                 newMediaListItems.Add(existingMediaListItem);
             }
