@@ -1252,7 +1252,8 @@ namespace BrightAuthor
                                 txtBoxTransitionDuration.Text = UserPreferences.TransitionDuration;
                             }
                         }
-                        else if (_mediaPlaylistItem is ImagePlaylistItem)
+
+                        if (_mediaPlaylistItem is ImagePlaylistItem)
                         {
                             string filePath = (_mediaPlaylistItem as ImagePlaylistItem).FilePath;
                             _imageFileSize = BrightAuthorUtils.GetImageFileSize(filePath);
