@@ -12,6 +12,7 @@ namespace BrightAuthor
     public class MjpegPlaylistItem : StreamPlaylistItem
     {
         private string _rotation = "0";
+        private static readonly Random _idRandom = new Random();
 
         public MjpegPlaylistItem(string name, BSParameterValue url, string timeOnScreen, string rotation)
             : base(name, url, timeOnScreen)
@@ -43,9 +44,9 @@ namespace BrightAuthor
         public override object CloneWithNewUniqueID()
         {
             MjpegPlaylistItem item = new MjpegPlaylistItem(FileName, Url, TimeOnScreen, _rotation);
-            // A new Random per call is seeded from the clock, so two clones made in quick
-            // succession can receive the same ID.
-            Random random = new Random();
+            // One shared Random is used for all clones, so clones made in quick succession
+            // draw successive values.
+            Random random = _idRandom;
             item._uniqueID = random.Next();
             return item;
         }
