@@ -328,6 +328,10 @@ namespace BrightAuthor
 				Trace.WriteLine("Exception in NetworkFileUploader::UploadWebPageSession - " + DateTime.Now);
 				Trace.WriteLine(e.ToString());
 			}
+			finally
+			{
+				service.Dispose();
+			}
 
 			return null;
 		}
