@@ -671,15 +671,16 @@ namespace BrightAuthor
                     count = ms.Read(data, 0, (int)ms.Length);
                 }
 
-                // SaveThumbData is reached only when the whole response was read without throwing.
-                // Any exception before this point is traced, and the item is left at the head of
-                // the queue.
+                // SaveThumbData gets the data only when the whole response was read without
+                // throwing. Any exception before this point is traced, and the item is then passed
+                // on without data so that the rest of the queue still proceeds.
                 SaveThumbData(data, currentContentData);
             }
             catch (Exception ex)
             {
                 Trace.WriteLine("Exception in ResponseCallback");
                 Trace.WriteLine(ex.ToString());
+                SaveThumbData(null, ((RequestState)asynchronousResult.AsyncState).ContentData);
             }
         }
 
@@ -719,6 +720,7 @@ namespace BrightAuthor
                         BitmapCacheOption.Default);
 
                     BitmapSource bitmapSource = decoder.Frames[0];
+                    bitmapSource.Freeze();
                     contentData.Thumbnail = bitmapSource;
 
                     // The first thumbnail stored for a name wins. Later downloads under the same
