@@ -148,16 +148,24 @@ public partial class NetworkMgr
         else {
             editUnitDlg.UseProxy = true;
             Uri uriResult;
-            // Only the scheme and host are shown as the address, and the port goes in its own
-            // field. GetUriString joins the two again when saving.
-            Uri.TryCreate(deviceInfo.NetworkSettings.ProxyServer, UriKind.Absolute, out uriResult);
-            editUnitDlg.ProxyAddress = uriResult.Scheme + "://" + uriResult.Host;
-            editUnitDlg.ProxyPort = Convert.ToString(uriResult.Port);
+            // A server without a scheme is taken as http, as GetUriString does. When it then parses
+            // as an absolute URI, only the scheme and host are shown as the address, and the port
+            // goes in its own field. Otherwise the whole string is shown as the address.
+            // GetUriString joins the two again when saving.
+            if (Uri.TryCreate(GetUriString(deviceInfo.NetworkSettings.ProxyServer, null), UriKind.Absolute, out uriResult)) {
+                editUnitDlg.ProxyAddress = uriResult.Scheme + "://" + uriResult.Host;
+                editUnitDlg.ProxyPort = Convert.ToString(uriResult.Port);
+            }
+            else {
+                editUnitDlg.ProxyAddress = deviceInfo.NetworkSettings.ProxyServer;
+                editUnitDlg.ProxyPort = "";
+            }
 
             editUnitDlg.NetworkHosts = new ObservableCollection<NetworkHost>();
             // Bypass hosts that match the two service host names get fixed labels and are marked
             // as not manually added. Any other host is labelled with its own name and marked as
             // manually added.
+            if (deviceInfo.NetworkSettings.ProxyBypass != null)
             foreach (string proxyHost in deviceInfo.NetworkSettings.ProxyBypass) {
 
                 string handlersHostname = AdvancedNetworkSetupDlg.GetALROVIKHostName("HandlersBaseAddress");
