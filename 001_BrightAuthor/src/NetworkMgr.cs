@@ -430,6 +430,8 @@ namespace BrightAuthor
                 Owner = _mainWindow
             };
             pleaseWaitDlg.Show();
+            try
+            {
             // The service is given a moment one day before local now, together with the signed-in
             // credentials.
             BrightAuthor.ALROVIKServices.SyncListInfo[] syncListInfo = BNMService.GetActiveSyncLists(_bnmBACredentials.BNMCredentials, System.DateTime.Now.AddDays(-1));
@@ -441,7 +443,11 @@ namespace BrightAuthor
             // The same collection object is reused, so the list view stays bound to it while it is
             // cleared and refilled.
             _mainWindow.lvPresentations.ItemsSource = _syncListInfoList;
-            pleaseWaitDlg.Close();
+            }
+            finally
+            {
+                pleaseWaitDlg.Close();
+            }
         }
         private void BuildBrightWallPresentationsList()
         {
