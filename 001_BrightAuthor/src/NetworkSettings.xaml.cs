@@ -53,7 +53,7 @@ namespace BrightAuthor
             this.txtBoxDNS3.DataContext                       = this;
 
             // group names must be unique for each networksettings instance
-            string radioButtonGroupNamePostFix = DateTime.Now.ToFileTimeUtc().ToString();
+            string radioButtonGroupNamePostFix = Guid.NewGuid().ToString("N");
             // WPF treats a GroupName as shared across the whole window. Without the suffix, the
             // buttons of two panels in one window would uncheck each other. Each group keeps its
             // XAML name as a prefix, so the three buttons of a group still share one name.
