@@ -15,6 +15,8 @@ namespace BrightAuthor
 {
     public class PlaylistCommon
     {		
+		private static readonly Random _idRandom = new Random();
+
 		/// <summary>
 		/// Rebuilds all media lists from one folder: subfolders first, then files by type. Any list
 		/// may be null except allMediaFileList. Folders go into every list so users can browse from
@@ -405,8 +407,9 @@ namespace BrightAuthor
 				if (lb.Items.Count > 0)
 				{
 					// ContainerFromIndex may return null when the last item has no generated
-					// container. FindInsertionRectangle would then be called with null.
-					Rectangle r = FindInsertionRectangle((ListBoxItem)lb.ItemContainerGenerator.ContainerFromIndex(lb.Items.Count - 1), "rectInsertionPost");
+					// container. No insertion rectangle is looked up in that case.
+					ListBoxItem lastListBoxItem = (ListBoxItem)lb.ItemContainerGenerator.ContainerFromIndex(lb.Items.Count - 1);
+					Rectangle r = (lastListBoxItem == null) ? null : FindInsertionRectangle(lastListBoxItem, "rectInsertionPost");
 
 					if (r != null)
 					{
@@ -516,11 +519,13 @@ namespace BrightAuthor
 			{
 				e.Effects = DragDropEffects.Move;
 
-				// Defaults to Move; Copy only when Ctrl is held and the drag source allows it.
+				// Defaults to Move; Copy for files from Explorer, or when Ctrl is held and the drag
+				// source allows it.
 				// This mirrors DragOver, so the effect shown during the drag matches what the drop
 				// does. The source items are removed further down only when the effect stays Move.
-				if ((Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control &&
-					(e.AllowedEffects & DragDropEffects.Copy) == DragDropEffects.Copy)
+				if (e.Data.GetDataPresent(DataFormats.FileDrop) ||
+					((Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control &&
+					(e.AllowedEffects & DragDropEffects.Copy) == DragDropEffects.Copy))
 				{
 					e.Effects = DragDropEffects.Copy;
 				}
@@ -539,13 +544,13 @@ namespace BrightAuthor
 				else if (e.Data.GetDataPresent(typeof(ObservableCollection<PlaylistItem>)))
 				{
 					// Case 2: Drop items from media library or reorder items already within playlist
+					Random rand = _idRandom;
 					foreach (PlaylistItem sourcePlaylistItem in (ObservableCollection<PlaylistItem>)e.Data.GetData(typeof(ObservableCollection<PlaylistItem>)))
 					{
 						// Each dropped item is a clone given a new random UniqueID, so dropping
 						// the same media twice yields distinct playlist entries.
 						PlaylistItem playlistItem = (PlaylistItem)sourcePlaylistItem.CloneWithNewUniqueID();
 
-						Random rand = new Random();
 						playlistItem.UniqueID = rand.Next();
 
 						bool failed;
