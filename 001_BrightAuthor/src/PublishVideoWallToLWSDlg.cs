@@ -72,7 +72,10 @@ namespace BrightAuthor
 
             comboBoxSender.ItemsSource = LocalFenmeTecMgr.ContentLocalFenmeTecs;
 
-            _comboBoxes.Add(comboBoxSender);
+            if (!_comboBoxes.Contains(comboBoxSender))
+            {
+                _comboBoxes.Add(comboBoxSender);
+            }
 
             // Handle selection from user preference
             int index = ((ScreenUnitData)comboBoxSender.Tag).ScreenIndex;
