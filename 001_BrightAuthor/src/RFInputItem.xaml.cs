@@ -453,7 +453,8 @@ namespace BrightAuthor
 
         /// <summary>
         /// Builds a new channel descriptor from whichever radio button is checked. It returns null
-        /// when no option is checked, or when the user-variable option has no selection.
+        /// when no option is checked, or when the user-variable option has no selection; the
+        /// channel-name option with no name left (the scan file cleared) gives the first channel.
         /// </summary>
         public RFInChannel RFInChannel
         {
@@ -468,10 +469,14 @@ namespace BrightAuthor
                 }
                 else if (rbChannelName.IsChecked ?? false)
                 {
-                    // There is no guard on the selection here. If the channel-name option is
-                    // checked while no name is selected, the index is -1 and the item lookup
-                    // throws.
+                    // If the channel-name option is checked while no name is selected, the first
+                    // channel is returned, as an item read without a channel gets; the items
+                    // cannot hold a null channel.
                     int index = cbChannelNames.SelectedIndex;
+                    if (index < 0 || index >= cbChannelNames.Items.Count)
+                    {
+                        return new RFInFirstChannel();
+                    }
                     RFInputChannel rfInputChannel = (RFInputChannel)cbChannelNames.Items[index];
 
                     RFInChannelDescriptor rfInChannelDescriptor = new RFInChannelDescriptor();
