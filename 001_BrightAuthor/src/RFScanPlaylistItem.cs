@@ -15,6 +15,7 @@ namespace BrightAuthor
         public string FirstRFChannel { get; set; }
         public string LastRFChannel { get; set; }
         private Image _thumbnail;
+        private static readonly Random _idRandom = new Random();
 
         /// <summary>
         /// Member names are saved in the project XML.
@@ -43,7 +44,7 @@ namespace BrightAuthor
 
             // Each new item gets a random ID, so items built from the same settings still differ
             // by ID.
-            Random rand = new Random();
+            Random rand = _idRandom;
             _uniqueID = rand.Next();
         
             try
@@ -74,7 +75,7 @@ namespace BrightAuthor
         {
             RFScanPlaylistItem clone = new RFScanPlaylistItem(FileName, ChannelMap, ModulationType, FirstRFChannel, LastRFChannel);
 
-            Random rand = new Random();
+            Random rand = _idRandom;
             // Replaces the ID the constructor drew.
             clone._uniqueID = rand.Next();
 
