@@ -13,6 +13,7 @@ namespace BrightAuthor
 	public class RSSDataFeedPlaylistItem : RSSFeedPlaylistItem
 	{
 		string _liveDataFeedName = string.Empty;
+		private static readonly Random _uniqueIDRandom = new Random();
 		public RSSDataFeedPlaylistItem(string liveDataFeedName)
 		{
 			LiveDataFeedName = liveDataFeedName;
@@ -43,9 +44,9 @@ namespace BrightAuthor
 			RSSDataFeedPlaylistItem item = new RSSDataFeedPlaylistItem(LiveDataFeedName);
 			item.FileName = this.FileName;
 
-			// A fresh Random per call is seeded from the clock, so clones made in quick succession
-			// can get the same ID.
-			Random ran = new Random();
+			// One shared Random is used for all calls, so clones made in quick succession get
+			// distinct IDs.
+			Random ran = _uniqueIDRandom;
 			item._uniqueID = ran.Next();
 			return item;
 		}
