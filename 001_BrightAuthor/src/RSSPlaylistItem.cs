@@ -23,6 +23,8 @@ namespace BrightAuthor
         private Image _iconImageRSS = null;
         private Image _iconImageNewRSS = null;
 
+        private static readonly Random _random = new Random();
+
         public RSSPlaylistItem(string rssURL, string rssTitle)
             : base()
         {
@@ -30,8 +32,7 @@ namespace BrightAuthor
             // Set through the property rather than the field, so FileName takes the title too.
             RSSTitle = rssTitle;
 
-            Random r = new Random();
-            _uniqueID = r.Next();
+            _uniqueID = _random.Next();
 
             _iconImageRSS = (Image)Application.Current.TryFindResource("icon_mediaSmall_rss");
             _iconImageNewRSS = (Image)Application.Current.TryFindResource("icon_mediaSmall_newRSS");
@@ -57,8 +58,7 @@ namespace BrightAuthor
             RSSPlaylistItem rssPlaylistItem = new RSSPlaylistItem(_rssURL, _rssTitle);
             rssPlaylistItem.FileName = FileName;
             
-            Random r = new Random();
-            rssPlaylistItem._uniqueID = r.Next();
+            rssPlaylistItem._uniqueID = _random.Next();
 
             return rssPlaylistItem;
         }
