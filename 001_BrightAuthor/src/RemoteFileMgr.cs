@@ -101,9 +101,9 @@ namespace BrightAuthor
                 }
             }
 
-            // if either range headers are not supported or content length is 0 don't consider this file valid
+            // if either range headers are not supported or content length is missing or 0 don't consider this file valid
             // and return false
-            if (serverSupportsRangeHeaders == false || fileLength == 0)
+            if (serverSupportsRangeHeaders == false || fileLength <= 0)
             {
                 return false;
             }
