@@ -304,11 +304,13 @@ namespace BrightAuthor
                 Trace.WriteLine("Exception in WriteSyncSpecFile (" + xmlFileName + ")");
                 Trace.WriteLine(e.ToString());
                 // On failure the temporary file can be left behind; only the writer is closed, and
-                // the error is traced but not reported to the user.
+                // the error is traced and shown to the user.
                 if (xmlTextWriter != null)
                 {
                     xmlTextWriter.Close();
                 }
+                System.Windows.MessageBox.Show(e.Message,
+                    BrightAuthorUtils.GetLocalizedString("PublishError"), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
             }
         }
     }
