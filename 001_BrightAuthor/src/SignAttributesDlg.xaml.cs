@@ -511,6 +511,7 @@ namespace BrightAuthor
                 case ("HO523"):
                 case ("HD1023"):
                 case ("HS123"):
+                case ("HD1423"):
                 case ("HD223"):
                 case ("XD1133"):
                 case ("XD1033"):
