@@ -31,8 +31,8 @@ namespace BrightAuthor
         private List<string> _rssLiveDataFeedNames = new List<string>();
 
         /// <summary>
-        /// Always returns true: a feed missing from the list returns true, and a listed feed also
-        /// yields true from the OR of inequalities.
+        /// A feed missing from the list returns true; a listed feed is legal only for RSS, MRSS
+        /// or MRSSWith4K usage.
         /// </summary>
         public override bool DataFeedDataUsageLegal(LiveDataFeed liveDataFeed, LiveDataFeed.DataFeedUsage dataFeedUsage)
         {
@@ -40,9 +40,9 @@ namespace BrightAuthor
             {
                 if (liveDataFeedName == liveDataFeed.Name)
                 {
-                    return dataFeedUsage != LiveDataFeed.DataFeedUsage.RSS ||
-                           dataFeedUsage != LiveDataFeed.DataFeedUsage.MRSS ||
-                           dataFeedUsage != LiveDataFeed.DataFeedUsage.MRSSWith4K;
+                    return dataFeedUsage == LiveDataFeed.DataFeedUsage.RSS ||
+                           dataFeedUsage == LiveDataFeed.DataFeedUsage.MRSS ||
+                           dataFeedUsage == LiveDataFeed.DataFeedUsage.MRSSWith4K;
                 }
             }
 
