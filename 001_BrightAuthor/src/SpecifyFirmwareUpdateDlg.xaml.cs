@@ -785,6 +785,10 @@ namespace BrightAuthor
                 {
                     return "existing";
                 }
+                else if (family == "malibu" && _currentGroup.MalibuFirmwareUpdateContentID != -1)
+                {
+                    return "existing";
+                }
                 else if (family == "panther" && _currentGroup.PantherFirmwareUpdateContentID != -1)
                 {
                     return "existing";
