@@ -20,7 +20,7 @@ namespace BrightAuthor
             _url = url.Clone();
             _timeOnScreen = timeOnScreen;
 
-            Random ran = new Random();
+            Random ran = _idRandom;
             _uniqueID = ran.Next();
         }
         #endregion
@@ -70,6 +70,7 @@ namespace BrightAuthor
 
         #region Properties
 
+        private static readonly Random _idRandom = new Random();
         private string _timeOnScreen;
         private BSParameterValue _url = new BSParameterValue();
 
@@ -173,7 +174,7 @@ namespace BrightAuthor
             }
 
             // See if we need to move the url info from the old style into the parameter used now
-            if (filePath != string.Empty)
+            if (!string.IsNullOrEmpty(filePath))
             {
                 url.SetTextValue(filePath);
             }
