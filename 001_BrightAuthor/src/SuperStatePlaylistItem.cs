@@ -68,9 +68,16 @@ namespace BrightAuthor
         public override object CloneWithNewUniqueID()
         {
             SuperStatePlaylistItem item = new SuperStatePlaylistItem(_fileName);
-            // The clone shares the same collection object, so adding or removing states in either
-            // item affects both; the initial state is not copied.
-            item.MediaStates = MediaStates;
+            // Each state is copied into the clone's own list, and the initial state is found again
+            // by name among the copied states.
+            foreach (MediaState state in MediaStates)
+            {
+                item.MediaStates.Add(state.CloneForComparison());
+            }
+            if (InitialMediaState != null)
+            {
+                MatchInitialState(item, InitialMediaState.Name);
+            }
 
             Random ran = new Random();
             item._uniqueID = ran.Next();
