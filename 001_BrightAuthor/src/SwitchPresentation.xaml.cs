@@ -216,7 +216,7 @@ namespace BrightAuthor
 								string presentationName = string.Empty;
 								if (cbPresentations.Items.Count > 0)
 								{
-									int selectedPresentationIndex = cbPresentations.SelectedIndex;
+									int selectedPresentationIndex = Math.Max(cbPresentations.SelectedIndex, 0);
 									// Uses the displayed Content, which holds the presentation's
 									// Name.
 									presentationName = (string)((ComboBoxItem)cbPresentations.Items[selectedPresentationIndex]).Content;
