@@ -7,7 +7,7 @@ namespace BrightAuthor
     public class TagUtils
     {
         /// <summary>
-        /// For an untyped tag, the type is taken from the first tag in allTags with the same name.
+        /// For an untyped tag, the type is taken from the first typed tag in allTags with the same name.
         /// The type is written back onto baTag and the check is repeated. With no match, any value
         /// is accepted.
         /// </summary>
@@ -27,7 +27,7 @@ namespace BrightAuthor
                 case DataType.None:
                     foreach (BATag tag in allTags)
                     {
-                        if (tag.Name == baTag.Name)
+                        if (tag.Name == baTag.Name && tag.TagType != DataType.None)
                         {
                             baTag.TagType = tag.TagType;
                             return IsTagValueValid(allTags, baTag);
