@@ -362,11 +362,11 @@ namespace BrightAuthor
 
 			writer.WriteElementString("stateName", FileName);
 
-			// The check is against string.Empty only. A null path still enters this block. When
+			// An empty path, and a null one when publishing, skips this block. When
 			// publishing, only the bare file name and whole-number pixel sizes are written; 800.6
 			// becomes 800. Otherwise the full name, suffix, path and double sizes are written so
 			// they can be read back.
-			if (_backgroundImageFilePath != string.Empty)
+			if (publish ? !string.IsNullOrEmpty(_backgroundImageFilePath) : _backgroundImageFilePath != string.Empty)
 			{
 				writer.WriteStartElement("backgroundImage");
 				if (publish == true)
@@ -437,7 +437,7 @@ namespace BrightAuthor
 		{
 			// The background image is listed under its own name both with and without the suffix.
 			// No suffix is applied here.
-			if (_backgroundImageFilePath != string.Empty)
+			if (!string.IsNullOrEmpty(_backgroundImageFilePath))
 			{
 				FileInfo fileInfo = new FileInfo(_backgroundImageFilePath);
 				publishFiles.Add(new PublishFile {
