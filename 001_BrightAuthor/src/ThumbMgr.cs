@@ -104,7 +104,7 @@ namespace BrightAuthor
 			else if ( existingResource == true )
 			{
 				thumb = new BitmapImage( new Uri( path, UriKind.Relative ) );
-				_allThumbs.Add( path, thumb );
+				_allThumbs[ path ] = thumb;
 			}
 			// can get to thumbs that were built in previous runnung of BA
 			else if ( IsThumbAvailable(path) && thumbCurrent == true )
@@ -304,9 +304,9 @@ namespace BrightAuthor
 			// if thumb available, add to thumb store
 			if ( thumbCreated == true )
 			{
-				// An existing record keeps its data, including any cached SHA1, and its bits are
-				// not re-encoded.
-				if ( _allThumbData.ContainsKey( path ) == false )
+				// An existing record keeps its data, including any cached SHA1, and bits that
+				// are already stored are not re-encoded.
+				if ( IsThumbAvailable( path ) == false )
 				{
 					BitmapSource bs = (BitmapSource) (ImageSource) thumb;
 					SaveThumbData( path, bs, sourceFileWidth, sourceFileHeight, pixelFormat );
@@ -597,7 +597,7 @@ namespace BrightAuthor
 			// if thumb available, add to thumb store
 			if ( thumb != null )
 			{
-				if ( _allThumbData.ContainsKey( path ) == false )
+				if ( IsThumbAvailable( path ) == false )
 				{
 					BitmapSource bs = (BitmapSource) thumb;
 					// The source dimensions are stored as -1 because they are unknown for videos.
@@ -910,7 +910,7 @@ namespace BrightAuthor
 			ThumbData thumbData = null;
 
 			// calls to ComputeHash can be very expensive, so if we have it already, use it
-			if ( _allThumbData.ContainsKey( pathName ) == true )
+			if ( IsThumbCurrent( pathName ) == true )
 			{
 				thumbData = _allThumbData[ pathName ];
 				if ( thumbData.SHA1 != "" )
