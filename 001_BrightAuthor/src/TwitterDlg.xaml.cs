@@ -223,6 +223,7 @@ namespace BrightAuthor
                 // Goes through the setter, so the new token becomes the baseline restored by later
                 // name edits.
                 AuthToken = _twitterAuth.AuthToken;
+                _origUserName = UserName;
                 EncryptedTwitterSecrets = UnitSetupDlg.EncryptPassphrase(BSConsumerSecret + "&" + OAuthBase.EncodingPerRFC3986(_twitterAuth.AuthTokenSecret));
             }
             else
