@@ -15,6 +15,7 @@ namespace BrightAuthor
         private string _userVariableName = string.Empty;
         private Image _thumbnailImageUserVariable;
         private Image _iconImageUserVariable;
+        private static readonly Random _uniqueIDRandom = new Random();
 
         //--------------------------------------------------------------
         //
@@ -26,7 +27,7 @@ namespace BrightAuthor
             // Goes through the property setter so FileName follows the variable name.
             UserVariableName = userVariableName;
 
-            var rand = new Random();
+            var rand = _uniqueIDRandom;
             _uniqueID = rand.Next();
 
             // TryFindResource returns null rather than throwing when a resource is missing, so
@@ -54,7 +55,7 @@ namespace BrightAuthor
             var item = new UserVariablePlaylistItem(_userVariableName);
             item.FileName = FileName;
 
-            var rand = new Random();
+            var rand = _uniqueIDRandom;
             item._uniqueID = rand.Next();
 
             return item;
