@@ -41,13 +41,15 @@ namespace BrightAuthor
             return Copy(item);
         }
 
+        private static readonly Random _uniqueIDRandom = new Random();
+
         public override object CloneWithNewUniqueID()
         {
             // Skips Copy, so only the constructor arguments carry over, together with a new random
             // ID.
             var item = new VideoStreamPlaylistItem(FileName, Url, TimeOnScreen);
 
-            var rand = new Random();
+            var rand = _uniqueIDRandom;
             item._uniqueID = rand.Next();
 
             return item;
