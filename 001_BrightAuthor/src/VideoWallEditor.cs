@@ -1427,10 +1427,10 @@ namespace BrightAuthor
 							{
 								VideoWallScreen otherScreen = _videoWallPresentation.Screens[i];
 
-								// Each other screen starts from the original drop index, not from
-								// where the previous item went. The increments inside this loop
-								// therefore never carry over to the next item or screen.
-								itemToDropOtherPlaylistStartIndex = indexOfItemUnderMouseToDrop;
+								// Each other screen starts from the current screen's insertion index
+								// for this item, so tiles keep the dropped order. The increments
+								// inside this loop never carry over to the next item or screen.
+								itemToDropOtherPlaylistStartIndex = itemToDropThisPlaylistStartIndex;
 
                                 // The current screen is skipped here because the dropped item
                                 // itself is inserted into it below.
