@@ -499,14 +499,14 @@ namespace BrightAuthor
             // SavePropertiesDlg asks. Cancelling that prompt keeps this dialog open, because
             // DialogResult is set only when saveProperties is true.
             bool saveProperties = false;
-            if (UserPreferences.SavePropertiesDontAskAgain)
+            if (UserPreferences.SavePropertiesDontAskAgainVideoWalls)
             {
                 saveProperties = true;
             }
             else
             {
                 SavePropertiesDlg savePropertiesDlg = new SavePropertiesDlg(BrightAuthorUtils.GetLocalizedString("ThisAndFutureVideoWalls"), BrightAuthorUtils.GetLocalizedString("ThisVideoWall"));
-                savePropertiesDlg.SaveAllFuture = UserPreferences.SavePropertiesForAllFuture;
+                savePropertiesDlg.SaveAllFuture = UserPreferences.SavePropertiesForAllFutureVideoWalls;
 
                 if (savePropertiesDlg.ShowDialog() == true)
                 {
@@ -543,8 +543,8 @@ namespace BrightAuthor
 
         /// <summary>
         /// Rows and columns must both parse as integers and be at least 1. For example, 2 rows by 3
-        /// columns passes, while 0 or "abc" shows VideoWallRowColumnError. Only FormatException is
-        /// caught here.
+        /// columns passes, while 0 or "abc" shows VideoWallRowColumnError. Only FormatException and
+        /// OverflowException are caught here.
         /// </summary>
         private bool DimensionsValid()
         {
@@ -565,6 +565,15 @@ namespace BrightAuthor
                 }
 
                 return true;
+            }
+            catch (System.OverflowException)
+            {
+                MessageBox.Show(
+                        BrightAuthorUtils.GetLocalizedString("VideoWallRowColumnError"),
+                        BrightAuthorUtils.GetLocalizedString("Error"),
+                        MessageBoxButton.OK,
+                        MessageBoxImage.Error);
+                return false;
             }
             catch (System.FormatException)
             {
