@@ -15,6 +15,7 @@ namespace BrightAuthor
 		public string SerialPort { get; set; }
 		public string NumberOfRetries { get; set; }
 		private Image _thumbnail;
+		private static readonly Random _random = new Random();
 
         public XModemPlaylistItem(string fileName, string filePath, string serialPort, string numberOfRetries)
         {
@@ -25,8 +26,7 @@ namespace BrightAuthor
             NumberOfRetries = numberOfRetries;
 
             // Each new item gets a random unique ID.
-            Random r = new Random();
-            _uniqueID = r.Next();
+            _uniqueID = _random.Next();
 
             _iconImage = (Image)System.Windows.Application.Current.FindResource("icon_mediaSmall_xmodem");
             _thumbnail = (Image)System.Windows.Application.Current.FindResource("icon_mediaLarge_xmodem");
@@ -47,8 +47,7 @@ namespace BrightAuthor
 		{
 			XModemPlaylistItem playlistItem = new XModemPlaylistItem(FileName, FilePath, SerialPort, NumberOfRetries);
 
-			Random r = new Random();
-            playlistItem._uniqueID = r.Next();
+            playlistItem._uniqueID = _random.Next();
 			      
 			playlistItem._thumbnail = _thumbnail;
 
