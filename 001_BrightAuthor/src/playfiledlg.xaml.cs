@@ -349,9 +349,9 @@ namespace BrightAuthor
 				foreach (UDPEventData udpEventData in newUDPEventData)
 				{
 					playFileUDPEventData.Add(udpEventData);
-					// Add throws if a new label is already in the sign-wide map. This happens
-					// outside the try below, so such an exception is not caught here.
-					xmlUDPEventsLabelParameterDictionary.Add(udpEventData.Label, udpEventData.Parameter);
+					// A label that is already in the sign-wide map keeps its existing entry.
+					if (!xmlUDPEventsLabelParameterDictionary.ContainsKey(udpEventData.Label))
+						xmlUDPEventsLabelParameterDictionary.Add(udpEventData.Label, udpEventData.Parameter);
 				}
 
 				try
