@@ -29,6 +29,7 @@ namespace BrightAuthor
         public bool EnableScrollBars { get; set; }
         public bool UseUserStylesheet { get; set; }
         public string UserStylesheet { get; set; }
+        private static readonly Random _idRandom = new Random();
         private ObservableCollection<string> _customFonts = new ObservableCollection<string>();
         public ObservableCollection<string> CustomFonts
         {
@@ -63,10 +64,8 @@ namespace BrightAuthor
             // item show in both.
             CustomFonts = customFonts;
 
-            // A new Random per call is seeded from the clock, so items created in quick succession
-            // can get the same _uniqueID.
-            Random rand = new Random();
-            _uniqueID = rand.Next();
+            // One shared Random is used, so items created in quick succession get distinct values.
+            _uniqueID = _idRandom.Next();
 
             // A missing icon resource shows an error box and trace output, but the item is still
             // created. _thumbnail then stays null, and Thumbnail will throw when read.
