@@ -507,7 +507,7 @@ namespace BrightAuthor
 		{
 			// The key is the full path, so replacement is by exact path match. The suffix given by
 			// the caller replaces the stored suffix only when a match is found.
-			if (_backgroundImageFilePath != string.Empty)
+			if (!string.IsNullOrEmpty(_backgroundImageFilePath))
 			{
 				if (replacementFiles.ContainsKey(_backgroundImageFilePath))
 				{
