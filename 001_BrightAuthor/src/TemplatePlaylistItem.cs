@@ -42,12 +42,13 @@ namespace BrightAuthor
 
 		List<TemplateItem> _templateItems = new List<TemplateItem>();
 
+		private static readonly Random _idRandom = new Random();
+
 		public TemplatePlaylistItem(string stateName)
 		{
 			FileName = stateName;
 			MRSSLiveDataFeedNames = new List<string>();
-			Random rnd = new Random();
-			_uniqueID = rnd.Next();
+			_uniqueID = _idRandom.Next();
 			_iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_text");
 			_thumbnailImage = (Image)Application.Current.TryFindResource("icon_mediaLarge_text");
 		}
@@ -66,8 +67,7 @@ namespace BrightAuthor
 			_backgroundImageSize = backgroundImageSize;
 			_templateItems = templateItems;
 			MRSSLiveDataFeedNames = new List<string>();
-			Random rnd = new Random();
-			_uniqueID = rnd.Next();
+			_uniqueID = _idRandom.Next();
 			_iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_text");
 			_thumbnailImage = (Image)Application.Current.TryFindResource("icon_mediaLarge_text");
 		}
@@ -135,10 +135,7 @@ namespace BrightAuthor
 		public override object CloneWithNewUniqueID()
 		{
 			TemplatePlaylistItem clonedPlaylistItem = (TemplatePlaylistItem)Clone();
-			Random rnd = new Random();
-			// A new Random seeded by the clock can repeat a value when called in quick succession,
-			// so IDs are not guaranteed to be unique.
-			clonedPlaylistItem._uniqueID = rnd.Next();
+			clonedPlaylistItem._uniqueID = _idRandom.Next();
 			clonedPlaylistItem._thumbnailImage = _thumbnailImage;
 			return clonedPlaylistItem;
 		}
