@@ -105,8 +105,7 @@ namespace BrightAuthor
                 EnableExternalData, EnableCamera, EnableMouseEvents, DisplayCursor, 
                 TimeOnScreen, HWZOn, EnableScrollBars, UseUserStylesheet, UserStylesheet, CustomFonts);
 
-            Random rand = new Random();
-            copy._uniqueID = rand.Next();
+            copy._uniqueID = _idRandom.Next();
 
             return copy;
         }
@@ -637,6 +636,7 @@ namespace BrightAuthor
         private string _transitionDuration;
         private bool _videoPlayerRequired;
         private ImageSource _thumbnail;
+        private static readonly Random _idRandom = new Random();
 
         #region Constructors, Destructor
 
@@ -675,8 +675,7 @@ namespace BrightAuthor
             _transitionDuration = transitionDuration;
             _videoPlayerRequired = videoPlayerRequired;
 
-            Random rand = new Random();
-            _uniqueID = rand.Next();
+            _uniqueID = _idRandom.Next();
             _extension = Path.GetExtension(filePath);
 
             _iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_images");
@@ -721,8 +720,7 @@ namespace BrightAuthor
                 _fileIsLocal, _slideDelayInterval, _slideTransition, _transitionDuration,
                 _videoPlayerRequired, true);
 
-            Random rand = new Random();
-            copy._uniqueID = rand.Next();
+            copy._uniqueID = _idRandom.Next();
             // The copy generates its own thumbnail and then has it overwritten with this item's
             // thumbnail and created flag.
             copy.ThumbCreated = this.ThumbCreated;
@@ -1155,6 +1153,7 @@ namespace BrightAuthor
     {
         private Image _thumbnailImage;
         private Image _iconImage;
+        private static readonly Random _idRandom = new Random();
 
         public BSEvent BSEvent { get; set; }
 
@@ -1175,8 +1174,7 @@ namespace BrightAuthor
                 ItemLabel = bsEvent.Value;
             }
 
-            Random rand = new Random();
-            _uniqueID = rand.Next();
+            _uniqueID = _idRandom.Next();
 
             // TryFindResource returns null for a missing resource, and setting the size then
             // throws in the constructor.
@@ -1202,8 +1200,7 @@ namespace BrightAuthor
         {
             InteractiveEvent copy = new InteractiveEvent(BSEvent);
 
-            Random rand = new Random();
-            copy._uniqueID = rand.Next();
+            copy._uniqueID = _idRandom.Next();
 
             return copy;
         }
