@@ -18,6 +18,7 @@ namespace BrightAuthor
     {
         private bool _usesALROVIKDynamicPlaylist;
         private System.Windows.Controls.Image _thumbnail;
+        private static readonly Random _idRandom = new Random();
 
 		public MRSSDataFeedPlaylistItem(string stateName, string liveDataFeedName, bool useALROVIKDynamicPlaylist, bool videoPlayerRequired)
 			: base(liveDataFeedName)
@@ -28,8 +29,7 @@ namespace BrightAuthor
 
             // Every construction draws a fresh random ID, so Clone relies on Copy to carry the
             // original ID over.
-            Random random = new Random();
-            _uniqueID = random.Next();
+            _uniqueID = _idRandom.Next();
             
             try
             {
@@ -62,8 +62,7 @@ namespace BrightAuthor
         public override object CloneWithNewUniqueID()
         {
             MRSSDataFeedPlaylistItem item = new MRSSDataFeedPlaylistItem(FileName, LiveDataFeedName, UsesALROVIKDynamicPlaylist, VideoPlayerRequired);
-            Random random = new Random();
-            item._uniqueID = random.Next();
+            item._uniqueID = _idRandom.Next();
             return item;
         }
 
