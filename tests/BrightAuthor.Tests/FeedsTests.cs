@@ -312,6 +312,36 @@ namespace BrightAuthor.Tests
         }
 
         [Fact]
+        public void TemplateTextItemsRefuseAUsageTheirFeedCannotHave()
+        {
+            LiveDataFeed weather = new LiveDataFeed { Name = "Weather" };
+            TitledLiveTextDataEntryTemplateItem entry = new TitledLiveTextDataEntryTemplateItem { LiveDataFeedName = "Weather" };
+            SimpleRSSTextTemplateItem ticker = new SimpleRSSTextTemplateItem { RSSLiveDataFeedNames = new List<string> { "Weather" } };
+
+            Assert.True(entry.DataFeedDataUsageLegal(weather, LiveDataFeed.DataFeedUsage.Text));
+            Assert.False(entry.DataFeedDataUsageLegal(weather, LiveDataFeed.DataFeedUsage.Content));
+            Assert.True(ticker.DataFeedDataUsageLegal(weather, LiveDataFeed.DataFeedUsage.RSS));
+            Assert.False(ticker.DataFeedDataUsageLegal(weather, LiveDataFeed.DataFeedUsage.Content));
+        }
+
+        [Fact]
+        public void DataFeedFileThatIsNoXmlIsLeftFreeToWrite()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            try
+            {
+                File.WriteAllText(path, "not a feed");
+                Assert.Null(DataFeed.ReadXML(path));
+                File.WriteAllText(path, "<rss version=\"2.0\"><channel><title>News</title></channel></rss>");
+                Assert.Equal("News", DataFeed.ReadXML(path).Name);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void TwitterSignInGivesAnAccessTokenForTheItem()
         {
             // TwitterAuth's address is this assembly's App.config setting (see TestRunSettings.cs).
