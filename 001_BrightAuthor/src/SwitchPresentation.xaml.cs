@@ -204,11 +204,10 @@ namespace BrightAuthor
 						case "presentationName":
 							if (rbUserVariable.IsChecked == true)
 							{
-								int selectedUserVariableIndex = cbUserVariables.SelectedIndex;
+								int selectedUserVariableIndex = Math.Max(cbUserVariables.SelectedIndex, 0);
 								string selectedUserVariable = (string)((ComboBoxItem)cbUserVariables.Items[selectedUserVariableIndex]).Content;
 								// SetValue, not SetTextValue, so the "$$" markers can be taken as
-								// a variable reference. Throws if no variable is selected (index
-								// -1).
+								// a variable reference.
 								localBSParameter.ParameterValue.SetValue("$$" + selectedUserVariable + "$$");
 							}
 							else
