@@ -22,11 +22,12 @@ namespace BrightAuthor
 
         private ObservableCollection<MediaState> _mediaStates = new ObservableCollection<MediaState>();
 
+        private static readonly Random _uniqueIDRandom = new Random();
+
         public SuperStatePlaylistItem(string stateName)
         {
             FileName = stateName;
-            Random ran = new Random();
-            _uniqueID = ran.Next();
+            _uniqueID = _uniqueIDRandom.Next();
 
             // Since this is a playlist in itself it really doesn't have icons. However, when we
             // move into the superstate's playlist, we need the media state icon for the superstate.
@@ -79,8 +80,7 @@ namespace BrightAuthor
                 MatchInitialState(item, InitialMediaState.Name);
             }
 
-            Random ran = new Random();
-            item._uniqueID = ran.Next();
+            item._uniqueID = _uniqueIDRandom.Next();
 
             return item;
         }
