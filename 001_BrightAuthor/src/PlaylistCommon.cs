@@ -748,8 +748,7 @@ namespace BrightAuthor
 						// This text item is the dragged object itself, not a copy, and it gets a
 						// new random UniqueID.
 						TextPlaylistItem textPlaylistItem = (TextPlaylistItem)sourcePlaylistItem;
-						Random rand = new Random();
-						textPlaylistItem.UniqueID = rand.Next();
+						textPlaylistItem.UniqueID = _idRandom.Next();
 						playlistItemsToInsert.Add(textPlaylistItem);
 						playlistItemsToDelete.Clear();
 						dragSourcePlaylist = null;
@@ -757,8 +756,7 @@ namespace BrightAuthor
 					else if (sourcePlaylistItem is BackgroundImagePlaylistItem)
 					{					
 						BackgroundImagePlaylistItem backgroundPlaylistItem = (BackgroundImagePlaylistItem)sourcePlaylistItem;
-						Random rand = new Random();
-						backgroundPlaylistItem.UniqueID = rand.Next();
+						backgroundPlaylistItem.UniqueID = _idRandom.Next();
 
 						bool failed;
 						string errorMessage;
