@@ -14,6 +14,8 @@ namespace BrightAuthor
     /// </summary>
     public class AudioStreamPlaylistItem : StreamPlaylistItem
     {
+        private static readonly Random _idRandom = new Random();
+
         public AudioStreamPlaylistItem(string name, BSParameterValue url, string timeOnScreen) :
             base(name, url, timeOnScreen)
         {
@@ -41,7 +43,7 @@ namespace BrightAuthor
 		public override object CloneWithNewUniqueID() 
 		{
 			AudioStreamPlaylistItem newItem = new AudioStreamPlaylistItem(FileName, Url, TimeOnScreen);
-			Random rand = new Random();
+			Random rand = _idRandom;
 			newItem._uniqueID = rand.Next();
 			return newItem;
 		}

@@ -33,6 +33,7 @@ namespace BrightAuthor
 
         private List<FenmeTecCmd> _fenmeTecCmdsTransitionNextItem = new List<FenmeTecCmd>();
         private List<FenmeTecCmd> _fenmeTecCmdsTransitionPrevItem = new List<FenmeTecCmd>();
+        private static readonly Random _idRandom = new Random();
 
         public bool PopulateFromMediaLibrary
         {
@@ -145,9 +146,8 @@ namespace BrightAuthor
                 }
             }
 
-            // The ID comes from a new Random each time, so uniqueness across items is not checked
-            // here.
-            Random rnd = new Random();
+            // The ID comes from one shared generator; uniqueness across items is not checked here.
+            Random rnd = _idRandom;
             _uniqueID = rnd.Next();
         }
 
@@ -294,7 +294,7 @@ namespace BrightAuthor
             // over, plus a fresh random ID.
             MediaListPlaylistItem newMediaListPlaylistItem = Copy();
 
-            Random rnd = new Random();
+            Random rnd = _idRandom;
             newMediaListPlaylistItem._uniqueID = rnd.Next();
 
             return newMediaListPlaylistItem;

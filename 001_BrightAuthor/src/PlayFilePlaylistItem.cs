@@ -15,6 +15,7 @@ namespace BrightAuthor
     public class PlayFilePlaylistItem : MediaPlaylistItem
     {
         private Image _thumbnailImage;
+        private static readonly Random _idRandom = new Random();
 
         public PlayFilePlaylistItem(string mediaType, string name)
         {
@@ -27,7 +28,7 @@ namespace BrightAuthor
             DefaultMediaFileName = "";
             LiveDataFeedName = "";
 
-            _uniqueID = new Random().Next();
+            _uniqueID = _idRandom.Next();
 
             string icon = mediaType == "image" ? "images" : mediaType;
             _iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_" + icon);

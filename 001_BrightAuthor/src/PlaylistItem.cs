@@ -17,6 +17,7 @@ namespace BrightAuthor
         protected string _fileNameSuffix = "";
         protected int _uniqueID;
         private string _itemLabel = "";
+        private static readonly Random _idRandom = new Random();
 
         // Kept as object so that the class loads where WPF is absent; _iconImage gives it its type.
         private object _icon;
@@ -147,7 +148,7 @@ namespace BrightAuthor
         public virtual object CloneWithNewUniqueID()
         {
             PlaylistItem playlistItem = (PlaylistItem)Clone();
-            playlistItem._uniqueID = new Random().Next();
+            playlistItem._uniqueID = _idRandom.Next();
             return playlistItem;
         }
 

@@ -12,13 +12,14 @@ namespace BrightAuthor
     class SignChannelPlaylistItem : MediaPlaylistItem
     {
         Image _thumbnail;
+        static readonly Random _idRandom = new Random();
 
         public SignChannelPlaylistItem()
         {
             FileName = BrightAuthorUtils.GetLocalizedString ("FileNameSignChannel");
             // A new random ID is set on every construction, so Clone relies on Copy to restore the
             // source's values.
-            Random ran = new Random();
+            Random ran = _idRandom;
             _uniqueID = ran.Next();
             
             try {
@@ -41,14 +42,14 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// The constructor already picks a random ID; this draws a second one from a new
-        /// clock-seeded Random.
+        /// The constructor already picks a random ID; this draws a second one from the shared
+        /// generator.
         /// </summary>
         public override object CloneWithNewUniqueID()
         {
             SignChannelPlaylistItem signChannel = new SignChannelPlaylistItem();
 
-            Random ran = new Random();
+            Random ran = _idRandom;
             signChannel._uniqueID = ran.Next();
 
             return signChannel;

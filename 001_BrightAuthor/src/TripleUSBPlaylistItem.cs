@@ -14,6 +14,7 @@ namespace BrightAuthor
     public class TripleUSBPlaylistItem : MediaPlaylistItem
     {
         private Image _thumbnail;
+        private static readonly Random _idRandom = new Random();
         public string NorvivexProductName { get; set; }
         public string NoiseThreshold { get; set; }
         //--------------------------------------------------------------
@@ -29,9 +30,9 @@ namespace BrightAuthor
             // compared as a string in IsEqual.
             NoiseThreshold = "100";
 
-            // A fresh Random per item is seeded from the clock, so items built in quick succession
-            // can draw the same unique ID.
-            var rand = new Random();
+            // One generator is shared by all items, so items built in quick succession draw
+            // successive values rather than the same one.
+            var rand = _idRandom;
             _uniqueID = rand.Next();
 
             try
@@ -75,7 +76,7 @@ namespace BrightAuthor
             item.NorvivexProductName = NorvivexProductName;
             item.NoiseThreshold = NoiseThreshold;
 
-            var rand = new Random();
+            var rand = _idRandom;
             item._uniqueID = rand.Next();
 
             return item;

@@ -12,6 +12,8 @@ namespace BrightAuthor
     /// </summary>
     public class TwitterPlaylistItem : RSSFeedPlaylistItem
     {
+        private static readonly Random _idRandom = new Random();
+
         public TwitterPlaylistItem(string userName, string authToken, string encryptedTwitterSecrets, string updateInterval,
             bool restrictNumberOfTweets, string numberOfTweetsToShow)
         {
@@ -23,7 +25,7 @@ namespace BrightAuthor
             NumberOfTweetsToShow = numberOfTweetsToShow;
             FileName = userName;
 
-            _uniqueID = new Random().Next();
+            _uniqueID = _idRandom.Next();
         }
 
         public string UserName { get; set; }

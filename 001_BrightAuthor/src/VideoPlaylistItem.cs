@@ -17,6 +17,7 @@ namespace BrightAuthor
         private string _videoDisplayMode;
         private bool _automaticallyLoop;
         private ImageSource _thumbnail;
+        private static readonly Random _idRandom = new Random();
 
         public VideoPlaylistItem(string fileName, string filePath, string volume, string videoDisplayMode,
             bool createThumbnail, bool automaticallyLoop)
@@ -41,7 +42,7 @@ namespace BrightAuthor
             _videoDisplayMode = videoDisplayMode;
             _automaticallyLoop = automaticallyLoop;
 
-            _uniqueID = new Random().Next();
+            _uniqueID = _idRandom.Next();
 
             _iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_video");
 
