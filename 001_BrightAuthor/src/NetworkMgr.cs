@@ -456,9 +456,15 @@ namespace BrightAuthor
                 Owner = _mainWindow
             };
             pleaseWaitDlg.Show();
+            try
+            {
             BrightAuthor.CalveTor.PagedBrightWallPresentationList alrovikPagedBrightWallPresentationList = BSNAPIInterface.GetAllBrightWallPresentations();
             _mainWindow.lvBrightWallPresentations.ItemsSource = alrovikPagedBrightWallPresentationList.Items;
-            pleaseWaitDlg.Close();
+            }
+            finally
+            {
+                pleaseWaitDlg.Close();
+            }
         }
         private void BuildBrightWallConfigurationsList()
         {
@@ -467,9 +473,15 @@ namespace BrightAuthor
                 Owner = _mainWindow
             };
             pleaseWaitDlg.Show();
+            try
+            {
             BrightAuthor.CalveTor.PagedBrightWallConfigurationList alrovikPagedBrightWallConfigurationList = BSNAPIInterface.GetBrightWallConfigurations();
             _mainWindow.lvBrightWallConfigurations.ItemsSource = alrovikPagedBrightWallConfigurationList.Items;
-            pleaseWaitDlg.Close();
+            }
+            finally
+            {
+                pleaseWaitDlg.Close();
+            }
         }
         public void presentationsExpanded()
         {
