@@ -45,15 +45,18 @@ public partial class NetworkMgr
             }
         }
 
-        // The wait dialog is modeless and closes as soon as the device fetch returns. If the fetch
-        // throws, the dialog is not closed here.
+        // The wait dialog is modeless and closes as soon as the device fetch returns or throws.
         PleaseWaitDlg pleaseWaitDlg = new PleaseWaitDlg();
         pleaseWaitDlg.Owner = _mainWindow;
         pleaseWaitDlg.Show();
 
-        CalveTor.Device deviceInfo = BSNAPIInterface.GetDevice(unitInfo.DeviceID);
-
-        pleaseWaitDlg.Close();
+        CalveTor.Device deviceInfo;
+        try {
+            deviceInfo = BSNAPIInterface.GetDevice(unitInfo.DeviceID);
+        }
+        finally {
+            pleaseWaitDlg.Close();
+        }
 
         bool supportEditingProxy = false;
         // An autorun with no version is parsed from an empty string. Proxy editing is offered only
