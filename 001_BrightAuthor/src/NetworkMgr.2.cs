@@ -591,8 +591,8 @@ namespace BrightAuthor
         public void GetThumbData(BSNAPIContentData contentData)
         {
             // A null ThumbPath is not equal to string.Empty, so it takes the download path. In
-            // that case new Uri throws inside DownloadThumbData, the exception is caught and only
-            // traced, and the item stays at the head of the queue.
+            // that case new Uri throws inside DownloadThumbData, the exception is caught and
+            // traced, and the item is passed on without data.
             if (contentData.Content.ThumbPath != string.Empty)
             {
                 DownloadThumbData(contentData);
@@ -632,6 +632,7 @@ namespace BrightAuthor
             {
                 Trace.WriteLine("Exception in DownloadThumbData - file " + contentData.Content.FileName);
                 Trace.WriteLine(ex.ToString());
+                SaveThumbData(null, contentData);
             }
         }
 
