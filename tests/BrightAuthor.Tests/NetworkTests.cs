@@ -102,6 +102,21 @@ namespace BrightAuthor.Tests
 			}
 		}
 
+		[Fact]
+		public void MissingFileIsReportedAndNotSent()
+		{
+			using (var host = new UploadHost())
+			using (var service = host.Connect())
+			{
+				var errors = new List<string>();
+				service.FileUploadError += (s, e) => errors.Add(e.ErrorMessage);
+				string missing = Path.Combine(Path.GetDirectoryName(host.WriteFile("other.jpg", new byte[1])), "gone.jpg");
+
+				Assert.Null(service.Upload(new UploadFileArguments { LocalPath = missing }));
+				Assert.Equal(new[] { "File '" + missing + "' was not found." }, errors);
+			}
+		}
+
 		/// <summary>
 		/// Runs the upload service stand-in on this machine and connects the program's client to it.
 		/// </summary>
@@ -212,6 +227,25 @@ namespace BrightAuthor.Tests
 			Assert.True(TagUtils.IsTagValueValid(known, new BATag { Name = "Price", Value = "12", TagType = DataType.None }));
 			Assert.False(TagUtils.IsTagValueValid(known, new BATag { Name = "Open", Value = "yes", TagType = DataType.Boolean }));
 			Assert.Throws<ArgumentOutOfRangeException>(() => TagUtils.GetTagNameFromTagSpec("Price"));
+		}
+
+		[Fact]
+		public void ValueOfATagKnownOnlyWithoutTypeIsAccepted()
+		{
+			var known = new List<BATag> { new BATag { Name = "Floor", TagType = TagUtils.GetDataTagTypeFromTagSpec("none:<Floor>") } };
+
+			Assert.True(TagUtils.IsTagValueValid(known, new BATag { Name = "Floor", Value = "3", TagType = DataType.None }));
+		}
+	}
+
+	public class NetworkVideoModeTests
+	{
+		[Fact]
+		public void WallVideoModeIsSentAsTheModeItWasReadAs()
+		{
+			string mode = BSNAPIInterface.GetVideoModeFromALROVIKVideoMode(CalveTor.VideoMode._3840x600x60p);
+
+			Assert.Equal(CalveTor.VideoMode._3840x600x60p, BSNAPIInterface.GetALROVIKVideoModeFromVideoMode(mode));
 		}
 	}
 
