@@ -2,6 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using System.Xml;
 using BrightAuthor;
 using Xunit;
@@ -209,6 +213,39 @@ namespace BrightAuthor.Tests
             Assert.Equal(TimeZoneInfo.ConvertTimeToUtc(new DateTime(2026, 2, 6, 23, 0, 0)), daily.CalculateExpirationDate());
             daily.RecurrencePatternDaily = "EveryDay";
             Assert.Equal(TimeZoneInfo.ConvertTimeToUtc(new DateTime(2026, 2, 8, 23, 0, 0)), daily.CalculateExpirationDate());
+        }
+
+        [Fact]
+        public async Task RemoteFileWithoutContentLengthIsNotValid()
+        {
+            // The server accepts ranges but its HEAD answer gives no length.
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Task server = Task.Run(() =>
+            {
+                using (TcpClient client = listener.AcceptTcpClient())
+                using (NetworkStream stream = client.GetStream())
+                {
+                    StringBuilder request = new StringBuilder();
+                    int b;
+                    while (!request.ToString().EndsWith("\r\n\r\n") && (b = stream.ReadByte()) >= 0)
+                    {
+                        request.Append((char)b);
+                    }
+                    byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nAccept-Ranges: bytes\r\nConnection: close\r\n\r\n");
+                    stream.Write(answer, 0, answer.Length);
+                }
+            });
+            try
+            {
+                string url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/clip.mp4";
+                Assert.False(RemoteFileMgr.ValidateRemoteFile(url, out string fileName, out string sha1, out int fileLength));
+            }
+            finally
+            {
+                listener.Stop();
+            }
+            await server;
         }
     }
 }
