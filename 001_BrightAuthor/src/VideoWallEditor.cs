@@ -54,6 +54,7 @@ namespace BrightAuthor
         
         private static Playlist _dragSourcePlaylist = null;
         private static int _indexOfItemUnderMouseToDrop = -1;
+        private static readonly Random _uniqueIDRandom = new Random();
         private static Rectangle _lastInsertionRectangle = null;
         private static Rectangle _lastInsertionRectanglePost = null;
         
@@ -1198,10 +1199,10 @@ namespace BrightAuthor
                 }
                 else if (e.Data.GetDataPresent(typeof(ObservableCollection<PlaylistItem>)))
                 {
-                    // A single Random is created per drop, so the items in one drag do not repeat
+                    // One Random is shared by all drops, so drops in quick succession do not repeat
                     // seeds. Clone IDs are then replaced with random values, and nothing here
                     // checks them for collisions.
-                    System.Random rnd = new Random();
+                    System.Random rnd = _uniqueIDRandom;
                     foreach (PlaylistItem item in (ObservableCollection<PlaylistItem>)e.Data.GetData(typeof(ObservableCollection<PlaylistItem>)))
                     {
                         PlaylistItem newItem = (PlaylistItem)item.CloneWithNewUniqueID();
