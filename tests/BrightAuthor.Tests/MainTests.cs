@@ -94,6 +94,13 @@ namespace BrightAuthor.Tests
         }
 
         [Fact]
+        public void PrefixedLiteralAfterASpaceOrBracketAddsNoEmptyToken()
+        {
+            Assert.Equal(new[] { "<Region>", "IS", "N'North America'" }, FilterUtils.SplitFilter("<Region> IS N'North America'"));
+            Assert.Equal(new[] { "<Region>", "IS", "IN", "(", "N'a'", ",", "N'b'", ")" }, FilterUtils.SplitFilter("<Region> IS IN (N'a', N'b')"));
+        }
+
+        [Fact]
         public void LongerOperatorsWinOverTheirPrefixes()
         {
             Func<string, FilterExpressionType> type = f => FilterUtils.GetExpressionType(FilterUtils.SplitFilter(f).ToList());
