@@ -115,7 +115,7 @@ namespace BrightAuthor
 
             // generate unique IDs for user controls
 
-            string timeTag = DateTime.Now.ToFileTimeUtc().ToString(); 
+            string timeTag = Guid.NewGuid().ToString("N"); 
 
             // WPF radio buttons with the same GroupName are mutually exclusive across the whole
             // window, not just this control. Adding a per-instance tag keeps the groups of two

@@ -60,7 +60,7 @@ namespace BrightAuthor
 
 			// The suffix makes the radio group name unique per instance, so several of these
 			// panels open at once don't uncheck each other's buttons.
-			string groupNameSuffix = System.DateTime.Now.ToFileTimeUtc().ToString();
+			string groupNameSuffix = System.Guid.NewGuid().ToString("N");
 			rbSpecificPresentation.GroupName += groupNameSuffix;
 			rbUserVariable.GroupName += groupNameSuffix;
 		}
