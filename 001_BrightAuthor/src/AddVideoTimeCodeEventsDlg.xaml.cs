@@ -180,7 +180,7 @@ namespace BrightAuthor
                 {
                     // The matched item's Tag is swapped for the stored command, so the parameter
                     // panel shows the saved values and not the defaults from the command set.
-                    item.Tag = (object)vtcci.FenmeTecCmd;
+                    item.Tag = vtcci.FenmeTecCmd;
                     selIndex = index;
                     break;
                 }

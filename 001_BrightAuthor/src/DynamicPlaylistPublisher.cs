@@ -89,7 +89,7 @@ namespace BrightAuthor
             _publishDynamicPlaylist = dynamicPlaylist;
             PublishProgress         = new PublishProgress();
 
-            PublishProgress.Owner   = (Window)MainWindow;
+            PublishProgress.Owner   = MainWindow;
             ProgressCounter         = 0;
             ContinuePublish         = true;
 

@@ -43,7 +43,7 @@ namespace BrightAuthor
         { 
             PublishProgress = new PublishProgress();
 
-            PublishProgress.Owner = (Window)MainWindow;
+            PublishProgress.Owner = MainWindow;
             ProgressCounter = 0;
             ContinuePublish = true;
             PublishFolder = targetFolder;
@@ -148,7 +148,7 @@ namespace BrightAuthor
         {
             PublishProgress = new PublishProgress();
 
-            PublishProgress.Owner   = (Window)MainWindow;
+            PublishProgress.Owner   = MainWindow;
             ProgressCounter         = 0;
             ContinuePublish         = true;
             PublishFolder = targetFolder;

@@ -67,7 +67,7 @@ namespace BrightAuthor
                 BitmapImage bmp = genData.BitmapImage;
                 System.Drawing.Size sz = genData.Size;
 				System.Windows.Media.PixelFormat pf = genData.PixelFormat;
-                ImageSource imgSrc = bmp as ImageSource;
+                ImageSource imgSrc = bmp;
                 ThumbMgr.ImageThumbGenerationComplete(_path, imgSrc, sz.Width, sz.Height, pf);
             }
         }

@@ -299,7 +299,7 @@ namespace BrightAuthor
             
             if (dataFeedsDictionary.ContainsKey(LiveDataFeedName))
             {
-                LiveDataFeed liveDataFeed = (LiveDataFeed)dataFeedsDictionary[LiveDataFeedName];
+                LiveDataFeed liveDataFeed = dataFeedsDictionary[LiveDataFeedName];
                 if (liveDataFeed.DataFeedUse != LiveDataFeed.DataFeedUsage.MRSSWith4K)
                 {
                     liveDataFeed.DataFeedUse = LiveDataFeed.DataFeedUsage.MRSS;

@@ -238,7 +238,7 @@ namespace BrightAuthor
 
 				foreach (var asset in assetsToCopy)
 				{
-					FileToPublish fileToPublish = (FileToPublish)asset.Value;
+					FileToPublish fileToPublish = asset.Value;
 
 					if (fileToPublish is HtmlFileToPublish)
 					{

@@ -303,7 +303,7 @@ namespace BrightAuthor
             var obj = BrightAuthorUtils.GetParentElementFromChildElement(lv.InputHitTest(pt) as DependencyObject, "ListViewItem");
             if (obj != null && obj is UIElement)
             {
-                var parentListView = BrightAuthorUtils.GetParentElementFromChildElement(obj as UIElement, "ListView") as FrameworkElement;
+                var parentListView = BrightAuthorUtils.GetParentElementFromChildElement(obj, "ListView") as FrameworkElement;
                 // This assumes an enclosing ListView is always found. A null parent here would
                 // throw.
                 if (parentListView.Name == "lvGroups")
@@ -658,14 +658,14 @@ namespace BrightAuthor
         {
             BrightWallScreenNameConverter converter = new BrightWallScreenNameConverter();
             object[] values = { name, serial, concatUnitNameAndSerial };
-            return (string)converter.Convert(values, typeof(string), (object)null, (CultureInfo)null);
+            return (string)converter.Convert(values, typeof(string), null, null);
         }
 
         public static string GetUnitName(string unitName, string label, string unitNamingMethod)
         {
             UnitNameConverter converter = new UnitNameConverter();
             object[] values = { unitName, label, unitNamingMethod };
-            return (string)converter.Convert(values, typeof(string), (object)null, (CultureInfo)null);
+            return (string)converter.Convert(values, typeof(string), null, null);
         }
 
 

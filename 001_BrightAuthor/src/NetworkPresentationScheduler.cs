@@ -1081,7 +1081,7 @@ namespace BrightAuthor
             {
                 if (brightWallGroup.Name == selectedBrightWallGroupName)
                 {
-                    _selectedBrightWallGroup = brightWallGroup as BrightWallGroup;
+                    _selectedBrightWallGroup = brightWallGroup;
                     return groupIndex;
                 }
 
@@ -1107,7 +1107,7 @@ namespace BrightAuthor
             {
                 if (networkGroup.Name == selectedGroupName)
                 {
-                    _selectedGroup = networkGroup as Group;
+                    _selectedGroup = networkGroup;
                     return groupIndex;
                 }
 
@@ -1136,7 +1136,7 @@ namespace BrightAuthor
 
             foreach (var bsBrightWallGroup in _bsBrightWallGroupList)
             {
-                _brightWallGroupList.Add(bsBrightWallGroup as BrightWallGroup);
+                _brightWallGroupList.Add(bsBrightWallGroup);
             }
 
             DateTime now = DateTime.Now;

@@ -2847,7 +2847,7 @@ namespace BrightAuthor
                 backgroundBitmap.UriSource = uri;
                 backgroundBitmap.EndInit();
                 imgMedia.Source = backgroundBitmap;
-                bitmapSource = backgroundBitmap as BitmapSource;
+                bitmapSource = backgroundBitmap;
                 imageWidth = backgroundBitmap.PixelWidth;
                 imageHeight = backgroundBitmap.PixelHeight;
                 InitializeGraphics(imageWidth, imageHeight, bitmapSource);

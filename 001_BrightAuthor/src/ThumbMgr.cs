@@ -308,7 +308,7 @@ namespace BrightAuthor
 				// are already stored are not re-encoded.
 				if ( IsThumbAvailable( path ) == false )
 				{
-					BitmapSource bs = (BitmapSource) (ImageSource) thumb;
+					BitmapSource bs = (BitmapSource) thumb;
 					SaveThumbData( path, bs, sourceFileWidth, sourceFileHeight, pixelFormat );
 				}
 				_allThumbs.Add( path, thumb );
@@ -702,7 +702,7 @@ namespace BrightAuthor
 				return false;
 			}
 
-			ThumbData thumbData = (ThumbData) _allThumbData[ path ];
+			ThumbData thumbData = _allThumbData[ path ];
 
 			// remove thumb if file has changed
 			try

@@ -179,7 +179,7 @@ namespace BrightAuthor
         public override void EditItem(Zone zone)
         {
             TickerSourceUserVariableDlg dlg = new TickerSourceUserVariableDlg();
-            dlg.Owner = (Window)Window1.GetInstance();
+            dlg.Owner = Window1.GetInstance();
             dlg.UserVariableName = UserVariableName;
 
             // ShowDialog returns a nullable bool, and only an explicit true counts as

@@ -216,7 +216,7 @@ namespace BrightAuthor.Preview
             if (_image != null)
             {
                 BitmapImage image = GetImage(_mrssItemList[_itemIndex]);
-                _image.Source = (ImageSource)_playbackZone.PrepareImageForSizeAndMode(image);
+                _image.Source = _playbackZone.PrepareImageForSizeAndMode(image);
             }
 
             // first item started, also start the timeout handling
@@ -290,7 +290,7 @@ namespace BrightAuthor.Preview
             if (_image != null)
             {
                 BitmapImage image = GetImage(_mrssItemList[_itemIndex]);
-                _image.Source = (ImageSource)_playbackZone.PrepareImageForSizeAndMode(image);
+                _image.Source = _playbackZone.PrepareImageForSizeAndMode(image);
             }
 
             // set the timeout for the current item
