@@ -701,7 +701,7 @@ namespace BrightAuthor
             }
             else
             {
-                dateTimeInTicks = (Int64)0;
+                dateTimeInTicks = 0;
                 Trace.WriteLine(dateTimeType + " not set");
             }
 

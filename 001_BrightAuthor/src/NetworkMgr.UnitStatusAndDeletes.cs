@@ -191,7 +191,7 @@ namespace BrightAuthor
             }
             else
             {
-                return (long)0;
+                return 0;
             }
         }
 

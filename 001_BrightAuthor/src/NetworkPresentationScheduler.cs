@@ -371,8 +371,8 @@ namespace BrightAuthor
             {
                 List<CalveTor.Device> deviceList2 = new List<CalveTor.Device>();
 
-                foreach (BrightWallInfo bwInfo in BSNAPIInterface.GetBrightWallGroup((Int32)_selectedBrightWallGroup.Id, true).BrightWalls)
-                    foreach (BrightWallScreen bwScreen in BSNAPIInterface.GetBrightWall((Int32)bwInfo.Id, true).Screens)
+                foreach (BrightWallInfo bwInfo in BSNAPIInterface.GetBrightWallGroup(_selectedBrightWallGroup.Id, true).BrightWalls)
+                    foreach (BrightWallScreen bwScreen in BSNAPIInterface.GetBrightWall(bwInfo.Id, true).Screens)
                     {
                         BrightAuthor.CalveTor.Device deviceBW = bwScreen.Device;
 
@@ -792,7 +792,7 @@ namespace BrightAuthor
                         return;
                     }
 
-                    BSNAPIInterface.OverwriteSchedule((Int32)_selectedBrightWallGroup.Id, setScheduledPresentations);
+                    BSNAPIInterface.OverwriteSchedule(_selectedBrightWallGroup.Id, setScheduledPresentations);
                 }
                 catch (Exception e)
                 {
