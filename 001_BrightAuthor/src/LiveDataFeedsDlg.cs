@@ -164,8 +164,7 @@ namespace BrightAuthor
             // the row item.
             if (this._liveDataFeeds.Count <= 1) return;
             var button = sender as System.Windows.Controls.Button;
-            var button2 = button as System.Windows.Controls.Button;
-            var liveDataFeed = button2.Tag as LiveDataFeed;
+            var liveDataFeed = button.Tag as LiveDataFeed;
             int index = this._liveDataFeeds.IndexOf(liveDataFeed);
             // The first row cannot move up.
             if (index <= 0) return;
@@ -183,8 +182,7 @@ namespace BrightAuthor
         {
             if (this._liveDataFeeds.Count <= 1) return;
             var button = sender as System.Windows.Controls.Button;
-            var button2 = button as System.Windows.Controls.Button;
-            var liveDataFeed = button2.Tag as LiveDataFeed;
+            var liveDataFeed = button.Tag as LiveDataFeed;
             int index = this._liveDataFeeds.IndexOf(liveDataFeed);
             if (index < 0) return;
             // The last row cannot move down.
