@@ -106,7 +106,7 @@ namespace BrightAuthor
                 return;
             }
 
-            // (Bug 23128) Note that midnight indicates the end of the day, so is allowed
+            // Note that midnight indicates the end of the day, so is allowed
             if (startToCheck >= endToCheck)
             {
                 bool endingTimeIsMidnight = IsMidnight(endToCheck);
@@ -304,7 +304,7 @@ namespace BrightAuthor
                 int t = endDate.Hour * 60;
                 t += endDate.Minute;
 
-                // bug 21376:  If we've specified 00:00 as the time, API expects 24:00
+                // If we've specified 00:00 as the time, API expects 24:00
                 if (t == 0)
                 {
                     t = 24 * 60;
