@@ -272,7 +272,7 @@ namespace BrightAuthor
 
 		/// <summary>
 		/// Reads the item element the reader stands on: the kinds that only states hold
-		/// (StateItems.interactive.cs), the others by PlaylistItem. An element of no known kind is
+		/// (StateItems.SuperStatesAndMenus.cs), the others by PlaylistItem. An element of no known kind is
 		/// stepped over.
 		/// </summary>
 		private static MediaPlaylistItem ReadMediaPlaylistItem(XmlReader reader)

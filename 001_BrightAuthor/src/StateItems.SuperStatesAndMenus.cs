@@ -7,7 +7,7 @@ namespace BrightAuthor
 {
 	/// <summary>
 	/// The item kinds that only states hold (super states and interactive menus here, media lists
-	/// and event handlers in StateItems.lists.interactive.cs): how states read them and reach what
+	/// and event handlers in StateItems.ListsAndHandlers.cs): how states read them and reach what
 	/// is inside them.
 	/// </summary>
 	public partial class MediaState
@@ -29,7 +29,7 @@ namespace BrightAuthor
 		}
 
 		/// <summary>
-		/// Media lists and event handlers (StateItems.lists.interactive.cs).
+		/// Media lists and event handlers (StateItems.ListsAndHandlers.cs).
 		/// </summary>
 		static partial void ReadListOrHandlerItem(XmlReader reader, ref MediaPlaylistItem mediaPlaylistItem);
 	}

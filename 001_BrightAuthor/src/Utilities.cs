@@ -1,5 +1,5 @@
-// Namespace of the program's helper classes, which RemoteSnapshots.xaml.cs and
-// InteractivePlayList.5.cs import.
+// Namespace of the program's helper classes, which RemoteSnapshots.xaml.cs
+// imports.
 namespace BrightAuthor.Utilities
 {
 }

@@ -11,7 +11,7 @@ namespace BrightAuthor
 {
     /// <summary>
     /// Window1's commands whose work is the wall part's (BrightWall presentations). Each calls a
-    /// partial method that Window1.wall.editor.cs implements with VideoWallEditor.
+    /// partial method that Window1.VideoWallEditor.cs implements with VideoWallEditor.
     /// </summary>
     public partial class Window1
     {

@@ -69,7 +69,7 @@ namespace BrightAuthor
         }
 
         /// <summary>
-        /// Player setup joins the menu where the unit setup dialog builds (Window1.units.setup.cs).
+        /// Player setup joins the menu where the unit setup dialog builds (Window1.UnitSetup.cs).
         /// </summary>
         partial void AddUnitSetupMenuItem(MenuItem unitsMenu);
 

@@ -68,13 +68,13 @@ namespace BrightAuthor
 		}
 
 		/// <summary>
-		/// Adds, with CollectMediaStates, the states inside a super state (StateItems.interactive.cs).
+		/// Adds, with CollectMediaStates, the states inside a super state (StateItems.SuperStatesAndMenus.cs).
 		/// </summary>
 		static partial void AddInnerMediaStates(MediaState mediaState, ObservableCollection<MediaState> mediaStates);
 
 		/// <summary>
 		/// Points the menu items of an interactive menu state at the states they name
-		/// (StateItems.interactive.cs).
+		/// (StateItems.SuperStatesAndMenus.cs).
 		/// </summary>
 		static partial void MatchMenuItemStates(MediaState mediaState, Dictionary<string, MediaState> allMediaStates);
 
