@@ -18,8 +18,8 @@ namespace BrightAuthor
 {
     /// <summary>
     /// Shared helpers: localized strings, file-type checks, directories remembered per category,
-    /// dialog placement and visual tree searches. Other parts add members in
-    /// BrightAuthorUtils.&lt;part&gt;.cs.
+    /// dialog placement and visual tree searches. The other BrightAuthorUtils
+    /// files add members.
     /// </summary>
     public static partial class BrightAuthorUtils
     {

@@ -10,7 +10,7 @@ using System.Windows.Input;
 namespace BrightAuthor
 {
     /// <summary>
-    /// Window1's commands whose work is the wall part's (BrightWall presentations). Each calls a
+    /// Window1's commands for video walls (BrightWall presentations). Each calls a
     /// partial method that Window1.VideoWallEditor.cs implements with VideoWallEditor.
     /// </summary>
     public partial class Window1

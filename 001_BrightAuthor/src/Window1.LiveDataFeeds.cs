@@ -8,7 +8,7 @@ using System.Xml;
 namespace BrightAuthor
 {
     /// <summary>
-    /// Window1's commands whose work is the feeds part's (live data feeds and user variables).
+    /// Window1's commands for live data feeds and user variables.
     /// </summary>
     public partial class Window1
     {

@@ -4,7 +4,7 @@ using System.Windows.Input;
 namespace BrightAuthor
 {
     /// <summary>
-    /// Window1's jobs that are the library part's (broken links on open, media files replaced).
+    /// Window1's media file jobs (broken links on open, media files replaced).
     /// </summary>
     public partial class Window1
     {

@@ -3,7 +3,7 @@ using System.Windows.Input;
 namespace BrightAuthor
 {
     /// <summary>
-    /// Window1's commands whose work is the preview part's (presentation preview).
+    /// Window1's command for the presentation preview.
     /// </summary>
     public partial class Window1
     {

@@ -7,7 +7,7 @@ using System.Windows.Input;
 namespace BrightAuthor
 {
     /// <summary>
-    /// Window1's commands whose work is the publish part's: the publish tab (local storage, simple
+    /// Window1's publishing commands: the publish tab (local storage, simple
     /// file networking, players on the local network) and the export of presentations and BrightWalls.
     /// </summary>
     public partial class Window1
