@@ -217,7 +217,7 @@ namespace BrightAuthor.Tests
         public void TimeZoneListsBindUnderTheProvidersTimezonesNodeInTheOrderTheDialogsIndex()
         {
             // App.xaml's xmlTimezoneData, read with its XPath and then with the combo boxes' XPath
-            string appXaml = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(SourceFile()), "..", "..", "001_BrightAuthor", "src", "App.xaml");
+            string appXaml = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(SourceFile()), "..", "..", "BrightAuthor", "src", "App.xaml");
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             doc.Load(appXaml);
             System.Xml.XmlNamespaceManager ns = new System.Xml.XmlNamespaceManager(doc.NameTable);

@@ -1,3 +1,3 @@
 // The proxy sign-in window NetworkTestManager opens is BrightAuthor's BAProxySignin
-// (001_BrightAuthor/src/baproxysignin.xaml(.cs), linked into NetworkTest.csproj).
+// (BrightAuthor/src/baproxysignin.xaml(.cs), linked into NetworkTest.csproj).
 global using ProxySignin = BrightAuthor.BAProxySignin;
