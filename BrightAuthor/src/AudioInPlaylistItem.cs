@@ -21,7 +21,6 @@ namespace BrightAuthor
         private string _imageFileName = String.Empty;
         private string _imageFileNameSuffix = String.Empty;
         private string _imageFilePath = String.Empty;
-        private static readonly Random _idRandom = new Random();
 
         public AudioInPlaylistItem()
         {
@@ -29,7 +28,7 @@ namespace BrightAuthor
 			FileNameSuffix = "";
 
             // Each new item gets a random ID drawn from one shared generator.
-            Random rand = _idRandom;
+            Random rand = UniqueIDRandom;
             _uniqueID = rand.Next();
 
             // TryFindResource returns null rather than throwing when a key is missing, so a
@@ -72,7 +71,7 @@ namespace BrightAuthor
 			newItem._imageFilePath = this._imageFilePath;
 			base.Copy(newItem);
 
-			Random rand = _idRandom;
+			Random rand = UniqueIDRandom;
 			newItem._uniqueID = rand.Next();
 			return newItem;
 		}

@@ -16,7 +16,6 @@ namespace BrightAuthor
     {
         private string _volume;
         protected Image _thumbnailImage;
-        private static readonly Random _rand = new Random();
 
         public AudioPlaylistItem(string fileName, string filePath, 
             string volume, bool createThumbnail)
@@ -40,7 +39,7 @@ namespace BrightAuthor
             _fileIsLocal = fileIsLocal;
             _volume = volume;
 
-            _uniqueID = _rand.Next();
+            _uniqueID = UniqueIDRandom.Next();
 
             _iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_audio");
 
@@ -68,7 +67,7 @@ namespace BrightAuthor
 		public override object CloneWithNewUniqueID() 
 		{
 			AudioPlaylistItem newItem = new AudioPlaylistItem(FileName, _filePath, _fileIsLocal, _volume, false);
-			newItem._uniqueID = _rand.Next();
+			newItem._uniqueID = UniqueIDRandom.Next();
 			newItem._thumbnailImage = this._thumbnailImage;
 			newItem.FileNameSuffix = FileNameSuffix;
 			return newItem;

@@ -14,8 +14,6 @@ namespace BrightAuthor
     /// </summary>
     public class AudioStreamPlaylistItem : StreamPlaylistItem
     {
-        private static readonly Random _idRandom = new Random();
-
         public AudioStreamPlaylistItem(string name, BSParameterValue url, string timeOnScreen) :
             base(name, url, timeOnScreen)
         {
@@ -43,7 +41,7 @@ namespace BrightAuthor
 		public override object CloneWithNewUniqueID() 
 		{
 			AudioStreamPlaylistItem newItem = new AudioStreamPlaylistItem(FileName, Url, TimeOnScreen);
-			Random rand = _idRandom;
+			Random rand = UniqueIDRandom;
 			newItem._uniqueID = rand.Next();
 			return newItem;
 		}

@@ -18,14 +18,12 @@ namespace BrightAuthor
 
         private ImageSource _thumbnail=null;
 
-        private static readonly Random _idRandom = new Random();
-
         public BackgroundImagePlaylistItem (string fileName, string filePath, bool createThumbnail)
         {
             this.FileName = fileName;
             _filePath = filePath;
 
-            Random rand = _idRandom;
+            Random rand = UniqueIDRandom;
             _uniqueID = rand.Next();
 
             _iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_images");            
@@ -55,7 +53,7 @@ namespace BrightAuthor
 		public override object CloneWithNewUniqueID() 
 		{
 			BackgroundImagePlaylistItem newItem = new BackgroundImagePlaylistItem(_fileName, _filePath, false);
-			Random rand = _idRandom;
+			Random rand = UniqueIDRandom;
 			newItem._uniqueID = rand.Next();
 			// Reuses the original's thumbnail so the clone does not need to generate a new one.
 			newItem._thumbnail = this._thumbnail;

@@ -18,11 +18,10 @@ namespace BrightAuthor
         private Image _timeIconImage = null;
         private Image _dateIconImage = null;
         private bool _displayTime = true;
-        private static readonly Random _idRandom = new Random();
 
         public ClockPlaylistItem()
         {
-            Random rand = _idRandom;
+            Random rand = UniqueIDRandom;
             _uniqueID = rand.Next();
 
             // FindResource throws when a key is missing, which sends this case to the catch below.
@@ -57,7 +56,7 @@ namespace BrightAuthor
             ClockPlaylistItem newItem = new ClockPlaylistItem();
             newItem.DisplayTime = this.DisplayTime;
             newItem._fileName = this.FileName;
-			Random rand = _idRandom;
+			Random rand = UniqueIDRandom;
 			newItem._uniqueID = rand.Next();
 			return newItem;
 		}

@@ -15,8 +15,6 @@ namespace BrightAuthor
 	{
         private Image _thumbnail;
 
-        private static readonly Random _rand = new Random();
-
         public bool StopPlayback { get; set; }
 
         public EventHandlerPlaylistItem (string stateName, bool stopPlayback)
@@ -25,7 +23,7 @@ namespace BrightAuthor
 
             this.FileName = stateName;
 
-            _uniqueID = _rand.Next();
+            _uniqueID = UniqueIDRandom.Next();
 
             _iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_eventHandler");
             _thumbnail = (Image)Application.Current.TryFindResource("icon_mediaLarge_eventHandler");
@@ -40,7 +38,7 @@ namespace BrightAuthor
         public override object CloneWithNewUniqueID() 
         {
             EventHandlerPlaylistItem newItem = new EventHandlerPlaylistItem(_fileName, this.StopPlayback);
-            newItem._uniqueID = _rand.Next();
+            newItem._uniqueID = UniqueIDRandom.Next();
             return newItem;
         }
 

@@ -16,7 +16,6 @@ namespace BrightAuthor
     public class InteractiveMenuPlaylistItem : MediaPlaylistItem, IBrokenLinkFixer
     {
         private Image _thumbnail;
-        private static readonly Random _uniqueIDRandom = new Random();
 
         public string BackgroundImageFileName { get; set; }
         public string BackgroundImageFileNameSuffix { get; set; }
@@ -46,7 +45,7 @@ namespace BrightAuthor
 
             // IDs come from one shared Random, so items created in quick succession draw
             // different values; uniqueness is still not guaranteed by this code.
-            _uniqueID = _uniqueIDRandom.Next();
+            _uniqueID = UniqueIDRandom.Next();
 
             // The direct casts assume both resources exist and are Image elements; unlike the live
             // video constructor, nothing here catches a failed lookup.
@@ -81,7 +80,7 @@ namespace BrightAuthor
             InteractiveMenuPlaylistItem clonedInteractiveMenuPlaylistItem =
                 new InteractiveMenuPlaylistItem(_fileName);
 
-            clonedInteractiveMenuPlaylistItem._uniqueID = _uniqueIDRandom.Next();
+            clonedInteractiveMenuPlaylistItem._uniqueID = UniqueIDRandom.Next();
 
             CopyMembers(this, clonedInteractiveMenuPlaylistItem);
 

@@ -11,8 +11,6 @@ namespace BrightAuthor
 {
     public partial class InteractivePlaylist
     {
-        private static readonly Random _uniqueIDRandom = new Random();
-
         /// <summary>
         /// Handles a drop onto the interactive canvas. Media collections or files either swap the
         /// media of the state under the cursor, append to a media list state there, or create new
@@ -56,7 +54,7 @@ namespace BrightAuthor
 
                         // The random value overwrites the ID given by the clone. Two drops of the
                         // same file therefore still yield items that can be told apart.
-                        newPlaylistItem.UniqueID = _uniqueIDRandom.Next(); // UniqueID is used to distinguish identical items
+                        newPlaylistItem.UniqueID = PlaylistItem.UniqueIDRandom.Next(); // UniqueID is used to distinguish identical items
 
                         // first see if we want to swap media state or add new media state
                         bool mediaStateAdded = false;

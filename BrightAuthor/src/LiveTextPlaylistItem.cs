@@ -24,8 +24,6 @@ namespace BrightAuthor
 
         private List<TextItem> _textItems = null;
 
-        private static readonly Random _idRandom = new Random();
-
         /// <summary>
         /// This form leaves the background name, path and text item list unset (null) and the size
         /// at zero.
@@ -35,7 +33,7 @@ namespace BrightAuthor
         {
             FileName = stateName;
 
-            Random r = _idRandom;
+            Random r = UniqueIDRandom;
             _uniqueID = r.Next();
 
             _iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_text");
@@ -57,7 +55,7 @@ namespace BrightAuthor
 
             _textItems = textItems;
 
-            Random r = _idRandom;
+            Random r = UniqueIDRandom;
             _uniqueID = r.Next();
 
             _iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_text");
@@ -97,7 +95,7 @@ namespace BrightAuthor
                                                                          _backgroundImageFilePath, 
                                                                          _backgroundImageSize,
                                                                          _textItems);
-            Random r = _idRandom;
+            Random r = UniqueIDRandom;
             newStateZone._uniqueID = r.Next();
             newStateZone._thumbnailImage = _thumbnailImage;
             return newStateZone;

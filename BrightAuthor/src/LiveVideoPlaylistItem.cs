@@ -18,7 +18,6 @@ namespace BrightAuthor
         private string _timeOnScreen;
         private bool _overscan;
         private Image _thumbnail;
-        private static readonly Random _random = new Random();
 
         public LiveVideoPlaylistItem(string volume, string timeOnScreen,
             bool overscan)
@@ -30,7 +29,7 @@ namespace BrightAuthor
             _timeOnScreen = timeOnScreen;
             _overscan = overscan;
 
-            _uniqueID = _random.Next();
+            _uniqueID = UniqueIDRandom.Next();
 
             // A missing resource is reported and traced rather than thrown, which leaves
             // _thumbnail null and makes the Thumbnail getter throw later.
@@ -66,7 +65,7 @@ namespace BrightAuthor
             LiveVideoPlaylistItem clonedLiveVideoPlaylistItem =
                 new LiveVideoPlaylistItem(_volume, _timeOnScreen, _overscan);
 
-            clonedLiveVideoPlaylistItem._uniqueID = _random.Next();
+            clonedLiveVideoPlaylistItem._uniqueID = UniqueIDRandom.Next();
 
             return clonedLiveVideoPlaylistItem;
         }

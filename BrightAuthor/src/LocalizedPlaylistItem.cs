@@ -16,8 +16,6 @@ namespace BrightAuthor
 
         string _defaultPlaylistDataFeedName = string.Empty;
 
-        static readonly Random _random = new Random();
-
         Image _thumbnail;
 
         List<DevicePlaylist> _devicePlaylists = new List<DevicePlaylist>();
@@ -30,7 +28,7 @@ namespace BrightAuthor
         {
             FileName = stateName;
 
-            this._uniqueID = _random.Next();
+            this._uniqueID = UniqueIDRandom.Next();
 
             this._iconImage = (Image)Application.Current.FindResource("icon_mediaSmall_localPlaylist");
             this._thumbnail = (Image)Application.Current.FindResource("icon_mediaLarge_localPlaylist");
@@ -84,7 +82,7 @@ namespace BrightAuthor
 
             // A single shared Random is used so instances created within the same tick get
             // different IDs.
-            newItem._uniqueID = _random.Next();
+            newItem._uniqueID = UniqueIDRandom.Next();
 
             return newItem;
         }

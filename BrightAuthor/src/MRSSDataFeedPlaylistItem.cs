@@ -18,7 +18,6 @@ namespace BrightAuthor
     {
         private bool _usesALROVIKDynamicPlaylist;
         private System.Windows.Controls.Image _thumbnail;
-        private static readonly Random _idRandom = new Random();
 
 		public MRSSDataFeedPlaylistItem(string stateName, string liveDataFeedName, bool useALROVIKDynamicPlaylist, bool videoPlayerRequired)
 			: base(liveDataFeedName)
@@ -29,7 +28,7 @@ namespace BrightAuthor
 
             // Every construction draws a fresh random ID, so Clone relies on Copy to carry the
             // original ID over.
-            _uniqueID = _idRandom.Next();
+            _uniqueID = UniqueIDRandom.Next();
             
             try
             {
@@ -62,7 +61,7 @@ namespace BrightAuthor
         public override object CloneWithNewUniqueID()
         {
             MRSSDataFeedPlaylistItem item = new MRSSDataFeedPlaylistItem(FileName, LiveDataFeedName, UsesALROVIKDynamicPlaylist, VideoPlayerRequired);
-            item._uniqueID = _idRandom.Next();
+            item._uniqueID = UniqueIDRandom.Next();
             return item;
         }
 

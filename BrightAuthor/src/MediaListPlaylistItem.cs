@@ -33,7 +33,6 @@ namespace BrightAuthor
 
         private List<FenmeTecCmd> _fenmeTecCmdsTransitionNextItem = new List<FenmeTecCmd>();
         private List<FenmeTecCmd> _fenmeTecCmdsTransitionPrevItem = new List<FenmeTecCmd>();
-        private static readonly Random _idRandom = new Random();
 
         public bool PopulateFromMediaLibrary
         {
@@ -147,7 +146,7 @@ namespace BrightAuthor
             }
 
             // The ID comes from one shared generator; uniqueness across items is not checked here.
-            Random rnd = _idRandom;
+            Random rnd = UniqueIDRandom;
             _uniqueID = rnd.Next();
         }
 
@@ -294,7 +293,7 @@ namespace BrightAuthor
             // over, plus a fresh random ID.
             MediaListPlaylistItem newMediaListPlaylistItem = Copy();
 
-            Random rnd = _idRandom;
+            Random rnd = UniqueIDRandom;
             newMediaListPlaylistItem._uniqueID = rnd.Next();
 
             return newMediaListPlaylistItem;

@@ -12,7 +12,6 @@ namespace BrightAuthor
     public class MjpegPlaylistItem : StreamPlaylistItem
     {
         private string _rotation = "0";
-        private static readonly Random _idRandom = new Random();
 
         public MjpegPlaylistItem(string name, BSParameterValue url, string timeOnScreen, string rotation)
             : base(name, url, timeOnScreen)
@@ -46,7 +45,7 @@ namespace BrightAuthor
             MjpegPlaylistItem item = new MjpegPlaylistItem(FileName, Url, TimeOnScreen, _rotation);
             // One shared Random is used for all clones, so clones made in quick succession
             // draw successive values.
-            Random random = _idRandom;
+            Random random = UniqueIDRandom;
             item._uniqueID = random.Next();
             return item;
         }

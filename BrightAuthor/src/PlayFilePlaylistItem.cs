@@ -15,7 +15,6 @@ namespace BrightAuthor
     public class PlayFilePlaylistItem : MediaPlaylistItem
     {
         private Image _thumbnailImage;
-        private static readonly Random _idRandom = new Random();
 
         public PlayFilePlaylistItem(string mediaType, string name)
         {
@@ -28,7 +27,7 @@ namespace BrightAuthor
             DefaultMediaFileName = "";
             LiveDataFeedName = "";
 
-            _uniqueID = _idRandom.Next();
+            _uniqueID = UniqueIDRandom.Next();
 
             string icon = mediaType == "image" ? "images" : mediaType;
             _iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_" + icon);

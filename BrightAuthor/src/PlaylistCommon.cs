@@ -15,7 +15,6 @@ namespace BrightAuthor
 {
     public class PlaylistCommon
     {		
-		private static readonly Random _idRandom = new Random();
 
 		/// <summary>
 		/// Rebuilds all media lists from one folder: subfolders first, then files by type. Any list
@@ -544,7 +543,7 @@ namespace BrightAuthor
 				else if (e.Data.GetDataPresent(typeof(ObservableCollection<PlaylistItem>)))
 				{
 					// Case 2: Drop items from media library or reorder items already within playlist
-					Random rand = _idRandom;
+					Random rand = PlaylistItem.UniqueIDRandom;
 					foreach (PlaylistItem sourcePlaylistItem in (ObservableCollection<PlaylistItem>)e.Data.GetData(typeof(ObservableCollection<PlaylistItem>)))
 					{
 						// Each dropped item is a clone given a new random UniqueID, so dropping
@@ -748,7 +747,7 @@ namespace BrightAuthor
 						// This text item is the dragged object itself, not a copy, and it gets a
 						// new random UniqueID.
 						TextPlaylistItem textPlaylistItem = (TextPlaylistItem)sourcePlaylistItem;
-						textPlaylistItem.UniqueID = _idRandom.Next();
+						textPlaylistItem.UniqueID = PlaylistItem.UniqueIDRandom.Next();
 						playlistItemsToInsert.Add(textPlaylistItem);
 						playlistItemsToDelete.Clear();
 						dragSourcePlaylist = null;
@@ -756,7 +755,7 @@ namespace BrightAuthor
 					else if (sourcePlaylistItem is BackgroundImagePlaylistItem)
 					{					
 						BackgroundImagePlaylistItem backgroundPlaylistItem = (BackgroundImagePlaylistItem)sourcePlaylistItem;
-						backgroundPlaylistItem.UniqueID = _idRandom.Next();
+						backgroundPlaylistItem.UniqueID = PlaylistItem.UniqueIDRandom.Next();
 
 						bool failed;
 						string errorMessage;

@@ -17,7 +17,9 @@ namespace BrightAuthor
         protected string _fileNameSuffix = "";
         protected int _uniqueID;
         private string _itemLabel = "";
-        private static readonly Random _idRandom = new Random();
+        // One generator serves every item's unique ID: generators made in the same clock tick
+        // share a seed and would repeat each other's values.
+        internal static readonly Random UniqueIDRandom = new Random();
 
         // Kept as object so that the class loads where WPF is absent; _iconImage gives it its type.
         private object _icon;
@@ -148,7 +150,7 @@ namespace BrightAuthor
         public virtual object CloneWithNewUniqueID()
         {
             PlaylistItem playlistItem = (PlaylistItem)Clone();
-            playlistItem._uniqueID = _idRandom.Next();
+            playlistItem._uniqueID = UniqueIDRandom.Next();
             return playlistItem;
         }
 

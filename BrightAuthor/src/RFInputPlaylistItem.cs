@@ -28,7 +28,6 @@ namespace BrightAuthor
         private string _volume;
         private string _timeOnScreen;
         private Image _thumbnailImage;
-        private static readonly Random _idRandom = new Random();
 
         public RFInputPlaylistItem(string name, RFInChannel rfInChannel, RFStateRentryAction reentryAction,
             BSEvent channelUpEvent, BSEvent channelDownEvent, string volume, string timeOnScreen, bool overscan)
@@ -42,7 +41,7 @@ namespace BrightAuthor
             _timeOnScreen = timeOnScreen;
             Overscan = overscan;
 
-            _uniqueID = _idRandom.Next();
+            _uniqueID = UniqueIDRandom.Next();
 
             _iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_ATSC");
             _thumbnailImage = (Image)Application.Current.TryFindResource("icon_mediaLarge_ATSC");

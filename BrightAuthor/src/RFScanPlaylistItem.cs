@@ -15,7 +15,6 @@ namespace BrightAuthor
         public string FirstRFChannel { get; set; }
         public string LastRFChannel { get; set; }
         private Image _thumbnail;
-        private static readonly Random _idRandom = new Random();
 
         /// <summary>
         /// Member names are saved in the project XML.
@@ -44,7 +43,7 @@ namespace BrightAuthor
 
             // Each new item gets a random ID, so items built from the same settings still differ
             // by ID.
-            Random rand = _idRandom;
+            Random rand = UniqueIDRandom;
             _uniqueID = rand.Next();
         
             try
@@ -75,7 +74,7 @@ namespace BrightAuthor
         {
             RFScanPlaylistItem clone = new RFScanPlaylistItem(FileName, ChannelMap, ModulationType, FirstRFChannel, LastRFChannel);
 
-            Random rand = _idRandom;
+            Random rand = UniqueIDRandom;
             // Replaces the ID the constructor drew.
             clone._uniqueID = rand.Next();
 

@@ -13,7 +13,6 @@ namespace BrightAuthor
 	public class RSSDataFeedPlaylistItem : RSSFeedPlaylistItem
 	{
 		string _liveDataFeedName = string.Empty;
-		private static readonly Random _uniqueIDRandom = new Random();
 		public RSSDataFeedPlaylistItem(string liveDataFeedName)
 		{
 			LiveDataFeedName = liveDataFeedName;
@@ -46,7 +45,7 @@ namespace BrightAuthor
 
 			// One shared Random is used for all calls, so clones made in quick succession get
 			// distinct IDs.
-			Random ran = _uniqueIDRandom;
+			Random ran = UniqueIDRandom;
 			item._uniqueID = ran.Next();
 			return item;
 		}

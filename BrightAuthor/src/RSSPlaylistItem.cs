@@ -23,8 +23,6 @@ namespace BrightAuthor
         private Image _iconImageRSS = null;
         private Image _iconImageNewRSS = null;
 
-        private static readonly Random _random = new Random();
-
         public RSSPlaylistItem(string rssURL, string rssTitle)
             : base()
         {
@@ -32,7 +30,7 @@ namespace BrightAuthor
             // Set through the property rather than the field, so FileName takes the title too.
             RSSTitle = rssTitle;
 
-            _uniqueID = _random.Next();
+            _uniqueID = UniqueIDRandom.Next();
 
             _iconImageRSS = (Image)Application.Current.TryFindResource("icon_mediaSmall_rss");
             _iconImageNewRSS = (Image)Application.Current.TryFindResource("icon_mediaSmall_newRSS");
@@ -58,7 +56,7 @@ namespace BrightAuthor
             RSSPlaylistItem rssPlaylistItem = new RSSPlaylistItem(_rssURL, _rssTitle);
             rssPlaylistItem.FileName = FileName;
             
-            rssPlaylistItem._uniqueID = _random.Next();
+            rssPlaylistItem._uniqueID = UniqueIDRandom.Next();
 
             return rssPlaylistItem;
         }

@@ -12,14 +12,13 @@ namespace BrightAuthor
     class SignChannelPlaylistItem : MediaPlaylistItem
     {
         Image _thumbnail;
-        static readonly Random _idRandom = new Random();
 
         public SignChannelPlaylistItem()
         {
             FileName = BrightAuthorUtils.GetLocalizedString ("FileNameSignChannel");
             // A new random ID is set on every construction, so Clone relies on Copy to restore the
             // source's values.
-            Random ran = _idRandom;
+            Random ran = UniqueIDRandom;
             _uniqueID = ran.Next();
             
             try {
@@ -49,7 +48,7 @@ namespace BrightAuthor
         {
             SignChannelPlaylistItem signChannel = new SignChannelPlaylistItem();
 
-            Random ran = _idRandom;
+            Random ran = UniqueIDRandom;
             signChannel._uniqueID = ran.Next();
 
             return signChannel;

@@ -20,7 +20,7 @@ namespace BrightAuthor
             _url = url.Clone();
             _timeOnScreen = timeOnScreen;
 
-            Random ran = _idRandom;
+            Random ran = UniqueIDRandom;
             _uniqueID = ran.Next();
         }
         #endregion
@@ -70,7 +70,6 @@ namespace BrightAuthor
 
         #region Properties
 
-        private static readonly Random _idRandom = new Random();
         private string _timeOnScreen;
         private BSParameterValue _url = new BSParameterValue();
 

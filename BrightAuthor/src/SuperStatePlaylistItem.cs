@@ -22,12 +22,10 @@ namespace BrightAuthor
 
         private ObservableCollection<MediaState> _mediaStates = new ObservableCollection<MediaState>();
 
-        private static readonly Random _uniqueIDRandom = new Random();
-
         public SuperStatePlaylistItem(string stateName)
         {
             FileName = stateName;
-            _uniqueID = _uniqueIDRandom.Next();
+            _uniqueID = UniqueIDRandom.Next();
 
             // Since this is a playlist in itself it really doesn't have icons. However, when we
             // move into the superstate's playlist, we need the media state icon for the superstate.
@@ -80,7 +78,7 @@ namespace BrightAuthor
                 MatchInitialState(item, InitialMediaState.Name);
             }
 
-            item._uniqueID = _uniqueIDRandom.Next();
+            item._uniqueID = UniqueIDRandom.Next();
 
             return item;
         }

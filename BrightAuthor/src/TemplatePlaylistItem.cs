@@ -42,13 +42,11 @@ namespace BrightAuthor
 
 		List<TemplateItem> _templateItems = new List<TemplateItem>();
 
-		private static readonly Random _idRandom = new Random();
-
 		public TemplatePlaylistItem(string stateName)
 		{
 			FileName = stateName;
 			MRSSLiveDataFeedNames = new List<string>();
-			_uniqueID = _idRandom.Next();
+			_uniqueID = UniqueIDRandom.Next();
 			_iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_text");
 			_thumbnailImage = (Image)Application.Current.TryFindResource("icon_mediaLarge_text");
 		}
@@ -67,7 +65,7 @@ namespace BrightAuthor
 			_backgroundImageSize = backgroundImageSize;
 			_templateItems = templateItems;
 			MRSSLiveDataFeedNames = new List<string>();
-			_uniqueID = _idRandom.Next();
+			_uniqueID = UniqueIDRandom.Next();
 			_iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_text");
 			_thumbnailImage = (Image)Application.Current.TryFindResource("icon_mediaLarge_text");
 		}
@@ -135,7 +133,7 @@ namespace BrightAuthor
 		public override object CloneWithNewUniqueID()
 		{
 			TemplatePlaylistItem clonedPlaylistItem = (TemplatePlaylistItem)Clone();
-			clonedPlaylistItem._uniqueID = _idRandom.Next();
+			clonedPlaylistItem._uniqueID = UniqueIDRandom.Next();
 			clonedPlaylistItem._thumbnailImage = _thumbnailImage;
 			return clonedPlaylistItem;
 		}

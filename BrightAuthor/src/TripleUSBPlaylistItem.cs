@@ -14,7 +14,6 @@ namespace BrightAuthor
     public class TripleUSBPlaylistItem : MediaPlaylistItem
     {
         private Image _thumbnail;
-        private static readonly Random _idRandom = new Random();
         public string NorvivexProductName { get; set; }
         public string NoiseThreshold { get; set; }
         //--------------------------------------------------------------
@@ -32,7 +31,7 @@ namespace BrightAuthor
 
             // One generator is shared by all items, so items built in quick succession draw
             // successive values rather than the same one.
-            var rand = _idRandom;
+            var rand = UniqueIDRandom;
             _uniqueID = rand.Next();
 
             try
@@ -76,7 +75,7 @@ namespace BrightAuthor
             item.NorvivexProductName = NorvivexProductName;
             item.NoiseThreshold = NoiseThreshold;
 
-            var rand = _idRandom;
+            var rand = UniqueIDRandom;
             item._uniqueID = rand.Next();
 
             return item;

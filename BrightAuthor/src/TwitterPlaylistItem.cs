@@ -12,8 +12,6 @@ namespace BrightAuthor
     /// </summary>
     public class TwitterPlaylistItem : RSSFeedPlaylistItem
     {
-        private static readonly Random _idRandom = new Random();
-
         public TwitterPlaylistItem(string userName, string authToken, string encryptedTwitterSecrets, string updateInterval,
             bool restrictNumberOfTweets, string numberOfTweetsToShow)
         {
@@ -25,7 +23,7 @@ namespace BrightAuthor
             NumberOfTweetsToShow = numberOfTweetsToShow;
             FileName = userName;
 
-            _uniqueID = _idRandom.Next();
+            _uniqueID = UniqueIDRandom.Next();
         }
 
         public string UserName { get; set; }

@@ -15,7 +15,6 @@ namespace BrightAuthor
         private string _userVariableName = string.Empty;
         private Image _thumbnailImageUserVariable;
         private Image _iconImageUserVariable;
-        private static readonly Random _uniqueIDRandom = new Random();
 
         //--------------------------------------------------------------
         //
@@ -27,7 +26,7 @@ namespace BrightAuthor
             // Goes through the property setter so FileName follows the variable name.
             UserVariableName = userVariableName;
 
-            var rand = _uniqueIDRandom;
+            var rand = UniqueIDRandom;
             _uniqueID = rand.Next();
 
             // TryFindResource returns null rather than throwing when a resource is missing, so
@@ -55,7 +54,7 @@ namespace BrightAuthor
             var item = new UserVariablePlaylistItem(_userVariableName);
             item.FileName = FileName;
 
-            var rand = _uniqueIDRandom;
+            var rand = UniqueIDRandom;
             item._uniqueID = rand.Next();
 
             return item;

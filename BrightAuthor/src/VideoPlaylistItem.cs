@@ -17,7 +17,6 @@ namespace BrightAuthor
         private string _videoDisplayMode;
         private bool _automaticallyLoop;
         private ImageSource _thumbnail;
-        private static readonly Random _idRandom = new Random();
 
         public VideoPlaylistItem(string fileName, string filePath, string volume, string videoDisplayMode,
             bool createThumbnail, bool automaticallyLoop)
@@ -42,7 +41,7 @@ namespace BrightAuthor
             _videoDisplayMode = videoDisplayMode;
             _automaticallyLoop = automaticallyLoop;
 
-            _uniqueID = _idRandom.Next();
+            _uniqueID = UniqueIDRandom.Next();
 
             _iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_video");
 

@@ -41,15 +41,13 @@ namespace BrightAuthor
             return Copy(item);
         }
 
-        private static readonly Random _uniqueIDRandom = new Random();
-
         public override object CloneWithNewUniqueID()
         {
             // Skips Copy, so only the constructor arguments carry over, together with a new random
             // ID.
             var item = new VideoStreamPlaylistItem(FileName, Url, TimeOnScreen);
 
-            var rand = _uniqueIDRandom;
+            var rand = UniqueIDRandom;
             item._uniqueID = rand.Next();
 
             return item;

@@ -54,7 +54,6 @@ namespace BrightAuthor
         
         private static Playlist _dragSourcePlaylist = null;
         private static int _indexOfItemUnderMouseToDrop = -1;
-        private static readonly Random _uniqueIDRandom = new Random();
         private static Rectangle _lastInsertionRectangle = null;
         private static Rectangle _lastInsertionRectanglePost = null;
         
@@ -1202,7 +1201,7 @@ namespace BrightAuthor
                     // One Random is shared by all drops, so drops in quick succession do not repeat
                     // seeds. Clone IDs are then replaced with random values, and nothing here
                     // checks them for collisions.
-                    System.Random rnd = _uniqueIDRandom;
+                    System.Random rnd = PlaylistItem.UniqueIDRandom;
                     foreach (PlaylistItem item in (ObservableCollection<PlaylistItem>)e.Data.GetData(typeof(ObservableCollection<PlaylistItem>)))
                     {
                         PlaylistItem newItem = (PlaylistItem)item.CloneWithNewUniqueID();

@@ -15,7 +15,6 @@ namespace BrightAuthor
 		public string SerialPort { get; set; }
 		public string NumberOfRetries { get; set; }
 		private Image _thumbnail;
-		private static readonly Random _random = new Random();
 
         public XModemPlaylistItem(string fileName, string filePath, string serialPort, string numberOfRetries)
         {
@@ -26,7 +25,7 @@ namespace BrightAuthor
             NumberOfRetries = numberOfRetries;
 
             // Each new item gets a random unique ID.
-            _uniqueID = _random.Next();
+            _uniqueID = UniqueIDRandom.Next();
 
             _iconImage = (Image)System.Windows.Application.Current.FindResource("icon_mediaSmall_xmodem");
             _thumbnail = (Image)System.Windows.Application.Current.FindResource("icon_mediaLarge_xmodem");
@@ -47,7 +46,7 @@ namespace BrightAuthor
 		{
 			XModemPlaylistItem playlistItem = new XModemPlaylistItem(FileName, FilePath, SerialPort, NumberOfRetries);
 
-            playlistItem._uniqueID = _random.Next();
+            playlistItem._uniqueID = UniqueIDRandom.Next();
 			      
 			playlistItem._thumbnail = _thumbnail;
 

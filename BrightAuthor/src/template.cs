@@ -29,7 +29,6 @@ namespace BrightAuthor
         public bool EnableScrollBars { get; set; }
         public bool UseUserStylesheet { get; set; }
         public string UserStylesheet { get; set; }
-        private static readonly Random _idRandom = new Random();
         private ObservableCollection<string> _customFonts = new ObservableCollection<string>();
         public ObservableCollection<string> CustomFonts
         {
@@ -65,7 +64,7 @@ namespace BrightAuthor
             CustomFonts = customFonts;
 
             // One shared Random is used, so items created in quick succession get distinct values.
-            _uniqueID = _idRandom.Next();
+            _uniqueID = UniqueIDRandom.Next();
 
             // A missing icon resource shows an error box and trace output, but the item is still
             // created. _thumbnail then stays null, and Thumbnail will throw when read.
@@ -105,7 +104,7 @@ namespace BrightAuthor
                 EnableExternalData, EnableCamera, EnableMouseEvents, DisplayCursor, 
                 TimeOnScreen, HWZOn, EnableScrollBars, UseUserStylesheet, UserStylesheet, CustomFonts);
 
-            copy._uniqueID = _idRandom.Next();
+            copy._uniqueID = UniqueIDRandom.Next();
 
             return copy;
         }
@@ -636,7 +635,6 @@ namespace BrightAuthor
         private string _transitionDuration;
         private bool _videoPlayerRequired;
         private ImageSource _thumbnail;
-        private static readonly Random _idRandom = new Random();
 
         #region Constructors, Destructor
 
@@ -675,7 +673,7 @@ namespace BrightAuthor
             _transitionDuration = transitionDuration;
             _videoPlayerRequired = videoPlayerRequired;
 
-            _uniqueID = _idRandom.Next();
+            _uniqueID = UniqueIDRandom.Next();
             _extension = Path.GetExtension(filePath);
 
             _iconImage = (Image)Application.Current.TryFindResource("icon_mediaSmall_images");
@@ -720,7 +718,7 @@ namespace BrightAuthor
                 _fileIsLocal, _slideDelayInterval, _slideTransition, _transitionDuration,
                 _videoPlayerRequired, true);
 
-            copy._uniqueID = _idRandom.Next();
+            copy._uniqueID = UniqueIDRandom.Next();
             // The copy generates its own thumbnail and then has it overwritten with this item's
             // thumbnail and created flag.
             copy.ThumbCreated = this.ThumbCreated;
@@ -1153,7 +1151,6 @@ namespace BrightAuthor
     {
         private Image _thumbnailImage;
         private Image _iconImage;
-        private static readonly Random _idRandom = new Random();
 
         public BSEvent BSEvent { get; set; }
 
@@ -1174,7 +1171,7 @@ namespace BrightAuthor
                 ItemLabel = bsEvent.Value;
             }
 
-            _uniqueID = _idRandom.Next();
+            _uniqueID = UniqueIDRandom.Next();
 
             // TryFindResource returns null for a missing resource, and setting the size then
             // throws in the constructor.
@@ -1200,7 +1197,7 @@ namespace BrightAuthor
         {
             InteractiveEvent copy = new InteractiveEvent(BSEvent);
 
-            copy._uniqueID = _idRandom.Next();
+            copy._uniqueID = UniqueIDRandom.Next();
 
             return copy;
         }
