@@ -118,7 +118,7 @@ namespace BrightAuthor
 
         private void lvUserTags_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            if (BrightAuthorUtils.IsDeleteKey(e.Key))
+            if (BrightAuthorUtils.IsDeleteKey(e.Key) && !(e.OriginalSource is TextBox))
             {
                 // With nothing selected this removes null, which the collection ignores.
                 BATag batag = (BATag) ((System.Windows.Controls.ListView) sender).SelectedItem;
@@ -134,7 +134,7 @@ namespace BrightAuthor
 
         private void lvSystemTags_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (BrightAuthorUtils.IsDeleteKey(e.Key))
+            if (BrightAuthorUtils.IsDeleteKey(e.Key) && !(e.OriginalSource is TextBox))
             {
                 BATag batag = (BATag)((System.Windows.Controls.ListView) sender).SelectedItem;
                 _systemTags.Remove(batag);
