@@ -594,7 +594,7 @@ namespace BrightAuthor
 
 		public bool ExecuteSaveAs()
 		{
-			bool bOutputSavedAsMessage = true;
+			bool bOutputSavedAsMessage = false;
 
 			TaggedPlaylistDlg dlg = new TaggedPlaylistDlg(true);
 			dlg.TaggedPlaylistName = _taggedPlaylist.Name;
