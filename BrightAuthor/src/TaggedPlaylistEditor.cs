@@ -548,10 +548,16 @@ namespace BrightAuthor
 				taggedPlaylist.Id = existingTaggedPlaylistId;
 
 				try {
-					// For an update, the server's boolean becomes the return value. The "saved"
-					// message is still shown and the base copy still reset when it returns false.
+					// For an update, the server's boolean becomes the return value. A false one is
+					// a failed save: the error is shown and the base copy is left as it was.
 					bOutputSavedAsMessage = BSNAPIInterface.UpdateTaggedPlaylist(taggedPlaylist);
 				} catch (Exception) {
+					waitDlg.Close();
+					MessageBox.Show(BrightAuthorUtils.GetLocalizedString("NoUpdateTaggedPlaylist"), "BrightAuthor", MessageBoxButton.OK, MessageBoxImage.Error);
+					return false;
+				}
+
+				if (!bOutputSavedAsMessage) {
 					waitDlg.Close();
 					MessageBox.Show(BrightAuthorUtils.GetLocalizedString("NoUpdateTaggedPlaylist"), "BrightAuthor", MessageBoxButton.OK, MessageBoxImage.Error);
 					return false;
