@@ -99,7 +99,7 @@ namespace BrightAuthor
             uploadDynamicPlaylistThread.Start();
 
             // Closing or cancelling the dialog clears ContinuePublish; the worker checks that flag
-            // only between files.
+            // between files and before creating or updating the playlist.
             if (PublishProgress.ShowDialog() != true)
             {
                 ContinuePublish = false;
@@ -266,6 +266,9 @@ namespace BrightAuthor
             }
 
             Trace.WriteLine("UploadDynamicPlaylistToNetworkThread : media file uploads complete");
+
+            if (!ContinuePublish)
+                return;
 
             // create or update the dynamic playlist on the network
             try
