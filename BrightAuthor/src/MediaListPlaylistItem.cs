@@ -274,6 +274,9 @@ namespace BrightAuthor
                 newMediaListPlaylistItem.FilePlaylistItems.Add((FilePlaylistItem)filePlaylistItem.Clone());
             }
 
+            newMediaListPlaylistItem.FenmeTecCmdsTransitionNextItem = FenmeTecCmdsTransitionNextItem.ConvertAll(fenmeTecCmd => fenmeTecCmd.Clone());
+            newMediaListPlaylistItem.FenmeTecCmdsTransitionPrevItem = FenmeTecCmdsTransitionPrevItem.ConvertAll(fenmeTecCmd => fenmeTecCmd.Clone());
+
             newMediaListPlaylistItem.PopulateFromMediaLibrary = PopulateFromMediaLibrary;
             newMediaListPlaylistItem.LiveDataFeedName = LiveDataFeedName;
 
