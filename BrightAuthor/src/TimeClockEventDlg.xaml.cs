@@ -639,7 +639,9 @@ namespace BrightAuthor
 		{
 			DateTime? selectedDate = calendarDate.SelectedDate;
 			popupCalendarDate.IsOpen = false;
-			// Assumes a date is selected; clearing the selection would make the cast throw.
+			// SelectedDate is null when a date is deselected: the box keeps its date.
+			if (!selectedDate.HasValue)
+				return;
 			DateTime dt = (DateTime)selectedDate;
 			txtBoxDate.Text = dt.ToShortDateString();
 		}
