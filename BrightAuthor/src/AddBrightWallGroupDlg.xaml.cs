@@ -47,16 +47,25 @@ namespace BrightAuthor
             // Show rather than ShowDialog, so loading continues while the wait window is up. Owner
             // keeps it above this dialog.
             pleaseWaitDlg.Show();
-            
+            try
+            {
             PagedBrightWallConfigurationList configurations = BSNAPIInterface.GetBrightWallConfigurations();
             foreach (BrightWallConfiguration configuration in configurations.Items)
             {
                 _brightWallConfigurations.Add(configuration);
             }
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.WriteLine(ex.ToString());
+                MessageBox.Show(BrightAuthorUtils.GetLocalizedString("ErrorAccessingBrightWalls"), "BrightAuthor", MessageBoxButton.OK, MessageBoxImage.Stop);
+            }
+            finally
+            {
+                pleaseWaitDlg.Close();
+            }
 
             cbConfigurations.ItemsSource = _brightWallConfigurations;
-            
-            pleaseWaitDlg.Close();
         }
 
         public String BrightWallGroupName
