@@ -147,8 +147,8 @@ namespace BrightAuthor
 
             writer.WriteElementString("fileIsLocal", UserPreferences.ConvertBoolToString(_fileIsLocal));
 
-            // Volume is left out of published output and whenever it is empty.
-            if (_volume != "" && !publish)
+            // Volume is left out whenever it is empty.
+            if (_volume != "")
                 writer.WriteElementString("volume", _volume);
         }
 
