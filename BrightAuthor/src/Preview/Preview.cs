@@ -633,17 +633,16 @@ namespace BrightAuthor.Preview
                 return;
             }
 
-            // The feed index is read here before it is reset below, so after an earlier run the
-            // emptiness check can test a different feed than the one that is then shown.
+            // Each launch starts at the first item of the first feed, which must have items.
+            _feedIndex = 0;
+            _itemIndex = 0;
+
             List<LiveDataFeedItem> itemList = _playbackZone.PlaybackSign.GetLiveDataFeedItemList(_mrssLiveDataFeedNames[_feedIndex]);
 
             if (itemList == null || itemList.Count == 0)
             {
                 return;
             }
-
-            _feedIndex = 0;
-            _itemIndex = 0;
 
             if (_image != null)
             {
