@@ -49,11 +49,11 @@ namespace BrightAuthor
             pleaseWaitDlg.Show();
             try
             {
-            PagedBrightWallConfigurationList configurations = BSNAPIInterface.GetBrightWallConfigurations();
-            foreach (BrightWallConfiguration configuration in configurations.Items)
-            {
-                _brightWallConfigurations.Add(configuration);
-            }
+                PagedBrightWallConfigurationList configurations = BSNAPIInterface.GetBrightWallConfigurations();
+                foreach (BrightWallConfiguration configuration in configurations.Items)
+                {
+                    _brightWallConfigurations.Add(configuration);
+                }
             }
             catch (Exception ex)
             {
