@@ -527,7 +527,19 @@ namespace BrightAuthor
                 string model = string.Empty;
                 string fwVersion = string.Empty;
                 int fwVersionNumber = -1;
-                List<FileSpec> newLWSfilesToCopy = GetFilesToCopy(responseBodyString, out family, out model, out fwVersion, out fwVersionNumber);
+                List<FileSpec> newLWSfilesToCopy;
+                try
+                {
+                    newLWSfilesToCopy = GetFilesToCopy(responseBodyString, out family, out model, out fwVersion, out fwVersionNumber);
+                }
+                catch (Exception e)
+                {
+                    MessageBox.Show(BrightAuthorUtils.GetLocalizedString("ErrorCommunicatingFenmeTec"), BrightAuthorUtils.GetLocalizedString("CommunicationError"), MessageBoxButton.OK, MessageBoxImage.Error);
+                    Trace.WriteLine("Error reading the FenmeTec reply to PrepareForTransfer");
+                    Trace.WriteLine("Exception is: " + e.ToString());
+                    CloseDialog(false);
+                    return;
+                }
 
                 // Debug check - make sure the firmware rev number of the unit is not below the rev number of the firmware update. If so, don't update the unit.
                 string firmwareUpdateVersion = string.Empty;
