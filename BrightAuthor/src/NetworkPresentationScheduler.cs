@@ -1440,7 +1440,7 @@ namespace BrightAuthor
         {
             if ((CurrentGroup.CobraFirmwareUpdateContentID != -1) || (CurrentGroup.RaptorFirmwareUpdateContentID != -1) || (CurrentGroup.PaganiFirmwareUpdateContentID != -1) || 
                 (CurrentGroup.PanteraFirmwareUpdateContentID != -1) || (CurrentGroup.ImpalaFirmwareUpdateContentID != -1) || (CurrentGroup.MalibuFirmwareUpdateContentID != -1) ||
-                 (CurrentGroup.CheetahFirmwareUpdateContentID != -1) || (CurrentGroup.TigerFirmwareUpdateContentID != -1) ||
+                 (CurrentGroup.PantherFirmwareUpdateContentID != -1) || (CurrentGroup.CheetahFirmwareUpdateContentID != -1) || (CurrentGroup.TigerFirmwareUpdateContentID != -1) ||
                  (CurrentGroup.BobcatFirmwareUpdateContentID != -1) || (CurrentGroup.LynxFirmwareUpdateContentID != -1) ||
                  (CurrentGroup.PumaFirmwareUpdateContentID != -1))
             {
