@@ -106,10 +106,13 @@ namespace BrightAuthor.Preview
             return items;
         }
 
+        /// <summary>
+        /// A feed that isn't loaded has no items.
+        /// </summary>
         public List<LiveDataFeedItem> GetLiveDataFeedItemList(string liveDataFeedName)
         {
             List<LiveDataFeedItem> items;
-            return _liveDataFeedItems.TryGetValue(liveDataFeedName, out items) ? items : null;
+            return _liveDataFeedItems.TryGetValue(liveDataFeedName, out items) ? items : new List<LiveDataFeedItem>();
         }
 
         public string GetUserVariableCurrentValue(string userVariableName)

@@ -524,7 +524,7 @@ namespace BrightAuthor.Preview
 
             // A feed with no items, or one not loaded, shows no text until the timer moves on to
             // the next feed.
-            List<LiveDataFeedItem> itemList = _playbackZone.PlaybackSign.GetLiveDataFeedItemList(_templateItem.RSSLiveDataFeedNames[_feedIndex]) ?? new List<LiveDataFeedItem>();
+            List<LiveDataFeedItem> itemList = _playbackZone.PlaybackSign.GetLiveDataFeedItemList(_templateItem.RSSLiveDataFeedNames[_feedIndex]);
 
             _textItemVisual.UpdateTextProperties(itemList.Count > 0 ? NextTextValue(itemList) : "", Convert.ToInt16(_templateItem.TextWidget.NumberOfLines), _templateItem.X, _templateItem.Y, _templateItem.Width, _templateItem.Height,
                                                   _playbackZone.ScaleFactor, _templateItem.Widget.Font, _templateItem.Widget.FontSize, _templateItem.TextWidget.Alignment, _templateItem.TextWidget.Rotation,
@@ -538,7 +538,7 @@ namespace BrightAuthor.Preview
 
             int numRssFeeds = _templateItem.RSSLiveDataFeedNames.Count;
 
-            List<LiveDataFeedItem> itemsList = _playbackZone.PlaybackSign.GetLiveDataFeedItemList(_templateItem.RSSLiveDataFeedNames[_feedIndex]) ?? new List<LiveDataFeedItem>();
+            List<LiveDataFeedItem> itemsList = _playbackZone.PlaybackSign.GetLiveDataFeedItemList(_templateItem.RSSLiveDataFeedNames[_feedIndex]);
 
             // When the current feed is exhausted, the preview moves on to the next feed name and
             // wraps back to the first feed after the last one.
@@ -551,7 +551,7 @@ namespace BrightAuthor.Preview
                 }
 
                 // load up the new list
-                itemsList = _playbackZone.PlaybackSign.GetLiveDataFeedItemList(_templateItem.RSSLiveDataFeedNames[_feedIndex]) ?? new List<LiveDataFeedItem>();
+                itemsList = _playbackZone.PlaybackSign.GetLiveDataFeedItemList(_templateItem.RSSLiveDataFeedNames[_feedIndex]);
             }
             // a feed that couldn't be fetched or isn't loaded has no items: the next tick goes on to the next feed
             if (itemsList.Count == 0)
